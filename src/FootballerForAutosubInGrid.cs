@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Grid entry that reports its index, not a footballer id, to the list when clicked.
+/// </summary>
+public class FootballerForAutosubInGrid : MonoBehaviour
+{
+    internal Action<int> SelectFootballer;
+
+    internal int footballerId = -1;
+    
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+
+    void OnClick()
+    {
+        if (footballerId != -1)
+        {
+            SelectFootballer(footballerId);
+        }
+    }
+}

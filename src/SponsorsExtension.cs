@@ -1,0 +1,13 @@
+using System;
+
+public static class SponsorsExtension
+{
+    /// <summary>
+    /// Case-insensitive parse of Name; Enum.Parse throws if Name is null or not a Sponsors member.
+    /// </summary>
+    public static Sponsors GetSponsor(this DataSponsor sponsorship)
+    {
+        object result = Enum.Parse(typeof(Sponsors), sponsorship.Name, true);
+        return (Sponsors)result;
+    }
+}
