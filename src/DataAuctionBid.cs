@@ -1,5 +1,4 @@
 using System;
-using DBHelper;
 using Sfs2X.Entities.Data;
 
 public class DataAuctionBid : DataItem, IComparable<DataAuctionBid> 

@@ -406,7 +406,7 @@ public class DataClub : DataItem
                             // Counts outfield starters: everyone except reserves, substitutes and
                             // the goalkeeper. Anything other than 11 is only logged.
                             if (fb.PositionCurrent != FootballerPositions.Res && fb.PositionCurrent != FootballerPositions.Sub
-                                && fb.PositionCurrent != FootballerPositions.GK)
+                                && fb.PositionCurrent != FootballerPositions.Gk)
                             {
                                 totalFirstTeamfootballers++;
                             }

@@ -47,7 +47,7 @@ public class DataLogo : DataShopItem
         Color3 = new Color32(255,120,9,255);
 		Pattern = 1;
 		Shape = 1;
-        ItemTypeVal = DataShopItem.ItemType.Logo;
+        ItemTypeVal = ItemType.Logo;
 
         Utils.Update(All, Id, this); 
 	}
@@ -74,7 +74,7 @@ public class DataLogo : DataShopItem
 	        Color3 = NGUIText.ParseColor(data.GetUtfString("color3"));
         }
 
-        ItemTypeVal = DataShopItem.ItemType.Logo;
+        ItemTypeVal = ItemType.Logo;
 
 		Utils.Update(All, Id, this);
 	}

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
-using Tayx.Graphy;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using Sfs2X.Entities.Variables;
 
-using com.playGenesis.VkUnityPlugin.VkApi;
+using com.playGenesis.VkUnityPlugin;
 using Facebook.Unity;
 using JalraRia;
 
@@ -252,6 +251,8 @@ public partial class FootballManager : MonoBehaviour
 
             LoadStep(1);
             ipChangePanel.SetActive(false);
+            // Logs in on every connection, including reconnections.
+            Login();
         }
         else
         {

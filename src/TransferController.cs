@@ -1,5 +1,3 @@
-using DBHelper;
-using Stores;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Text;
 using System.Net.NetworkInformation;
-using SmartFoxClientAPI.Protocol;
-using SmartFoxClientAPI.Data;
 using System.Linq;
 
 

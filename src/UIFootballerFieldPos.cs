@@ -1,6 +1,4 @@
 using UnityEngine;
-using SmartFoxClientAPI.Data;
-using SmartFoxClientAPI.Protocol;
 
 /// <summary>
 /// Pitch shirt for a historical match entry; card and injury marks follow match events from the

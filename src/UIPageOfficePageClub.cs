@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Smartfox;
 
 public class UIPageOfficePageClub : UIClubAndFootballerEventListenerForm
 {

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Purchasing;
-using SmartFoxRealtimeData;
 using Sfs2X.Entities.Data;
-using Purchasing.Skills;
 
 /// <summary>
 /// Sponsor page: rebuilds one row per club sponsor into a TV grid or a shirt grid and sends the

@@ -198,8 +198,8 @@ public class UIPageTournamentPageCupPageFormation : MonoBehaviour
     /// </summary>
     private void RefillField()
     {
-        // An Unknown scheme leaves that side's placer untouched.
-        if (schemeOwn != TacticScheme.Unknown)
+        // A None scheme leaves that side's placer untouched.
+        if (schemeOwn != TacticScheme.None)
         {
             UIPositionsPlacerCup currentPlacer = _match.isGuestArena ? PlacerEnemy : PlacerOwn;
             currentPlacer.Scheme = schemeOwn;
@@ -207,7 +207,7 @@ public class UIPageTournamentPageCupPageFormation : MonoBehaviour
             RefillTeam(true, _match.isGuestArena);
         }
 
-        if (schemeEnemy != TacticScheme.Unknown)
+        if (schemeEnemy != TacticScheme.None)
         {
             UIPositionsPlacerCup currentPlacer = _match.isGuestArena ? PlacerOwn : PlacerEnemy;
             currentPlacer.Scheme = schemeEnemy;

@@ -1,16 +1,10 @@
-using Purchasing;
-using Purchasing.CommandPattern;
-using Purchasing.Footballer;
-using SmartFoxRealtimeData;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using Sfs2X.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Purchasing.Skills;
 using UnityEngine;
-using Purchasing.Static;
 
 /// <summary>
 /// Training page: lists the squad under starter, substitute and reserve headers, trains or

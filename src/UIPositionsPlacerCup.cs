@@ -47,7 +47,7 @@ public class UIPositionsPlacerCup : MonoBehaviour
     public void Reposition()
     {
         // A none scheme leaves any existing markers in place.
-        if (Scheme == TacticScheme.none)
+        if (Scheme == TacticScheme.None)
             return;
         
         _t = transform;

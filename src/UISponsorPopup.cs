@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sfs2X.Entities.Data;
-using Smartfox;
 
 public class UISponsorPopup : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CreatableTypes;
 
 public class UITeamInfoWindow : MonoBehaviour
 {

@@ -78,6 +78,7 @@ public enum FootballerTransferType
 {
 	Common,
 	Bid,
+	Selling,
 }
 public enum HealType
 {

@@ -1,0 +1,168 @@
+// The host's command interpreter: calls a public method of a screen (as a wired button would), clicks an
+// object, types into a widget, shows the active widgets, waits and quits, while running the player loop.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public class GameHost
+{
+	const float SettleSeconds = 0.2f;
+
+	public void Start()
+	{
+		EngineLoop.SceneLoader = index => Scene.Build();
+		Scene.Build();
+		EngineLoop.Run(SettleSeconds);
+	}
+
+	/// <summary>Runs one typed command and returns what it prints.</summary>
+	public string Execute(string line)
+	{
+		List<string> words = Split(line);
+		if (words.Count == 0) return "";
+		string result = "";
+		switch (words[0])
+		{
+			case "call": result = Call(words[1], words[2], words.Skip(3).ToArray()); break;
+			case "click": Find(words[1]).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+			case "set": result = Set(Find(words[1]), words[2]); break;
+			case "show": return Show(words.Count > 1 ? Find(words[1]) : null);
+			case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
+			case "quit": EngineLoop.QuitRequested = true; return "";
+			default: return "unknown command: " + words[0] + " (call, click, set, show, wait, quit)";
+		}
+		EngineLoop.Run(SettleSeconds);
+		return result;
+	}
+
+	/// <summary>Runs the player loop for the given game time; the game server's clock moves with it.</summary>
+	public void Wait(float seconds)
+	{
+		GameServer.Server.Instance.TimeOffset += TimeSpan.FromSeconds(seconds);
+		EngineLoop.Run(seconds);
+	}
+
+	static List<string> Split(string line)
+	{
+		List<string> words = new List<string>();
+		StringBuilder word = null;
+		bool quoted = false;
+		foreach (char c in line.Trim())
+		{
+			if (c == '"') { quoted = !quoted; word = word ?? new StringBuilder(); }
+			else if (c == ' ' && !quoted) { if (word != null) words.Add(word.ToString()); word = null; }
+			else (word = word ?? new StringBuilder()).Append(c);
+		}
+		if (word != null) words.Add(word.ToString());
+		return words;
+	}
+
+	static IEnumerable<GameObject> All(GameObject go)
+	{
+		yield return go;
+		foreach (Transform child in go.transform)
+			foreach (GameObject o in All(child.gameObject))
+				yield return o;
+	}
+
+	static IEnumerable<GameObject> AllObjects()
+	{
+		return EngineLoop.Roots.ToList().SelectMany(All);
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		return go.transform.parent == null ? "/" + go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+	}
+
+	/// <summary>Finds an object by its full path ("/UIRoot/WndLogin") or, failing that, by name; active ones first.</summary>
+	public static GameObject Find(string pathOrName)
+	{
+		List<GameObject> all = AllObjects().ToList();
+		GameObject found = all.FirstOrDefault(o => PathOf(o) == pathOrName)
+			?? all.Where(o => o.name == pathOrName).OrderByDescending(o => o.activeInHierarchy).FirstOrDefault();
+		if (found == null) throw new ArgumentException("no object " + pathOrName);
+		return found;
+	}
+
+	string Call(string typeName, string methodName, string[] args)
+	{
+		Component target = AllObjects().SelectMany(o => o.transform.GetComponents<Component>())
+			.Where(c => c.GetType().Name == typeName).OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
+		if (target == null) return "no screen " + typeName;
+		MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
+		if (method == null) return "no method " + typeName + "." + methodName + " taking " + args.Length + " arguments";
+		ParameterInfo[] parameters = method.GetParameters();
+		object[] values = new object[parameters.Length];
+		for (int i = 0; i < parameters.Length; i++)
+			values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+		try
+		{
+			object returned = method.Invoke(method.IsStatic ? null : target, values);
+			return returned is System.Collections.IEnumerator routine ? Started((MonoBehaviour)target, routine) : "";
+		}
+		catch (TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException, target);
+			return "error: " + e.InnerException.Message;
+		}
+	}
+
+	static string Started(MonoBehaviour target, System.Collections.IEnumerator routine)
+	{
+		target.StartCoroutine(routine);
+		return "";
+	}
+
+	static object Convert(string text, Type type)
+	{
+		if (type == typeof(string)) return text;
+		if (type == typeof(GameObject)) return Find(text);
+		if (typeof(Component).IsAssignableFrom(type)) return Find(text).transform.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+		if (type.IsEnum) return Enum.Parse(type, text, true);
+		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+
+	static string Set(GameObject go, string value)
+	{
+		UIInput input = go.GetComponent<UIInput>();
+		if (input != null) { input.value = value; return ""; }
+		UIPopupList popup = go.GetComponent<UIPopupList>();
+		if (popup != null) { popup.value = value; return ""; }
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		if (toggle != null) { toggle.value = bool.Parse(value); return ""; }
+		return "nothing to set on " + PathOf(go);
+	}
+
+	/// <summary>One line per active widget under the root (or every root): its path and its text, sprite or value.</summary>
+	public static string Show(GameObject root)
+	{
+		StringBuilder screen = new StringBuilder();
+		foreach (GameObject go in root == null ? AllObjects() : All(root))
+		{
+			if (!go.activeInHierarchy) continue;
+			foreach (Component c in go.transform.GetComponents<Component>())
+			{
+				string shown = Describe(c);
+				if (shown != null) screen.Append(PathOf(go)).Append(' ').Append(shown).Append('\n');
+			}
+		}
+		return screen.ToString();
+	}
+
+	static string Describe(Component c)
+	{
+		if (c is UILabel label) return string.IsNullOrEmpty(label.text) ? null : "\"" + label.text.Replace("\n", "\\n") + "\"";
+		if (c is UISprite sprite) return string.IsNullOrEmpty(sprite.spriteName) ? null : "[sprite " + sprite.spriteName + "]";
+		if (c is UIProgressBar bar) return "[value " + bar.value.ToString("0.##", CultureInfo.InvariantCulture) + "]";
+		if (c is UIToggle toggle) return toggle.value ? "[on]" : "[off]";
+		if (c is UIInput input) return "[input \"" + input.value + "\"]";
+		if (c is UIPopupList popup) return "[popup \"" + popup.value + "\"]";
+		return null;
+	}
+}

@@ -1,0 +1,90 @@
+// Stand-in for the Unity engine: assets and plain components (Texture, Material, Font, AudioClip/AudioSource, Animator, Animation, Camera, colliders, IMGUI, TouchScreenKeyboard).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Font : Object { }
+    public class GUISkin : Object { }
+    public class Camera : Behaviour { }
+    public class Collider2D : Behaviour { }
+    public class BoxCollider2D : Collider2D { }
+
+    public class Material : Object
+    {
+        /// <summary>What SetColor / SetTexture were told, by property name.</summary>
+        public Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        public void SetColor(string name, Color value) => colors[name] = value;
+        public void SetTexture(string name, Texture value) => textures[name] = value;
+        internal override Object CopyAsset()
+        {
+            var m = (Material)base.CopyAsset();
+            m.colors = new Dictionary<string, Color>(colors);
+            m.textures = new Dictionary<string, Texture>(textures);
+            return m;
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    // Plain playback state; time runs with game time while playing and a clip of known length ends unless looped.
+    public class AudioSource : Behaviour
+    {
+        bool playing;
+        double startedAt;
+        float offset;
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        float Elapsed => offset + (float)(EngineLoop.time - startedAt);
+        float Length => clip is null ? 0f : clip.length;
+        public bool isPlaying => playing && (loop || Length <= 0f || Elapsed < Length);
+        public float time
+        {
+            get { return !playing ? offset : loop && Length > 0f ? Elapsed % Length : Elapsed; }
+            set { offset = value; startedAt = EngineLoop.time; }
+        }
+        public void Play() { playing = true; offset = 0f; startedAt = EngineLoop.time; }
+        public void Stop() { playing = false; offset = 0f; }
+    }
+
+    /// <summary>Records what it was told.</summary>
+    public class Animator : Behaviour
+    {
+        public string state;
+        public string lastTrigger;
+        public int rebinds;
+        public Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public Dictionary<string, float> floats = new Dictionary<string, float>();
+        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
+        public void Rebind() => rebinds++;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public void SetTrigger(string name) => lastTrigger = name;
+    }
+
+    public class Animation : Behaviour
+    {
+        public string lastPlayed;
+        public bool Play(string animation) { lastPlayed = animation; return true; }
+    }
+
+    public sealed class GUI
+    {
+        public delegate void WindowFunction(int id);
+        public static GUISkin skin { get; set; }
+        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) => clientRect;
+        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) => selected;
+    }
+
+    public sealed class TouchScreenKeyboard
+    {
+        internal string text;
+        public static TouchScreenKeyboard Open(string text) => new TouchScreenKeyboard { text = text };
+    }
+}

@@ -1,0 +1,57 @@
+// Starts the program as the host does (same scene, same game-server stand-in) in a clean state for each test.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Support
+{
+	static readonly List<(FieldInfo field, object value)> statics = Snapshot();
+
+	static List<(FieldInfo, object)> Snapshot()
+	{
+		List<(FieldInfo, object)> list = new List<(FieldInfo, object)>();
+		foreach (Type t in typeof(FootballManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) list.Add((f, f.GetValue(null)));
+		return list;
+	}
+
+	/// <summary>Every static of the game back to its value at load (collections emptied), as a fresh process has it.</summary>
+	static void ResetStatics()
+	{
+		foreach ((FieldInfo field, object value) in statics)
+			field.SetValue(null, value is ICollection c && c.Count == 0 && !(value is Array) ? Activator.CreateInstance(value.GetType()) : value);
+	}
+
+	/// <summary>A clean start of the program; the host is returned for typed commands.</summary>
+	public static GameHost Start(Action<GameServer.Server> prepare = null)
+	{
+		EngineLoop.Reset();
+		ResetStatics();
+		GameServer.Server.Reset();
+		prepare?.Invoke(GameServer.Server.Instance);
+		GameHost host = new GameHost();
+		host.Start();
+		return host;
+	}
+
+	/// <summary>Starts, logs in as a guest and waits until the game window is open.</summary>
+	public static GameHost InGame()
+	{
+		GameHost host = Start();
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		return host;
+	}
+
+	public static string Screen(string path = null)
+	{
+		return GameHost.Show(path == null ? null : GameHost.Find(path));
+	}
+}
