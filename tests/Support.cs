@@ -47,6 +47,10 @@ public static class Support
 		GameHost host = Start();
 		host.Execute("call UILogin OnGuestLoginClick");
 		host.Wait(1);
+		host.Execute("call UIWndConstructor LogoSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Wait(1);
 		return host;
 	}
 
