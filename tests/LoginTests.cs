@@ -1,16 +1,84 @@
-// J1 guest path and J3: log in, load the account, enter the game; refused logins; lost connections.
+// J1 guest path and J3: log in, load the account, enter the game; refused logins; keeping the session.
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class LoginTests
 {
+	static bool Active(string path) { return GameHost.Find(path).activeInHierarchy; }
+
 	[Fact]
-	public void GuestLogsInBuildsAClubAndReachesTheGameWindow()
+	public void GuestLogsInBuildsAClubAndComesBackToItOnTheNextStart()
 	{
-		Support.InGame();
-		Assert.True(GameHost.Find("/UIRoot/WndIngame").activeSelf);
-		Assert.False(GameHost.Find("/UIRoot/WndLogin").activeSelf);
+		string prefs = Path.GetTempFileName();
+		GameHost host = Support.Start();
+		PlayerPrefs.FilePath = prefs;
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		Assert.Contains("LoadText \"Loading5\"", Support.Screen("/UIRoot/WndLogin"));
+		host.Execute("call UIWndConstructor LogoSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Wait(1);
+		Assert.True(Active("/UIRoot/WndIngame"));
+		Assert.False(Active("/UIRoot/WndLogin"));
 		Assert.Contains("LabelClubName \"Guest\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
+		int clubId = FootballManager.ClubCurrent.Id;
+
+		host = Support.Start(freshServer: false);
+		PlayerPrefs.FilePath = prefs;
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		Assert.True(Active("/UIRoot/WndIngame"));
+		Assert.False(Active("/UIRoot/WndConstructor"));
+		Assert.Equal(clubId, FootballManager.ClubCurrent.Id);
+		File.Delete(prefs);
+	}
+
+	[Fact]
+	public void RefusedLoginShowsTheServersErrorAndTheLoginButtonsAgain()
+	{
+		GameHost host = Support.Start(server => server.RefuseLogins = true);
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		string screen = Support.Screen("/UIRoot/WndLogin");
+		Assert.Contains("LoadingBar [value 0]", screen);
+		Assert.DoesNotContain("LoadText \"Loading", screen);
+		Assert.True(Active("/UIRoot/WndLogin/EnterTheGame"));
+		Assert.False(Active("/UIRoot/WndLogin/Loader"));
+		Assert.Null(FootballManager.ClubCurrent);
+	}
+
+	[Fact]
+	public void ALostConnectionIsResumedThreeTimesThenTheGameRestarts()
+	{
+		GameHost host = Support.InGame();
+		for (int i = 0; i < 3; i++)
+		{
+			GameServer.Server.Instance.DropConnection();
+			host.Wait(1);
+			Assert.True(Active("/UIRoot/WndIngame"));
+			Assert.True(SmartFoxConnector.smartFox.IsConnected);
+		}
+		GameServer.Server.Instance.DropConnection();
+		host.Wait(1);
+		Assert.True(Active("/UIRoot/WndLogin"));
+		Assert.False(Active("/UIRoot/WndIngame"));
+		Assert.Single(EngineLoop.Roots, r => r.name == "FootballManager");
+	}
+
+	[Fact]
+	public void AnIdlePlayerIsLoggedOutAfter240SecondsButAClickKeepsTheSession()
+	{
+		GameHost host = Support.InGame();
+		host.Wait(200);
+		Input.SimulateClick();
+		host.Wait(200);
+		Assert.True(Active("/UIRoot/WndIngame"));
+		host.Wait(41);
+		Assert.True(Active("/UIRoot/WndLogin"));
+		Assert.False(Active("/UIRoot/WndIngame"));
 	}
 }

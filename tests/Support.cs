@@ -16,7 +16,7 @@ public static class Support
 	static List<(FieldInfo, object)> Snapshot()
 	{
 		List<(FieldInfo, object)> list = new List<(FieldInfo, object)>();
-		foreach (Type t in typeof(FootballManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+		foreach (Type t in typeof(FootballManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "GameServer"))
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!f.IsLiteral && !f.IsInitOnly) list.Add((f, f.GetValue(null)));
 		return list;
@@ -30,11 +30,11 @@ public static class Support
 	}
 
 	/// <summary>A clean start of the program; the host is returned for typed commands.</summary>
-	public static GameHost Start(Action<GameServer.Server> prepare = null)
+	public static GameHost Start(Action<GameServer.Server> prepare = null, bool freshServer = true)
 	{
 		EngineLoop.Reset();
 		ResetStatics();
-		GameServer.Server.Reset();
+		if (freshServer) GameServer.Server.Reset();
 		prepare?.Invoke(GameServer.Server.Instance);
 		GameHost host = new GameHost();
 		host.Start();
@@ -42,9 +42,9 @@ public static class Support
 	}
 
 	/// <summary>Starts, logs in as a guest and waits until the game window is open.</summary>
-	public static GameHost InGame()
+	public static GameHost InGame(Action<GameServer.Server> prepare = null, bool freshServer = true)
 	{
-		GameHost host = Start();
+		GameHost host = Start(prepare, freshServer);
 		host.Execute("call UILogin OnGuestLoginClick");
 		host.Wait(1);
 		host.Execute("call UIWndConstructor LogoSaveClicked");
