@@ -1,11 +1,11 @@
 /// <summary>
 /// Countries in the order of the flag atlas (sprite name = index) and of CountriesHelper's name
-/// tables. Unknown (-1) is "not chosen": it is what an index of -1 casts to.
+/// tables. Unknown (0, the first row of the country lists) is "not chosen".
 /// </summary>
 public enum Countries
 {
-	Unknown = -1,
-	Albania = 0,
+	Unknown,
+	Albania,
 	Algeria,
 	Argentina,
 	Armenia,

@@ -5,7 +5,7 @@ public static class CountriesHelper
 {
 	public static readonly string[] All =
 	{
-		"Albania", "Algeria", "Argentina", "Armenia", "Australia", "Austria", "Azerbaijan", "Belarus",
+		"Unknown", "Albania", "Algeria", "Argentina", "Armenia", "Australia", "Austria", "Azerbaijan", "Belarus",
 		"Belgium", "Bosnia and Herzegovina", "Brazil", "Bulgaria", "Cameroon", "Canada", "Chile", "China",
 		"Colombia", "Costa Rica", "Croatia", "Czech Republic", "Denmark", "Ecuador", "Egypt", "England",
 		"Estonia", "Finland", "France", "Georgia", "Germany", "Ghana", "Greece", "Hungary",
@@ -17,7 +17,7 @@ public static class CountriesHelper
 
 	public static readonly string[] Russian =
 	{
-		"Албания", "Алжир", "Аргентина", "Армения", "Австралия", "Австрия", "Азербайджан", "Беларусь",
+		"Неизвестно", "Албания", "Алжир", "Аргентина", "Армения", "Австралия", "Австрия", "Азербайджан", "Беларусь",
 		"Бельгия", "Босния и Герцеговина", "Бразилия", "Болгария", "Камерун", "Канада", "Чили", "Китай",
 		"Колумбия", "Коста-Рика", "Хорватия", "Чехия", "Дания", "Эквадор", "Египет", "Англия",
 		"Эстония", "Финляндия", "Франция", "Грузия", "Германия", "Гана", "Греция", "Венгрия",
