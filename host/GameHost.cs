@@ -136,6 +136,8 @@ public class GameHost
 		if (popup != null) { popup.value = value; return ""; }
 		UIToggle toggle = go.GetComponent<UIToggle>();
 		if (toggle != null) { toggle.value = bool.Parse(value); return ""; }
+		UIProgressBar slider = go.GetComponent<UIProgressBar>();
+		if (slider != null) { slider.value = float.Parse(value, CultureInfo.InvariantCulture); return ""; }
 		return "nothing to set on " + PathOf(go);
 	}
 

@@ -1,5 +1,6 @@
 // The scene the host builds in Unity's place: the FootballManager object, its windows and the screens that the
-// code reaches by static instance or tab index. The engine stand-in completes every other reference.
+// code reaches by static instance or tab index, plus the scene data jobs need (the registration steps, the
+// constructor's pickers, the server chooser). The engine stand-in completes every other reference.
 using System;
 using UnityEngine;
 
@@ -29,6 +30,41 @@ public static class Scene
 		return tabs;
 	}
 
+	/// <summary>An HSL colour picker as the constructor's prefab holds it: three sliders on gradient textures.</summary>
+	static UIHSLColorSelector ColorSelector(GameObject parent, string name, MonoBehaviour target, string handler)
+	{
+		UIHSLColorSelector selector = Add(parent, name, true, typeof(UIHSLColorSelector)).GetComponent<UIHSLColorSelector>();
+		selector.onChange.Add(new EventDelegate(target, handler));
+		UIHSLSlider hsl = Add(selector.gameObject, "Sliders", true, typeof(UIHSLSlider)).GetComponent<UIHSLSlider>();
+		UISlider[] sliders = new UISlider[3];
+		for (int i = 0; i < 3; i++)
+		{
+			sliders[i] = Add(hsl.gameObject, ((UIHSLSlider.UIHSLSliderType)i).ToString(), true, typeof(UISlider)).GetComponent<UISlider>();
+			sliders[i].onChange.Add(new EventDelegate(hsl, "valueChanged"));
+		}
+		selector.hueSlider = hsl.hueSlider = sliders[0];
+		selector.saturationSlider = hsl.saturationSlider = sliders[1];
+		selector.brightnessSlider = hsl.brightnessSlider = sliders[2];
+		hsl.saturationBg = Add(hsl.gameObject, "SaturationBg", true, typeof(UITexture)).GetComponent<UITexture>();
+		hsl.brightnessBg = Add(hsl.gameObject, "BrightnessBg", true, typeof(UITexture)).GetComponent<UITexture>();
+		hsl.saturationBg.material = new Material();
+		hsl.brightnessBg.material = new Material();
+		return selector;
+	}
+
+	/// <summary>The constructor's choice buttons: Shape1, Shape2, ... each sending its number to the target.</summary>
+	static void Choices(GameObject parent, GameObject target, UIConstructorPropertySelector.PropertyType type, int count)
+	{
+		for (int i = 1; i <= count; i++)
+		{
+			UIConstructorPropertySelector choice = Add(parent, type.ToString() + i, true, typeof(UIEventListener), typeof(UIConstructorPropertySelector))
+				.GetComponent<UIConstructorPropertySelector>();
+			choice.value = i;
+			choice.target = target;
+			choice.propertyType = type;
+		}
+	}
+
 	static readonly string[] Sounds = { "Mail", "MailDelete", "MatchStart", "MatchLoop", "MatchEnd", "MatchGoal", "MatchDanger",
 		"MatchRed", "MatchYellow", "MatchInjure", "Sell", "Sponsor", "SpecialistUp", "Forents", "Training" };
 
@@ -49,6 +85,30 @@ public static class Scene
 		GameObject login = Add(ui, "WndLogin", true, typeof(UILogin));
 		GameObject register = Add(ui, "WndRegister", false, typeof(UIWndRegistration));
 		GameObject constructor = Add(ui, "WndConstructor", false, typeof(UIWndConstructor));
+		UIWndRegistration wr = register.GetComponent<UIWndRegistration>();
+		wr.ClubRegistration = Add(register, "ClubRegistration", false, typeof(UIRegistrationClub));
+		wr.LogoCreator = Add(register, "LogoCreator", false, typeof(UILogoCreator));
+		wr.ShirtCreator = Add(register, "ShirtCreator", false, typeof(UIShirtCreator));
+		UIRegistrationClub form = wr.ClubRegistration.GetComponent<UIRegistrationClub>();
+		form.PopupListClubCountry = Add(wr.ClubRegistration, "PopupListClubCountry", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
+		form.PopupListClubCountry.OnChange.Add(new EventDelegate(form, "OnPopupClubCountryValueChange"));
+		UIWndConstructor wc = constructor.GetComponent<UIWndConstructor>();
+		wc.LogoCreator = Add(constructor, "LogoCreator", false);
+		wc.ShirtCreator = Add(constructor, "ShirtCreator", false);
+		wc.logo = Add(wc.LogoCreator, "Logo", true, typeof(UILogo)).GetComponent<UILogo>();
+		wc.logo.ignoreRepaint = true;
+		wc.logo.mainColorSelector = ColorSelector(wc.LogoCreator, "MainColor", wc.logo, "handleHSLMainColorChanged");
+		wc.logo.patternColorSelector = ColorSelector(wc.LogoCreator, "PatternColor", wc.logo, "handleHSLPatternColorChanged");
+		wc.logo.imageColorSelector = ColorSelector(wc.LogoCreator, "ImageColor", wc.logo, "handleHSLImageColorChanged");
+		Choices(wc.LogoCreator, wc.logo.gameObject, UIConstructorPropertySelector.PropertyType.Shape, 8);
+		Choices(wc.LogoCreator, wc.logo.gameObject, UIConstructorPropertySelector.PropertyType.Pattern, 16);
+		Choices(wc.LogoCreator, wc.logo.gameObject, UIConstructorPropertySelector.PropertyType.Image, 12);
+		wc.shirt = Add(wc.ShirtCreator, "Shirt", true, typeof(UITShirt)).GetComponent<UITShirt>();
+		wc.shirt.mainColorSelector = ColorSelector(wc.ShirtCreator, "MainColor", wc.shirt, "handleHSLMainColorChanged");
+		wc.shirt.patternColorSelector = ColorSelector(wc.ShirtCreator, "PatternColor", wc.shirt, "handleHSLPatternColorChanged");
+		Choices(wc.ShirtCreator, wc.shirt.gameObject, UIConstructorPropertySelector.PropertyType.Pattern, 16);
+		GameObject ipPanel = Add(login, "IpChangePanel", true);
+		Add(ipPanel, "Server", true, typeof(UIPopupList)).GetComponent<UIPopupList>().items.AddRange(new[] { "global_ip", "local_ip" });
 
 		GameObject ingame = Add(ui, "WndIngame", false, typeof(UIGame));
 		Add(ingame, "TopBar", true, typeof(UITopBar));
@@ -88,6 +148,7 @@ public static class Scene
 		fm.WndConstructor = constructor.GetComponent<UIWndConstructor>();
 		fm.WndIngame = ingame;
 		fm.WndAlert = alert;
+		fm.ipChangePanel = ipPanel;
 		fm.LabelMailBadge = Add(ingame, "LabelMailBadge", true, typeof(UILabel)).GetComponent<UILabel>();
 		fm.LabelMailBadge.text = "0";
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();

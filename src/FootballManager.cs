@@ -571,8 +571,8 @@ public partial class FootballManager : MonoBehaviour
         msg1.PutBool("isPremium", false);
         var msgobj = new SFSObject();
 
-        msgobj.PutSFSObject("away", msg);
-        msgobj.PutSFSObject("home", msg1);
+        msgobj.PutSFSObject("home", msg);
+        msgobj.PutSFSObject("away", msg1);
 
         Debug.Log("SFS Message dump: SEND shirts.update: " + msgobj.GetDump());
         SmartFoxConnector.Send("shirts.update", msgobj);
@@ -669,8 +669,8 @@ public partial class FootballManager : MonoBehaviour
         msg1.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtA.color2));
         msg1.PutBool("isPremium", false);
         var msgobj = new SFSObject();
-        msgobj.PutSFSObject("away", msg);
-        msgobj.PutSFSObject("home", msg1);
+        msgobj.PutSFSObject("home", msg);
+        msgobj.PutSFSObject("away", msg1);
         SmartFoxConnector.Send("shirts.update", msgobj);
         ClubCurrent.ShirtHomeId = newShirtH.id;
         ClubCurrent.ShirtAwayId = newShirtA.id;

@@ -113,13 +113,27 @@ public class UIProgressBar : UIWidgetContainer
         set { if (mFG != value) { mFG = value; mIsDirty = true; } }
     }
 
-    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    [System.NonSerialized] bool mStarted;
+
+    // As in NGUI, a changed value runs onChange once the bar has started, while it is active.
+    public float value
+    {
+        get { return mValue; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == mValue) return;
+            mValue = v;
+            if (mStarted && isActiveAndEnabled) EventDelegate.Execute(onChange);
+        }
+    }
 
     // Bars here always fill left to right.
     protected bool isHorizontal { get { return true; } }
     protected bool isInverted { get { return false; } }
 
-    protected void Start() { mIsDirty = true; }
+    protected void Start() { mIsDirty = true; mStarted = true; }
 
     protected void SetThumbPosition(Vector3 worldPos)
     {

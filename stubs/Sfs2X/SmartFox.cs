@@ -47,6 +47,8 @@ namespace Sfs2X
 
         public void Send(IRequest request)
         {
+            // As the client API validates requests: a login while already logged in is dropped with a warning.
+            if (request is LoginRequest && MySelf != null) { UnityEngine.Debug.LogWarning("LoginRequest Error: You are already logged in. Logout first"); return; }
             var s = session;
             if (s != null) s.Handle(request);
         }
@@ -68,7 +70,7 @@ namespace Sfs2X
         {
             lock (gate)
             {
-                if (evt.Type == SFSEvent.CONNECTION_LOST) session = null;
+                if (evt.Type == SFSEvent.CONNECTION_LOST) { session = null; MySelf = null; }
                 if (evt.Type == SFSEvent.LOGIN) MySelf = evt.Params["user"] as User;
                 if (evt.Type == SFSEvent.LOGOUT) MySelf = null;
                 if (ThreadSafeMode) { queue.Enqueue(evt); return; }
