@@ -107,11 +107,9 @@ public class RegistrationTests
 	}
 
 	[Fact]
-	public void FormWithoutACountryIsRefusedAndSendsNothing()
+	public void FormLeftOnUnknownCountryIsRefusedAndSendsNothing()
 	{
 		GameHost host = OpenForm();
-		GameHost.Find(Form + "/PopupListClubCountry").GetComponent<UIPopupListCustom>().Value = "";
-		host.Execute("call UIRegistrationClub OnPopupClubCountryValueChange");
 		host.Execute("call UIRegistrationClub OnButtonCreateClick");
 		host.Wait(1);
 		Assert.True(GameHost.Find(Form + "/LabelCountryError").activeSelf);
