@@ -1,6 +1,7 @@
 // The scene the host builds in Unity's place: the FootballManager object, its windows and the screens that the
 // code reaches by static instance or tab index. The engine stand-in completes every other reference.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static class Scene
@@ -31,6 +32,73 @@ public static class Scene
 
 	static readonly string[] Sounds = { "Mail", "MailDelete", "MatchStart", "MatchLoop", "MatchEnd", "MatchGoal", "MatchDanger",
 		"MatchRed", "MatchYellow", "MatchInjure", "Sell", "Sponsor", "SpecialistUp", "Forents", "Training" };
+
+	static T Get<T>(GameObject parent, string name, params Type[] more) where T : Component
+	{
+		return Add(parent, name, true, more.Prepend(typeof(T)).ToArray()).GetComponent<T>();
+	}
+
+	/// <summary>
+	/// The shop page: its list (scroll, page strip holding the first grid, page dots, offer filters and the category
+	/// menu), the storage popup, and the tile prefabs under an inactive holder, as prefab assets are outside the scene.
+	/// </summary>
+	static GameObject Shop(GameObject page)
+	{
+		UIShop shop = page.GetComponent<UIShop>();
+		shop.itemList = Add(page, "itemList", false);
+		shop.scroll = Add(shop.itemList, "scroll", true, typeof(UIScrollView));
+		shop.itemListPages = Get<UIGrid>(shop.scroll, "itemListPages");
+		shop.shopGrid = Get<UIGrid>(shop.itemListPages.gameObject, "shopGrid");
+		shop.shopGrid.maxPerLine = 4;
+		shop.pageIndicator = Add(shop.itemList, "pageIndicator", false, typeof(UIPageIndicator)).GetComponent<UIPageIndicator>();
+		shop.pageIndicator.sprites = new[] { Get<UISprite>(shop.pageIndicator.gameObject, "dot") };
+		shop.offersPopup = Get<UIPopupList>(shop.itemList, "offersPopup");
+		shop.offersPopup.items.AddRange(new[] { "Offers", "New", "On sale", "Logos", "Shirts" });
+		shop.heatlthPacksPopup = Get<UIPopupList>(shop.itemList, "heatlthPacksPopup");
+		shop.heatlthPacksPopup.items.AddRange(new[] { "Kits", "Treatments", "Morale", "Rests" });
+		MenuAccordeon menu = Get<MenuAccordeon>(shop.itemList, "menu", typeof(UITable));
+		menu.table = menu.GetComponent<UITable>();
+		menu.marker = Get<AccordeonMarker>(menu.gameObject, "marker");
+		string[][] groups = { new[] { "1 ItemShop", "new", "onsale", "logos", "shirts" }, new[] { "2 ItemBank", "forents", "moneys" },
+			new[] { "3 ItemKits", "treatments", "morale", "rests" } };
+		menu.items = new GameObject[groups.Length];
+		for (int i = 0; i < groups.Length; i++)
+		{
+			AccordeonItem item = Get<AccordeonItem>(menu.gameObject, groups[i][0], typeof(UIButton), typeof(UILabel));
+			item.GetComponent<UILabel>().text = groups[i][0].Substring(2);
+			item.GetComponent<UIButton>().onClick.Add(new EventDelegate(menu, "AccordeonItemClicked"));
+			item.collapsible = Add(item.gameObject, "collapsible", true, typeof(UISprite));
+			item.collapsible.GetComponent<UISprite>().height = 40 * (groups[i].Length - 1);
+			foreach (string type in groups[i].Skip(1))
+			{
+				AccordeonSubitem sub = Get<AccordeonSubitem>(item.collapsible, type, typeof(UIButton), typeof(UILabel));
+				sub.GetComponent<UILabel>().text = sub.type = type;
+				sub.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => { shop.RequestPacksOfType(sub); menu.AccordeonSubItemClicked(); }));
+				item.defaultCollapsibleItem = item.defaultCollapsibleItem ?? sub.transform;
+			}
+			menu.items[i] = item.gameObject;
+		}
+		shop.storagePopup = Add(page, "storagePopup", false);
+		shop.storagePopupLabel = Get<UILocalize>(shop.storagePopup, "storagePopupLabel", typeof(UILabel));
+		shop.selectedLogo = Get<UILogo>(shop.storagePopup, "selectedLogo");
+		shop.selectedShirt = Get<UITShirt>(shop.storagePopup, "selectedShirt");
+		GameObject prefabs = Add(page, "Prefabs", false);
+		shop.itemPref = Get<UIShopPack>(prefabs, "ShopPack");
+		shop.itemPref.logosAtlas = new UIAtlas[2];
+		shop.itemPref.shirtsAtlas = new UIAtlas[2];
+		shop.bankItemEmptyPref = Add(prefabs, "EmptyCell", true);
+		shop.backItemPref = Cell(prefabs, "Back");
+		shop.buyItemPref = Cell(prefabs, "Buy");
+		shop.freeItemPref = Cell(prefabs, "Free");
+		return page;
+	}
+
+	static GameObject Cell(GameObject parent, string text)
+	{
+		UILabel label = Get<UILabel>(parent, text + "Cell", typeof(UIButton));
+		label.text = text;
+		return label.gameObject;
+	}
 
 	/// <summary>Builds the scene's root objects, completes them and activates them, as loading scene 0 does.</summary>
 	public static void Build()
@@ -70,7 +138,7 @@ public static class Scene
 		transfers.GetComponent<UIPageTransfers>().tabManager = Tabs(transfers, 0, Add(null, "PageTransfersAll", true),
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
-			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
+			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Shop(Add(null, "PageShop", false, typeof(UIShop))));
 		ingame.GetComponent<UIGame>().tabManager = main;
 
 		GameObject common = Add(ui, "CommonWindows", true);
@@ -92,6 +160,11 @@ public static class Scene
 		fm.LabelMailBadge.text = "0";
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
+		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject,
+			actionDescr = Add(fm.purchasePopup.gameObject, "actionDescr", true, typeof(UILabel)).GetComponent<UILabel>(),
+			objectDescr = Add(fm.purchasePopup.gameObject, "objectDescr", true, typeof(UILabel)).GetComponent<UILabel>() };
+		typeof(UIPopupPurchase).GetField("OkButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(fm.purchasePopup, Get<UIButton>(fm.purchasePopup.gameObject, "OkButton"));
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();

@@ -168,11 +168,13 @@ public class UIPopupPurchase : MonoBehaviour
 
     private void GoToBuyingForints()
     {
+        UIGame.instance.tabManager.GoToPage(7);
         UIShop.instance.OpenForents();
     }
 
     private void GoToBuyingMoney()
     {
+        UIGame.instance.tabManager.GoToPage(7);
         UIShop.instance.OpenMoneys();
     }
 

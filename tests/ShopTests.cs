@@ -1,0 +1,157 @@
+// J32 shop lists and buying with tokens, J33 storage, J34 token packs for real money, J35 the purchase popup.
+using System;
+using System.IO;
+using System.Linq;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	const string Grid = "/UIRoot/WndIngame/PageShop/itemList/scroll/itemListPages";
+	const string Popup = "/UIRoot/CommonWindows/PurchasePopup";
+
+	static GameHost InShop()
+	{
+		GameHost host = Support.InGame();
+		host.Execute("click /UIRoot/WndIngame/Tab7");
+		return host;
+	}
+
+	static ISFSObject Club() { return GameServer.Server.Instance.World.Club(FootballManager.ClubCurrent.clubId); }
+
+	static UIShopPack[] Packs() { return GameHost.Find(Grid).GetComponentsInChildren<UIShopPack>(); }
+
+	/// <summary>Clicks the listed tile of the first item that matches, as a player taps it.</summary>
+	static void Tap(GameHost host, Func<ShopItemPack, bool> which)
+	{
+		Packs().First(p => which(p.item)).gameObject.SendMessage("OnClick");
+		host.Wait(0.2f);
+	}
+
+	static string Logged(Action run)
+	{
+		TextWriter err = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try { run(); } finally { Console.SetError(err); }
+		return log.ToString();
+	}
+
+	[Fact]
+	public void ShirtsListWithPricesAndBuyingOneTakesItsSalePriceAndPutsItInStorage()
+	{
+		GameHost host = InShop();
+		host.Execute("call UIShop OpenShirtsMenu");
+		string list = Support.Screen(Grid);
+		Assert.Contains("ShopPack(Clone)/price \"10\"", list);
+		Assert.Contains("ShopPack(Clone)/price \"20\"", list);   // on sale: 20 instead of 30
+		Assert.Contains("ShopPack(Clone)/icon [sprite shirt3]", list);
+		Tap(host, i => i.id == 4);
+		Assert.Contains("objectDescr \"Do you want to purchase it for X forrents?\"", Support.Screen(Popup));
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Contains("LabelClubCoins \"30\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
+		Assert.Equal(3, Club().GetSFSArray("shirts").Count);
+		host.Execute("call UIShop OpenStorage");
+		Assert.Contains("ShopPack(Clone)/icon [sprite shirt3]", Support.Screen(Grid));
+	}
+
+	[Fact]
+	public void NineLogosFillTwoPagesWithTheBackCellFirstAndFewerArePaddedToOnePage()
+	{
+		GameHost host = InShop();
+		host.Execute("call UIShop OpenLogosMenu");
+		Transform page1 = GameHost.Find(Grid + "/shopGrid").transform, page2 = GameHost.Find(Grid + "/Grid 1").transform;
+		Assert.Equal(new[] { "BackCell(Clone)" }.Concat(Enumerable.Repeat("ShopPack(Clone)", 7)), Enumerable.Range(0, 8).Select(i => page1.GetChild(i).name));
+		Assert.Equal(2, page2.childCount);
+		string dots = Support.Screen("/UIRoot/WndIngame/PageShop/itemList/pageIndicator");
+		Assert.Contains("pageIndicator/dot [sprite dot2]", dots);
+		Assert.Contains("pageIndicator/dot(Clone) [sprite dot1]", dots);
+		host.Execute("call UIShop OpenMoneys");
+		Assert.Equal(new[] { "ShopPack(Clone)", "ShopPack(Clone)", "EmptyCell(Clone)", "EmptyCell(Clone)", "EmptyCell(Clone)", "EmptyCell(Clone)", "EmptyCell(Clone)", "BackCell(Clone)" },
+			Enumerable.Range(0, 8).Select(i => page1.GetChild(i).name));
+		Assert.Equal(1, GameHost.Find(Grid).transform.childCount);
+		Assert.False(GameHost.Find("pageIndicator").activeSelf);
+	}
+
+	[Fact]
+	public void StorageListsOwnedLogoAndKitsAndChoosingAKitMakesItTheAwayKit()
+	{
+		GameHost host = Support.InGame();
+		int home = Club().GetInt("shirthome");
+		host.Execute("call UIPageOfficePageClub GoToShopPage");
+		Assert.Equal(3, Packs().Length);
+		Assert.Contains("BuyCell(Clone) \"Buy\"", Support.Screen(Grid));
+		Tap(host, i => i.itemType == ItemShopType.SHIRT && i.id == home);
+		Assert.Contains("storagePopupLabel \"change shirt?\"", Support.Screen("/UIRoot/WndIngame/PageShop/storagePopup"));
+		host.Execute("call UIShop SetAsAway");
+		host.Execute("call UIShop CloseStoragePopup");
+		Assert.Equal(home, Club().GetInt("shirtguest"));
+		Assert.Equal(home, FootballManager.ClubCurrent.ShirtAwayId);
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageOffice/PageClub").activeInHierarchy);
+	}
+
+	[Fact]
+	public void TokenPacksShowAndABuyAttemptEndsUnpaidWithNothingAdded()
+	{
+		GameHost host = InShop();
+		host.Execute("call UIShop OpenForents");
+		string list = Support.Screen(Grid);
+		foreach (string count in new[] { "18", "44", "99", "218", "623", "1380" })
+			Assert.Contains("getVirtual \"" + count + "\"", list);
+		Tap(host, i => i.id == 1);
+		Assert.Contains("objectDescr \"Do you want to purchase it for X?\"", Support.Screen(Popup));
+		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
+		Assert.Contains("OnPurchaseFailed", log);
+		Assert.DoesNotContain("check.validate", log);
+		Assert.Equal(50, Club().GetLong("tokens"));
+		Assert.Contains("LabelClubCoins \"50\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
+	}
+
+	[Fact]
+	public void APaidPurchaseSendsItsReceiptToCheckValidateWhichRefusesItSoNoTokensAreAdded()
+	{
+		GameHost host = InShop();
+		host.Execute("call UIShop OpenForents");
+		Tap(host, i => i.id == 6);
+		UnityEngine.Purchasing.StoreStandIn.PayNextPurchase();
+		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
+		Assert.Contains("extension comand check.validate", log);
+		Assert.Equal(50, Club().GetLong("tokens"));
+		Assert.Contains("LabelClubCoins \"50\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
+	}
+
+	[Fact]
+	public void WithoutEnoughTokensATileOpensTheNoForintsPopupAndNothingIsBought()
+	{
+		GameHost host = InShop();
+		host.Execute("call UIShop OpenMoneys");
+		Tap(host, i => i.id == 8);
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Equal(10, Club().GetLong("tokens"));
+		Assert.Equal(10000000, Club().GetLong("moneys"));
+		host.Execute("call UIShop OpenLogosMenu");
+		Tap(host, i => i.id == 2);
+		Assert.Contains("objectDescr \"No forints\"", Support.Screen(Popup));
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.False(GameHost.Find(Popup).activeSelf);
+		Assert.Single(Club().GetSFSArray("logos"));
+		Assert.Equal(10, Club().GetLong("tokens"));
+	}
+
+	[Fact]
+	public void TheNoForintsAndNoMoneyPopupsOpenedElsewhereLeadToTheShopsTokenAndMoneyPacks()
+	{
+		GameHost host = Support.InGame();
+		host.Execute("call UIPopupPurchase SetNoForints");
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Equal(7, UIGame.instance.tabManager.Pages.ToList().FindIndex(p => p.activeSelf));
+		Assert.Contains("getVirtual \"1380\"", Support.Screen(Grid));
+		host.Execute("click /UIRoot/WndIngame/Tab1");
+		host.Execute("call UIPopupPurchase SetNoMoney");
+		Assert.Contains("objectDescr \"No money\"", Support.Screen(Popup));
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);
+		Assert.Contains("investmentValue \"5M\"", Support.Screen(Grid));
+	}
+}
