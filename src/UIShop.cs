@@ -315,7 +315,9 @@ public class UIShop : MonoBehaviour, IStoreListener
     {
         busyIndicator.SetActive(false);
         Debug.Log("Count " + data.GetSFSArray("items").Count);
-        // Started by name so the items array can be passed as the single argument.
+        // Started by name so the items array can be passed as the single argument, and a fill still
+        // waiting from an earlier reply can be stopped by name (a heal kit list is requested twice).
+        StopCoroutine("FillGridWithItems");
         StartCoroutine("FillGridWithItems", ShopItemPack.FromSFSArray(data.GetSFSArray("items")));
     }
 

@@ -75,6 +75,19 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AKitListAskedForFromTheClinicShowsOnceAndItsBackCellReturnsToTheClinic()
+	{
+		GameHost host = InShop();
+		host.Execute("click /UIRoot/WndIngame/Tab2");
+		UIShop.instance.PreparePageForComingFromClinic(HealType.Health);   // as UIPageClinic.GoToShopPage: ask, then open tab 7
+		UIGame.instance.tabManager.GoToPage(7);
+		host.Wait(0.5f);
+		Assert.Single(Packs());
+		host.Execute("click " + Grid + "/shopGrid/BackCell(Clone)");
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageTeam/PageClinic").activeInHierarchy);
+	}
+
+	[Fact]
 	public void StorageListsOwnedLogoAndKitsAndChoosingAKitMakesItTheAwayKit()
 	{
 		GameHost host = Support.InGame();
