@@ -16,9 +16,6 @@ namespace GameServer
             { "morale", i => i.GetByte("type") == 5 }, { "rests", i => i.GetByte("type") == 6 },
         };
 
-        /// <summary>Club keys that a pack of type 3..6 adds its count to.</summary>
-        static readonly string[] PackKeys = { null, null, null, "moneys", "treatmentpack", "moralepack", "restpack" };
-
         ISFSArray ShopItems { get { return World.Root.GetSFSArray("shop"); } }
 
         partial void RegisterShop()
@@ -61,7 +58,11 @@ namespace GameServer
                 owned.AddSFSObject(copy);
             }
             else if (type == 3) club.PutLong("moneys", club.GetLong("moneys") + item.GetInt("count"));
-            else club.PutInt(PackKeys[type], club.GetInt(PackKeys[type]) + item.GetInt("count"));
+            else
+            {
+                string key = new[] { "treatmentpack", "moralepack", "restpack" }[type - 4];
+                club.PutInt(key, club.GetInt(key) + item.GetInt("count"));
+            }
             s.Reply("club.update", ClubPayload(club, "shirts", "logos"));
             s.Reply("shop.buy", new SFSObject());
         }
