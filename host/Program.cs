@@ -13,7 +13,9 @@ public static class Program
 				case "--server": Environment.SetEnvironmentVariable("GAME_SERVER", args[i + 1]); break;
 				case "--prefs": Environment.SetEnvironmentVariable("GAME_PREFS", args[i + 1]); break;
 				case "--partner": Environment.SetEnvironmentVariable("PARTNER_SIGNIN", args[i + 1]); break;
-				default: Console.Error.WriteLine("options: --world FILE, --server NAME, --prefs FILE, --partner 1"); return 2;
+				case "--tutorial": Environment.SetEnvironmentVariable("GAME_TUTORIAL", args[i + 1]); break;
+				case "--texts": Environment.SetEnvironmentVariable("GAME_TEXTS", args[i + 1]); break;
+				default: Console.Error.WriteLine("options: --world FILE, --server NAME, --prefs FILE, --partner 1, --tutorial FILE, --texts FILE"); return 2;
 			}
 		}
 		UnityEngine.PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? "player.prefs";

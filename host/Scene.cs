@@ -1,6 +1,10 @@
 // The scene the host builds in Unity's place: the FootballManager object, its windows and the screens that the
 // code reaches by static instance or tab index. The engine stand-in completes every other reference.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scene
@@ -32,6 +36,44 @@ public static class Scene
 	static readonly string[] Sounds = { "Mail", "MailDelete", "MatchStart", "MatchLoop", "MatchEnd", "MatchGoal", "MatchDanger",
 		"MatchRed", "MatchYellow", "MatchInjure", "Sell", "Sponsor", "SpecialistUp", "Forents", "Training" };
 
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+	}
+
+	/// <summary>
+	/// The tutorials' steps are scene data, given by a run in a file (--tutorial / GAME_TUTORIAL), one step a line:
+	/// "Type|text|Action Action ..." (Type: Main, Personal, Finance or Infrastructure; each action names one of the
+	/// tutorial's own methods, e.g. GoToOffice or FinishTutorial). A tour opens at its second step (step 1), as the
+	/// code starts it. Without the file the scene has no tutorial.
+	/// </summary>
+	static bool Tutorial(GameObject ingame)
+	{
+		string file = Environment.GetEnvironmentVariable("GAME_TUTORIAL");
+		if (string.IsNullOrEmpty(file)) return false;
+		GameObject root = Add(ingame, "Tutorial", false, typeof(UITutorial));
+		UIAnimatedTutorial animated = Add(root, "AnimatedTutorial", false, typeof(UIAnimatedTutorial)).GetComponent<UIAnimatedTutorial>();
+		root.GetComponent<UITutorial>().animatedTutorial = animated;
+		Dictionary<string, List<UITutorialStepInfo>> tours = new Dictionary<string, List<UITutorialStepInfo>>();
+		foreach (string[] parts in File.ReadAllLines(file).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).Select(l => l.Split('|')))
+		{
+			string type = Enum.Parse<UIAnimatedTutorial.TutorialType>(parts[0].Trim(), true).ToString();
+			if (!tours.ContainsKey(type)) tours[type] = new List<UITutorialStepInfo>();
+			UITutorialStepInfo step = Add(animated.gameObject, type + tours[type].Count, true, typeof(UITutorialStepInfo)).GetComponent<UITutorialStepInfo>();
+			step.text = parts.Length > 1 ? parts[1].Trim() : "";
+			foreach (string action in (parts.Length > 2 ? parts[2] : "").Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				step.actions.Add(new EventDelegate(animated, action));
+			tours[type].Add(step);
+		}
+		Func<string, UITutorialStepInfo[]> steps = t => tours.ContainsKey(t) ? tours[t].ToArray() : new UITutorialStepInfo[0];
+		animated.targetInfo = steps("Main");
+		animated.personalTargetInfo = steps("Personal");
+		animated.financeTargetInfo = steps("Finance");
+		animated.infraTargetInfo = steps("Infrastructure");
+		ingame.GetComponent<UIGame>().tutorial = root.GetComponent<UITutorial>();
+		return true;
+	}
+
 	/// <summary>Builds the scene's root objects, completes them and activates them, as loading scene 0 does.</summary>
 	public static void Build()
 	{
@@ -53,10 +95,17 @@ public static class Scene
 		GameObject ingame = Add(ui, "WndIngame", false, typeof(UIGame));
 		Add(ingame, "TopBar", true, typeof(UITopBar));
 		GameObject office = Add(null, "PageOffice", false, typeof(UIPageOffice));
+		GameObject sponsors = Add(null, "PageSponsors", false, typeof(UIPageSponsors));
 		office.GetComponent<UIPageOffice>().TabManager = Tabs(office, 0,
-			Add(null, "PageOfficeMain", true), Add(null, "PageSponsors", false, typeof(UIPageSponsors)),
+			Add(null, "PageOfficeMain", true), sponsors,
 			Add(null, "PagePersonal", false, typeof(UIPersonalPage)), Add(null, "PageClub", false, typeof(UIPageOfficePageClub)),
 			Add(null, "PageTrophies", false), Add(null, "PageFinance", false, typeof(UIPageFinance)));
+		// The eight staff slots sit together (a slot's click deselects its siblings); the cards' sprites by state.
+		GameObject slots = Add(office, "Personals", true);
+		for (int i = 0; i < 8; i++)
+			office.GetComponent<UIPageOffice>().personals[i] = Add(slots, "Personal" + i, true, typeof(UIPersonal), typeof(UIButton), typeof(UISprite));
+		foreach (string state in new[] { "Enabled", "Disabled", "Signed" })
+			Set(sponsors.GetComponent<UIPageSponsors>(), state == "Enabled" ? "ContractEnabledSpritName" : "Contract" + state + "SpriteName", "Contract" + state);
 		GameObject team = Add(null, "PageTeam", false, typeof(UIPageTeam));
 		team.GetComponent<UIPageTeam>().TabManager = Tabs(team, 0,
 			Add(null, "PageTeamMain", true), Add(null, "PageLineup", false, typeof(UIPageTeamPageLineup)),
@@ -69,12 +118,28 @@ public static class Scene
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
 		transfers.GetComponent<UIPageTransfers>().tabManager = Tabs(transfers, 0, Add(null, "PageTransfersAll", true),
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
+		GameObject build = Add(null, "PageBuild", false, typeof(UIPageBuild));
+		for (int i = 0; i < 7; i++)
+		{
+			UIBuilding building = Add(build, ((Buildings)(i + 1)).ToString(), true, typeof(UIBuilding)).GetComponent<UIBuilding>();
+			building.buildingType = (Buildings)(i + 1);
+			building.type = (byte)(i + 1);
+			// The countdown sits in the block shown while building; the upgrade button holds its label.
+			building.BlockUpgrade = Add(building.gameObject, "BlockUpgrade", false);
+			building.ProgressUpgrade = Add(building.BlockUpgrade, "ProgressUpgrade", true, typeof(UIProgressBar)).GetComponent<UIProgressBar>();
+			building.LabelTimeLeft = Add(building.BlockUpgrade, "LabelTimeLeft", true, typeof(UILabel)).GetComponent<UILabel>();
+			building.ButtonUpgrade = Add(building.gameObject, "ButtonUpgrade", true, typeof(UIButton)).GetComponent<UIButton>();
+			building.UpgradeLabel = Add(building.ButtonUpgrade.gameObject, "UpgradeLabel", true, typeof(UILabel)).GetComponent<UILabel>();
+			build.GetComponent<UIPageBuild>().buildings[i] = building;
+		}
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
-			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
+			build, Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
 		ingame.GetComponent<UIGame>().tabManager = main;
+		bool tutorial = Tutorial(ingame);
 
 		GameObject common = Add(ui, "CommonWindows", true);
-		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
+		GameObject sponsorPopup = Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
+		sponsorPopup.GetComponent<UISponsorPopup>().purchaseUI = new PurchaseUI { go = sponsorPopup };
 		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert));
 		Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
@@ -92,12 +157,19 @@ public static class Scene
 		fm.LabelMailBadge.text = "0";
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
+		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject };
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
 
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			EngineLoop.Complete(root);
+		if (!tutorial)
+		{
+			// No steps given: the scene has no tutorial (UIGame checks for one).
+			UnityEngine.Object.DestroyImmediate(ingame.GetComponent<UIGame>().tutorial.gameObject);
+			ingame.GetComponent<UIGame>().tutorial = null;
+		}
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);
 	}

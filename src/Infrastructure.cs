@@ -42,27 +42,13 @@ public class Infrastructure
 	}
 
 	/// <summary>
-	/// Finishes the running build at once (paid in tokens on the server). The level is raised here
-	/// too, so the pages can redraw before the server's club update arrives.
+	/// Asks the server to finish the running build at once (paid in tokens there); its club update
+	/// carries the finished state, which raises the building-done alert.
 	/// </summary>
 	public void Boost(int clubId)
 	{
 		ISFSObject data = new SFSObject();
 		data.PutInt("id", clubId);
 		SmartFoxConnector.Send("building.speedup", data);
-
-		if (!isBuildingNow)
-			return;
-		isBuildingNow = false;
-		switch (buildingType)
-		{
-			case 1: hospitalLevel++; break;
-			case 2: parkingLevel++; break;
-			case 3: foodLevel++; break;
-			case 4: schoolLevel++; break;
-			case 5: stadiumLevel++; break;
-			case 6: shopLevel++; break;
-			case 7: trainingRoomLevel++; break;
-		}
 	}
 }

@@ -173,8 +173,13 @@ namespace GameServer
 
         void Sponsor(Session s, SFSObject club, ISFSObject p, string cmd, bool sign)
         {
-            var sp = Find(club.GetSFSArray("sponsorship"), "sponsorId", p.GetLong("sponsorId"));
+            var all = club.GetSFSArray("sponsorship");
+            var sp = Find(all, "sponsorId", p.GetLong("sponsorId"));
             if (sp == null) { s.Error(cmd, "No such sponsor"); return; }
+            // While one contract of a type is signed, the other offers of that type are closed.
+            bool taken = false;
+            foreach (ISFSObject o in all) taken |= o.GetBool("isSigned") && o.GetByte("contractType") == sp.GetByte("contractType");
+            if (sign ? taken : !sp.GetBool("isSigned")) { s.Error(cmd, sign ? "A contract of this type is signed" : "Not signed"); return; }
             long now = Secs(Now);
             sp.PutBool("isSigned", sign);
             sp.PutLong("signedAt", sign ? now : 0);

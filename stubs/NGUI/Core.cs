@@ -85,14 +85,17 @@ public class EventDelegate
     }
 }
 
-// No language files are loaded: Get gives back the key itself.
+// No language files are loaded: Get gives back the key itself, unless Set gave it a text.
 public static class Localization
 {
     static string mLanguage = "English";
+    static Dictionary<string, string> mTexts = new Dictionary<string, string>();
 
     public static string language { get { return mLanguage; } set { mLanguage = value; } }
 
-    public static string Get(string key) { return string.IsNullOrEmpty(key) ? null : key; }
+    public static void Set(string languageName, Dictionary<string, string> dictionary) { mLanguage = languageName; mTexts = dictionary; }
+
+    public static string Get(string key) { return string.IsNullOrEmpty(key) ? null : mTexts.TryGetValue(key, out string text) ? text : key; }
 }
 
 public static class NGUIText

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: assets and plain components (Texture, Material, Font, AudioClip/AudioSource, Animator, Animation, Camera, colliders, IMGUI, TouchScreenKeyboard).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,13 +44,14 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         float Elapsed => offset + (float)(EngineLoop.time - startedAt);
         float Length => clip is null ? 0f : clip.length;
-        public bool isPlaying => playing && (loop || Length <= 0f || Elapsed < Length);
+        public bool isPlaying => playing && isActiveAndEnabled && (loop || Length <= 0f || Elapsed < Length);
         public float time
         {
             get { return !playing ? offset : loop && Length > 0f ? Elapsed % Length : Elapsed; }
             set { offset = value; startedAt = EngineLoop.time; }
         }
-        public void Play() { playing = true; offset = 0f; startedAt = EngineLoop.time; }
+        // As in Unity, a source on an inactive object (or disabled) does not play.
+        public void Play() { if (isActiveAndEnabled) { playing = true; offset = 0f; startedAt = EngineLoop.time; } }
         public void Stop() { playing = false; offset = 0f; }
     }
 
@@ -74,12 +76,21 @@ namespace UnityEngine
         public bool Play(string animation) { lastPlayed = animation; return true; }
     }
 
+    // Immediate-mode GUI: a window runs its function; Press(text) clicks the button with that text in the next OnGUI.
     public sealed class GUI
     {
+        static string pressed;
         public delegate void WindowFunction(int id);
         public static GUISkin skin { get; set; }
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) => clientRect;
-        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) => selected;
+        public static void Press(string text) => pressed = text;
+        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { func(id); return clientRect; }
+        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
+        {
+            int i = Array.IndexOf(texts, pressed);
+            if (i < 0) return selected;
+            pressed = null;
+            return i;
+        }
     }
 
     public sealed class TouchScreenKeyboard

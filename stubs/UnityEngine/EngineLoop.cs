@@ -33,7 +33,7 @@ namespace UnityEngine
         static int? pendingScene;
         const int MaxBlankDepth = 6;
 
-        /// <summary>One frame: Start (new behaviours), FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines, Destroy.</summary>
+        /// <summary>One frame: Start (new behaviours), FixedUpdate, Update, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, Destroy.</summary>
         public static void Step()
         {
             inStep = true;
@@ -48,6 +48,7 @@ namespace UnityEngine
                 Pass("Update", false);
                 RunRoutines(false);
                 Pass("LateUpdate", false);
+                Pass("OnGUI", false);
                 inEndPass = true;
                 RunRoutines(true);
                 inEndPass = false;
@@ -401,26 +402,40 @@ namespace UnityEngine
         {
             if (refFields.TryGetValue(type, out var r)) return r;
             var list = new List<FieldInfo>();
-            for (var t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (var t = type; t is not null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
-                        && Creatable(f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType)) list.Add(f);
+                        && (Creatable(f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType) || Holder(f.FieldType))) list.Add(f);
             return refFields[type] = list.ToArray();
         }
 
+        // A [Serializable] class of the game that holds scene references (a panel's parts): Unity's serializer never
+        // leaves such a field null, and its references are wired in the scene like the component's own.
+        static bool Holder(Type t) =>
+            t.IsClass && !t.IsArray && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+            && t.Assembly == typeof(EngineLoop).Assembly && t.Namespace is null && t.GetConstructor(Type.EmptyTypes) is not null
+            && RefFields(t).Any(f => !Holder(f.FieldType));
+
         static bool Missing(object v) => v is null || (v is Object o && !o);
 
-        static void Fill(Component c, List<GameObject> made)
+        static void Fill(Component c, List<GameObject> made) { Fill(c, c.go, "", made); }
+
+        static void Fill(object c, GameObject owner, string prefix, List<GameObject> made)
         {
             foreach (var f in RefFields(c.GetType()))
             {
-                if (!f.FieldType.IsArray)
+                if (Holder(f.FieldType))
                 {
-                    if (Missing(f.GetValue(c)) && Blank(c.go, f.FieldType, f.Name, made) is object v) f.SetValue(c, v);
+                    if (f.GetValue(c) is null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                    Fill(f.GetValue(c), owner, prefix + f.Name + ".", made);
+                }
+                else if (!f.FieldType.IsArray)
+                {
+                    if (Missing(f.GetValue(c)) && Blank(owner, f.FieldType, prefix + f.Name, made) is object v) f.SetValue(c, v);
                 }
                 else if (f.GetValue(c) is Array a)
                     for (int i = 0; i < a.Length; i++)
-                        if (Missing(a.GetValue(i)) && Blank(c.go, f.FieldType.GetElementType(), f.Name + i, made) is object v) a.SetValue(v, i);
+                        if (Missing(a.GetValue(i)) && Blank(owner, f.FieldType.GetElementType(), prefix + f.Name + i, made) is object v) a.SetValue(v, i);
             }
         }
 
@@ -448,9 +463,11 @@ namespace UnityEngine
         }
 
         // A screen that keeps a static instance of itself is in the scene once: a reference to its type is that one.
+        // (NGUI's "current" statics, e.g. UIButton.current, name the widget at work, not a single one.)
         static Component Singleton(Type t)
         {
-            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t)) return null;
+            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Any(f => f.FieldType == t && f.Name.IndexOf("inst", StringComparison.OrdinalIgnoreCase) >= 0)) return null;
             return roots.ToArray().SelectMany(r => Collect(r, new List<GameObject>())).Where(g => !g.blank)
                 .SelectMany(g => g.comps).FirstOrDefault(k => !k.destroyed && k.GetType() == t);
         }
