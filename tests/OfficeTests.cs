@@ -1,0 +1,175 @@
+// J19 sponsors, J20 staff, J21 finance, J22 buildings, and the shared purchase popup (J35) as they use it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+public class OfficeTests
+{
+	const string Sponsors = "/UIRoot/WndIngame/PageOffice/PageSponsors";
+	const string Office = "/UIRoot/WndIngame/PageOffice";
+	const string Popup = "/UIRoot/CommonWindows/PurchasePopup";
+	const string Hospital = "/UIRoot/WndIngame/PageBuild/Hospital";
+
+	static GameHost InGame(Action<SFSObject> newClub)
+	{
+		GameHost host = Support.Start(s => newClub(s.World.NewClub));
+		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
+			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })
+			host.Execute(line);
+		// The game's texts are not here; the building page formats these.
+		Localization.Set("English", new Dictionary<string, string> { { "Level X", "Level {0}" }, { "X days", "{0} days" },
+			{ "Speed up building for X", "Speed up building for {0}" } });
+		return host;
+	}
+
+	static ISFSObject Club() { return GameServer.Server.Instance.World.Club(FootballManager.ClubCurrent.clubId); }
+
+	static UISponsor[] Cards(string grid) { return GameHost.Find(Sponsors + "/" + grid).transform.GetComponentsInChildren<UISponsor>(); }
+
+	static bool[] Clickable(string grid) { return Cards(grid).Select(c => c.GetComponent<BoxCollider2D>().enabled).ToArray(); }
+
+	[Fact]
+	public void SponsorsShowOffersSigningLocksItsTypeAndReleasingFreesIt()
+	{
+		GameHost host = InGame(c => { });
+		host.Execute("click /UIRoot/WndIngame/Tab1");
+		host.Execute("call UIPageOffice GoToSponsors");
+		string page = Support.Screen(Sponsors);
+		Assert.Contains("sponsorsGridTV/sponsorPref(Clone)/timeLeft \"Duration: 7 days\"", page);
+		Assert.Contains("sponsorsGridShirt/sponsorPref(Clone)/money \"150 K\"", page);
+		Assert.Equal(3, Cards("sponsorsGridTV").Length);
+
+		host.Execute("click " + Sponsors + "/sponsorsGridTV/sponsorPref(Clone)");
+		Assert.Contains("buttonLabel \"Sign\"", Support.Screen("/UIRoot/CommonWindows/SponsorPopup"));
+		host.Execute("click /UIRoot/CommonWindows/SponsorPopup/OkButton");
+		Assert.Equal("Signed", Cards("sponsorsGridTV")[0].offer.text);
+		Assert.Equal(new[] { true, false, false }, Clickable("sponsorsGridTV"));
+		Assert.Equal("ContractDisabled", Cards("sponsorsGridTV")[1].background.spriteName);
+		Assert.Equal(new[] { true, true, true }, Clickable("sponsorsGridShirt"));
+		Assert.True(Club().GetSFSArray("sponsorship").GetSFSObject(0).GetBool("isSigned"));
+
+		host.Execute("click " + Sponsors + "/sponsorsGridTV/sponsorPref(Clone)");
+		Assert.Contains("buttonLabel \"Release\"", Support.Screen("/UIRoot/CommonWindows/SponsorPopup"));
+		host.Execute("click /UIRoot/CommonWindows/SponsorPopup/OkButton");
+		Assert.Equal(new[] { true, true, true }, Clickable("sponsorsGridTV"));
+		Assert.False(Club().GetSFSArray("sponsorship").GetSFSObject(0).GetBool("isSigned"));
+	}
+
+	[Fact]
+	public void OfficeShowsStaffInSlotsAndCandidatesHiringAndLevellingUpPayFromTheClub()
+	{
+		GameHost host = InGame(c => { });
+		host.Execute("click /UIRoot/WndIngame/Tab1");
+		host.Execute("click " + Office + "/Tab2");
+		string page = Support.Screen(Office);
+		Assert.Contains("Personals/Personal0/levelLabel \"2/10\"", page);
+		Assert.Contains("Personals/Personal7/levelLabel \"2/10\"", page);
+		Assert.DoesNotContain("Personals/Personal1/levelLabel", page);
+		Assert.Contains("selectedPersonalInfo.nameLabel \"Ken Adler\"", page);
+		Assert.Contains("personalForHirePref(Clone)/name \"Olaf Berg\"", page);
+
+		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(0).GetComponent<UIPersonalForHire>().HireSpecialist();
+		Assert.Contains("purchaseUI.objectDescr \"Do you want to hire Olaf Berg for 80 K\"", Support.Screen(Popup));
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Contains("Personals/Personal1/levelLabel \"1/10\"", Support.Screen(Office));
+		Assert.DoesNotContain("name \"Olaf Berg\"", Support.Screen(Office + "/personalForHireGrid"));
+
+		host.Execute("call UIPageOffice GetBetterSpecialist");
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Contains("selectedPersonalInfo.levelLabel \"3\"", Support.Screen(Office));
+		Assert.Equal(5000000 - 80000 - 100000, Club().GetLong("moneys"));
+		Assert.Equal("SpecialistUp", GameHost.Find("/MusicController/sfxSource").GetComponent<AudioSource>().clip.name);
+	}
+
+	[Fact]
+	public void FinancePageShowsSeasonAndTodayWithTotals()
+	{
+		GameHost host = InGame(c => { });
+		host.Execute("click /UIRoot/WndIngame/Tab1");
+		host.Execute("call UIPageOffice GoToFinance");
+		string page = Support.Screen(Office + "/PageFinance");
+		foreach (string shown in new[] { "incomeSeason \"60000\"", "expanceSeason \"75000\"", "totalSeason \"-15000\"",
+			"incomeToday \"20000\"", "expanceToday \"15000\"", "totalToday \"5000\"" })
+			Assert.Contains(shown, page);
+		Assert.Equal(Color.red, GameHost.Find(Office + "/PageFinance/totalSeason").GetComponent<UILabel>().color);
+		Assert.Equal(Color.green, GameHost.Find(Office + "/PageFinance/totalToday").GetComponent<UILabel>().color);
+	}
+
+	[Fact]
+	public void UpgradeStartsACountdownAndSpeedUpFinishesItWithTheDoneAlert()
+	{
+		GameHost host = InGame(c => { });
+		host.Execute("click /UIRoot/WndIngame/Tab5");
+		string page = Support.Screen(Hospital);
+		Assert.Contains("LabelLevel \"Level 1\"", page);
+		Assert.Contains("LabelUpgradeCost \"100000\"", page);
+		Assert.Contains("UpgradeLabel \"UPGRADE\"", page);
+
+		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		Assert.Contains("BlockUpgrade/LabelTimeLeft \"7 days\"", Support.Screen(Hospital));
+		Assert.True(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));
+
+		host.Execute("call UIBuilding OnButtonSpeedUpClick");
+		Assert.Contains("objectDescr \"Speed up building for 35\"", Support.Screen(Popup));
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.Contains("buildingLabel \"Hospital: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
+		page = Support.Screen(Hospital);
+		Assert.Contains("LabelUpgradeCost \"200000\"", page);
+		Assert.DoesNotContain("BlockUpgrade", page);
+		Assert.Equal(50 - 35, Club().GetLong("tokens"));
+	}
+
+	[Fact]
+	public void ABuildingFinishesByItselfWhenItsEndTimePasses()
+	{
+		GameHost host = InGame(c => { });
+		host.Execute("click /UIRoot/WndIngame/Tab5");
+		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		GameServer.Server.Instance.TimeOffset += TimeSpan.FromDays(7);
+		host.Wait(1);
+		Assert.Contains("buildingLabel \"Hospital: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
+		Assert.Contains("LabelLevel \"Level 2\"", Support.Screen(Hospital));
+		Assert.Equal(2, Club().GetSFSObject("infrastructure").GetInt("hospitallevel"));
+	}
+
+	[Fact]
+	public void WithoutTheMoneyHiringAndLevellingUpShowNoMoneyAndSendNothing()
+	{
+		GameHost host = InGame(c => c.PutLong("moneys", 90000));
+		host.Execute("click /UIRoot/WndIngame/Tab1");
+		host.Execute("click " + Office + "/Tab2");
+		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).GetComponent<UIPersonalForHire>().HireSpecialist();
+		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
+		host.Execute("call UIPopupPurchase DisableObject " + Popup);
+		host.Execute("call UIPageOffice GetBetterSpecialist");
+		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
+		Assert.Equal(90000, Club().GetLong("moneys"));
+		Assert.Equal(2, Club().GetSFSArray("staff").Cast<ISFSObject>().Count(s => s.GetBool("ishired")));
+	}
+
+	[Fact]
+	public void WithoutTheMoneyTheUpgradeButtonLeadsToTheBank()
+	{
+		GameHost host = InGame(c => c.PutLong("moneys", 90000));
+		host.Execute("click /UIRoot/WndIngame/Tab5");
+		Assert.Contains("UpgradeLabel \"BANK\"", Support.Screen(Hospital));
+		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);
+		Assert.False(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));
+	}
+
+	[Fact]
+	public void WithoutTokensTheSpeedUpShowsNoForintsAndTheBuildGoesOn()
+	{
+		GameHost host = InGame(c => c.PutLong("tokens", 0));
+		host.Execute("click /UIRoot/WndIngame/Tab5");
+		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		host.Execute("call UIBuilding OnButtonSpeedUpClick");
+		Assert.Contains("purchaseUI.objectDescr \"No forints\"", Support.Screen(Popup));
+		Assert.Contains("BlockUpgrade/LabelTimeLeft \"7 days\"", Support.Screen(Hospital));
+		Assert.True(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));
+	}
+}
