@@ -168,11 +168,13 @@ public class UIPopupPurchase : MonoBehaviour
 
     private void GoToBuyingForints()
     {
+        FootballManager.Instance.WndIngame.GetComponent<UITabManager>().GoToPage(7);
         UIShop.instance.OpenForents();
     }
 
     private void GoToBuyingMoney()
     {
+        FootballManager.Instance.WndIngame.GetComponent<UITabManager>().GoToPage(7);
         UIShop.instance.OpenMoneys();
     }
 

@@ -136,14 +136,15 @@ public class OfficeTests
 	}
 
 	[Fact]
-	public void WithoutTheMoneyHiringAndLevellingUpShowNoMoneyAndSendNothing()
+	public void WithoutTheMoneyHiringAndLevellingUpShowNoMoneyLeadingToTheBankAndSendNothing()
 	{
 		GameHost host = InGame(c => c.PutLong("moneys", 90000));
 		host.Execute("click /UIRoot/WndIngame/Tab1");
 		host.Execute("click " + Office + "/Tab2");
 		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).GetComponent<UIPersonalForHire>().HireSpecialist();
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
-		host.Execute("call UIPopupPurchase DisableObject " + Popup);
+		host.Execute("click " + Popup + "/OkButton");
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);   // OK leads to the money packs
 		host.Execute("call UIPageOffice GetBetterSpecialist");
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
 		Assert.Equal(90000, Club().GetLong("moneys"));
