@@ -45,7 +45,7 @@ public static class Scene
 	/// The tutorials' steps are scene data, given by a run in a file (--tutorial / GAME_TUTORIAL), one step a line:
 	/// "Type|text|Action Action ..." (Type: Main, Personal, Finance or Infrastructure; each action names one of the
 	/// tutorial's own methods, e.g. GoToOffice or FinishTutorial). A tour opens at its second step (step 1), as the
-	/// code starts it. Without the file the scene has no tutorial.
+	/// code starts it, so each tour a run opens needs two steps at least. Without the file the scene has no tutorial.
 	/// </summary>
 	static bool Tutorial(GameObject ingame)
 	{
@@ -100,12 +100,14 @@ public static class Scene
 			Add(null, "PageOfficeMain", true), sponsors,
 			Add(null, "PagePersonal", false, typeof(UIPersonalPage)), Add(null, "PageClub", false, typeof(UIPageOfficePageClub)),
 			Add(null, "PageTrophies", false), Add(null, "PageFinance", false, typeof(UIPageFinance)));
-		// The eight staff slots sit together (a slot's click deselects its siblings); the cards' sprites by state.
+		// The eight staff slots sit together (a slot's click deselects its siblings).
 		GameObject slots = Add(office, "Personals", true);
 		for (int i = 0; i < 8; i++)
 			office.GetComponent<UIPageOffice>().personals[i] = Add(slots, "Personal" + i, true, typeof(UIPersonal), typeof(UIButton), typeof(UISprite));
-		foreach (string state in new[] { "Enabled", "Disabled", "Signed" })
-			Set(sponsors.GetComponent<UIPageSponsors>(), state == "Enabled" ? "ContractEnabledSpritName" : "Contract" + state + "SpriteName", "Contract" + state);
+		// The sponsor cards' background sprites by contract state.
+		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractEnabledSpritName", "ContractEnabled");
+		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractDisabledSpriteName", "ContractDisabled");
+		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractSignedSpriteName", "ContractSigned");
 		GameObject team = Add(null, "PageTeam", false, typeof(UIPageTeam));
 		team.GetComponent<UIPageTeam>().TabManager = Tabs(team, 0,
 			Add(null, "PageTeamMain", true), Add(null, "PageLineup", false, typeof(UIPageTeamPageLineup)),
