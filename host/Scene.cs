@@ -67,8 +67,19 @@ public static class Scene
 			Add(null, "PageCalendar", false, typeof(UICalendar)), Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)),
 			Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics)));
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
-		transfers.GetComponent<UIPageTransfers>().tabManager = Tabs(transfers, 0, Add(null, "PageTransfersAll", true),
+		UIPageTransfers market = transfers.GetComponent<UIPageTransfers>();
+		GameObject marketAll = Add(null, "PageTransfersAll", true);
+		market.tabManager = Tabs(transfers, 0, marketAll,
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
+		// The negotiation and lot lists sit in panels: the code resizes and re-anchors their parents.
+		market.negotiationGrid = Add(Add(marketAll, "NegotiationsPanel", true, typeof(UIPanel)), "negotiationGrid", true, typeof(UIGrid)).GetComponent<UIGrid>();
+		market.transferGrid = Add(Add(marketAll, "AllPanel", true, typeof(UIPanel)), "transferGrid", true, typeof(UIGrid)).GetComponent<UIGrid>();
+		GameObject sorts = Add(marketAll, "SortButtons", true);
+		foreach (string column in new[] { "Name", "Roles", "Age", "Spec", "Level", "Value", "Deadline" })
+			Add(sorts, column, true, typeof(UIButton));   // sortClick tells the column by the clicked button's name
+		GameObject filters = Add(marketAll, "FilterButtons", true);
+		foreach (string position in new[] { "AM", "ST", "RW", "LW", "LM", "CM", "RM", "RWB", "DM", "LWB", "LB", "CD", "RB", "GK" })
+			typeof(UIPageTransfers).GetField(position).SetValue(market, Add(filters, position, true, typeof(UIButton)).GetComponent<UIButton>());
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
 			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
 		ingame.GetComponent<UIGame>().tabManager = main;
@@ -76,9 +87,12 @@ public static class Scene
 		GameObject common = Add(ui, "CommonWindows", true);
 		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
 		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert));
-		Add(common, "Mail", false, typeof(UIPageMail));
+		GameObject mail = Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
-		Add(alert, "TradeWin", true, typeof(TradeWinAlert));
+		GameObject tradeWin = Add(alert, "TradeWin", true, typeof(TradeWinAlert));
+		tradeWin.GetComponent<TradeWinAlert>().role = new UISprite[2];   // role slots: Set fills one per known position
+		tradeWin.GetComponent<TradeWinAlert>().roleLabel = new UILabel[2];
+		typeof(UIAlert).GetField("TradeWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(alert.GetComponent<UIAlert>(), tradeWin);
 		Add(alert, "BuildingDone", true, typeof(BuildingDoneAlert));
 
 		GameObject fmObject = Add(null, "FootballManager", false, typeof(FootballManager));
@@ -90,6 +104,8 @@ public static class Scene
 		fm.WndAlert = alert;
 		fm.LabelMailBadge = Add(ingame, "LabelMailBadge", true, typeof(UILabel)).GetComponent<UILabel>();
 		fm.LabelMailBadge.text = "0";
+		// The mail button beside the badge opens the mail window (scene wiring).
+		Add(ingame, "ButtonMail", true, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => mail.SetActive(true)));
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);

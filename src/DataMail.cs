@@ -223,7 +223,7 @@ public class DataMail : DataItemLongId
 		case MessageTags.NewAssistantHired:
 			if (DataClub.instance.allPersonal.ContainsKey((int)SubjectId))
 			{
-                Personal a = DataClub.instance.myPersonal[(int)SubjectId];
+                Personal a = DataClub.instance.allPersonal[(int)SubjectId];
 				
 				SetAssistant(PersonalPositions.AssistantManager);
 				_subject = Localization.Get("Mail assistant hired caption");

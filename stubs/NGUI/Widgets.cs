@@ -119,10 +119,15 @@ public class UIPanel : UIRect
     public void Refresh() { }
 }
 
-// The art is not here: an atlas knows no sprites.
+// The art is not here: an atlas lists placeholder sprites "1" to "10" (the footballer level atlas is indexed by stars 1..10).
 public class UIAtlas : MonoBehaviour
 {
-    public BetterList<string> GetListOfSprites() { return new BetterList<string>(); }
+    public BetterList<string> GetListOfSprites()
+    {
+        BetterList<string> names = new BetterList<string>();
+        for (int i = 1; i <= 10; i++) names.Add(i.ToString());
+        return names;
+    }
 }
 
 public class BetterList<T>

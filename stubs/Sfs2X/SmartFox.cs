@@ -45,8 +45,14 @@ namespace Sfs2X
             Deliver(new SFSEvent(SFSEvent.CONNECTION_LOST, new Hashtable { { "reason", "manual" } }));
         }
 
+        /// <summary>As the real API's request validation: a login while logged in is not sent, only warned about.</summary>
         public void Send(IRequest request)
         {
+            if (request is LoginRequest && MySelf != null)
+            {
+                System.Console.Error.WriteLine("Warning: LoginRequest Error: You are already logged in. Logout first");
+                return;
+            }
             var s = session;
             if (s != null) s.Handle(request);
         }
@@ -68,7 +74,7 @@ namespace Sfs2X
         {
             lock (gate)
             {
-                if (evt.Type == SFSEvent.CONNECTION_LOST) session = null;
+                if (evt.Type == SFSEvent.CONNECTION_LOST) { session = null; MySelf = null; }
                 if (evt.Type == SFSEvent.LOGIN) MySelf = evt.Params["user"] as User;
                 if (evt.Type == SFSEvent.LOGOUT) MySelf = null;
                 if (ThreadSafeMode) { queue.Enqueue(evt); return; }
