@@ -61,7 +61,7 @@ public static class Scene
 		team.GetComponent<UIPageTeam>().TabManager = Tabs(team, 0,
 			Add(null, "PageTeamMain", true), Add(null, "PageLineup", false, typeof(UIPageTeamPageLineup)),
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
-			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer)));
+			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer), typeof(UIFootballer)));   // the card carries a UIFootballer: the mail finds it on tab [2,5]
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
 		Tabs(tournament, 0, Add(null, "PageCup", true, typeof(UIPageTournamentPageCup)), Add(null, "PageLeague", false, typeof(UILeague)),
 			Add(null, "PageCalendar", false, typeof(UICalendar)), Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)),
@@ -108,6 +108,10 @@ public static class Scene
 		Add(ingame, "ButtonMail", true, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => mail.SetActive(true)));
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
+		// The confirmation panel is the popup itself (a serializable part the scene fills): Set/SetNoForints/SetNoMoney show it.
+		GameObject panel = fm.purchasePopup.gameObject;
+		fm.purchasePopup.purchaseUI = new PurchaseUI { go = panel, actionDescr = Add(panel, "actionDescr", true, typeof(UILabel)).GetComponent<UILabel>(),
+			objectDescr = Add(panel, "objectDescr", true, typeof(UILabel)).GetComponent<UILabel>() };
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
