@@ -239,13 +239,15 @@ public static class Scene
 		team.GetComponent<UIPageTeam>().TabManager = Tabs(team, 0,
 			Add(null, "PageTeamMain", true), Add(null, "PageLineup", false, typeof(UIPageTeamPageLineup)),
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
-			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer)));
+			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer), typeof(UIFootballer)));   // the card carries a UIFootballer: the mail finds it on tab [2,5]
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
 		Tabs(tournament, 0, Add(null, "PageCup", true, typeof(UIPageTournamentPageCup)), Add(null, "PageLeague", false, typeof(UILeague)),
 			Add(null, "PageCalendar", false, typeof(UICalendar)), Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)),
 			Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics)));
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
-		transfers.GetComponent<UIPageTransfers>().tabManager = Tabs(transfers, 0, Add(null, "PageTransfersAll", true),
+		UIPageTransfers market = transfers.GetComponent<UIPageTransfers>();
+		GameObject marketAll = Add(null, "PageTransfersAll", true);
+		market.tabManager = Tabs(transfers, 0, marketAll,
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
 		GameObject build = Add(null, "PageBuild", false, typeof(UIPageBuild));
 		for (int i = 0; i < 7; i++)
@@ -261,6 +263,15 @@ public static class Scene
 			building.UpgradeLabel = Add(building.ButtonUpgrade.gameObject, "UpgradeLabel", true, typeof(UILabel)).GetComponent<UILabel>();
 			build.GetComponent<UIPageBuild>().buildings[i] = building;
 		}
+		// The negotiation and lot lists sit in panels: the code resizes and re-anchors their parents.
+		market.negotiationGrid = Add(Add(marketAll, "NegotiationsPanel", true, typeof(UIPanel)), "negotiationGrid", true, typeof(UIGrid)).GetComponent<UIGrid>();
+		market.transferGrid = Add(Add(marketAll, "AllPanel", true, typeof(UIPanel)), "transferGrid", true, typeof(UIGrid)).GetComponent<UIGrid>();
+		GameObject sorts = Add(marketAll, "SortButtons", true);
+		foreach (string column in new[] { "Name", "Roles", "Age", "Spec", "Level", "Value", "Deadline" })
+			Add(sorts, column, true, typeof(UIButton));   // sortClick tells the column by the clicked button's name
+		GameObject filters = Add(marketAll, "FilterButtons", true);
+		foreach (string position in new[] { "AM", "ST", "RW", "LW", "LM", "CM", "RM", "RWB", "DM", "LWB", "LB", "CD", "RB", "GK" })
+			typeof(UIPageTransfers).GetField(position).SetValue(market, Add(filters, position, true, typeof(UIButton)).GetComponent<UIButton>());
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
 			build, Add(null, "PageMatch", false), Shop(Add(null, "PageShop", false, typeof(UIShop))));
 		ingame.GetComponent<UIGame>().tabManager = main;
@@ -270,9 +281,12 @@ public static class Scene
 		GameObject sponsorPopup = Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
 		sponsorPopup.GetComponent<UISponsorPopup>().purchaseUI = new PurchaseUI { go = sponsorPopup };
 		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert));
-		Add(common, "Mail", false, typeof(UIPageMail));
+		GameObject mail = Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
-		Add(alert, "TradeWin", true, typeof(TradeWinAlert));
+		GameObject tradeWin = Add(alert, "TradeWin", true, typeof(TradeWinAlert));
+		tradeWin.GetComponent<TradeWinAlert>().role = new UISprite[2];   // role slots: Set fills one per known position
+		tradeWin.GetComponent<TradeWinAlert>().roleLabel = new UILabel[2];
+		typeof(UIAlert).GetField("TradeWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(alert.GetComponent<UIAlert>(), tradeWin);
 		Add(alert, "BuildingDone", true, typeof(BuildingDoneAlert));
 
 		GameObject fmObject = Add(null, "FootballManager", false, typeof(FootballManager));
@@ -285,6 +299,8 @@ public static class Scene
 		fm.ipChangePanel = ipPanel;
 		fm.LabelMailBadge = Add(ingame, "LabelMailBadge", true, typeof(UILabel)).GetComponent<UILabel>();
 		fm.LabelMailBadge.text = "0";
+		// The mail button beside the badge opens the mail window (scene wiring).
+		Add(ingame, "ButtonMail", true, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => mail.SetActive(true)));
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
 		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject };

@@ -18,7 +18,7 @@ public static class Support
 		List<(FieldInfo, object)> list = new List<(FieldInfo, object)>();
 		foreach (Type t in typeof(FootballManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "GameServer"))
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) list.Add((f, f.GetValue(null)));
+				if (!f.IsLiteral) list.Add((f, f.GetValue(null)));
 		return list;
 	}
 
@@ -26,7 +26,11 @@ public static class Support
 	static void ResetStatics()
 	{
 		foreach ((FieldInfo field, object value) in statics)
-			field.SetValue(null, value is ICollection c && c.Count == 0 && !(value is Array) ? Activator.CreateInstance(value.GetType()) : value);
+		{
+			bool empty = value is ICollection c && c.Count == 0 && !(value is Array);
+			if (field.IsInitOnly) { if (empty) value.GetType().GetMethod("Clear").Invoke(field.GetValue(null), null); }
+			else field.SetValue(null, empty ? Activator.CreateInstance(value.GetType()) : value);
+		}
 	}
 
 	/// <summary>A clean start of the program; the host is returned for typed commands.</summary>
