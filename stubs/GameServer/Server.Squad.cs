@@ -1,4 +1,4 @@
-// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands.
+// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands (and the old footballer commands).
 using System;
 using Sfs2X.Entities.Data;
 
@@ -11,28 +11,48 @@ namespace GameServer
 
         void RegisterSquad()
         {
-            Footballer("footballer.edit", "id", "footballer.update", (c, f, p) =>
-            {
-                f.PutUtfString("namefirst", p.GetUtfString("firstName"));
-                f.PutUtfString("namelast", p.GetUtfString("lastName"));
-                f.PutByte("country", p.GetByte("country"));
-                return null;
-            });
-            Footballer("footballer.fire", "id", "club.update", (c, f, p) => { Remove(c.GetSFSArray("footballers"), "id", f.GetLong("id")); return null; });
-            Footballer("footballer.renew", "id", "footballer.update", (c, f, p) =>
+            Func<SFSObject, SFSObject, ISFSObject, string> fire = (c, f, p) => { Remove(c.GetSFSArray("footballers"), "id", f.GetLong("id")); return null; };
+            Func<SFSObject, SFSObject, ISFSObject, string> renew = (c, f, p) =>
             {
                 f.PutLong("contractstart", Ms(Now));
                 f.PutLong("contractend", Ms(Now.AddDays(90)));   // the client counts 30-day "years"; 3 of them
                 return null;
+            };
+            Func<SFSObject, SFSObject, ISFSObject, string> role = (c, f, p) =>
+            {
+                if (c.GetInt("points") < 100) return "Not enough points";
+                c.PutInt("points", c.GetInt("points") - 100);
+                f.PutByte("positionlearn", p.GetByte("position"));
+                f.PutInt("positionprogress", 0);
+                f.PutInt("positioncost", 100);
+                return null;
+            };
+            Func<SFSObject, SFSObject, ISFSObject, string> ability = (c, f, p) =>
+            {
+                if (c.GetInt("points") < 100) return "Not enough points";
+                c.PutInt("points", c.GetInt("points") - 100);
+                f.PutByte("ability", p.GetByte("ability"));
+                f.PutInt("abilityprogress", 0);
+                return null;
+            };
+            Footballer("footballer.edit", "id", (c, f, p) => Rename(f, p.GetUtfString("firstName"), p.GetUtfString("lastName"), p.GetByte("country")));
+            Footballer("footballerupdateinfo", "id", (c, f, p) =>
+            {
+                f.PutInt("num", p.GetInt("number"));
+                return Rename(f, p.GetUtfString("namefirst"), p.GetUtfString("namelast"), p.GetByte("country"));
             });
-            Footballer("footballer.sell", "id", "footballer.update", (c, f, p) => { f.PutByte("transfer", 1); return null; });
-            Footballer("footballer.sellnow", "id", "footballer.update", (c, f, p) =>
+            Footballer("footballer.fire", "id", fire);
+            Footballer("footballersack", "id", fire);
+            Footballer("footballer.renew", "id", renew);
+            Footballer("footballerrenewcontract", "id", renew);
+            Footballer("footballer.sell", "id", (c, f, p) => { f.PutByte("transfer", 1); return null; });
+            Footballer("footballer.sellnow", "id", (c, f, p) =>
             {
                 c.PutLong("moneys", c.GetLong("moneys") + f.GetLong("cost") / 2);
                 Remove(c.GetSFSArray("footballers"), "id", f.GetLong("id"));
                 return null;
             });
-            Footballer("footballer.heal", "footballerId", "footballer.update", (c, f, p) =>
+            Footballer("footballer.heal", "footballerId", (c, f, p) =>
             {
                 int type = p.GetByte("healType"), kits = p.GetInt("kitsCount");
                 if (type >= Packs.Length || kits <= 0 || c.GetInt(Packs[type]) < kits) return "Not enough packs";
@@ -44,7 +64,7 @@ namespace GameServer
                 else { f.PutByte("injure", 0); f.PutInt("health", 100); }
                 return null;
             });
-            Footballer("learning.spendTrainingPoints", "footballerId", "club.update", (c, f, p) =>
+            Footballer("learning.spendTrainingPoints", "footballerId", (c, f, p) =>
             {
                 int points = p.GetInt("trainingpoints");
                 if (points <= 0 || c.GetInt("points") < points) return "Not enough points";
@@ -69,23 +89,10 @@ namespace GameServer
                 else f.PutInt("skillpoints", f.GetInt("skillpoints") + points);
                 return null;
             });
-            Footballer("learning.role", "footballerId", "club.update", (c, f, p) =>
-            {
-                if (c.GetInt("points") < 100) return "Not enough points";
-                c.PutInt("points", c.GetInt("points") - 100);
-                f.PutByte("positionlearn", p.GetByte("position"));
-                f.PutInt("positionprogress", 0);
-                f.PutInt("positioncost", 100);
-                return null;
-            });
-            Footballer("learning.ability", "footballerId", "club.update", (c, f, p) =>
-            {
-                if (c.GetInt("points") < 100) return "Not enough points";
-                c.PutInt("points", c.GetInt("points") - 100);
-                f.PutByte("ability", p.GetByte("ability"));
-                f.PutInt("abilityprogress", 0);
-                return null;
-            });
+            Footballer("learning.role", "footballerId", role);
+            Footballer("footballer.learnrole", "id", role);
+            Footballer("learning.ability", "footballerId", ability);
+            Footballer("footballer.learnability", "id", ability);
             On("training.train", (s, c, p) =>
             {
                 int intensity = p.GetInt("intensity");   // 20, 60 or 100 (TrainingIntensity)
@@ -113,23 +120,42 @@ namespace GameServer
             });
         }
 
+        static string Rename(SFSObject f, string first, string last, byte country)
+        {
+            f.PutUtfString("namefirst", first);
+            f.PutUtfString("namelast", last);
+            f.PutByte("country", country);
+            return null;
+        }
+
         /// <summary>
-        /// A command on one footballer of the user's club: change returns an error text or null; then the club
-        /// payload with the squad goes out as replyCmd (footballer.fire also answers {id} after it).
+        /// A command on one footballer of the user's club: change returns an error text or null. A footballer still in the
+        /// club goes out alone as footballer.update (the client repaints his card from a one-footballer club payload),
+        /// then the club with its squad as club.update; a fired footballer's id follows as footballer.fire.
         /// </summary>
-        void Footballer(string cmd, string idKey, string replyCmd, Func<SFSObject, SFSObject, ISFSObject, string> change)
+        void Footballer(string cmd, string idKey, Func<SFSObject, SFSObject, ISFSObject, string> change)
         {
             On(cmd, (s, club, p) =>
             {
                 var f = Find(club.GetSFSArray("footballers"), "id", p.GetLong(idKey));
                 var error = f == null ? "No such footballer" : change(club, f, p);
                 if (error != null) { s.Error(cmd, error); return; }
-                s.Reply(replyCmd, ClubPayload(club, "footballers"));
-                if (cmd == "footballer.fire")
+                var squad = club.GetSFSArray("footballers");
+                if (Find(squad, "id", f.GetLong("id")) != null)
+                {
+                    var one = new SFSObject();
+                    one.PutInt("id", club.GetInt("id"));
+                    var list = new SFSArray();
+                    list.AddSFSObject(CloneObj(f));
+                    one.PutSFSArray("footballers", list);
+                    s.Reply("footballer.update", one);
+                }
+                s.Reply("club.update", ClubPayload(club, "footballers"));
+                if (cmd == "footballer.fire" || cmd == "footballersack")
                 {
                     var r = new SFSObject();
                     r.PutLong("id", f.GetLong("id"));
-                    s.Reply(cmd, r);
+                    s.Reply("footballer.fire", r);
                 }
             });
         }
