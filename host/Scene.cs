@@ -101,7 +101,10 @@ public static class Scene
 		fm.LabelMailBadge.text = "0";
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		GameObject teamInfo = Add(common, "TeamInfoWindow", false, typeof(UITeamInfoWindow));
-		Add(teamInfo, "ButtonClose", true, typeof(ButtonWindowClose));
+		// Its close button falls back on its parent and the parent's parent when left unwired, as it is here.
+		ButtonWindowClose close = Add(teamInfo, "ButtonClose", true, typeof(ButtonWindowClose)).GetComponent<ButtonWindowClose>();
+		Wire(close, "CurrentWindow", teamInfo);
+		Wire(close, "PreviousWindow", common);
 		typeof(FootballManager).GetField("TeamInfoWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, teamInfo.GetComponent<UITeamInfoWindow>());
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
