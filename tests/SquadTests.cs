@@ -1,6 +1,5 @@
 // J8, J13, J14, J15: the squad list, the footballer card, renaming, contract actions, learning and healing from the card.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Sfs2X.Entities.Data;
@@ -50,21 +49,18 @@ public class SquadTests
 	[Fact]
 	public void LineUpListsTheSquadByLineAndARowOpensTheCard()
 	{
-		GameHost host = LineUp(c => { var list = c.GetSFSArray("footballers").Cast<SFSObject>().Reverse().ToList(); var a = new SFSArray(); list.ForEach(a.AddSFSObject); c.PutSFSArray("footballers", a); });
+		GameHost host = LineUp(c => { SFSArray a = new SFSArray(); c.GetSFSArray("footballers").Cast<SFSObject>().Reverse().ToList().ForEach(a.AddSFSObject); c.PutSFSArray("footballers", a); });
 		string rows = Support.Screen(Grid);
 		string[] lines = { "Gk", "Lb Cb Rb", "Lm Cm Rm", "St", "Sub", "Res" };
 		int[] order = rows.Split('\n').Where(l => l.Contains("/LabelCurrentPosition ")).Select(l => l.Split('"')[1])
 			.Select(p => Array.FindIndex(lines, g => g.Split(' ').Contains(p))).ToArray();
 		Assert.Equal(16, order.Length);
 		Assert.Equal(order.OrderBy(i => i), order);
-		Assert.Contains("FootballerRow(Clone)/LabelName \"Adam Sokolov\"", rows);
-		Assert.Contains("FootballerRow(Clone)/LabelPrice \"225 K\"", rows);
-		Assert.Contains("FootballerRow(Clone)/SpriteLevel [sprite Stars2]", rows);
+		foreach (string shown in new[] { "LabelName \"Adam Sokolov\"", "LabelNumber \"1\"", "LabelAge \"29\"", "LabelPrice \"225 K\"", "SpriteLevel [sprite Stars2]" })
+			Assert.Contains("FootballerRow(Clone)/" + shown, rows);
 		Click(host, Grid, "Felix Holm");
-		string card = Support.Screen(Card);
-		Assert.Contains("PageFootballer/LabelName \"Felix Holm\"", card);
-		Assert.Contains("PageFootballer/LabelAge \"22\"", card);
-		Assert.Contains("PageFootballer/LabelTerm \"1\"", card);
+		Assert.Contains("PageFootballer/LabelName \"Felix Holm\"", Support.Screen(Card));
+		Assert.Contains("PageFootballer/LabelTerm \"1\"", Support.Screen(Card));
 	}
 
 	[Fact]

@@ -140,8 +140,7 @@ namespace GameServer
                 var f = Find(club.GetSFSArray("footballers"), "id", p.GetLong(idKey));
                 var error = f == null ? "No such footballer" : change(club, f, p);
                 if (error != null) { s.Error(cmd, error); return; }
-                var squad = club.GetSFSArray("footballers");
-                if (Find(squad, "id", f.GetLong("id")) != null)
+                if (Find(club.GetSFSArray("footballers"), "id", f.GetLong("id")) != null)
                 {
                     var one = new SFSObject();
                     one.PutInt("id", club.GetInt("id"));
