@@ -101,7 +101,7 @@ public static class Scene
 		fm.LabelMailBadge.text = "0";
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
 		GameObject teamInfo = Add(common, "TeamInfoWindow", false, typeof(UITeamInfoWindow));
-		// Its close button falls back on its parent and the parent's parent when left unwired, as it is here.
+		// The team info window; its close button's targets are wired to what its own fallbacks pick (window, parent).
 		ButtonWindowClose close = Add(teamInfo, "ButtonClose", true, typeof(ButtonWindowClose)).GetComponent<ButtonWindowClose>();
 		Wire(close, "CurrentWindow", teamInfo);
 		Wire(close, "PreviousWindow", common);
