@@ -191,6 +191,10 @@ public static class Scene
 			mc.sounds[i] = new MusicController.GameSound { name = Sounds[i], clip = Resources.Load<AudioClip>("Sounds/" + Sounds[i]) };
 
 		GameObject ui = Add(null, "UIRoot", false);
+		// The scene's atlas, which every unwired atlas reference under the root points at: its level sprites in star order
+		// (UIFootballer.SpriteLevel takes the Stars-th one).
+		UIAtlas atlas = ui.AddComponent<UIAtlas>();
+		for (int i = 1; i <= 10; i++) atlas.spriteNames.Add("Stars" + i);
 		GameObject login = Add(ui, "WndLogin", true, typeof(UILogin));
 		GameObject register = Add(ui, "WndRegister", false, typeof(UIWndRegistration));
 		GameObject constructor = Add(ui, "WndConstructor", false, typeof(UIWndConstructor));
@@ -276,6 +280,8 @@ public static class Scene
 			build, Add(null, "PageMatch", false), Shop(Add(null, "PageShop", false, typeof(UIShop))));
 		ingame.GetComponent<UIGame>().tabManager = main;
 		bool tutorial = Tutorial(ingame);
+		MainWindowParts(main);
+		SquadParts(team.GetComponent<UIPageTeam>().TabManager);
 
 		GameObject common = Add(ui, "CommonWindows", true);
 		GameObject sponsorPopup = Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
@@ -302,6 +308,12 @@ public static class Scene
 		// The mail button beside the badge opens the mail window (scene wiring).
 		Add(ingame, "ButtonMail", true, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => mail.SetActive(true)));
 		fm.WndDlgWait = Add(common, "WndDlgWait", false, typeof(UIWindow)).GetComponent<UIWindow>();
+		GameObject teamInfo = Add(common, "TeamInfoWindow", false, typeof(UITeamInfoWindow));
+		// The team info window; its close button's targets are wired to what its own fallbacks pick (window, parent).
+		ButtonWindowClose close = Add(teamInfo, "ButtonClose", true, typeof(ButtonWindowClose)).GetComponent<ButtonWindowClose>();
+		Wire(close, "CurrentWindow", teamInfo);
+		Wire(close, "PreviousWindow", common);
+		typeof(FootballManager).GetField("TeamInfoWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, teamInfo.GetComponent<UITeamInfoWindow>());
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
 		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject };
 		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
@@ -318,5 +330,60 @@ public static class Scene
 		}
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);
+	}
+
+	/// <summary>The club overview (office page 3): its links go through the main tab bar; five form dots. The league's rules popup is closed.</summary>
+	static void MainWindowParts(UITabManager main)
+	{
+		UIPageOfficePageClub club = main.Pages[1].GetComponent<UITabManager>().Pages[3].GetComponent<UIPageOfficePageClub>();
+		club.TabManagerMain = main;
+		club.form = new UISprite[5];
+		GameObject league = Array.Find(main.Pages[3].GetComponent<UITabManager>().Pages, p => p.GetComponent<UILeague>() != null);
+		Wire(league.GetComponent<UILeague>(), "RulesPopupWindow", Add(league, "RulesPopupWindow", false));
+	}
+
+	/// <summary>
+	/// The line-up's row prefab (a footballer card that opens the footballer page on click, kept in a hidden holder), and
+	/// the footballer page (team page 5): its own card view, the update listener that repaints it, and its learning panels.
+	/// </summary>
+	static void SquadParts(UITabManager team)
+	{
+		GameObject lineup = team.Pages[1];
+		lineup.GetComponent<UIPageTeamPageLineup>().Prefab = Add(Add(lineup, "Prefabs", false), "FootballerRow", true, typeof(UIFootballer), typeof(UIFootballerLineUp));
+		GameObject page = team.Pages[5];
+		UIPageTeamPageFootballer card = page.GetComponent<UIPageTeamPageFootballer>();
+		page.AddComponent<UIFootballer>();
+		page.AddComponent<UIFootballerUpdateEventListener>().OnUpdate = new EventDelegate(card.Repaint);
+		// Its dialogs and the edit panel (with the name inputs and the country list) are closed until opened.
+		Wire(card, "AlertWindow", Add(page, "AlertWindow", false, typeof(SimpleAlertWindow)).GetComponent<SimpleAlertWindow>());
+		Wire(card, "HealAlertWindow", Add(page, "HealAlertWindow", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
+		card.GameObjectEdit = Add(page, "GameObjectEdit", false);
+		card.InputName = Add(card.GameObjectEdit, "InputName", true, typeof(UIInput)).GetComponent<UIInput>();
+		card.InputSurname = Add(card.GameObjectEdit, "InputSurname", true, typeof(UIInput)).GetComponent<UIInput>();
+		card.PopupCountry = Add(card.GameObjectEdit, "PopupCountry", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
+		card.learningPositions = Parts<LearningField>(page, "LearningPositions", false);
+		card.learningAbilities = Parts<LearningAbilityPanel>(page, "LearningAbilities", false);
+		card.spendingPanel = Parts<TrainingPointSpending>(page, "SpendingPanel", true);
+	}
+
+	static void Wire(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+	}
+
+	/// <summary>A screen's [Serializable] part holder: its panel holds a child per field (a button per GameObject); arrays list the buttons.</summary>
+	static T Parts<T>(GameObject page, string name, bool shown) where T : new()
+	{
+		T parts = new T();
+		GameObject panel = Add(page, name, shown);
+		List<GameObject> buttons = new List<GameObject>();
+		foreach (FieldInfo f in typeof(T).GetFields())
+			if (f.Name == "panel") f.SetValue(parts, panel);
+			else if (f.FieldType == typeof(GameObject)) { buttons.Add(Add(panel, f.Name, true, typeof(UIButton))); f.SetValue(parts, buttons[buttons.Count - 1]); }
+			else if (typeof(Component).IsAssignableFrom(f.FieldType))
+				f.SetValue(parts, Add(panel, f.Name, true, f.FieldType).transform.GetComponents<Component>().First(f.FieldType.IsInstanceOfType));
+		foreach (FieldInfo f in typeof(T).GetFields())
+			if (f.FieldType == typeof(GameObject[])) f.SetValue(parts, buttons.ToArray());
+		return parts;
 	}
 }

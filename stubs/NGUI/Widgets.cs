@@ -119,15 +119,12 @@ public class UIPanel : UIRect
     public void Refresh() { }
 }
 
-// The art is not here: an atlas lists placeholder sprites "1" to "10" (the footballer level atlas is indexed by stars 1..10).
+// The art is not here: an atlas knows only the sprite names the scene gives it, in the atlas's order.
 public class UIAtlas : MonoBehaviour
 {
-    public BetterList<string> GetListOfSprites()
-    {
-        BetterList<string> names = new BetterList<string>();
-        for (int i = 1; i <= 10; i++) names.Add(i.ToString());
-        return names;
-    }
+    public List<string> spriteNames = new List<string>();
+
+    public BetterList<string> GetListOfSprites() { BetterList<string> list = new BetterList<string>(); foreach (string s in spriteNames) list.Add(s); return list; }
 }
 
 public class BetterList<T>
