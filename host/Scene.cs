@@ -46,6 +46,10 @@ public static class Scene
 			mc.sounds[i] = new MusicController.GameSound { name = Sounds[i], clip = Resources.Load<AudioClip>("Sounds/" + Sounds[i]) };
 
 		GameObject ui = Add(null, "UIRoot", false);
+		// The scene's atlas, which every unwired atlas reference under the root points at: its level sprites in star order
+		// (UIFootballer.SpriteLevel takes the Stars-th one).
+		UIAtlas atlas = ui.AddComponent<UIAtlas>();
+		for (int i = 1; i <= 10; i++) atlas.spriteNames.Add("Stars" + i);
 		GameObject login = Add(ui, "WndLogin", true, typeof(UILogin));
 		GameObject register = Add(ui, "WndRegister", false, typeof(UIWndRegistration));
 		GameObject constructor = Add(ui, "WndConstructor", false, typeof(UIWndConstructor));
@@ -72,6 +76,7 @@ public static class Scene
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
 			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
 		ingame.GetComponent<UIGame>().tabManager = main;
+		TeamPages(team.GetComponent<UIPageTeam>().TabManager);
 
 		GameObject common = Add(ui, "CommonWindows", true);
 		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
@@ -100,5 +105,63 @@ public static class Scene
 			EngineLoop.Complete(root);
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);
+	}
+
+	/// <summary>Sets a serialized field of a scene component that the game keeps private or internal.</summary>
+	static void Wire(object target, string field, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new MissingFieldException(target.GetType().Name, field);
+	}
+
+	/// <summary>
+	/// The team tab's tactics, training and clinic pages. UIPageTeamPageTactics opens [6,0]/[6,1] of its TabManagerParent,
+	/// the team tabs: page 6 (also page 2) holds the formation page (0) and the team orders page (1; no screen in src), which
+	/// carries the set-piece takers and the auto-substitutes picker. Row prefabs (under a hidden holder) have their own
+	/// children; alert windows start hidden.
+	/// </summary>
+	static void TeamPages(UITabManager team)
+	{
+		GameObject[] pages = team.Pages, prefabs = { Add(team.gameObject, "Prefabs", false) };
+		GameObject formation = pages[2], orders = Add(null, "PageTeamOrders", false, typeof(UIAutosubsController));
+		GameObject tactics = Add(team.gameObject, "PageTeamTactics", false);
+		Tabs(tactics, 0, formation, orders);
+		team.Pages = new[] { pages[0], pages[1], tactics, pages[3], pages[4], pages[5], tactics };
+		team.Tabs = new[] { team.Tabs[0], team.Tabs[1], team.Tabs[2], team.Tabs[3], team.Tabs[4], team.Tabs[5],
+			Add(team.gameObject, "Tab6", true, typeof(UIButton)).AddComponent<UIEventListener>() };
+
+		UIPageTeamPageTactics page = formation.GetComponent<UIPageTeamPageTactics>();
+		page.TabManagerParent = team;
+		page.PrefabFootballer = Add(prefabs[0], "PrefabFootballer", true, typeof(UIFootballer), typeof(UIEventTrigger));
+		page.PopupListFormation = Add(formation, "PopupListFormation", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
+		page.PopupListFormation.OnChange.Add(new EventDelegate(page.OnFormationChanged));
+		foreach (TacticPosition p in Enum.GetValues(typeof(TacticPosition)))
+			Wire(Add(orders, "Button" + p, true, typeof(UIButton), typeof(TacticPositionButton)).GetComponent<TacticPositionButton>(), "Position", p);
+		GameObject list = Add(orders, "FootballersList", false, typeof(FootballersForAutosubsList));
+		list.GetComponent<FootballersForAutosubsList>().Prefab = Add(prefabs[0], "AutosubPrefab", true, typeof(FootballerForAutosubInGrid), typeof(UIFootballer)).transform;
+		Wire(orders.GetComponent<UIAutosubsController>(), "FootballersListController", list.GetComponent<FootballersForAutosubsList>());
+
+		UIPageTraining training = pages[3].GetComponent<UIPageTraining>();
+		Wire(training, "RestBoostAlertWindow", Add(pages[3], "RestBoostAlert", false, typeof(UIRestBoostAlert)).GetComponent<UIRestBoostAlert>());
+		Training3DAnimationController players = Add(pages[3], "Training3D", false, typeof(Training3DAnimationController)).GetComponent<Training3DAnimationController>();
+		foreach (TrainingIntensity i in Enum.GetValues(typeof(TrainingIntensity)))
+		{
+			GameObject button = Add(pages[3], "Button" + i, true, typeof(UIButton), typeof(TrainingIntensityButton));
+			Add(button, "ProgressBar", true, typeof(UIProgressBar));
+			Wire(button.GetComponent<TrainingIntensityButton>(), "Intensity", i);
+			button.GetComponent<TrainingIntensityButton>().animationController = players;
+			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(training, "Set" + i));
+		}
+		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining));
+		Wire(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
+		training.footballerPref = row.GetComponent<UIFootballerTraining>();
+
+		UIPageClinic clinic = pages[4].GetComponent<UIPageClinic>();
+		clinic.Prefab = Add(prefabs[0], "ClinicPrefab", true, typeof(UIFootballerClinic));
+		Wire(clinic, "HealAlertWindow", Add(pages[4], "HealAlert", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
 	}
 }

@@ -198,8 +198,8 @@ public class UIPageTeamPageTactics : MonoBehaviour {
                 if (!DataFootballer.All.TryGetValue(footballerId, out footballer))
                     continue;
 
-                // Players with no position are treated as substitutes, the same as Sub.
-                if (footballer.PositionCurrent.IsSub() || footballer.PositionCurrent.IsNone()) {
+                // Players off the pitch (reserves, no position) are treated as substitutes, the same as Sub.
+                if (!footballer.PositionCurrent.IsFieldPos()) {
                     if (!_footballersSubstOld.ContainsKey(footballer))
                         _footballersSubstOld.Add(footballer, FootballerPositions.Sub);
                 } else {

@@ -85,6 +85,8 @@ namespace GameServer
             c.PutLong("founded", Ms(Now));
             foreach (SFSObject f in c.GetSFSArray("footballers")) { f.PutLong("id", b + f.GetLong("id")); f.PutInt("club_id", id); }
             foreach (SFSObject x in c.GetSFSArray("staff")) x.PutLong("staffid", b + x.GetLong("staffid"));
+            foreach (var k in new[] { "captains", "cornerkickers", "freekickers", "penaltytackers" })   // set-piece takers' footballer ids
+                if (c.ContainsKey(k)) c.PutLongArray(k, Array.ConvertAll(c.GetLongArray(k), x => b + x));
             foreach (SFSObject x in c.GetSFSArray("sponsorship")) x.PutLong("sponsorId", b + x.GetLong("sponsorId"));
             foreach (SFSObject m in c.GetSFSArray("messages"))
             {

@@ -448,9 +448,11 @@ namespace UnityEngine
         }
 
         // A screen that keeps a static instance of itself is in the scene once: a reference to its type is that one.
+        // (NGUI's "current" statics, e.g. UIButton.current, name the widget at work, not a single one.)
         static Component Singleton(Type t)
         {
-            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t)) return null;
+            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Any(f => f.FieldType == t && f.Name.IndexOf("inst", StringComparison.OrdinalIgnoreCase) >= 0)) return null;
             return roots.ToArray().SelectMany(r => Collect(r, new List<GameObject>())).Where(g => !g.blank)
                 .SelectMany(g => g.comps).FirstOrDefault(k => !k.destroyed && k.GetType() == t);
         }

@@ -1,0 +1,202 @@
+// J9 formation, J10 team orders, J11 set-piece takers, J12 auto-substitutes; the scheme and position rules they rest on.
+using System;
+using System.Linq;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Login with a prepared world and the team tab's pages, shared by the tactics and training tests.</summary>
+public static class Team
+{
+	public const string Page = "/UIRoot/WndIngame/PageTeam/", Formation = Page + "PageTeamTactics/PageTactics", Orders = Page + "PageTeamTactics/PageTeamOrders";
+
+	public static GameHost InGame(Action<SFSObject> newClub = null)
+	{
+		GameHost host = Support.Start(s => newClub?.Invoke(s.World.NewClub));
+		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
+			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1", "click /UIRoot/WndIngame/Tab2" })
+			host.Execute(line);
+		return host;
+	}
+
+	public static SFSObject Club() { return GameServer.Server.Instance.World.Club(FootballManager.ClubCurrent.Id); }
+	public static ISFSObject Footballer(int number) { return Club().GetSFSArray("footballers").Cast<ISFSObject>().First(f => f.GetInt("num") == number); }
+	public static void Click(GameHost host, GameObject go) { go.SendMessage("OnClick"); host.Wait(0.5f); }
+	public static GameObject Row(string grid, int number) =>
+		GameHost.Find(grid).GetComponentsInChildren<UIFootballer>().First(f => f.Data.Number == number).gameObject;
+}
+
+public class TacticsTests
+{
+	static UIPositionsPlacer Placer => GameHost.Find(Team.Formation + "/Placer").GetComponent<UIPositionsPlacer>();
+
+	static GameHost Formation(Action<SFSObject> newClub = null)
+	{
+		GameHost host = Team.InGame(newClub);
+		host.Execute("call UIPageTeam GoToTactics");
+		return host;
+	}
+
+	static void ChooseScheme(GameHost host, string scheme)
+	{
+		host.Execute("click " + Team.Formation + "/PopupListFormation");
+		Team.Click(host, GameHost.Find("PopupScrollView List").GetComponentsInChildren<UIEventListener>().First(l => (string)l.parameter == scheme).gameObject);
+	}
+
+	[Fact]
+	public void FormationShowsTheElevenAndTheBenchAndSavingASwapShowsTheServersUnderstanding()
+	{
+		GameHost host = Formation();
+		Assert.Equal(TacticScheme.Scheme442.GetPositions(), Placer.Positions.Select(p => p.Position));
+		Assert.Equal(Enumerable.Range(1, 11), Placer.Positions.Select(p => p.Data.Number));
+		Assert.Contains("PopupListFormation/Label \"4 - 4 - 2\"", Support.Screen(Team.Formation));
+		Assert.Equal(new[] { 12, 13, 14, 16, 15 }, GameHost.Find(Team.Formation + "/GridSubstitution").GetComponentsInChildren<UIFootballer>().Select(f => f.Data.Number));
+		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+
+		Team.Click(host, Placer.Positions[10].gameObject);
+		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15));
+		Assert.Equal(15, Placer.Positions[10].Data.Number);
+		Assert.True(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+		Team.Club().PutByte("teamwork", 80);
+		host.Execute("call UIPageTeamPageTactics OnSaveFormationClicked");
+		host.Wait(0.5f);
+
+		Assert.Equal((byte)FootballerPositions.St, Team.Footballer(15).GetByte("position"));
+		Assert.Equal((byte)FootballerPositions.Sub, Team.Footballer(11).GetByte("position"));
+		Assert.Contains("ProgressBarUnderstanding [value 0.8]", Support.Screen(Team.Formation));
+		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+	}
+
+	[Fact]
+	public void AnotherSchemeMovesTheMarkersAndSavingIsRefusedUntilElevenAreOnThePitch()
+	{
+		GameHost host = Formation(c => c.GetSFSArray("footballers").GetSFSObject(10).PutByte("position", (byte)FootballerPositions.Sub));
+		Vector3 before = Placer.Positions[10].transform.localPosition;
+		ChooseScheme(host, "4 - 3 - 3");
+		Assert.Equal(TacticScheme.Scheme433.GetPositions(), Placer.Positions.Select(p => p.Position));
+		Assert.NotEqual(before, Placer.Positions[10].transform.localPosition);
+		UIButton save = GameHost.Find(Team.Formation + "/ButtonSave").GetComponent<UIButton>();
+		Assert.Equal(UIButtonColor.State.Disabled, save.state);
+		host.Execute("call UIPageTeamPageTactics OnSaveFormationClicked");
+		host.Wait(0.5f);
+		Assert.Equal(12, Team.Club().GetSFSObject("tactic").GetByte("schema"));
+
+		UIFootballerPosition empty = Placer.Positions.Single(p => p.Data == null);
+		Team.Click(host, empty.gameObject);
+		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 11));
+		Assert.Equal(UIButtonColor.State.Normal, save.state);
+		host.Execute("call UIPageTeamPageTactics OnSaveFormationClicked");
+		host.Wait(0.5f);
+		Assert.Equal((byte)TacticScheme.Scheme433, Team.Club().GetSFSObject("tactic").GetByte("schema"));
+		Assert.Equal((byte)empty.Position, Team.Footballer(11).GetByte("position"));
+	}
+
+	[Fact]
+	public void DuringMatchTimeTheBenchAndTheSlotsAreLocked()
+	{
+		GameHost host = Formation();
+		SFSObject m = new SFSObject();
+		m.PutInt("id", 99);
+		m.PutDateTime("datetimestart", SmartFoxConnector.ServerTime.AddSeconds(-10));   // under way (and past for later tests)
+		m.PutBool("isGuestArena", false);
+		DataMatch match = new DataMatch(m) { ClubEnemy = FootballManager.ClubCurrent.Id };
+		FootballManager.ClubCurrent.lastMatch = match;
+
+		Team.Click(host, Placer.Positions[10].gameObject);
+		Assert.True(GameHost.Find("CurrentMatchAlert").activeSelf);
+		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15));
+		Assert.Equal(11, Placer.Positions[10].Data.Number);
+		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+	}
+
+	[Fact]
+	public void TeamOrdersReachTheServerAndItsAnswerComesBackIntoTheClub()
+	{
+		GameHost host = Team.InGame();
+		DataClub club = FootballManager.ClubCurrent;
+		club.Mentality = Mentalities.Attacking;
+		club.PressingStyle = PressingStyles.WholePitch;
+		club.MarkingStyle = MarkingStyles.ManOnMan;
+		club.PlayOffsideTrap = true;
+		int answers = 0;
+		DataClub.ClubUpdated += (id, old, ok) => answers += ok && id == club.Id ? 1 : 0;
+		club.SetTactic();
+		host.Wait(0.5f);
+
+		ISFSObject tactic = Team.Club().GetSFSObject("tactic");
+		Assert.Equal((byte)Mentalities.Attacking, tactic.GetByte("mentality"));
+		Assert.Equal((byte)PressingStyles.WholePitch, tactic.GetByte("pressing"));
+		Assert.Equal((byte)MarkingStyles.ManOnMan, tactic.GetByte("marking"));
+		Assert.True(tactic.GetBool("playtrap"));
+		Assert.Equal(1, answers);
+	}
+
+	[Fact]
+	public void SetPieceButtonsShowTheirTakersAndAPlaceholderForAnUnknownOne()
+	{
+		GameHost host = Team.InGame(c => c.PutLongArray("freekickers", new long[] { 99 }));
+		host.Execute("call UIPageTeam GoToTactics");
+		host.Execute("call UIPageTeamPageTactics GotoPageTactics");
+		string screen = Support.Screen(Team.Orders);
+		Assert.Contains("ButtonCaptain/nameLabel \"Rafael Costa\"", screen);
+		Assert.Contains("ButtonCorner/nameLabel \"Tomas Volkov\"", screen);
+		Assert.Contains("ButtonPenalty/flagSprite [sprite 3]", screen);
+		Assert.Contains("ButtonFreekick/nameLabel \"Select player\"", screen);
+		Assert.Contains("ButtonFreekick/flagSprite [sprite 0]", screen);
+	}
+
+	[Fact]
+	public void AutosubsPickerListsEligibleBenchPlayersAndKeepsTheChoice()
+	{
+		GameHost host = Formation();
+		host.Execute("call UIPageTeamPageTactics GotoPageTactics");
+		host.Execute("call UIAutosubsController OnfirstStrikerClick");
+		string list = Team.Orders + "/FootballersList";
+		Assert.Equal(new[] { 13, 14 }, GameHost.Find(list).GetComponentsInChildren<UIFootballer>().Select(f => f.Data.Number).OrderBy(n => n));
+		Team.Click(host, Team.Row(list + "/Grid", 14));
+
+		Assert.False(GameHost.Find(list).activeSelf);
+		Assert.Equal(Team.Footballer(14).GetLong("id"), DataClub.AutosubFootballers[PositionsForAutosubs.FirstStriker]);
+		host.Execute("call UIPageTeamPageTactics GotoPagePositions");
+		host.Execute("call UIPageTeamPageTactics GotoPageTactics");
+		string screen = Support.Screen(Team.Orders);
+		Assert.Contains("FirstStrikerButton/nameLabel \"Anton Silva\"", screen);
+		Assert.Contains("SecondStrikerButton/nameLabel \"Select player\"", screen);
+	}
+
+	[Fact]
+	public void EverySchemeSlotLiesOnItsRolesFlankAndLinesRunFromGoalToAttack()
+	{
+		for (TacticScheme s = TacticScheme.Scheme541; s < TacticScheme.Count; s++)
+		{
+			var slots = s.GetPositions().Zip(s.GetCoordinates(), (p, v) => (p, v)).ToArray();
+			foreach (var (p, v) in slots)
+				Assert.True(p.GetFlankGroup() == FootballerGroups.Left ? v.y > 0 : p.GetFlankGroup() == FootballerGroups.Right ? v.y < 0 : true, s + " " + p);
+			float[] line(FootballerGroups g) => slots.Where(x => x.p.GetDirectionGroup() == g).Select(x => x.v.x).ToArray();
+			Assert.True(line(FootballerGroups.Gk).Max() < line(FootballerGroups.Defenders).Min(), s.ToString());
+			Assert.True(line(FootballerGroups.Defenders).Max() < line(FootballerGroups.Midfielders).Min(), s.ToString());
+			Assert.True(line(FootballerGroups.Midfielders).Max() < line(FootballerGroups.Attackers).Min(), s.ToString());
+		}
+	}
+
+	[Fact]
+	public void FieldPositionsHaveOneLineAndFlankAndTheLinesColourWhileBenchPositionsHaveNone()
+	{
+		Color[] colours = { FootballerPositionsExtensions.ColorGk, FootballerPositionsExtensions.ColorBack, FootballerPositionsExtensions.ColorFront, FootballerPositionsExtensions.ColorStriker };
+		foreach (FootballerPositions p in Enum.GetValues(typeof(FootballerPositions)))
+		{
+			FootballerGroups[] groups = p.GetGroups();
+			if (p.IsFieldPos())
+			{
+				Assert.InRange(groups[0], FootballerGroups.Gk, FootballerGroups.Attackers);
+				Assert.InRange(groups[1], FootballerGroups.Left, FootballerGroups.Right);
+				Assert.Equal(colours[groups[0] - FootballerGroups.Gk], p.GetColor());
+			}
+			else
+			{
+				Assert.Equal(new[] { FootballerGroups.None, FootballerGroups.None }, groups);
+				Assert.Equal(p == FootballerPositions.Sub ? Color.gray : Color.black, p.GetColor());
+			}
+		}
+	}
+}
