@@ -158,10 +158,14 @@ public static class Scene
 		}
 		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining));
 		Wire(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
+		UIPopupList skills = Add(row, "TrainingSkillPopup", true, typeof(UIPopupList)).GetComponent<UIPopupList>();
+		skills.items.AddRange(new[] { "Attack", "Defence", "Phys/Ment" });
+		Wire(row.GetComponent<UIFootballerTraining>(), "TrainingSkillPopup", skills);
 		training.footballerPref = row.GetComponent<UIFootballerTraining>();
 
 		UIPageClinic clinic = pages[4].GetComponent<UIPageClinic>();
 		clinic.Prefab = Add(prefabs[0], "ClinicPrefab", true, typeof(UIFootballerClinic));
+		clinic.footballerPref = clinic.Prefab.GetComponent<UIFootballerClinic>();
 		Wire(clinic, "HealAlertWindow", Add(pages[4], "HealAlert", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
 	}
 }

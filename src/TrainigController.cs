@@ -138,7 +138,7 @@ public static class TrainigController
         }
         else
         {
-            if (NextHour == System.DateTime.Now.Hour)
+            if (NextHour == SmartFoxConnector.ServerTime.Hour)
             {
                 NextHour = 12 - NextHour;
                 AddFormPoints();

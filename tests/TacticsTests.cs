@@ -10,9 +10,14 @@ public static class Team
 {
 	public const string Page = "/UIRoot/WndIngame/PageTeam/", Formation = Page + "PageTeamTactics/PageTactics", Orders = Page + "PageTeamTactics/PageTeamOrders";
 
-	public static GameHost InGame(Action<SFSObject> newClub = null)
+	/// <summary>Logs in as a guest (the new club made from the prepared template, the server's clock at a time of day) and opens the team tab.</summary>
+	public static GameHost InGame(Action<SFSObject> newClub = null, TimeSpan? serverTimeOfDay = null)
 	{
-		GameHost host = Support.Start(s => newClub?.Invoke(s.World.NewClub));
+		GameHost host = Support.Start(s =>
+		{
+			newClub?.Invoke(s.World.NewClub);
+			if (serverTimeOfDay != null) s.TimeOffset = DateTime.UtcNow.Date + serverTimeOfDay.Value - DateTime.UtcNow;
+		});
 		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
 			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1", "click /UIRoot/WndIngame/Tab2" })
 			host.Execute(line);
