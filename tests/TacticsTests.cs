@@ -5,12 +5,12 @@ using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Login with a prepared world and the team tab's pages, shared by the tactics and training tests.</summary>
+/// <summary>The team tab's pages after a login with a prepared world (tactics and training tests).</summary>
 public static class Team
 {
 	public const string Page = "/UIRoot/WndIngame/PageTeam/", Formation = Page + "PageTeamTactics/PageTactics", Orders = Page + "PageTeamTactics/PageTeamOrders";
 
-	/// <summary>Logs in as a guest (the new club made from the prepared template, the server's clock at a time of day) and opens the team tab.</summary>
+	/// <summary>A guest's club made from the prepared new-club template, the server's clock at a time of day; team tab open.</summary>
 	public static GameHost InGame(Action<SFSObject> newClub = null, TimeSpan? serverTimeOfDay = null)
 	{
 		GameHost host = Support.Start(s =>
@@ -34,6 +34,7 @@ public static class Team
 public class TacticsTests
 {
 	static UIPositionsPlacer Placer => GameHost.Find(Team.Formation + "/Placer").GetComponent<UIPositionsPlacer>();
+	static GameObject Save => GameHost.Find(Team.Formation + "/ButtonSave");
 
 	static GameHost Formation(Action<SFSObject> newClub = null)
 	{
@@ -56,12 +57,12 @@ public class TacticsTests
 		Assert.Equal(Enumerable.Range(1, 11), Placer.Positions.Select(p => p.Data.Number));
 		Assert.Contains("PopupListFormation/Label \"4 - 4 - 2\"", Support.Screen(Team.Formation));
 		Assert.Equal(new[] { 12, 13, 14, 16, 15 }, GameHost.Find(Team.Formation + "/GridSubstitution").GetComponentsInChildren<UIFootballer>().Select(f => f.Data.Number));
-		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+		Assert.False(Save.activeSelf);
 
 		Team.Click(host, Placer.Positions[10].gameObject);
 		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15));
 		Assert.Equal(15, Placer.Positions[10].Data.Number);
-		Assert.True(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+		Assert.True(Save.activeSelf);
 		Team.Club().PutByte("teamwork", 80);
 		host.Execute("call UIPageTeamPageTactics OnSaveFormationClicked");
 		host.Wait(0.5f);
@@ -69,7 +70,7 @@ public class TacticsTests
 		Assert.Equal((byte)FootballerPositions.St, Team.Footballer(15).GetByte("position"));
 		Assert.Equal((byte)FootballerPositions.Sub, Team.Footballer(11).GetByte("position"));
 		Assert.Contains("ProgressBarUnderstanding [value 0.8]", Support.Screen(Team.Formation));
-		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+		Assert.False(Save.activeSelf);
 	}
 
 	[Fact]
@@ -80,7 +81,7 @@ public class TacticsTests
 		ChooseScheme(host, "4 - 3 - 3");
 		Assert.Equal(TacticScheme.Scheme433.GetPositions(), Placer.Positions.Select(p => p.Position));
 		Assert.NotEqual(before, Placer.Positions[10].transform.localPosition);
-		UIButton save = GameHost.Find(Team.Formation + "/ButtonSave").GetComponent<UIButton>();
+		UIButton save = Save.GetComponent<UIButton>();
 		Assert.Equal(UIButtonColor.State.Disabled, save.state);
 		host.Execute("call UIPageTeamPageTactics OnSaveFormationClicked");
 		host.Wait(0.5f);
@@ -111,7 +112,7 @@ public class TacticsTests
 		Assert.True(GameHost.Find("CurrentMatchAlert").activeSelf);
 		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15));
 		Assert.Equal(11, Placer.Positions[10].Data.Number);
-		Assert.False(GameHost.Find(Team.Formation + "/ButtonSave").activeSelf);
+		Assert.False(Save.activeSelf);
 	}
 
 	[Fact]
@@ -157,7 +158,7 @@ public class TacticsTests
 		host.Execute("call UIPageTeamPageTactics GotoPageTactics");
 		host.Execute("call UIAutosubsController OnfirstStrikerClick");
 		string list = Team.Orders + "/FootballersList";
-		Assert.Equal(new[] { 13, 14 }, GameHost.Find(list).GetComponentsInChildren<UIFootballer>().Select(f => f.Data.Number).OrderBy(n => n));
+		Assert.Equal(new[] { 13, 14 }, GameHost.Find(list).GetComponentsInChildren<UIFootballer>().Select(f => f.Data.Number));
 		Team.Click(host, Team.Row(list + "/Grid", 14));
 
 		Assert.False(GameHost.Find(list).activeSelf);
