@@ -76,7 +76,6 @@ public static class Scene
 		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
 			Add(null, "PageBuild", false, typeof(UIPageBuild)), Add(null, "PageMatch", false), Add(null, "PageShop", false, typeof(UIShop)));
 		ingame.GetComponent<UIGame>().tabManager = main;
-		TeamPages(team.GetComponent<UIPageTeam>().TabManager);
 
 		GameObject common = Add(ui, "CommonWindows", true);
 		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
@@ -101,21 +100,17 @@ public static class Scene
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
 
+		TeamPages(team.GetComponent<UIPageTeam>().TabManager);
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			EngineLoop.Complete(root);
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);
 	}
 
-	/// <summary>Sets a serialized field of a scene component that the game keeps private or internal.</summary>
-	static void Wire(object target, string field, object value)
+	/// <summary>Sets a serialized field (private or internal in the game) of a scene component.</summary>
+	static void SetField(object target, string field, object value)
 	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
+		target.GetType().GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 	}
 
 	/// <summary>
@@ -140,32 +135,32 @@ public static class Scene
 		page.PopupListFormation = Add(formation, "PopupListFormation", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
 		page.PopupListFormation.OnChange.Add(new EventDelegate(page.OnFormationChanged));
 		foreach (TacticPosition p in Enum.GetValues(typeof(TacticPosition)))
-			Wire(Add(orders, "Button" + p, true, typeof(UIButton), typeof(TacticPositionButton)).GetComponent<TacticPositionButton>(), "Position", p);
+			SetField(Add(orders, "Button" + p, true, typeof(UIButton), typeof(TacticPositionButton)).GetComponent<TacticPositionButton>(), "Position", p);
 		GameObject list = Add(orders, "FootballersList", false, typeof(FootballersForAutosubsList));
 		list.GetComponent<FootballersForAutosubsList>().Prefab = Add(prefabs[0], "AutosubPrefab", true, typeof(FootballerForAutosubInGrid), typeof(UIFootballer)).transform;
-		Wire(orders.GetComponent<UIAutosubsController>(), "FootballersListController", list.GetComponent<FootballersForAutosubsList>());
+		SetField(orders.GetComponent<UIAutosubsController>(), "FootballersListController", list.GetComponent<FootballersForAutosubsList>());
 
 		UIPageTraining training = pages[3].GetComponent<UIPageTraining>();
-		Wire(training, "RestBoostAlertWindow", Add(pages[3], "RestBoostAlert", false, typeof(UIRestBoostAlert)).GetComponent<UIRestBoostAlert>());
+		SetField(training, "RestBoostAlertWindow", Add(pages[3], "RestBoostAlert", false, typeof(UIRestBoostAlert)).GetComponent<UIRestBoostAlert>());
 		Training3DAnimationController players = Add(pages[3], "Training3D", false, typeof(Training3DAnimationController)).GetComponent<Training3DAnimationController>();
 		foreach (TrainingIntensity i in Enum.GetValues(typeof(TrainingIntensity)))
 		{
 			GameObject button = Add(pages[3], "Button" + i, true, typeof(UIButton), typeof(TrainingIntensityButton));
 			Add(button, "ProgressBar", true, typeof(UIProgressBar));
-			Wire(button.GetComponent<TrainingIntensityButton>(), "Intensity", i);
+			SetField(button.GetComponent<TrainingIntensityButton>(), "Intensity", i);
 			button.GetComponent<TrainingIntensityButton>().animationController = players;
 			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(training, "Set" + i));
 		}
 		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining));
-		Wire(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
+		SetField(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
 		UIPopupList skills = Add(row, "TrainingSkillPopup", true, typeof(UIPopupList)).GetComponent<UIPopupList>();
 		skills.items.AddRange(new[] { "Attack", "Defence", "Phys/Ment" });
-		Wire(row.GetComponent<UIFootballerTraining>(), "TrainingSkillPopup", skills);
+		SetField(row.GetComponent<UIFootballerTraining>(), "TrainingSkillPopup", skills);
 		training.footballerPref = row.GetComponent<UIFootballerTraining>();
 
 		UIPageClinic clinic = pages[4].GetComponent<UIPageClinic>();
 		clinic.Prefab = Add(prefabs[0], "ClinicPrefab", true, typeof(UIFootballerClinic));
 		clinic.footballerPref = clinic.Prefab.GetComponent<UIFootballerClinic>();
-		Wire(clinic, "HealAlertWindow", Add(pages[4], "HealAlert", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
+		SetField(clinic, "HealAlertWindow", Add(pages[4], "HealAlert", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
 	}
 }
