@@ -320,6 +320,7 @@ public static class Scene
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
 
+		TeamPages(team.GetComponent<UIPageTeam>().TabManager);
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			EngineLoop.Complete(root);
 		if (!tutorial)
@@ -385,5 +386,62 @@ public static class Scene
 		foreach (FieldInfo f in typeof(T).GetFields())
 			if (f.FieldType == typeof(GameObject[])) f.SetValue(parts, buttons.ToArray());
 		return parts;
+	}
+
+	/// <summary>Sets a serialized field (private or internal in the game) of a scene component.</summary>
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+	}
+
+	/// <summary>
+	/// The team tab's tactics, training and clinic pages. UIPageTeamPageTactics opens [6,0]/[6,1] of its TabManagerParent,
+	/// the team tabs: page 6 (also page 2) holds the formation page (0) and the team orders page (1; no screen in src), which
+	/// carries the set-piece takers and the auto-substitutes picker. Row prefabs (under a hidden holder) have their own
+	/// children; alert windows start hidden.
+	/// </summary>
+	static void TeamPages(UITabManager team)
+	{
+		GameObject[] pages = team.Pages, prefabs = { Add(team.gameObject, "Prefabs", false) };
+		GameObject formation = pages[2], orders = Add(null, "PageTeamOrders", false, typeof(UIAutosubsController));
+		GameObject tactics = Add(team.gameObject, "PageTeamTactics", false);
+		Tabs(tactics, 0, formation, orders);
+		team.Pages = new[] { pages[0], pages[1], tactics, pages[3], pages[4], pages[5], tactics };
+		team.Tabs = new[] { team.Tabs[0], team.Tabs[1], team.Tabs[2], team.Tabs[3], team.Tabs[4], team.Tabs[5],
+			Add(team.gameObject, "Tab6", true, typeof(UIButton)).AddComponent<UIEventListener>() };
+
+		UIPageTeamPageTactics page = formation.GetComponent<UIPageTeamPageTactics>();
+		page.TabManagerParent = team;
+		page.PrefabFootballer = Add(prefabs[0], "PrefabFootballer", true, typeof(UIFootballer), typeof(UIEventTrigger));
+		page.PopupListFormation = Add(formation, "PopupListFormation", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
+		page.PopupListFormation.OnChange.Add(new EventDelegate(page.OnFormationChanged));
+		foreach (TacticPosition p in Enum.GetValues(typeof(TacticPosition)))
+			SetField(Add(orders, "Button" + p, true, typeof(UIButton), typeof(TacticPositionButton)).GetComponent<TacticPositionButton>(), "Position", p);
+		GameObject list = Add(orders, "FootballersList", false, typeof(FootballersForAutosubsList));
+		list.GetComponent<FootballersForAutosubsList>().Prefab = Add(prefabs[0], "AutosubPrefab", true, typeof(FootballerForAutosubInGrid), typeof(UIFootballer)).transform;
+		SetField(orders.GetComponent<UIAutosubsController>(), "FootballersListController", list.GetComponent<FootballersForAutosubsList>());
+
+		UIPageTraining training = pages[3].GetComponent<UIPageTraining>();
+		SetField(training, "RestBoostAlertWindow", Add(pages[3], "RestBoostAlert", false, typeof(UIRestBoostAlert)).GetComponent<UIRestBoostAlert>());
+		Training3DAnimationController players = Add(pages[3], "Training3D", false, typeof(Training3DAnimationController)).GetComponent<Training3DAnimationController>();
+		foreach (TrainingIntensity i in Enum.GetValues(typeof(TrainingIntensity)))
+		{
+			GameObject button = Add(pages[3], "Button" + i, true, typeof(UIButton), typeof(TrainingIntensityButton));
+			Add(button, "ProgressBar", true, typeof(UIProgressBar));
+			SetField(button.GetComponent<TrainingIntensityButton>(), "Intensity", i);
+			button.GetComponent<TrainingIntensityButton>().animationController = players;
+			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(training, "Set" + i));
+		}
+		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining));
+		SetField(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
+		UIPopupList skills = Add(row, "TrainingSkillPopup", true, typeof(UIPopupList)).GetComponent<UIPopupList>();
+		skills.items.AddRange(new[] { "Attack", "Defence", "Phys/Ment" });
+		SetField(row.GetComponent<UIFootballerTraining>(), "TrainingSkillPopup", skills);
+		training.footballerPref = row.GetComponent<UIFootballerTraining>();
+
+		UIPageClinic clinic = pages[4].GetComponent<UIPageClinic>();
+		clinic.Prefab = Add(prefabs[0], "ClinicPrefab", true, typeof(UIFootballerClinic));
+		clinic.footballerPref = clinic.Prefab.GetComponent<UIFootballerClinic>();
+		SetField(clinic, "HealAlertWindow", Add(pages[4], "HealAlert", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
 	}
 }

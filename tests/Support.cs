@@ -11,23 +11,22 @@ using Xunit;
 
 public static class Support
 {
-	static readonly List<(FieldInfo field, object value)> statics = Snapshot();
+	static readonly List<(FieldInfo field, object value, bool empty)> statics = Snapshot();
 
-	static List<(FieldInfo, object)> Snapshot()
+	static List<(FieldInfo, object, bool)> Snapshot()
 	{
-		List<(FieldInfo, object)> list = new List<(FieldInfo, object)>();
+		List<(FieldInfo, object, bool)> list = new List<(FieldInfo, object, bool)>();
 		foreach (Type t in typeof(FootballManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "GameServer"))
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral) list.Add((f, f.GetValue(null)));
+				if (!f.IsLiteral) list.Add((f, f.GetValue(null), f.GetValue(null) is ICollection c && c.Count == 0 && !(c is Array)));
 		return list;
 	}
 
 	/// <summary>Every static of the game back to its value at load (collections emptied), as a fresh process has it.</summary>
 	static void ResetStatics()
 	{
-		foreach ((FieldInfo field, object value) in statics)
+		foreach ((FieldInfo field, object value, bool empty) in statics)
 		{
-			bool empty = value is ICollection c && c.Count == 0 && !(value is Array);
 			if (field.IsInitOnly) { if (empty) value.GetType().GetMethod("Clear").Invoke(field.GetValue(null), null); }
 			else field.SetValue(null, empty ? Activator.CreateInstance(value.GetType()) : value);
 		}
