@@ -63,9 +63,16 @@ public static class Scene
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
 			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer)));
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
-		Tabs(tournament, 0, Add(null, "PageCup", true, typeof(UIPageTournamentPageCup)), Add(null, "PageLeague", false, typeof(UILeague)),
-			Add(null, "PageCalendar", false, typeof(UICalendar)), Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)),
-			Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics)));
+		GameObject cup = Add(null, "PageCup", false, typeof(UIPageTournamentPageCup)), calendar = Add(null, "PageCalendar", false, typeof(UICalendar), typeof(UIPageTournamentPageCalendar));
+		GameObject matchTactics = Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics));
+		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar,
+			Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)), Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
+		typeof(UIPageTournamentPageCup).GetField("MatchSubsWindow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(cup.GetComponent<UIPageTournamentPageCup>(), matchTactics);
+		Add(cup, "Venue", true, typeof(UIVenue));
+		UICalendar cal = calendar.GetComponent<UICalendar>();
+		cal.LabelsWeekDays = new UILabel[7];
+		cal.dayPrefab = Add(calendar, "DayPrefab", true, typeof(UICalendarDay), typeof(UIEventTrigger), typeof(UIWidget));
+		cal.dayPrefab.GetComponent<UICalendarDay>().markerSpriteName = "CalendarCircleCheckmark";
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
 		transfers.GetComponent<UIPageTransfers>().tabManager = Tabs(transfers, 0, Add(null, "PageTransfersAll", true),
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
@@ -75,7 +82,7 @@ public static class Scene
 
 		GameObject common = Add(ui, "CommonWindows", true);
 		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
-		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert));
+		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert), typeof(UIWidget), typeof(TweenPosition));
 		Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
 		Add(alert, "TradeWin", true, typeof(TradeWinAlert));
