@@ -64,9 +64,9 @@ public static class Scene
 			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer)));
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
 		GameObject cup = Add(null, "PageCup", false, typeof(UIPageTournamentPageCup)), calendar = Add(null, "PageCalendar", false, typeof(UICalendar), typeof(UIPageTournamentPageCalendar));
+		GameObject lineups = Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation));
 		GameObject matchTactics = Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics));
-		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar,
-			Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)), Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
+		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar, lineups, Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
 		typeof(UIPageTournamentPageCup).GetField("MatchSubsWindow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(cup.GetComponent<UIPageTournamentPageCup>(), matchTactics);
 		Add(cup, "Venue", true, typeof(UIVenue));
 		UICalendar cal = calendar.GetComponent<UICalendar>();
@@ -105,6 +105,14 @@ public static class Scene
 
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			EngineLoop.Complete(root);
+		foreach (UIPositionsPlacerCup placer in new[] { lineups.GetComponent<UIPageTournamentPageCupPageFormation>().PlacerOwn, lineups.GetComponent<UIPageTournamentPageCupPageFormation>().PlacerEnemy })
+		{
+			UIFootballerFieldPos marker = placer.Prefab.GetComponent<UIFootballerFieldPos>();
+			marker.SpriteCard.spriteName = "Card";
+			marker.SpriteInjure.spriteName = "Injure";
+			marker.SpriteCard.gameObject.SetActive(false);
+			marker.SpriteInjure.gameObject.SetActive(false);
+		}
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);
 	}

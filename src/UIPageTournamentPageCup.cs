@@ -382,7 +382,7 @@ public class UIPageTournamentPageCup : UIEventListenerForm
                 // footballers; the grid was resized to positions.Count above, so each unlisted
                 // footballer takes the next free row in order.
                 footballersRatingsWithNoInfoAboutIt[counter].Data = historicalBda.Key; // записать футболиста в рейтинг
-                footballersRatingsWithNoInfoAboutIt[counter].RepaintRating(); // обновить рейтинг
+                footballersRatingsWithNoInfoAboutIt[counter].Repaint(); // обновить строку
                 counter++; // шагнуть дальше по списку рейтингов
             }
 	    }
