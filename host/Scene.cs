@@ -46,6 +46,10 @@ public static class Scene
 			mc.sounds[i] = new MusicController.GameSound { name = Sounds[i], clip = Resources.Load<AudioClip>("Sounds/" + Sounds[i]) };
 
 		GameObject ui = Add(null, "UIRoot", false);
+		// The scene's atlas, which every unwired atlas reference under the root points at: its level sprites in star order
+		// (UIFootballer.SpriteLevel takes the Stars-th one).
+		UIAtlas atlas = ui.AddComponent<UIAtlas>();
+		for (int i = 1; i <= 10; i++) atlas.spriteNames.Add("Stars" + i);
 		GameObject login = Add(ui, "WndLogin", true, typeof(UILogin));
 		GameObject register = Add(ui, "WndRegister", false, typeof(UIWndRegistration));
 		GameObject constructor = Add(ui, "WndConstructor", false, typeof(UIWndConstructor));
@@ -69,6 +73,7 @@ public static class Scene
 		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar, lineups, Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
 		typeof(UIPageTournamentPageCup).GetField("MatchSubsWindow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(cup.GetComponent<UIPageTournamentPageCup>(), matchTactics);
 		Add(cup, "Venue", true, typeof(UIVenue));
+		matchTactics.GetComponent<UIPageTournamentPageMatchTactics>().PrefabFootballer = Add(Add(matchTactics, "Prefabs", false), "PrefabFootballer", true, typeof(UIFootballer), typeof(UIEventTrigger));
 		UICalendar cal = calendar.GetComponent<UICalendar>();
 		cal.LabelsWeekDays = new UILabel[7];
 		cal.dayPrefab = Add(calendar, "DayPrefab", true, typeof(UICalendarDay), typeof(UIEventTrigger), typeof(UIWidget));

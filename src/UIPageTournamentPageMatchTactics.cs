@@ -277,7 +277,7 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
 
     protected override void OnSubsConfirmationFromServer()
     {
-        Repaint();
+        SubsMade = 0; Repaint();
     }
 
     protected override void OnRedCard()

@@ -158,8 +158,8 @@ public class UIPositionsPlacer : MonoBehaviour
     void OnSelectionChange()
     {
         // During a match the click is refused and the match alert redraws to restore the earlier
-        // state.
-        if (FootballManager.IsMatchTime)
+        // state, except on the in-match tactics page, whose slots are picked for substitutions.
+        if (FootballManager.IsMatchTime && !(SelectionChanged?.Target is UIPageTournamentPageMatchTactics))
         {
             if(FootballManager.Instance.LockedForMatchAlert!=null)
                 FootballManager.Instance.LockedForMatchAlert.Show();

@@ -119,10 +119,12 @@ public class UIPanel : UIRect
     public void Refresh() { }
 }
 
-// The art is not here: an atlas knows no sprites.
+// The art is not here: an atlas knows only the sprite names the scene gives it, in the atlas's order.
 public class UIAtlas : MonoBehaviour
 {
-    public BetterList<string> GetListOfSprites() { return new BetterList<string>(); }
+    public List<string> spriteNames = new List<string>();
+
+    public BetterList<string> GetListOfSprites() { BetterList<string> list = new BetterList<string>(); foreach (string s in spriteNames) list.Add(s); return list; }
 }
 
 public class BetterList<T>

@@ -447,10 +447,11 @@ namespace UnityEngine
             catch (Exception) { return null; }
         }
 
-        // A screen that keeps a static instance of itself is in the scene once: a reference to its type is that one.
+        // A screen that keeps a static instance of itself is in the scene once: a reference to its type is that one
+        // (a static "current", NGUI's control being handled now, is no such instance).
         static Component Singleton(Type t)
         {
-            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t)) return null;
+            if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t && f.Name != "current")) return null;
             return roots.ToArray().SelectMany(r => Collect(r, new List<GameObject>())).Where(g => !g.blank)
                 .SelectMany(g => g.comps).FirstOrDefault(k => !k.destroyed && k.GetType() == t);
         }

@@ -1,0 +1,159 @@
+// J23-J28: calendar, next-match alert and match-time lock, live match, line-ups, substitutions, match end.
+using System;
+using System.Linq;
+using GameServer;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests
+{
+	const string Tournament = "/UIRoot/WndIngame/PageTournament/", Subs = Tournament + "PageMatchTactics/";
+
+	/// <summary>Logs in as a guest (as Support.InGame) after prepare; then, when kickOff, starts the next match and plays it for seconds.</summary>
+	static GameHost Play(float seconds, Action<Server> prepare = null, bool kickOff = true)
+	{
+		DataMatch.All.Clear();   // a static readonly collection, which Support's reset leaves as the last test had it
+		GameHost host = Support.Start(prepare);
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		host.Execute("call UIWndConstructor LogoSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Execute("call UIWndConstructor ShirtSaveClicked");
+		host.Wait(1);
+		if (!kickOff) return host;
+		host.Execute("call UIGame GotoTournament");
+		host.Execute("call UIPageTournament StartQuickMatch");
+		host.Wait(seconds);
+		return host;
+	}
+
+	static SFSObject Live() { return (SFSObject)Server.Instance.World.Clubs.Cast<SFSObject>().Last().GetSFSArray("matches").GetSFSObject(1); }
+
+	static byte Position(int number)
+	{
+		return Server.Instance.World.Clubs.Cast<SFSObject>().Last().GetSFSArray("footballers").Cast<ISFSObject>().First(f => f.GetInt("num") == number).GetByte("position");
+	}
+
+	static int Count(string screen, string text) { return screen.Split('\n').Count(l => l.Contains(text)); }
+
+	[Fact]
+	public void CalendarMarksMatchDaysAndListsMatchesWithScoresOrStartTimesThatOpen()
+	{
+		GameHost host = Play(0, null, false);
+		host.Execute("call UIGame GotoTournament");
+		host.Execute("call UIPageTournament GoToCalendar");
+		string screen = Support.Screen(Tournament + "PageCalendar");
+		Assert.Contains("[sprite CalendarCircleCheckmark]", screen);
+		Assert.Contains("PrefabMatch(Clone)/LabelScoreLeft \"1\"", screen);   // the played away match: host score left
+		Assert.Contains("PrefabMatch(Clone)/LabelScoreRight \"2\"", screen);
+		Assert.Equal(3, Count(screen, "ч\""));
+		GameHost.Find(Tournament + "PageCalendar/GridMatches").transform.GetChild(1).GetComponent<UIMatchInCalendar>().ShowMatch();
+		host.Wait(0.2f);
+		Assert.True(GameHost.Find(Tournament + "PageCup").activeInHierarchy);
+		Assert.Contains("\"Riverside Rovers\"", Support.Screen(Tournament + "PageCup/LabelClubNameGuest"));
+	}
+
+	[Fact]
+	public void BeforeKickOffTheNextMatchAlertShowsAndLockedControlsShowTheLockedAlert()
+	{
+		GameHost host = Play(0, s =>
+		{
+			long start = s.World.Root.GetSFSArray("matches").GetSFSObject(1).GetLong("datetimestart");
+			s.TimeOffset = TimeSpan.FromMilliseconds(start - Server.Ms(s.Now)) - TimeSpan.FromSeconds(14);
+		}, false);
+		string alert = Support.Screen("/UIRoot/CommonWindows/WndAlert/NextMatch");
+		Assert.Contains("ClubEnemyNextMatch/LabelTitle \"Riverside Rovers\"", alert);
+		Assert.Contains("ClubOwnNextMatch/LabelTitle \"Guest\"", alert);
+		Assert.Contains("LabelTimeBeforeNextMatch \"Start time", alert);
+
+		host.Execute("click /UIRoot/WndIngame/Tab2");
+		host.Execute("call UIPageTeam GoToTactics");
+		host.Execute("click PopupListFormation");
+		Assert.True(GameHost.Find("/FootballManager/LockedForMatchAlert").activeSelf);
+		Assert.Contains("ClubEnemyNextMatch/LabelTitle \"Steel City\"", Support.Screen("/UIRoot/CommonWindows/CurrentMatchAlert"));
+		host.Wait(13);   // the match kicks off at its time
+		Assert.InRange(Live().GetInt("minute"), 0, 5);
+	}
+
+	[Fact]
+	public void LivePageShowsClubsMinuteScoreCommentsHighlightsAndRatingsAsUpdatesArrive()
+	{
+		GameHost host = Play(15);
+		string screen = Support.Screen(Tournament + "PageCup");
+		Assert.Contains("LabelClubNameHost \"Guest\"", screen);
+		Assert.Contains("LabelClubNameGuest \"Riverside Rovers\"", screen);
+		Assert.InRange(int.Parse(screen.Split('\n').First(l => l.Contains("LabelMatchMinute")).Split('"')[1]), 15, 22);
+		Assert.Contains("LabelMatchResult \"1 : 0\"", screen);
+		Assert.Contains("Comment 12/LabelText \"comm_goal2\"", screen);
+		Assert.Contains("Event 12/LabelName \"Rafael Costa\"", screen);
+		Assert.Contains("GridFootballersHost/PrefabFootballer(Clone)/Name \"Rafael Costa\"", screen);
+		Assert.Contains("GridFootballersGuest/PrefabFootballer(Clone)/Rating \"8\"", screen);
+		host.Wait(25);
+		Assert.Contains("LabelMatchResult \"1 : 1\"", Support.Screen(Tournament + "PageCup/LabelMatchResult"));
+	}
+
+	[Fact]
+	public void LineUpsShowBothElevensWithCardsAndInjuries()
+	{
+		GameHost host = Play(44);
+		host.Execute("click " + Tournament + "Tab3");
+		string screen = Support.Screen(Tournament + "PageFormation");
+		Assert.Equal(11, Count(screen, "PlacerOwn/Prefab(Clone)/LabelNumber"));
+		Assert.Equal(11, Count(screen, "PlacerEnemy/Prefab(Clone)/LabelNumber"));
+		Assert.Equal(1, Count(screen, "PlacerOwn/Prefab(Clone)/SpriteInjure"));   // the own centre-back hurt at 40'
+		Assert.Equal(1, Count(screen, "PlacerEnemy/Prefab(Clone)/SpriteCard"));   // the enemy booked at 27'
+	}
+
+	[Fact]
+	public void SubstitutionSavedDuringTheMatchIsConfirmedAndShown()
+	{
+		GameHost host = Play(18);
+		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
+		host.Execute("click " + Subs + "GridSubstitution/PrefabFootballer(Clone)");   // the bench keeper for the selected keeper
+		host.Execute("call UIPageTournamentPageMatchTactics OnSaveClicked");
+		Assert.Contains("\"2\"", Support.Screen(Subs + "SubsLeftLabel"));
+		Assert.Contains("LabelNumber \"12\"", Support.Screen(Subs + "Placer"));
+		Assert.Equal(1, Position(12));
+		Assert.Equal(15, Position(1));
+		Assert.Equal(1, Live().GetInt("subs"));
+	}
+
+	[Fact]
+	public void SubstitutionIsRefusedWhenTheServerHasSpentTheLastOneFirst()
+	{
+		GameHost host = Play(76);   // two own substitutions played (50', 70'): one left
+		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
+		host.Execute("click " + Subs + "GridSubstitution/PrefabFootballer(Clone)");
+		Assert.Contains("\"0\"", Support.Screen(Subs + "SubsLeftLabel"));
+		Server.Instance.TimeOffset += TimeSpan.FromSeconds(10);   // the 85' substitution is played before the request arrives
+		host.Execute("call UIPageTournamentPageMatchTactics OnSaveClicked");
+		Assert.Contains("\"0\"", Support.Screen(Subs + "SubsLeftLabel"));
+		Assert.DoesNotContain("LabelNumber \"12\"", Support.Screen(Subs + "Placer"));
+		Assert.Equal(15, Position(12));
+		Assert.Equal(3, Live().GetInt("subs"));
+	}
+
+	[Fact]
+	public void MatchEndShowsTheResultAndTheAward()
+	{
+		Play(92);
+		string alert = Support.Screen("/UIRoot/CommonWindows/WndAlert/MatchEnd");
+		Assert.Contains("LabelScore \"2 : 1\"", alert);
+		Assert.Contains("ClubRight/LabelTitle \"Riverside Rovers\"", alert);
+		Assert.Contains("bonusPoints \"3\"", alert);
+		Assert.Contains("bonusMoney \"250 K\"", alert);
+		Assert.True(Live().ContainsKey("datetimeend"));
+		Assert.Equal(2, Live().GetInt("scoreown"));
+	}
+
+	[Fact]
+	public void AskingToStartDuringAMatchDoesNotRestartIt()
+	{
+		GameHost host = Play(20);
+		host.Execute("call UIPageTournament StartQuickMatch");
+		host.Wait(1);
+		Assert.InRange(Live().GetInt("minute"), 20, 30);
+		Assert.Contains("LabelMatchResult \"1 : 0\"", Support.Screen(Tournament + "PageCup/LabelMatchResult"));
+	}
+}
