@@ -67,6 +67,9 @@ public static class Scene
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
 			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer)));
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
+		// Tournament tabs: 0 live match, 1 league, 2 calendar ([3,2]), 3 line-ups, 6 in-match tactics (it sets Current = 6 and
+		// is the live page's subs window); 4 and 5 hold no screen in src. Calendar weekday labels, day cell and line-up markers
+		// are scene data; the bench row prefab is kept in a hidden holder.
 		GameObject cup = Add(null, "PageCup", false, typeof(UIPageTournamentPageCup)), calendar = Add(null, "PageCalendar", false, typeof(UICalendar), typeof(UIPageTournamentPageCalendar));
 		GameObject lineups = Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation));
 		GameObject matchTactics = Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics));
@@ -87,7 +90,7 @@ public static class Scene
 
 		GameObject common = Add(ui, "CommonWindows", true);
 		Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
-		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert), typeof(UIWidget), typeof(TweenPosition));
+		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert), typeof(UIWidget), typeof(TweenPosition));   // slides in and out
 		Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
 		Add(alert, "TradeWin", true, typeof(TradeWinAlert));

@@ -149,8 +149,8 @@ namespace GameServer
             m.PutBool("lineup", false);
             var u = Snapshot(club, m, lineup);
             u.PutSFSArray("events", played);
-            u.PutSFSArray("rating", Ratings(club, m, "rating"));
-            u.PutSFSArray("ratingEnemy", Ratings(World.Club(m.GetInt("enemy")), m, "rating"));
+            u.PutSFSArray("rating", Ratings(club, m));
+            u.PutSFSArray("ratingEnemy", Ratings(World.Club(m.GetInt("enemy")), m));
             var sessions = SessionsOf(club.GetInt("id")).ToList();
             foreach (var s in sessions) s.Reply("match.update", u);
             foreach (var f in moved)
@@ -164,7 +164,6 @@ namespace GameServer
             if (minute < MatchMinutes) return;
             End(club, m);
             var fin = new SFSObject();
-            fin.PutInt("id", m.GetInt("id"));
             fin.PutLong("datetimeend", m.GetLong("datetimeend"));
             fin.PutSFSObject("Award", CloneObj((SFSObject)m.GetSFSObject("award")));
             foreach (var s in sessions) s.Reply("match.finish", fin);
@@ -209,8 +208,8 @@ namespace GameServer
             var played = new SFSArray();
             foreach (SFSObject e in m.GetSFSArray("events")) if (e.GetInt("minute") <= m.GetInt("minute")) played.AddSFSObject(CloneObj(e));
             p.PutSFSArray("events", played);
-            p.PutSFSArray("rating", Ratings(club, m, "rating"));
-            p.PutSFSArray("ratingEnemy", Ratings(enemy, m, "rating"));
+            p.PutSFSArray("rating", Ratings(club, m));
+            p.PutSFSArray("ratingEnemy", Ratings(enemy, m));
             return p;
         }
 
@@ -243,11 +242,11 @@ namespace GameServer
         }
 
         /// <summary>The match's ratings of the club's footballers now on the pitch.</summary>
-        static ISFSArray Ratings(SFSObject club, SFSObject m, string key)
+        static ISFSArray Ratings(SFSObject club, SFSObject m)
         {
             var ids = OnPitch(club).Select(f => f.GetLong("id")).ToList();
             var list = new SFSArray();
-            foreach (SFSObject r in m.GetSFSArray(key)) if (ids.Contains(r.GetLong("footballerId"))) list.AddSFSObject(CloneObj(r));
+            foreach (SFSObject r in m.GetSFSArray("rating")) if (ids.Contains(r.GetLong("footballerId"))) list.AddSFSObject(CloneObj(r));
             return list;
         }
     }
