@@ -245,9 +245,20 @@ public static class Scene
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
 			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer), typeof(UIFootballer)));   // the card carries a UIFootballer: the mail finds it on tab [2,5]
 		GameObject tournament = Add(null, "PageTournament", false, typeof(UIPageTournament));
-		Tabs(tournament, 0, Add(null, "PageCup", true, typeof(UIPageTournamentPageCup)), Add(null, "PageLeague", false, typeof(UILeague)),
-			Add(null, "PageCalendar", false, typeof(UICalendar)), Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation)),
-			Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics)));
+		// Tournament tabs: 0 live match, 1 league, 2 calendar ([3,2]), 3 line-ups, 6 in-match tactics (it sets Current = 6 and
+		// is the live page's subs window); 4 and 5 hold no screen in src. Calendar weekday labels, day cell and line-up markers
+		// are scene data; the bench row prefab is kept in a hidden holder.
+		GameObject cup = Add(null, "PageCup", false, typeof(UIPageTournamentPageCup)), calendar = Add(null, "PageCalendar", false, typeof(UICalendar), typeof(UIPageTournamentPageCalendar));
+		GameObject lineups = Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation));
+		GameObject matchTactics = Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics));
+		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar, lineups, Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
+		typeof(UIPageTournamentPageCup).GetField("MatchSubsWindow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(cup.GetComponent<UIPageTournamentPageCup>(), matchTactics);
+		Add(cup, "Venue", true, typeof(UIVenue));
+		matchTactics.GetComponent<UIPageTournamentPageMatchTactics>().PrefabFootballer = Add(Add(matchTactics, "Prefabs", false), "PrefabFootballer", true, typeof(UIFootballer), typeof(UIEventTrigger));
+		UICalendar cal = calendar.GetComponent<UICalendar>();
+		cal.LabelsWeekDays = new UILabel[7];
+		cal.dayPrefab = Add(calendar, "DayPrefab", true, typeof(UICalendarDay), typeof(UIEventTrigger), typeof(UIWidget));
+		cal.dayPrefab.GetComponent<UICalendarDay>().markerSpriteName = "CalendarCircleCheckmark";
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
 		UIPageTransfers market = transfers.GetComponent<UIPageTransfers>();
 		GameObject marketAll = Add(null, "PageTransfersAll", true);
@@ -286,7 +297,7 @@ public static class Scene
 		GameObject common = Add(ui, "CommonWindows", true);
 		GameObject sponsorPopup = Add(common, "SponsorPopup", true, typeof(UISponsorPopup));
 		sponsorPopup.GetComponent<UISponsorPopup>().purchaseUI = new PurchaseUI { go = sponsorPopup };
-		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert));
+		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert), typeof(UIWidget), typeof(TweenPosition));   // slides in and out
 		GameObject mail = Add(common, "Mail", false, typeof(UIPageMail));
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
 		GameObject tradeWin = Add(alert, "TradeWin", true, typeof(TradeWinAlert));
@@ -328,6 +339,14 @@ public static class Scene
 			// No steps given: the scene has no tutorial (UIGame checks for one).
 			UnityEngine.Object.DestroyImmediate(ingame.GetComponent<UIGame>().tutorial.gameObject);
 			ingame.GetComponent<UIGame>().tutorial = null;
+		}
+		foreach (UIPositionsPlacerCup placer in new[] { lineups.GetComponent<UIPageTournamentPageCupPageFormation>().PlacerOwn, lineups.GetComponent<UIPageTournamentPageCupPageFormation>().PlacerEnemy })
+		{
+			UIFootballerFieldPos marker = placer.Prefab.GetComponent<UIFootballerFieldPos>();
+			marker.SpriteCard.spriteName = "Card";
+			marker.SpriteInjure.spriteName = "Injure";
+			marker.SpriteCard.gameObject.SetActive(false);
+			marker.SpriteInjure.gameObject.SetActive(false);
 		}
 		foreach (GameObject root in new[] { wof, music, ui, fmObject })
 			root.SetActive(true);

@@ -12,8 +12,8 @@ public class MainWindowTests
 		Info = "/UIRoot/CommonWindows/TeamInfoWindow";
 
 	/// <summary>
-	/// A guest whose new club has played each world club once, as the calendar in the club payload has it: scores 2-0, 1-1,
-	/// 0-2, 3-1, 1-1, 0-3, 2-2, one a day, the last two days ago; each opponent comes with its squad ("clubenemy").
+	/// A guest whose new club has played each world club once, as the world's fixtures have it: scores 2-0, 1-1, 0-2, 3-1,
+	/// 1-1, 0-3, 2-2, one a day, the last two days ago (the world's own fixtures are left out).
 	/// </summary>
 	static GameHost InGameAfterMatches(Action<Server> prepare = null)
 	{
@@ -21,19 +21,29 @@ public class MainWindowTests
 		{
 			prepare?.Invoke(s);
 			int[] own = { 2, 1, 0, 3, 1, 0, 2 }, enemy = { 0, 1, 2, 1, 1, 3, 2 };
-			SFSArray matches = new SFSArray();
+			SFSArray fixtures = new SFSArray();
 			for (int k = 0; k < 7; k++)
 			{
 				SFSObject m = new SFSObject();
+				int enemyId = s.World.Clubs.GetSFSObject(k).GetInt("id");
 				m.PutInt("id", 901 + k);
+				m.PutInt("enemy", enemyId);
 				m.PutLong("datetimestart", Server.Ms(s.Now.AddDays(k - 8)));
-				m.PutInt("scoreown", own[k]);
-				m.PutInt("scoreenemy", enemy[k]);
 				m.PutBool("isGuestArena", k % 2 == 1);
-				m.PutSFSObject("clubenemy", s.OtherClubPayload((SFSObject)s.World.Clubs.GetSFSObject(k), "footballers"));
-				matches.AddSFSObject(m);
+				SFSArray goals = new SFSArray();
+				for (int g = 0; g < own[k] + enemy[k]; g++)
+				{
+					SFSObject e = new SFSObject();
+					e.PutByte("type", 0);
+					e.PutInt("minute", 10 + g);
+					e.PutInt("club", g < own[k] ? 0 : enemyId);
+					goals.AddSFSObject(e);
+				}
+				m.PutSFSArray("events", goals);
+				m.PutSFSArray("rating", new SFSArray());
+				fixtures.AddSFSObject(m);
 			}
-			s.World.NewClub.PutSFSArray("matches", matches);
+			s.World.Root.PutSFSArray("matches", fixtures);
 		});
 		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
 			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })

@@ -15,7 +15,8 @@ public class OfficeTests
 
 	static GameHost InGame(Action<SFSObject> newClub)
 	{
-		GameHost host = Support.Start(s => newClub(s.World.NewClub));
+		// The world's fixtures are left out: a week's wait would play them and their end alert.
+		GameHost host = Support.Start(s => { newClub(s.World.NewClub); s.World.Root.PutSFSArray("matches", new SFSArray()); });
 		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
 			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })
 			host.Execute(line);
