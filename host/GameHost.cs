@@ -14,11 +14,6 @@ public class GameHost
 
 	public void Start()
 	{
-		// The game's texts are an asset that is not here; a run may give some ("key,text" lines, as NGUI's CSV).
-		string texts = Environment.GetEnvironmentVariable("GAME_TEXTS");
-		if (!string.IsNullOrEmpty(texts))
-			Localization.Set(Localization.language, System.IO.File.ReadAllLines(texts).Where(l => l.Contains(','))
-				.ToDictionary(l => l.Substring(0, l.IndexOf(',')), l => l.Substring(l.IndexOf(',') + 1).Replace("\\n", "\n")));
 		EngineLoop.SceneLoader = index => Scene.Build();
 		Scene.Build();
 		EngineLoop.Run(SettleSeconds);

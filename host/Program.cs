@@ -14,8 +14,7 @@ public static class Program
 				case "--prefs": Environment.SetEnvironmentVariable("GAME_PREFS", args[i + 1]); break;
 				case "--partner": Environment.SetEnvironmentVariable("PARTNER_SIGNIN", args[i + 1]); break;
 				case "--tutorial": Environment.SetEnvironmentVariable("GAME_TUTORIAL", args[i + 1]); break;
-				case "--texts": Environment.SetEnvironmentVariable("GAME_TEXTS", args[i + 1]); break;
-				default: Console.Error.WriteLine("options: --world FILE, --server NAME, --prefs FILE, --partner 1, --tutorial FILE, --texts FILE"); return 2;
+				default: Console.Error.WriteLine("options: --world FILE, --server NAME, --prefs FILE, --partner 1, --tutorial FILE"); return 2;
 			}
 		}
 		UnityEngine.PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? "player.prefs";

@@ -31,7 +31,7 @@ public class MailTests
 		GameHost host = OpenMail();
 		// Newest letter on top of the list; the oldest one (already read) is open first.
 		Assert.Equal("item8005", GameHost.Find(Mail + "/RootItems").transform.GetChild(0).name);
-		Assert.Equal("Mail assistant hired", Label(Mail + "/LabelText"));
+		Assert.StartsWith("Your new AssistantManager Ken Adler has joined the club", Label(Mail + "/LabelText"));
 		Assert.Equal("Ken Adler", Label(Mail + "/LabelAuthor"));
 		Assert.Equal("6", Label("/UIRoot/WndIngame/LabelMailBadge"));
 		host.Execute("click " + Mail + "/RootItems/item8002");
@@ -41,7 +41,7 @@ public class MailTests
 		Assert.Equal("5", Label("/UIRoot/WndIngame/LabelMailBadge"));
 		Assert.True(GameServer.Server.Find(Letters(), "id", 8002).GetBool("isRead"));
 		host.Execute("call UIPageMail NextMail");
-		Assert.Equal("Mail building completed", Label(Mail + "/LabelText"));
+		Assert.Matches("^The [A-Za-z]+ has reached level [0-9]+\\.$", Label(Mail + "/LabelText"));
 		host.Execute("call UIPageMail PrevMail");
 		host.Execute("call UIPageMail PrevMail");
 		Assert.Equal("Mail assistant allowed caption", Label(Mail + "/LabelSubject"));

@@ -20,9 +20,6 @@ public class OfficeTests
 		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
 			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })
 			host.Execute(line);
-		// The game's texts are not here; the building page formats these.
-		Localization.Set("English", new Dictionary<string, string> { { "Level X", "Level {0}" }, { "X days", "{0} days" },
-			{ "Speed up building for X", "Speed up building for {0}" } });
 		return host;
 	}
 

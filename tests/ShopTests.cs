@@ -48,7 +48,7 @@ public class ShopTests
 		Assert.Contains("ShopPack(Clone)/price \"20\"", list);   // on sale: 20 instead of 30
 		Assert.Contains("ShopPack(Clone)/icon [sprite shirt3]", list);
 		Tap(host, i => i.id == 4);
-		Assert.Contains("objectDescr \"Do you want to purchase it for X forrents?\"", Support.Screen(Popup));
+		Assert.Contains("objectDescr \"Do you want to purchase it for 20 forints?\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
 		Assert.Contains("LabelClubCoins \"30\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
 		Assert.Equal(3, Club().GetSFSArray("shirts").Count);
@@ -113,7 +113,7 @@ public class ShopTests
 		foreach (string count in new[] { "18", "44", "99", "218", "623", "1380" })
 			Assert.Contains("getVirtual \"" + count + "\"", list);
 		Tap(host, i => i.id == 1);
-		Assert.Contains("objectDescr \"Do you want to purchase it for X?\"", Support.Screen(Popup));
+		Assert.Contains("objectDescr \"Do you want to purchase it for -?\"", Support.Screen(Popup));
 		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
 		Assert.Contains("OnPurchaseFailed", log);
 		Assert.DoesNotContain("check.validate", log);
@@ -135,7 +135,7 @@ public class ShopTests
 		Assert.Contains("LabelClubCoins \"0\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
 		host.Execute("call UIShop OpenForents");
 		Tap(host, i => i.id == 1);
-		Assert.Contains("objectDescr \"Do you want to purchase it for X?\"", Support.Screen(Popup));
+		Assert.Contains("objectDescr \"Do you want to purchase it for -?\"", Support.Screen(Popup));
 	}
 
 	[Fact]

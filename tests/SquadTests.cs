@@ -90,7 +90,7 @@ public class SquadTests
 	{
 		GameHost host = Open("Felix Holm");
 		host.Execute("call UIPageTeamPageFootballer ShowRenewAlertWindow");
-		Assert.Contains("AlertWindow/alertLabel \"Renew alert message\"", Support.Screen(Card));
+		Assert.Contains("AlertWindow/alertLabel \"Renew the contract of Felix Holm for ", Support.Screen(Card));
 		host.Execute("call SimpleAlertWindow OkButtonPress");
 		host.Wait(0.3f);
 		Assert.Contains("PageFootballer/LabelTerm \"3\"", Support.Screen(Card));

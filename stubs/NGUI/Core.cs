@@ -89,13 +89,26 @@ public class EventDelegate
 public static class Localization
 {
     static string mLanguage = "English";
-    static Dictionary<string, string> mTexts = new Dictionary<string, string>();
+    static Dictionary<string, string> mTexts;
 
-    public static string language { get { return mLanguage; } set { mLanguage = value; } }
+    public static string language { get { return mLanguage; } set { mLanguage = value; mTexts = null; } }
 
-    public static void Set(string languageName, Dictionary<string, string> dictionary) { mLanguage = languageName; mTexts = dictionary; }
-
-    public static string Get(string key) { return string.IsNullOrEmpty(key) ? null : mTexts.TryGetValue(key, out string text) ? text : key; }
+    // The game's text table ("KEY,English,..." lines, as NGUI's Localization asset); a language it lacks shows the keys.
+    public static string Get(string key)
+    {
+        if (string.IsNullOrEmpty(key)) return null;
+        if (mTexts == null)
+        {
+            mTexts = new Dictionary<string, string>();
+            using (var reader = new System.IO.StreamReader(typeof(Localization).Assembly.GetManifestResourceStream("Localization.csv")))
+            {
+                int column = System.Array.IndexOf(reader.ReadLine().Split(','), mLanguage);
+                for (string line; column == 1 && (line = reader.ReadLine()) != null; )
+                    if (line.IndexOf(',') > 0) mTexts[line.Substring(0, line.IndexOf(','))] = line.Substring(line.IndexOf(',') + 1);
+            }
+        }
+        return mTexts.TryGetValue(key, out string text) ? text : key;
+    }
 }
 
 public static class NGUIText
