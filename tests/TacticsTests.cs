@@ -146,7 +146,7 @@ public class TacticsTests
 		string screen = Support.Screen(Team.Orders);
 		Assert.Contains("ButtonCaptain/nameLabel \"Rafael Costa\"", screen);
 		Assert.Contains("ButtonCorner/nameLabel \"Tomas Volkov\"", screen);
-		Assert.Contains("ButtonPenalty/flagSprite [sprite 3]", screen);
+		Assert.Contains("ButtonPenalty/flagSprite [sprite 4]", screen);
 		Assert.Contains("ButtonFreekick/nameLabel \"Select player\"", screen);
 		Assert.Contains("ButtonFreekick/flagSprite [sprite 0]", screen);
 	}
