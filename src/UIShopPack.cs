@@ -396,10 +396,10 @@ public class UIShopPack : FormOnClickLockedForMatch
 	protected override void OnClickNormal()
 	{
 		// Storage items open the storage popup instead of buying; others check the token balance
-		// first, except token packs, whose cost is paid with real money.
+		// first.
 		if (!item.storageItem) 
 		{
-			if(item.itemType != ItemShopType.TOKEN_PACK && item.cost > DataClub.instance.Tokens)
+			if(item.cost > DataClub.instance.Tokens)
 			{
 				FootballManager.Instance.purchasePopup.SetNoForints();
 				

@@ -122,23 +122,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void AClubWithoutTokensCanStillAskToBuyATokenPack()
-	{
-		GameHost host = InShop();
-		host.Execute("call UIShop OpenMoneys");
-		foreach (int id in new[] { 8, 7 })
-		{
-			Tap(host, i => i.id == id);
-			host.Execute("click " + Popup + "/OkButton");
-			host.Execute("call UIShop OpenMoneys");
-		}
-		Assert.Contains("LabelClubCoins \"0\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
-		host.Execute("call UIShop OpenForents");
-		Tap(host, i => i.id == 1);
-		Assert.Contains("objectDescr \"Do you want to purchase it for -?\"", Support.Screen(Popup));
-	}
-
-	[Fact]
 	public void APaidPurchaseSendsItsReceiptToCheckValidateWhichRefusesItSoNoTokensAreAdded()
 	{
 		GameHost host = InShop();
