@@ -17,7 +17,7 @@ public class MainWindowTests
 	/// </summary>
 	static GameHost InGameAfterMatches(Action<Server> prepare = null)
 	{
-		GameHost host = Support.Start(s =>
+		GameHost host = Support.InGame(s =>
 		{
 			prepare?.Invoke(s);
 			int[] own = { 2, 1, 0, 3, 1, 0, 2 }, enemy = { 0, 1, 2, 1, 1, 3, 2 };
@@ -45,9 +45,6 @@ public class MainWindowTests
 			}
 			s.World.Root.PutSFSArray("matches", fixtures);
 		});
-		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
-			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })
-			host.Execute(line);
 		return host;
 	}
 

@@ -10,17 +10,10 @@ public class MatchTests
 {
 	const string Tournament = "/UIRoot/WndIngame/PageTournament/", Subs = Tournament + "PageMatchTactics/";
 
-	/// <summary>Logs in as a guest (as Support.InGame) after prepare; then, when kickOff, starts the next match and plays it for seconds.</summary>
+	/// <summary>Logs in as a guest after prepare; then, when kickOff, starts the next match and plays it for seconds.</summary>
 	static GameHost Play(float seconds, Action<Server> prepare = null, bool kickOff = true)
 	{
-		DataMatch.All.Clear();   // a static readonly collection, which Support's reset leaves as the last test had it
-		GameHost host = Support.Start(prepare);
-		host.Execute("call UILogin OnGuestLoginClick");
-		host.Wait(1);
-		host.Execute("call UIWndConstructor LogoSaveClicked");
-		host.Execute("call UIWndConstructor ShirtSaveClicked");
-		host.Execute("call UIWndConstructor ShirtSaveClicked");
-		host.Wait(1);
+		GameHost host = Support.InGame(prepare);
 		if (!kickOff) return host;
 		host.Execute("call UIGame GotoTournament");
 		host.Execute("call UIPageTournament StartQuickMatch");

@@ -16,10 +16,7 @@ public class OfficeTests
 	static GameHost InGame(Action<SFSObject> newClub)
 	{
 		// The world's fixtures are left out: a week's wait would play them and their end alert.
-		GameHost host = Support.Start(s => { newClub(s.World.NewClub); s.World.Root.PutSFSArray("matches", new SFSArray()); });
-		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
-			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1" })
-			host.Execute(line);
+		GameHost host = Support.InGame(s => { newClub(s.World.NewClub); s.World.Root.PutSFSArray("matches", new SFSArray()); });
 		return host;
 	}
 

@@ -13,10 +13,9 @@ public class SquadTests
 	/// <summary>Logs in as a guest (the new-club template first changed by prepare) and opens the line-up.</summary>
 	static GameHost LineUp(Action<SFSObject> prepare = null)
 	{
-		GameHost host = Support.Start(s => prepare?.Invoke(s.World.NewClub));
-		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
-			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1", "click /UIRoot/WndIngame/Tab2", "call UIPageTeam GoToLineUp" })
-			host.Execute(line);
+		GameHost host = Support.InGame(s => prepare?.Invoke(s.World.NewClub));
+		host.Execute("click /UIRoot/WndIngame/Tab2");
+		host.Execute("call UIPageTeam GoToLineUp");
 		return host;
 	}
 
