@@ -94,7 +94,7 @@ public class GameHost
 		Component target = AllObjects().SelectMany(o => o.transform.GetComponents<Component>())
 			.Where(c => c.GetType().Name == typeName).OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
 		if (target == null) return "no screen " + typeName;
-		MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+		MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
 		if (method == null) return "no method " + typeName + "." + methodName + " taking " + args.Length + " arguments";
 		ParameterInfo[] parameters = method.GetParameters();
@@ -103,20 +103,14 @@ public class GameHost
 			values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
 		try
 		{
-			object returned = method.Invoke(method.IsStatic ? null : target, values);
-			return returned is System.Collections.IEnumerator routine ? Started((MonoBehaviour)target, routine) : "";
+			method.Invoke(target, values);
+			return "";
 		}
 		catch (TargetInvocationException e)
 		{
 			Debug.LogException(e.InnerException, target);
 			return "error: " + e.InnerException.Message;
 		}
-	}
-
-	static string Started(MonoBehaviour target, System.Collections.IEnumerator routine)
-	{
-		target.StartCoroutine(routine);
-		return "";
 	}
 
 	static object Convert(string text, Type type)

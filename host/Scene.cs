@@ -20,7 +20,7 @@ public static class Scene
 		return go;
 	}
 
-	static UITabManager Tabs(GameObject owner, int current, params GameObject[] pages)
+	static UITabManager Tabs(GameObject owner, params GameObject[] pages)
 	{
 		UITabManager tabs = owner.GetComponent<UITabManager>() ?? owner.AddComponent<UITabManager>();
 		tabs.Pages = pages;
@@ -30,7 +30,6 @@ public static class Scene
 			tabs.Tabs[i] = Add(owner, "Tab" + i, true, typeof(UIButton)).AddComponent<UIEventListener>();
 			pages[i].transform.parent = owner.transform;
 		}
-		tabs.Current = current;
 		return tabs;
 	}
 
@@ -139,11 +138,6 @@ public static class Scene
 		return label.gameObject;
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-	}
-
 	/// <summary>
 	/// The tutorials' steps are scene data, given by a run in a file (--tutorial / GAME_TUTORIAL), one step a line:
 	/// "Type|text|Action Action ..." (Type: Main, Personal, Finance or Infrastructure; each action names one of the
@@ -227,7 +221,7 @@ public static class Scene
 		Add(ingame, "TopBar", true, typeof(UITopBar));
 		GameObject office = Add(null, "PageOffice", false, typeof(UIPageOffice));
 		GameObject sponsors = Add(null, "PageSponsors", false, typeof(UIPageSponsors));
-		office.GetComponent<UIPageOffice>().TabManager = Tabs(office, 0,
+		office.GetComponent<UIPageOffice>().TabManager = Tabs(office,
 			Add(null, "PageOfficeMain", true), sponsors,
 			Add(null, "PagePersonal", false, typeof(UIPersonalPage)), Add(null, "PageClub", false, typeof(UIPageOfficePageClub)),
 			Add(null, "PageTrophies", false), Add(null, "PageFinance", false, typeof(UIPageFinance)));
@@ -236,11 +230,11 @@ public static class Scene
 		for (int i = 0; i < 8; i++)
 			office.GetComponent<UIPageOffice>().personals[i] = Add(slots, "Personal" + i, true, typeof(UIPersonal), typeof(UIButton), typeof(UISprite));
 		// The sponsor cards' background sprites by contract state.
-		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractEnabledSpritName", "ContractEnabled");
-		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractDisabledSpriteName", "ContractDisabled");
-		Set(sponsors.GetComponent<UIPageSponsors>(), "ContractSignedSpriteName", "ContractSigned");
+		SetField(sponsors.GetComponent<UIPageSponsors>(), "ContractEnabledSpritName", "ContractEnabled");
+		SetField(sponsors.GetComponent<UIPageSponsors>(), "ContractDisabledSpriteName", "ContractDisabled");
+		SetField(sponsors.GetComponent<UIPageSponsors>(), "ContractSignedSpriteName", "ContractSigned");
 		GameObject team = Add(null, "PageTeam", false, typeof(UIPageTeam));
-		team.GetComponent<UIPageTeam>().TabManager = Tabs(team, 0,
+		team.GetComponent<UIPageTeam>().TabManager = Tabs(team,
 			Add(null, "PageTeamMain", true), Add(null, "PageLineup", false, typeof(UIPageTeamPageLineup)),
 			Add(null, "PageTactics", false, typeof(UIPageTeamPageTactics)), Add(null, "PageTraining", false, typeof(UIPageTraining)),
 			Add(null, "PageClinic", false, typeof(UIPageClinic)), Add(null, "PageFootballer", false, typeof(UIPageTeamPageFootballer), typeof(UIFootballer)));   // the card carries a UIFootballer: the mail finds it on tab [2,5]
@@ -251,8 +245,8 @@ public static class Scene
 		GameObject cup = Add(null, "PageCup", false, typeof(UIPageTournamentPageCup)), calendar = Add(null, "PageCalendar", false, typeof(UICalendar), typeof(UIPageTournamentPageCalendar));
 		GameObject lineups = Add(null, "PageFormation", false, typeof(UIPageTournamentPageCupPageFormation));
 		GameObject matchTactics = Add(null, "PageMatchTactics", false, typeof(UIPageTournamentPageMatchTactics));
-		Tabs(tournament, 0, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar, lineups, Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
-		typeof(UIPageTournamentPageCup).GetField("MatchSubsWindow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(cup.GetComponent<UIPageTournamentPageCup>(), matchTactics);
+		tournament.GetComponent<UIPageTournament>().TabManager = Tabs(tournament, cup, Add(null, "PageLeague", false, typeof(UILeague)), calendar, lineups, Add(null, "Page4", false), Add(null, "Page5", false), matchTactics);
+		SetField(cup.GetComponent<UIPageTournamentPageCup>(), "MatchSubsWindow", matchTactics);
 		Add(cup, "Venue", true, typeof(UIVenue));
 		matchTactics.GetComponent<UIPageTournamentPageMatchTactics>().PrefabFootballer = Add(Add(matchTactics, "Prefabs", false), "PrefabFootballer", true, typeof(UIFootballer), typeof(UIEventTrigger));
 		UICalendar cal = calendar.GetComponent<UICalendar>();
@@ -262,7 +256,7 @@ public static class Scene
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
 		UIPageTransfers market = transfers.GetComponent<UIPageTransfers>();
 		GameObject marketAll = Add(null, "PageTransfersAll", true);
-		market.tabManager = Tabs(transfers, 0, marketAll,
+		market.tabManager = Tabs(transfers, marketAll,
 			Add(null, "PageTransfersZero", false), Add(null, "PageScouts", false), Add(null, "PageNegotiations", false), Add(null, "PageNegotiationsPre", false));
 		GameObject build = Add(null, "PageBuild", false, typeof(UIPageBuild));
 		for (int i = 0; i < 7; i++)
@@ -287,7 +281,7 @@ public static class Scene
 		GameObject filters = Add(marketAll, "FilterButtons", true);
 		foreach (string position in new[] { "AM", "ST", "RW", "LW", "LM", "CM", "RM", "RWB", "DM", "LWB", "LB", "CD", "RB", "GK" })
 			typeof(UIPageTransfers).GetField(position).SetValue(market, Add(filters, position, true, typeof(UIButton)).GetComponent<UIButton>());
-		UITabManager main = Tabs(ingame, 0, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
+		UITabManager main = Tabs(ingame, Add(null, "PageMain", true, typeof(UIMainWindow)), office, team, tournament, transfers,
 			build, Add(null, "PageMatch", false), Shop(Add(null, "PageShop", false, typeof(UIShop))));
 		ingame.GetComponent<UIGame>().tabManager = main;
 		bool tutorial = Tutorial(ingame);
@@ -303,8 +297,8 @@ public static class Scene
 		GameObject tradeWin = Add(alert, "TradeWin", true, typeof(TradeWinAlert));
 		tradeWin.GetComponent<TradeWinAlert>().role = new UISprite[2];   // role slots: Set fills one per known position
 		tradeWin.GetComponent<TradeWinAlert>().roleLabel = new UILabel[2];
-		typeof(UIAlert).GetField("TradeWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(alert.GetComponent<UIAlert>(), tradeWin);
-		Add(alert, "BuildingDone", true, typeof(BuildingDoneAlert));
+		SetField(alert.GetComponent<UIAlert>(), "TradeWin", tradeWin);
+		SetField(alert.GetComponent<UIAlert>(), "BuildingDone", Add(alert, "BuildingDone", true, typeof(BuildingDoneAlert)));
 
 		GameObject fmObject = Add(null, "FootballManager", false, typeof(FootballManager));
 		FootballManager fm = fmObject.GetComponent<FootballManager>();
@@ -322,12 +316,12 @@ public static class Scene
 		GameObject teamInfo = Add(common, "TeamInfoWindow", false, typeof(UITeamInfoWindow));
 		// The team info window; its close button's targets are wired to what its own fallbacks pick (window, parent).
 		ButtonWindowClose close = Add(teamInfo, "ButtonClose", true, typeof(ButtonWindowClose)).GetComponent<ButtonWindowClose>();
-		Wire(close, "CurrentWindow", teamInfo);
-		Wire(close, "PreviousWindow", common);
-		typeof(FootballManager).GetField("TeamInfoWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, teamInfo.GetComponent<UITeamInfoWindow>());
+		SetField(close, "CurrentWindow", teamInfo);
+		SetField(close, "PreviousWindow", common);
+		SetField(fm, "TeamInfoWindow", teamInfo.GetComponent<UITeamInfoWindow>());
 		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
 		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject };
-		typeof(FootballManager).GetField("CommonWindowsRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fm, common);
+		SetField(fm, "CommonWindowsRoot", common);
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
 
@@ -359,7 +353,7 @@ public static class Scene
 		club.TabManagerMain = main;
 		club.form = new UISprite[5];
 		GameObject league = Array.Find(main.Pages[3].GetComponent<UITabManager>().Pages, p => p.GetComponent<UILeague>() != null);
-		Wire(league.GetComponent<UILeague>(), "RulesPopupWindow", Add(league, "RulesPopupWindow", false));
+		SetField(league.GetComponent<UILeague>(), "RulesPopupWindow", Add(league, "RulesPopupWindow", false));
 	}
 
 	/// <summary>
@@ -372,11 +366,10 @@ public static class Scene
 		lineup.GetComponent<UIPageTeamPageLineup>().Prefab = Add(Add(lineup, "Prefabs", false), "FootballerRow", true, typeof(UIFootballer), typeof(UIFootballerLineUp));
 		GameObject page = team.Pages[5];
 		UIPageTeamPageFootballer card = page.GetComponent<UIPageTeamPageFootballer>();
-		page.AddComponent<UIFootballer>();
 		page.AddComponent<UIFootballerUpdateEventListener>().OnUpdate = new EventDelegate(card.Repaint);
 		// Its dialogs and the edit panel (with the name inputs and the country list) are closed until opened.
-		Wire(card, "AlertWindow", Add(page, "AlertWindow", false, typeof(SimpleAlertWindow)).GetComponent<SimpleAlertWindow>());
-		Wire(card, "HealAlertWindow", Add(page, "HealAlertWindow", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
+		SetField(card, "AlertWindow", Add(page, "AlertWindow", false, typeof(SimpleAlertWindow)).GetComponent<SimpleAlertWindow>());
+		SetField(card, "HealAlertWindow", Add(page, "HealAlertWindow", false, typeof(UIHealAlert)).GetComponent<UIHealAlert>());
 		card.GameObjectEdit = Add(page, "GameObjectEdit", false);
 		card.InputName = Add(card.GameObjectEdit, "InputName", true, typeof(UIInput)).GetComponent<UIInput>();
 		card.InputSurname = Add(card.GameObjectEdit, "InputSurname", true, typeof(UIInput)).GetComponent<UIInput>();
@@ -384,11 +377,6 @@ public static class Scene
 		card.learningPositions = Parts<LearningField>(page, "LearningPositions", false);
 		card.learningAbilities = Parts<LearningAbilityPanel>(page, "LearningAbilities", false);
 		card.spendingPanel = Parts<TrainingPointSpending>(page, "SpendingPanel", true);
-	}
-
-	static void Wire(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 
 	/// <summary>A screen's [Serializable] part holder: its panel holds a child per field (a button per GameObject); arrays list the buttons.</summary>
@@ -410,7 +398,7 @@ public static class Scene
 	/// <summary>Sets a serialized field (private or internal in the game) of a scene component.</summary>
 	static void SetField(object target, string field, object value)
 	{
-		target.GetType().GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 
 	/// <summary>
@@ -424,7 +412,7 @@ public static class Scene
 		GameObject[] pages = team.Pages, prefabs = { Add(team.gameObject, "Prefabs", false) };
 		GameObject formation = pages[2], orders = Add(null, "PageTeamOrders", false, typeof(UIAutosubsController));
 		GameObject tactics = Add(team.gameObject, "PageTeamTactics", false);
-		Tabs(tactics, 0, formation, orders);
+		Tabs(tactics, formation, orders);
 		team.Pages = new[] { pages[0], pages[1], tactics, pages[3], pages[4], pages[5], tactics };
 		team.Tabs = new[] { team.Tabs[0], team.Tabs[1], team.Tabs[2], team.Tabs[3], team.Tabs[4], team.Tabs[5],
 			Add(team.gameObject, "Tab6", true, typeof(UIButton)).AddComponent<UIEventListener>() };

@@ -78,8 +78,8 @@ public class Logo
 	}
 
 	/// <summary>
-	/// Saves the crest as the club's crest: "logo.update" with the keys of DataLogo.BuildData (id is
-	/// the crest's, 0 for a new one) plus clubid; the server answers with the updated club.
+	/// Saves the crest as the club's crest: "logo.update" with the key names of DataLogo.BuildData (id
+	/// is the crest's, 0 for a new one) plus clubid; the server answers with the updated club.
 	/// </summary>
 	public void LogoUpdate(Logo logo, int clubId)
 	{

@@ -20,8 +20,7 @@ public class SmartFoxConnector : MonoBehaviour
 	/// <summary>
 	/// Game server host; the GAME_SERVER setting names it, otherwise this machine.
 	/// </summary>
-	public static string ServerName = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER"))
-		? "127.0.0.1" : Environment.GetEnvironmentVariable("GAME_SERVER");
+	public static string ServerName = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1";
 
 	private const int ServerPort = 9933;
 	private const string Zone = "Game";

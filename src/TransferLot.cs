@@ -35,7 +35,7 @@ public class TransferLot
 	/// <summary>
 	/// The footballer is read into DataFootballer.All, as any footballer payload is.
 	/// </summary>
-	public static TransferLot FromSFSObject(ISFSObject from)
+	private static TransferLot FromSFSObject(ISFSObject from)
 	{
 		TransferLot lot = new TransferLot();
 		lot.lotId = from.GetLong("lotid");

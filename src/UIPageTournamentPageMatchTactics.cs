@@ -277,7 +277,8 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
 
     protected override void OnSubsConfirmationFromServer()
     {
-        SubsMade = 0; Repaint();
+        SubsMade = 0;
+        Repaint();
     }
 
     protected override void OnRedCard()

@@ -316,7 +316,7 @@ public class UIShop : MonoBehaviour, IStoreListener
         busyIndicator.SetActive(false);
         Debug.Log("Count " + data.GetSFSArray("items").Count);
         // Started by name so the items array can be passed as the single argument, and a fill still
-        // waiting from an earlier reply can be stopped by name (a heal kit list is requested twice).
+        // waiting from an earlier reply can be stopped by name.
         StopCoroutine("FillGridWithItems");
         StartCoroutine("FillGridWithItems", ShopItemPack.FromSFSArray(data.GetSFSArray("items")));
     }

@@ -10,7 +10,6 @@ public static class Utils
 {
 	public static readonly CultureInfo CultureInvariant = CultureInfo.InvariantCulture;
 
-	private static readonly Random random = new Random();
 	private const string RandomChars = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
 
 	#region Числа и строки
@@ -54,11 +53,8 @@ public static class Utils
 	public static string GenerateRandomString(int length)
 	{
 		var sb = new StringBuilder(length);
-		lock (random)
-		{
-			for (int i = 0; i < length; i++)
-				sb.Append(RandomChars[random.Next(RandomChars.Length)]);
-		}
+		for (int i = 0; i < length; i++)
+			sb.Append(RandomChars[UnityEngine.Random.Range(0, RandomChars.Length)]);
 		return sb.ToString();
 	}
 
