@@ -85,7 +85,7 @@ public class EventDelegate
     }
 }
 
-// No language files are loaded: Get gives back the key itself, unless Set gave it a text.
+// Texts come from the game's text table; a key it lacks is given back as it is.
 public static class Localization
 {
     static string mLanguage = "English";

@@ -12,20 +12,11 @@ namespace UnityEngine
     public class Collider2D : Behaviour { }
     public class BoxCollider2D : Collider2D { }
 
+    // Nothing is rendered, so a material's colours and textures are not kept.
     public class Material : Object
     {
-        /// <summary>What SetColor / SetTexture were told, by property name.</summary>
-        public Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public void SetColor(string name, Color value) => colors[name] = value;
-        public void SetTexture(string name, Texture value) => textures[name] = value;
-        internal override Object CopyAsset()
-        {
-            var m = (Material)base.CopyAsset();
-            m.colors = new Dictionary<string, Color>(colors);
-            m.textures = new Dictionary<string, Texture>(textures);
-            return m;
-        }
+        public void SetColor(string name, Color value) { }
+        public void SetTexture(string name, Texture value) { }
     }
 
     public class AudioClip : Object

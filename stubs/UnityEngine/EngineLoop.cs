@@ -14,7 +14,6 @@ namespace UnityEngine
         /// <summary>Called by SceneManager.LoadScene(int), after the engine destroyed every object (OnDisable/OnDestroy ran).</summary>
         public static Action<int> SceneLoader;
         /// <summary>Called by SceneManager.LoadScene(string, LoadSceneMode); when null the load is logged and skipped.</summary>
-        public static Action<string> AdditiveSceneLoader;
         /// <summary>Set by Application.Quit().</summary>
         public static bool QuitRequested;
         /// <summary>Alive root objects (Resources templates excluded).</summary>
@@ -468,8 +467,7 @@ namespace UnityEngine
         {
             if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                 .Any(f => f.FieldType == t && f.Name.IndexOf("inst", StringComparison.OrdinalIgnoreCase) >= 0)) return null;
-            return roots.ToArray().SelectMany(r => Collect(r, new List<GameObject>())).Where(g => !g.blank)
-                .SelectMany(g => g.comps).FirstOrDefault(k => !k.destroyed && k.GetType() == t);
+            return AllObjects().Where(g => !g.blank).SelectMany(g => g.comps).FirstOrDefault(k => !k.destroyed && k.GetType() == t);
         }
 
         static Component AddFilled(GameObject g, Type t, List<GameObject> made)

@@ -96,11 +96,8 @@ namespace UnityEngine
             string key = type.FullName + ":" + path;
             if (cache.TryGetValue(key, out var o) && o) return o;
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                var g = new GameObject(name, false) { blank = true, template = true, blankLevel = 1 };
-                o = type == typeof(GameObject) ? g : EngineLoop.AnswerBlank(g, type);
-            }
+            if (type == typeof(GameObject))
+                o = new GameObject(name, false) { blank = true, template = true, blankLevel = 1 };
             else
             {
                 o = (Object)Activator.CreateInstance(type, true);
@@ -110,16 +107,14 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
     public enum SystemLanguage { English = 10, Russian = 30 }
     public enum KeyCode { J = 106 }
 
     public sealed class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        /// <summary>English unless the environment variable UNITY_LANGUAGE names another SystemLanguage.</summary>
-        public static SystemLanguage systemLanguage =>
-            Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
+        public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static bool isEditor => false;
         public static bool isPlaying => true;
         public static void Quit() => EngineLoop.QuitRequested = true;
@@ -194,8 +189,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) => EngineLoop.RequestScene(sceneBuildIndex);
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
-            if (EngineLoop.AdditiveSceneLoader is null) Debug.Log("Scene '" + sceneName + "' is not built here; LoadScene skipped.");
-            else EngineLoop.AdditiveSceneLoader(sceneName);
+            Debug.Log("Scene '" + sceneName + "' is not built here; LoadScene skipped.");
         }
     }
 }
