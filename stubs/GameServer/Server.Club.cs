@@ -37,7 +37,6 @@ namespace GameServer
             On("staff.getbetter", (s, c, p) => Staff(s, c, p, "staff.getbetter"));
             On("building.upgrade", BuildingUpgrade);
             On("building.speedup", (s, c, p) => SpeedUp(s, c, "building.speedup"));
-            On("club.boost", (s, c, p) => SpeedUp(s, c, "club.boost"));
             On("building.checkstate", (s, c, p) => s.Reply("building.update", ClubPayload(c)));
             On("mail.markasread", (s, c, p) => { var m = Find(c.GetSFSArray("messages"), "id", p.GetLong("id")); if (m != null) m.PutBool("isRead", true); });
             On("mail.delete", (s, c, p) => { foreach (var id in p.GetLongArray("ids") ?? new long[0]) Remove(c.GetSFSArray("messages"), "id", id); });

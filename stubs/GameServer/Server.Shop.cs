@@ -60,7 +60,7 @@ namespace GameServer
             else if (type == 3) club.PutLong("moneys", club.GetLong("moneys") + item.GetInt("count"));
             else
             {
-                string key = new[] { "treatmentpack", "moralepack", "restpack" }[type - 4];
+                string key = Packs[type - 4];
                 club.PutInt(key, club.GetInt(key) + item.GetInt("count"));
             }
             s.Reply("club.update", ClubPayload(club, "shirts", "logos"));

@@ -36,15 +36,8 @@ namespace GameServer
                 return null;
             };
             Footballer("footballer.edit", "id", (c, f, p) => Rename(f, p.GetUtfString("firstName"), p.GetUtfString("lastName"), p.GetByte("country")));
-            Footballer("footballerupdateinfo", "id", (c, f, p) =>
-            {
-                f.PutInt("num", p.GetInt("number"));
-                return Rename(f, p.GetUtfString("namefirst"), p.GetUtfString("namelast"), p.GetByte("country"));
-            });
             Footballer("footballer.fire", "id", fire);
-            Footballer("footballersack", "id", fire);
             Footballer("footballer.renew", "id", renew);
-            Footballer("footballerrenewcontract", "id", renew);
             Footballer("footballer.sell", "id", (c, f, p) => { f.PutByte("transfer", 1); return null; });
             Footballer("footballer.sellnow", "id", (c, f, p) =>
             {
@@ -90,9 +83,7 @@ namespace GameServer
                 return null;
             });
             Footballer("learning.role", "footballerId", role);
-            Footballer("footballer.learnrole", "id", role);
             Footballer("learning.ability", "footballerId", ability);
-            Footballer("footballer.learnability", "id", ability);
             On("training.train", (s, c, p) =>
             {
                 int intensity = p.GetInt("intensity");   // 20, 60 or 100 (TrainingIntensity)
@@ -150,7 +141,7 @@ namespace GameServer
                     s.Reply("footballer.update", one);
                 }
                 s.Reply("club.update", ClubPayload(club, "footballers"));
-                if (cmd == "footballer.fire" || cmd == "footballersack")
+                if (cmd == "footballer.fire")
                 {
                     var r = new SFSObject();
                     r.PutLong("id", f.GetLong("id"));

@@ -60,7 +60,7 @@ namespace GameServer
         public static void Reset() { lock (instanceGate) instance = null; }
 
         public World World { get; }
-        public bool RefuseConnections, RefuseLogins;
+        public bool RefuseLogins;
         /// <summary>Added to the real clock; tests move it forward to make scheduled things happen.</summary>
         public TimeSpan TimeOffset;
         public DateTime Now { get { return DateTime.UtcNow + TimeOffset; } }
@@ -91,9 +91,8 @@ namespace GameServer
             On(cmd, (s, p) => { var club = s.Club; if (club == null) s.Error(cmd, "No club"); else handler(s, club, p); });
         }
 
-        public Session Open(SmartFox client, string host, int port)
+        public Session Open(SmartFox client)
         {
-            if (RefuseConnections) return null;
             lock (gate) { var s = new Session(this, client); sessions.Add(s); return s; }
         }
 
@@ -140,7 +139,7 @@ namespace GameServer
             var name = string.IsNullOrEmpty(r.UserName) ? "Guest#" + (World.Users.Count + 1) : r.UserName;
             UserAccount u;
             if (!World.Users.TryGetValue(name, out u))
-                World.Users[name] = u = new UserAccount { Id = World.Users.Count + 1, Name = name, Password = r.Password };
+                World.Users[name] = u = new UserAccount { Id = World.Users.Count + 1, Name = name };
             if (r.Params != null && r.Params.ContainsKey("logintype")) u.LoginType = r.Params.GetUtfString("logintype");
             s.User = u;
             var data = new SFSObject();
@@ -174,7 +173,7 @@ namespace GameServer
         /// Keys of a club that are sent only when asked for (or in a full payload); the rest is always sent, including
         /// "infrastructure" (DataClub reads it only once the club is FootballManager.ClubCurrent, i.e. not on game.init).
         /// </summary>
-        public static readonly string[] ClubParts = { "footballers", "staff", "sponsorship", "shirts", "logos", "tactic", "finances", "messages", "results", "matches" };
+        public static readonly string[] ClubParts = { "footballers", "staff", "sponsorship", "shirts", "logos", "tactic", "finances", "messages", "matches" };
 
         /// <summary>
         /// An own-club payload as DataClub.ReadData reads it, top level: the scalar keys, the named parts, plus

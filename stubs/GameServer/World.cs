@@ -12,7 +12,7 @@ namespace GameServer
     public class UserAccount
     {
         public int Id;
-        public string Name, Password, LoginType;   // LoginType: null (guest), "fb", "vk" or "t2"
+        public string Name, LoginType;   // LoginType: null (guest), "fb", "vk" or "t2"
         public int ClubId;                          // 0 until club.update makes the user's club
     }
 

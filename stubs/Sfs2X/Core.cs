@@ -24,7 +24,6 @@ namespace Sfs2X.Core
         public const string ROOM_JOIN = "roomJoin";                    // room: Room
 
         public SFSEvent(string type, IDictionary args) : base(type, args) { }
-        public SFSEvent(string type) : base(type, null) { }
     }
 }
 

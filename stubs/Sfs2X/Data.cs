@@ -77,8 +77,6 @@ namespace Sfs2X.Entities.Data
     {
         readonly Dictionary<string, SFSDataWrapper> data = new Dictionary<string, SFSDataWrapper>();
 
-        public static SFSObject NewInstance() { return new SFSObject(); }
-
         public SFSDataWrapper GetData(string key) { SFSDataWrapper w; return data.TryGetValue(key, out w) ? w : null; }
         public void Put(string key, SFSDataWrapper val) { data[key] = val; }
         public bool ContainsKey(string key) { return data.ContainsKey(key); }

@@ -1,8 +1,8 @@
 // Stand-in for the SmartFoxServer 2X client API (Sfs2X.Entities): the logged-in user and a room.
 namespace Sfs2X.Entities
 {
-    public interface User { int Id { get; } string Name { get; } }
-    public interface Room { int Id { get; } string Name { get; } }
+    public interface User { }
+    public interface Room { }
 
     public class SFSUser : User
     {

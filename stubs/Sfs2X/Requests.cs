@@ -10,12 +10,12 @@ namespace Sfs2X.Requests
 
     public class LoginRequest : BaseRequest
     {
-        internal readonly string UserName, Password, ZoneName;
+        internal readonly string UserName;
         internal readonly ISFSObject Params;
 
         public LoginRequest(string userName, string password, string zoneName, ISFSObject parameters)
         {
-            UserName = userName; Password = password; ZoneName = zoneName; Params = parameters;
+            UserName = userName; Params = parameters;
         }
 
         public LoginRequest(string userName, string password, string zoneName) : this(userName, password, zoneName, null) { }
@@ -27,13 +27,10 @@ namespace Sfs2X.Requests
     {
         internal readonly string Command;
         internal readonly ISFSObject Params;
-        internal readonly Room Room;
 
-        public ExtensionRequest(string extCmd, ISFSObject parameters, Room room)
+        public ExtensionRequest(string extCmd, ISFSObject parameters)
         {
-            Command = extCmd; Params = parameters; Room = room;
+            Command = extCmd; Params = parameters;
         }
-
-        public ExtensionRequest(string extCmd, ISFSObject parameters) : this(extCmd, parameters, null) { }
     }
 }

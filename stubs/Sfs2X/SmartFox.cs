@@ -29,11 +29,11 @@ namespace Sfs2X
 
         public void RemoveAllEventListeners() { lock (gate) listeners.Clear(); }
 
-        /// <summary>Dials nothing: the game-server stand-in opens a session (null = refused).</summary>
+        /// <summary>Dials nothing: the game-server stand-in opens a session.</summary>
         public void Connect(string host, int port)
         {
-            session = GameServer.Server.Instance.Open(this, host, port);
-            Deliver(new SFSEvent(SFSEvent.CONNECTION, new Hashtable { { "success", session != null } }));
+            session = GameServer.Server.Instance.Open(this);
+            Deliver(new SFSEvent(SFSEvent.CONNECTION, new Hashtable { { "success", true } }));
         }
 
         public void Disconnect()
