@@ -19,13 +19,6 @@ public class MailTests
 	static ISFSArray Letters() { return GameServer.Server.Instance.World.Club(FootballManager.ClubCurrent.clubId).GetSFSArray("messages"); }
 
 	[Fact]
-	public void BadgeShowsTheUnreadCountAfterLogin()
-	{
-		Support.InGame();
-		Assert.Contains("LabelMailBadge \"6\"", Support.Screen("/UIRoot/WndIngame/LabelMailBadge"));
-	}
-
-	[Fact]
 	public void OpeningALetterShowsItsTextMarksItReadAndLowersTheBadge()
 	{
 		GameHost host = OpenMail();

@@ -20,15 +20,6 @@ public class SignInTests
 	static GameServer.UserAccount User() { return GameServer.Server.Instance.World.Users.Values.Single(); }
 
 	/// <summary>Saves the constructor's crest and both kits, as a new account does before it enters the game.</summary>
-	static void SaveConstructor(GameHost host)
-	{
-		host.Wait(1);
-		host.Execute("call UIWndConstructor LogoSaveClicked");
-		host.Execute("call UIWndConstructor ShirtSaveClicked");
-		host.Execute("call UIWndConstructor ShirtSaveClicked");
-		host.Wait(1);
-	}
-
 	[Theory]
 	[InlineData("OnFbLoginClick", "FB_USER_ID", "fb", "FB")]
 	[InlineData("OnVkLoginClick", "VK_USER_ID", "vk", "VK")]
@@ -38,7 +29,7 @@ public class SignInTests
 		{
 			GameHost host = Support.Start();
 			host.Execute("call UILogin " + click);
-			SaveConstructor(host);
+			Support.SaveConstructor(host);
 			Assert.True(GameHost.Find("/UIRoot/WndIngame").activeSelf);
 			string top = Support.Screen("/UIRoot/WndIngame/TopBar");
 			Assert.Contains("LabelClubName \"4242 FC\"", top);
@@ -75,7 +66,7 @@ public class SignInTests
 			Assert.Throws<ArgumentException>(() => GameHost.Find("fbBtn"));
 			Assert.Throws<ArgumentException>(() => GameHost.Find("vkBtn"));
 			host.Execute("call UILogin OnGuestLoginClick");
-			SaveConstructor(host);
+			Support.SaveConstructor(host);
 			Assert.True(GameHost.Find("/UIRoot/WndIngame").activeSelf);
 			Assert.Equal("t2", User().LoginType);
 			Assert.Equal("code-77", FootballManager.t2SignInCode);

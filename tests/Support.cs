@@ -45,16 +45,22 @@ public static class Support
 	}
 
 	/// <summary>Starts, logs in as a guest and waits until the game window is open.</summary>
-	public static GameHost InGame(Action<GameServer.Server> prepare = null, bool freshServer = true)
+	public static GameHost InGame(Action<GameServer.Server> prepare = null)
 	{
-		GameHost host = Start(prepare, freshServer);
+		GameHost host = Start(prepare);
 		host.Execute("call UILogin OnGuestLoginClick");
+		SaveConstructor(host);
+		return host;
+	}
+
+	/// <summary>After a login: saves the logo and both kits the constructor offers, and waits for the game window.</summary>
+	public static void SaveConstructor(GameHost host)
+	{
 		host.Wait(1);
 		host.Execute("call UIWndConstructor LogoSaveClicked");
 		host.Execute("call UIWndConstructor ShirtSaveClicked");
 		host.Execute("call UIWndConstructor ShirtSaveClicked");
 		host.Wait(1);
-		return host;
 	}
 
 	public static string Screen(string path = null)

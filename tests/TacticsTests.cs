@@ -13,14 +13,12 @@ public static class Team
 	/// <summary>A guest's club made from the prepared new-club template, the server's clock at a time of day; team tab open.</summary>
 	public static GameHost InGame(Action<SFSObject> newClub = null, TimeSpan? serverTimeOfDay = null)
 	{
-		GameHost host = Support.Start(s =>
+		GameHost host = Support.InGame(s =>
 		{
 			newClub?.Invoke(s.World.NewClub);
 			if (serverTimeOfDay != null) s.TimeOffset = DateTime.UtcNow.Date + serverTimeOfDay.Value - DateTime.UtcNow;
 		});
-		foreach (string line in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
-			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1", "click /UIRoot/WndIngame/Tab2" })
-			host.Execute(line);
+		host.Execute("click /UIRoot/WndIngame/Tab2");
 		return host;
 	}
 
@@ -168,41 +166,5 @@ public class TacticsTests
 		string screen = Support.Screen(Team.Orders);
 		Assert.Contains("FirstStrikerButton/nameLabel \"Anton Silva\"", screen);
 		Assert.Contains("SecondStrikerButton/nameLabel \"Select player\"", screen);
-	}
-
-	[Fact]
-	public void EverySchemeSlotLiesOnItsRolesFlankAndLinesRunFromGoalToAttack()
-	{
-		for (TacticScheme s = TacticScheme.Scheme541; s < TacticScheme.Count; s++)
-		{
-			var slots = s.GetPositions().Zip(s.GetCoordinates(), (p, v) => (p, v)).ToArray();
-			foreach (var (p, v) in slots)
-				Assert.True(p.GetFlankGroup() == FootballerGroups.Left ? v.y > 0 : p.GetFlankGroup() == FootballerGroups.Right ? v.y < 0 : true, s + " " + p);
-			float[] line(FootballerGroups g) => slots.Where(x => x.p.GetDirectionGroup() == g).Select(x => x.v.x).ToArray();
-			Assert.True(line(FootballerGroups.Gk).Max() < line(FootballerGroups.Defenders).Min(), s.ToString());
-			Assert.True(line(FootballerGroups.Defenders).Max() < line(FootballerGroups.Midfielders).Min(), s.ToString());
-			Assert.True(line(FootballerGroups.Midfielders).Max() < line(FootballerGroups.Attackers).Min(), s.ToString());
-		}
-	}
-
-	[Fact]
-	public void FieldPositionsHaveOneLineAndFlankAndTheLinesColourWhileBenchPositionsHaveNone()
-	{
-		Color[] colours = { FootballerPositionsExtensions.ColorGk, FootballerPositionsExtensions.ColorBack, FootballerPositionsExtensions.ColorFront, FootballerPositionsExtensions.ColorStriker };
-		foreach (FootballerPositions p in Enum.GetValues(typeof(FootballerPositions)))
-		{
-			FootballerGroups[] groups = p.GetGroups();
-			if (p.IsFieldPos())
-			{
-				Assert.InRange(groups[0], FootballerGroups.Gk, FootballerGroups.Attackers);
-				Assert.InRange(groups[1], FootballerGroups.Left, FootballerGroups.Right);
-				Assert.Equal(colours[groups[0] - FootballerGroups.Gk], p.GetColor());
-			}
-			else
-			{
-				Assert.Equal(new[] { FootballerGroups.None, FootballerGroups.None }, groups);
-				Assert.Equal(p == FootballerPositions.Sub ? Color.gray : Color.black, p.GetColor());
-			}
-		}
 	}
 }

@@ -14,11 +14,12 @@ public class TransferTests
 	/// <summary>Logged in (with the given new-club tokens) and on the transfer page.</summary>
 	static GameHost Market(long tokens = 50)
 	{
-		GameHost host = Support.Start(s => s.World.NewClub.PutLong("tokens", tokens));
-		FootballManager.transfer = new Transfer();   // Support resets collections, not this holder of them
-		foreach (string c in new[] { "call UILogin OnGuestLoginClick", "wait 1", "call UIWndConstructor LogoSaveClicked",
-			"call UIWndConstructor ShirtSaveClicked", "call UIWndConstructor ShirtSaveClicked", "wait 1",
-			"call UITabManager GoToPage 4", "call UIPageTransfers GoToTransfers", "wait 0.3" })
+		GameHost host = Support.InGame(s =>
+		{
+			FootballManager.transfer = new Transfer();   // Support resets collections, not this holder of them
+			s.World.NewClub.PutLong("tokens", tokens);
+		});
+		foreach (string c in new[] { "click /UIRoot/WndIngame/Tab4", "call UIPageTransfers GoToTransfers", "wait 0.3" })
 			host.Execute(c);
 		return host;
 	}

@@ -13,10 +13,10 @@ namespace UnityEngine.Purchasing
 {
 	using UnityEngine.Purchasing.Extension;
 
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, PaymentDeclined, UserCancelled, Unknown }
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum ProductType { Consumable }
+	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum PurchaseFailureReason { PaymentDeclined }
+	public enum PurchaseProcessingResult { Complete }
 
 	public interface IAppleExtensions : IStoreExtension
 	{
