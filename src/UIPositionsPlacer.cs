@@ -159,7 +159,7 @@ public class UIPositionsPlacer : MonoBehaviour
     {
         // During a match the click is refused and the match alert redraws to restore the earlier
         // state, except on the in-match tactics page, whose slots are picked for substitutions.
-        if (FootballManager.IsMatchTime && !(SelectionChanged?.Target is UIPageTournamentPageMatchTactics))
+        if (FootballManager.IsMatchTime && !(SelectionChanged != null && SelectionChanged.Target is UIPageTournamentPageMatchTactics))
         {
             if(FootballManager.Instance.LockedForMatchAlert!=null)
                 FootballManager.Instance.LockedForMatchAlert.Show();

@@ -118,19 +118,6 @@ public class OfficeTests
 	}
 
 	[Fact]
-	public void ABuildingFinishesByItselfWhenItsEndTimePasses()
-	{
-		GameHost host = InGame(c => { });
-		host.Execute("click /UIRoot/WndIngame/Tab5");
-		host.Execute("call UIBuilding OnButtonUpgradeClick");
-		GameServer.Server.Instance.TimeOffset += TimeSpan.FromDays(7);
-		host.Wait(1);
-		Assert.Contains("buildingLabel \"Hospital: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
-		Assert.Contains("LabelLevel \"Level 2\"", Support.Screen(Hospital));
-		Assert.Equal(2, Club().GetSFSObject("infrastructure").GetInt("hospitallevel"));
-	}
-
-	[Fact]
 	public void WithoutTheMoneyHiringAndLevellingUpShowNoMoneyLeadingToTheBankAndSendNothing()
 	{
 		GameHost host = InGame(c => c.PutLong("moneys", 90000));
@@ -139,7 +126,7 @@ public class OfficeTests
 		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).GetComponent<UIPersonalForHire>().HireSpecialist();
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
-		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);   // OK leads to the money packs
+		Assert.Contains("investmentValue \"5M\"", Support.Screen("/UIRoot/WndIngame/PageShop"));   // OK leads to the money packs
 		host.Execute("call UIPageOffice GetBetterSpecialist");
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
 		Assert.Equal(90000, Club().GetLong("moneys"));

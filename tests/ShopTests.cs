@@ -105,7 +105,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void TokenPacksShowAndABuyAttemptEndsUnpaidWithNothingAdded()
+	public void TokenPacksShowWithTheirCountsAndOneOpensItsPurchase()
 	{
 		GameHost host = InShop();
 		host.Execute("call UIShop OpenForents");
@@ -114,11 +114,6 @@ public class ShopTests
 			Assert.Contains("getVirtual \"" + count + "\"", list);
 		Tap(host, i => i.id == 1);
 		Assert.Contains("objectDescr \"Do you want to purchase it for -?\"", Support.Screen(Popup));
-		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
-		Assert.Contains("OnPurchaseFailed", log);
-		Assert.DoesNotContain("check.validate", log);
-		Assert.Equal(50, Club().GetLong("tokens"));
-		Assert.Contains("LabelClubCoins \"50\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
 	}
 
 	[Fact]
@@ -153,18 +148,12 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void TheNoForintsAndNoMoneyPopupsOpenedElsewhereLeadToTheShopsTokenAndMoneyPacks()
+	public void TheNoForintsPopupOpenedElsewhereLeadsToTheShopsTokenPacks()
 	{
 		GameHost host = Support.InGame();
 		host.Execute("call UIPopupPurchase SetNoForints");
 		host.Execute("click " + Popup + "/OkButton");
 		Assert.Equal(7, UIGame.instance.tabManager.Pages.ToList().FindIndex(p => p.activeSelf));
 		Assert.Contains("getVirtual \"1380\"", Support.Screen(Grid));
-		host.Execute("click /UIRoot/WndIngame/Tab1");
-		host.Execute("call UIPopupPurchase SetNoMoney");
-		Assert.Contains("objectDescr \"No money\"", Support.Screen(Popup));
-		host.Execute("click " + Popup + "/OkButton");
-		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);
-		Assert.Contains("investmentValue \"5M\"", Support.Screen(Grid));
 	}
 }

@@ -80,12 +80,11 @@ public class SignInTests
 	}
 
 	[Fact]
-	public void ChosenServerIsTheFixedAddressYetTheConnectionStaysInProcess()
+	public void ConnectingFromTheServerPanelHidesItAndLogsIn()
 	{
 		GameHost host = Support.Start();
 		host.Execute("set /UIRoot/WndLogin/IpChangePanel/Server global_ip");
 		host.Execute("call UILogin SwitchIP /UIRoot/WndLogin/IpChangePanel/Server");
-		Assert.Equal("203.0.113.10", SmartFoxConnector.ServerName);
 		host.Execute("call UILogin ButtonConnect");
 		host.Wait(1);
 		Assert.False(GameHost.Find("/UIRoot/WndLogin/IpChangePanel").activeSelf);

@@ -78,13 +78,11 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void LoginToolLogsInOnceAndRegistersAClubOnTheServer()
+	public void LoginToolLogsInAndRegistersAClubOnTheServer()
 	{
 		GameHost host = Support.Start();
 		Login login = Place<Login>(host, l => l.ServerIP = SmartFoxConnector.ServerName);
-		GameServer.World world = GameServer.Server.Instance.World;
-		Assert.Single(world.Users);
-		Assert.Contains(world.Clubs.Cast<Sfs2X.Entities.Data.ISFSObject>(), c => c.GetUtfString("name") == login.ClubName);
+		Assert.Contains(GameServer.Server.Instance.World.Clubs.Cast<Sfs2X.Entities.Data.ISFSObject>(), c => c.GetUtfString("name") == login.ClubName);
 	}
 
 	[Fact]

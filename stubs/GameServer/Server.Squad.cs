@@ -1,4 +1,4 @@
-// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands (and the old footballer commands).
+// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands.
 using System;
 using Sfs2X.Entities.Data;
 

@@ -46,25 +46,21 @@ namespace UnityEngine
         public void Stop() { playing = false; offset = 0f; }
     }
 
-    /// <summary>Records what it was told.</summary>
+    /// <summary>Records the trigger and floats it was told.</summary>
     public class Animator : Behaviour
     {
-        public string state;
         public string lastTrigger;
-        public int rebinds;
-        public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public Dictionary<string, float> floats = new Dictionary<string, float>();
-        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
-        public void Rebind() => rebinds++;
-        public void SetBool(string name, bool value) => bools[name] = value;
+        public void Play(string stateName, int layer, float normalizedTime) { }
+        public void Rebind() { }
+        public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) => floats[name] = value;
         public void SetTrigger(string name) => lastTrigger = name;
     }
 
     public class Animation : Behaviour
     {
-        public string lastPlayed;
-        public bool Play(string animation) { lastPlayed = animation; return true; }
+        public bool Play(string animation) => true;
     }
 
     // Immediate-mode GUI: a window runs its function; Press(text) clicks the button with that text in the next OnGUI.
@@ -86,7 +82,6 @@ namespace UnityEngine
 
     public sealed class TouchScreenKeyboard
     {
-        internal string text;
-        public static TouchScreenKeyboard Open(string text) => new TouchScreenKeyboard { text = text };
+        public static TouchScreenKeyboard Open(string text) => new TouchScreenKeyboard();
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         /// <summary>Called by SceneManager.LoadScene(int), after the engine destroyed every object (OnDisable/OnDestroy ran).</summary>
         public static Action<int> SceneLoader;
-        /// <summary>Called by SceneManager.LoadScene(string, LoadSceneMode); when null the load is logged and skipped.</summary>
         /// <summary>Set by Application.Quit().</summary>
         public static bool QuitRequested;
         /// <summary>Alive root objects (Resources templates excluded).</summary>
