@@ -1,5 +1,6 @@
 // The host's command interpreter: calls a public method of a screen (as a wired button would), clicks an
-// object, types into a widget, shows the active widgets, waits and quits, while running the player loop.
+// object, types into a widget, adds components, shows the active widgets, waits and quits, while running the
+// player loop.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +16,7 @@ public class GameHost
 	public void Start()
 	{
 		EngineLoop.SceneLoader = index => Scene.Build();
+		if (Environment.GetEnvironmentVariable("GAME_REGISTRATION") == "1") UILogin.NO_REGISTRATION = false;
 		Scene.Build();
 		EngineLoop.Run(SettleSeconds);
 	}
@@ -27,23 +29,27 @@ public class GameHost
 		string result = "";
 		switch (words[0])
 		{
-			case "call": result = Call(words[1], words[2], words.Skip(3).ToArray()); break;
-			case "click": Find(words[1]).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+			case "call": Input.SimulateClick(); result = Call(words[1], words[2], words.Skip(3).ToArray()); break;
+			case "click": Click(words[1]); break;
 			case "set": result = Set(Find(words[1]), words[2]); break;
+			case "add": result = Add(words.Skip(1).ToList()); break;
 			case "show": return Show(words.Count > 1 ? Find(words[1]) : null);
 			case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
 			case "quit": EngineLoop.QuitRequested = true; return "";
-			default: return "unknown command: " + words[0] + " (call, click, set, show, wait, quit)";
+			default: return "unknown command: " + words[0] + " (call, click, set, add, show, wait, quit)";
 		}
 		EngineLoop.Run(SettleSeconds);
 		return result;
 	}
 
-	/// <summary>Runs the player loop for the given game time; the game server's clock moves with it.</summary>
+	/// <summary>Runs the player loop for the given game time; the game server's clock moves with it, frame by frame.</summary>
 	public void Wait(float seconds)
 	{
-		GameServer.Server.Instance.TimeOffset += TimeSpan.FromSeconds(seconds);
-		EngineLoop.Run(seconds);
+		for (int n = Math.Max(1, (int)Math.Ceiling(seconds / EngineLoop.FrameTime - 1e-3)); n > 0; n--)
+		{
+			GameServer.Server.Instance.TimeOffset += TimeSpan.FromSeconds(EngineLoop.FrameTime);
+			EngineLoop.Step();
+		}
 	}
 
 	static List<string> Split(string line)
@@ -79,14 +85,84 @@ public class GameHost
 		return go.transform.parent == null ? "/" + go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 	}
 
-	/// <summary>Finds an object by its full path ("/UIRoot/WndLogin") or, failing that, by name; active ones first.</summary>
+	/// <summary>
+	/// Finds an object by its full path ("/UIRoot/WndLogin") or by its name or the end of its path, active ones first.
+	/// A step "Name[n]" is the n-th of the same-named siblings, from 1.
+	/// </summary>
 	public static GameObject Find(string pathOrName)
 	{
-		List<GameObject> all = AllObjects().ToList();
-		GameObject found = all.FirstOrDefault(o => PathOf(o) == pathOrName)
-			?? all.Where(o => o.name == pathOrName).OrderByDescending(o => o.activeInHierarchy).FirstOrDefault();
+		GameObject found = Lookup(pathOrName);
 		if (found == null) throw new ArgumentException("no object " + pathOrName);
 		return found;
+	}
+
+	static GameObject Lookup(string pathOrName)
+	{
+		string[] steps = pathOrName.Split('/');
+		IEnumerable<GameObject> fits = AllObjects().Where(o => Fits(o, steps));
+		return pathOrName.StartsWith("/") ? fits.FirstOrDefault() : fits.OrderByDescending(o => o.activeInHierarchy).FirstOrDefault();
+	}
+
+	static bool Fits(GameObject go, string[] steps)
+	{
+		for (int i = steps.Length - 1; i >= 0; i--)
+		{
+			if (i == 0 && steps[0] == "") return go == null;
+			if (go == null || (steps[i].EndsWith("]") ? Step(go) : go.name) != steps[i]) return false;
+			go = go.transform.parent == null ? null : go.transform.parent.gameObject;
+		}
+		return true;
+	}
+
+	static string Step(GameObject go)
+	{
+		IEnumerable<GameObject> siblings = go.transform.parent == null ? EngineLoop.Roots : go.transform.parent.Cast<Transform>().Select(t => t.gameObject);
+		return go.name + "[" + (siblings.TakeWhile(s => !ReferenceEquals(s, go)).Count(s => s.name == go.name) + 1) + "]";
+	}
+
+	/// <summary>The player touches the object (now under the pointer), or with no such object an IMGUI button with that caption.</summary>
+	static void Click(string pathOrName)
+	{
+		Input.SimulateClick();
+		GameObject go = Lookup(pathOrName);
+		if (go == null && AllObjects().SelectMany(o => o.transform.GetComponents<MonoBehaviour>())
+			.Any(b => b.isActiveAndEnabled && b.GetType().GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+		{
+			GUI.Press(pathOrName);
+			return;
+		}
+		UICamera.hoveredObject = go ?? Find(pathOrName);
+		UICamera.hoveredObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// As adding components in the editor: a new object named after the first type carries the named components, with
+	/// fields set as in the inspector (NAME=VALUE, an array's items split by commas) and the other references completed
+	/// as the scene's are; then it starts.
+	/// </summary>
+	static string Add(List<string> words)
+	{
+		List<Type> types = words.Where(w => !w.Contains('=')).Select(w => typeof(FootballManager).Assembly.GetTypes()
+			.FirstOrDefault(t => t.Name == w && typeof(Component).IsAssignableFrom(t))).ToList();
+		if (types.Count == 0 || types.Contains(null)) return "no component type in " + string.Join(" ", words);
+		GameObject go = new GameObject(types[0].Name);
+		go.SetActive(false);
+		List<Component> added = types.Select(t => (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null)).ToList();
+		foreach (string word in words.Where(w => w.Contains('=')))
+		{
+			string name = word.Substring(0, word.IndexOf('=')), value = word.Substring(word.IndexOf('=') + 1);
+			FieldInfo field = null;
+			Component owner = added.FirstOrDefault(c => (field = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) != null);
+			if (owner == null) { UnityEngine.Object.DestroyImmediate(go); return "no field " + name; }
+			Type item = field.FieldType.GetElementType();
+			string[] items = value.Split(',');
+			Array array = item == null ? null : Array.CreateInstance(item, items.Length);
+			for (int i = 0; array != null && i < items.Length; i++) array.SetValue(Convert(items[i], item), i);
+			field.SetValue(owner, array ?? Convert(value, field.FieldType));
+		}
+		EngineLoop.Complete(go);
+		go.SetActive(true);
+		return "";
 	}
 
 	string Call(string typeName, string methodName, string[] args)
@@ -159,6 +235,8 @@ public class GameHost
 		if (c is UIToggle toggle) return toggle.value ? "[on]" : "[off]";
 		if (c is UIInput input) return "[input \"" + input.value + "\"]";
 		if (c is UIPopupList popup) return "[popup \"" + popup.value + "\"]";
+		if (c is Animator anim) return anim.lastTrigger == null && anim.floats.Count == 0 ? null : "[animator" + (anim.lastTrigger == null ? "" : " trigger " + anim.lastTrigger)
+			+ string.Concat(anim.floats.Select(f => " " + f.Key + " " + f.Value.ToString(CultureInfo.InvariantCulture))) + "]";
 		return null;
 	}
 }

@@ -196,6 +196,10 @@ public static class Scene
 		wr.ClubRegistration = Add(register, "ClubRegistration", false, typeof(UIRegistrationClub));
 		wr.LogoCreator = Add(register, "LogoCreator", false, typeof(UILogoCreator));
 		wr.ShirtCreator = Add(register, "ShirtCreator", false, typeof(UIShirtCreator));
+		// The steps' tab manager holds them as pages, with no tabs: UIWndRegistration opens each step itself.
+		wr.TabManager = register.AddComponent<UITabManager>();
+		wr.TabManager.Pages = new[] { wr.ClubRegistration, wr.LogoCreator, wr.ShirtCreator };
+		wr.TabManager.Tabs = new UIEventListener[0];
 		UIRegistrationClub form = wr.ClubRegistration.GetComponent<UIRegistrationClub>();
 		form.PopupListClubCountry = Add(wr.ClubRegistration, "PopupListClubCountry", true, typeof(UIPopupListCustom)).GetComponent<UIPopupListCustom>();
 		form.PopupListClubCountry.OnChange.Add(new EventDelegate(form, "OnPopupClubCountryValueChange"));

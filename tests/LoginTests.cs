@@ -70,14 +70,17 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void AnIdlePlayerIsLoggedOutAfter240SecondsButAClickKeepsTheSession()
+	public void APlayerWhoClicksEvery200SecondsStaysLoggedInAndIsLoggedOut240SecondsAfterTheLastClick()
 	{
 		GameHost host = Support.InGame();
-		host.Wait(200);
-		Input.SimulateClick();
-		host.Wait(200);
+		for (int i = 0; i < 2; i++)
+		{
+			host.Wait(200);
+			host.Execute("click /UIRoot/WndIngame/TopBar");
+		}
+		host.Wait(100);
 		Assert.True(Active("/UIRoot/WndIngame"));
-		host.Wait(41);
+		host.Wait(141);
 		Assert.True(Active("/UIRoot/WndLogin"));
 		Assert.False(Active("/UIRoot/WndIngame"));
 	}

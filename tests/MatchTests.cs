@@ -48,13 +48,10 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void BeforeKickOffTheNextMatchAlertShowsAndLockedControlsShowTheLockedAlert()
+	public void WaitingTowardsKickOffShowsTheNextMatchAlertAndLockedControlsShowTheLockedAlert()
 	{
-		GameHost host = Play(0, s =>
-		{
-			long start = s.World.Root.GetSFSArray("matches").GetSFSObject(1).GetLong("datetimestart");
-			s.TimeOffset = TimeSpan.FromMilliseconds(start - Server.Ms(s.Now)) - TimeSpan.FromSeconds(14);
-		}, false);
+		GameHost host = Play(0, s => s.World.Root.GetSFSArray("matches").GetSFSObject(1).PutLong("datetimestart", Server.Ms(s.Now) + 30000), false);
+		host.Wait(20);
 		string alert = Support.Screen("/UIRoot/CommonWindows/WndAlert/NextMatch");
 		Assert.Contains("ClubEnemyNextMatch/LabelTitle \"Riverside Rovers\"", alert);
 		Assert.Contains("ClubOwnNextMatch/LabelTitle \"Guest\"", alert);
@@ -65,7 +62,7 @@ public class MatchTests
 		host.Execute("click PopupListFormation");
 		Assert.True(GameHost.Find("/FootballManager/LockedForMatchAlert").activeSelf);
 		Assert.Contains("ClubEnemyNextMatch/LabelTitle \"Steel City\"", Support.Screen("/UIRoot/CommonWindows/CurrentMatchAlert"));
-		host.Wait(13);   // the match kicks off at its time
+		host.Wait(10);   // the match kicks off at its time
 		Assert.InRange(Live().GetInt("minute"), 0, 5);
 	}
 

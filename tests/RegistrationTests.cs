@@ -1,5 +1,6 @@
 // J5 logo and kit constructors (default path) and J4 registration form: a new account gets a club, a logo and two kits.
 using System;
+using System.IO;
 using System.Linq;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -59,10 +60,15 @@ public class RegistrationTests
 
 	static GameHost OpenForm()
 	{
+		TextWriter stderr = Console.Error, log = new StringWriter();
+		Console.SetError(log);
+		Environment.SetEnvironmentVariable("GAME_REGISTRATION", "1");   // the host's --registration 1
 		GameHost host = Support.Start();
-		UILogin.NO_REGISTRATION = false;
+		Environment.SetEnvironmentVariable("GAME_REGISTRATION", null);
 		host.Execute("call UILogin OnGuestLoginClick");
 		host.Wait(1);
+		Console.SetError(stderr);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.True(GameHost.Find(Form).activeInHierarchy);
 		host.Execute("set " + Form + "/InputManagerNameFirst Anna");
 		host.Execute("call UIRegistrationClub InputManagerNameFirstChanged");

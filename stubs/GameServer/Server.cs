@@ -20,6 +20,7 @@ namespace GameServer
 
         public SmartFox Client { get; }
         public UserAccount User { get; internal set; }
+        internal long TimeTold;   // the server time (unix ms) last sent to the client
         public SFSObject Club { get { return User == null ? null : server.World.Club(User.ClubId); } }
 
         public void Handle(IRequest request) { server.Handle(this, request); }
@@ -31,7 +32,7 @@ namespace GameServer
         /// <summary>Sends an extension response; every reply carries "servertime" (unix ms) for the client's clock.</summary>
         public void Reply(string cmd, ISFSObject data)
         {
-            data.PutLong("servertime", Server.Ms(server.Now));
+            data.PutLong("servertime", TimeTold = Server.Ms(server.Now));
             Deliver(SFSEvent.EXTENSION_RESPONSE, new Hashtable { { "cmd", cmd }, { "params", data } });
         }
 
@@ -147,12 +148,17 @@ namespace GameServer
             s.Deliver(SFSEvent.LOGIN, new Hashtable { { "user", new SFSUser(u.Id, u.Name) }, { "data", data } });
         }
 
-        /// <summary>Runs what is due: on every request and on every SmartFox.ProcessEvents of a connected client.</summary>
+        /// <summary>
+        /// Runs what is due: on every request and on every SmartFox.ProcessEvents of a connected client. A logged-in
+        /// client not told the server's time for a second of its clock gets it ("time", only "servertime"), so the
+        /// client's clock follows the server's also when nothing else is sent.
+        /// </summary>
         public void Tick()
         {
             lock (gate)
             {
                 var now = Now;
+                foreach (var s in sessions.Where(s => s.User != null && Math.Abs(Ms(now) - s.TimeTold) >= 1000).ToArray()) s.Reply("time", new SFSObject());
                 foreach (SFSObject club in World.Clubs)
                 {
                     var infra = club.GetSFSObject("infrastructure");
