@@ -136,6 +136,7 @@ public class MatchTests
 		Assert.Contains("ClubRight/LabelTitle \"Riverside Rovers\"", alert);
 		Assert.Contains("bonusPoints \"3\"", alert);
 		Assert.Contains("bonusMoney \"250 K\"", alert);
+		Assert.Contains("LabelClubMoney \"€ 5.3 M\"", Support.Screen("/UIRoot/WndIngame/TopBar"));   // 5 M and the award
 		Assert.True(Live().ContainsKey("datetimeend"));
 		Assert.Equal(2, Live().GetInt("scoreown"));
 	}

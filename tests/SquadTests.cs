@@ -8,7 +8,7 @@ using Xunit;
 
 public class SquadTests
 {
-	const string Grid = "/UIRoot/WndIngame/PageTeam/PageLineup/Grid", Card = "/UIRoot/WndIngame/PageTeam/PageFootballer";
+	internal const string Grid = "/UIRoot/WndIngame/PageTeam/PageLineup/Grid", Card = "/UIRoot/WndIngame/PageTeam/PageFootballer";
 
 	/// <summary>Logs in as a guest (the new-club template first changed by prepare) and opens the line-up.</summary>
 	static GameHost LineUp(Action<SFSObject> prepare = null)
@@ -20,7 +20,7 @@ public class SquadTests
 	}
 
 	/// <summary>Clicks the row of a list whose widgets show the text.</summary>
-	static void Click(GameHost host, string list, string text)
+	internal static void Click(GameHost host, string list, string text)
 	{
 		GameHost.Find(list).transform.Cast<Transform>().First(r => GameHost.Show(r.gameObject).Contains("\"" + text + "\"")).gameObject
 			.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -93,12 +93,14 @@ public class SquadTests
 		host.Execute("call SimpleAlertWindow OkButtonPress");
 		host.Wait(0.3f);
 		Assert.Contains("PageFootballer/LabelTerm \"3\"", Support.Screen(Card));
+		Assert.Equal(5000000 - 7150, Club.GetLong("moneys"));
 		Assert.False(Enabled("RenewButton"));
 
 		host.Execute("call UIPageTeamPageFootballer ShowAuctionAlertWindow");
 		host.Execute("call SimpleAlertWindow OkButtonPress");
 		host.Wait(0.3f);
 		Assert.Equal(1, Player("Felix Holm").GetByte("transfer"));
+		Assert.Contains(Server.Instance.Lots.Cast<ISFSObject>(), l => l.GetLong("footballer") == Player("Felix Holm").GetLong("id"));
 		Assert.False(Shown(Card + "/EditSprite"));
 		Assert.False(Enabled("FireButton") || Enabled("AuctionButton") || Enabled("SimpleSellButton"));
 	}
@@ -121,6 +123,7 @@ public class SquadTests
 		host.Execute("call SimpleAlertWindow OkButtonPress");
 		host.Wait(0.3f);
 		Assert.Null(Player("Adam Sokolov"));
+		Assert.Equal(5100000 - 236250, Club.GetLong("moneys"));   // the release price the card showed
 		Assert.True(Shown(Grid));
 		string rows = Support.Screen(Grid);
 		Assert.DoesNotContain("Adam Sokolov", rows);
@@ -160,7 +163,7 @@ public class SquadTests
 		host.Execute("call UIPageTeamPageFootballer SelectAbility " + Card + "/LearningAbilities/leader");
 		host.Wait(0.3f);
 		Assert.False(Shown(Card + "/LearningPositions") || Shown(Card + "/LearningAbilities"));
-		Assert.Equal((byte)FootballerPositions.Dm, Player("Stefan Lind").GetByte("positionlearn"));
+		Assert.Contains((byte)FootballerPositions.Dm, Player("Stefan Lind").GetByteArray("positions").Bytes);
 		Assert.Equal((byte)SpecialAbility.Leader, Player("Stefan Lind").GetByte("ability"));
 		Assert.Equal(40, Club.GetInt("points"));
 		Assert.Contains("PageFootballer/SpriteAbility [sprite AbilityLeader]", Support.Screen(Card));

@@ -11,13 +11,14 @@ public class TransferTests
 	const string All = Page + "/PageTransfersAll/AllPanel";
 	const string Row = All + "/transferGrid/footballerPref(Clone)";
 
-	/// <summary>Logged in (with the given new-club tokens) and on the transfer page.</summary>
-	static GameHost Market(long tokens = 50)
+	/// <summary>Logged in (with the given new-club tokens and money) and on the transfer page.</summary>
+	static GameHost Market(long tokens = 50, long money = 5000000)
 	{
 		GameHost host = Support.InGame(s =>
 		{
 			FootballManager.transfer = new Transfer();   // Support resets collections, not this holder of them
 			s.World.NewClub.PutLong("tokens", tokens);
+			s.World.NewClub.PutLong("moneys", money);
 		});
 		foreach (string c in new[] { "click /UIRoot/WndIngame/Tab4", "call UIPageTransfers GoToTransfers", "wait 0.3" })
 			host.Execute(c);
@@ -113,6 +114,25 @@ public class TransferTests
 		Assert.Equal(2, Lot(5).GetSFSArray("bids").Count);
 		host.Execute("click " + Page + "/Tab0");
 		Assert.Empty(Shown(Page + "/PageTransfersAll/NegotiationsPanel", "LabelName"));
+	}
+
+	[Fact]
+	public void ABidOrARenewalTheClubCannotPayIsRefused()
+	{
+		GameHost host = Market(50, 5000);
+		Bid(host);   // 300 K
+		Assert.Null(GameServer.Server.Find(Lot(5).GetSFSArray("bids"), "clubid", MyClub));
+		Assert.Contains("LabelClubCoins \"50\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
+
+		host.Execute("click /UIRoot/WndIngame/Tab2");
+		host.Execute("call UIPageTeam GoToLineUp");
+		SquadTests.Click(host, SquadTests.Grid, "Felix Holm");
+		host.Execute("call UIPageTeamPageFootballer ShowRenewAlertWindow");
+		Assert.Contains("alertLabel \"Renew the contract of Felix Holm for € 7.2 K?\"", Support.Screen(SquadTests.Card));
+		host.Execute("call SimpleAlertWindow OkButtonPress");
+		host.Wait(0.3f);
+		Assert.Contains("PageFootballer/LabelTerm \"1\"", Support.Screen(SquadTests.Card));
+		Assert.Equal(5000, GameServer.Server.Instance.World.Club(MyClub).GetLong("moneys"));
 	}
 
 	[Fact]

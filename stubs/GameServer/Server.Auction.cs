@@ -40,7 +40,7 @@ namespace GameServer
 
         static bool HasBid(ISFSObject lot, int clubId) { return Find(lot.GetSFSArray("bids"), "clubid", clubId) != null; }
 
-        /// <summary>Pages count from 0; a page out of range is clamped. The login reply also carries negotiations and favourites.</summary>
+        /// <summary>Pages count from 0, lots by deadline; a page out of range is clamped. The login reply also carries negotiations and favourites.</summary>
         void Page(Session s, SFSObject club, string cmd, int page, bool login)
         {
             int pages = Math.Max(1, (Lots.Count + LotsPerPage - 1) / LotsPerPage);
@@ -48,7 +48,7 @@ namespace GameServer
             var r = new SFSObject();
             r.PutInt("curpage", page);
             r.PutInt("allpages", pages);
-            var all = Lots.Cast<ISFSObject>().ToList();
+            var all = Lots.Cast<ISFSObject>().OrderBy(l => l.GetLong("roundends")).ToList();   // the client's default order: deadline
             r.PutSFSArray("lots", LotList(l => all.IndexOf(l) / LotsPerPage == page));
             if (login)
             {
@@ -58,17 +58,18 @@ namespace GameServer
             s.Reply(cmd, r);
         }
 
-        /// <summary>A bid by the club at the lot's next offer, for one token; the offer after it is 10% higher.</summary>
+        /// <summary>A bid by the club at the lot's next offer (which it must have), for one token; the offer after it is 10% higher.</summary>
         void Bid(Session s, SFSObject club, ISFSObject p)
         {
             int id = club.GetInt("id");
             var lot = Find(Lots, "lotid", p.GetLong("lotid"));
             if (lot == null || lot.GetInt("seller") == id) { s.Error("auction.bid", "No such lot"); return; }
+            long offer = lot.GetLong("nextoffer");
+            if (club.GetLong("moneys") < offer) { s.Error("auction.bid", "Not enough money"); return; }
             if (!Pay(club, 0, 1)) { s.Error("auction.bid", "Not enough tokens"); return; }
             var bids = lot.GetSFSArray("bids");
             Remove(bids, "clubid", id);
             var bid = new SFSObject();
-            long offer = lot.GetLong("nextoffer");
             bid.PutLong("bidid", NextId(bids, "bidid", 0));
             bid.PutInt("clubid", id);
             bid.PutLong("offer", offer);
@@ -90,8 +91,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Ends every lot whose round is over (lotdelete; the highest bid's club pays its offer to the seller and gets
-        /// the footballer as a reserve), and puts up a lot for every footballer marked for sale (footballer.sell).
+        /// Ends every lot whose round is over (lotdelete; the highest bid whose club can still pay it: that club pays
+        /// its offer to the seller and gets the footballer as a reserve).
         /// </summary>
         partial void TickAuction(DateTime now)
         {
@@ -103,34 +104,35 @@ namespace GameServer
                 Remove(Lots, "lotid", lot.GetLong("lotid"));
                 var seller = World.Club(lot.GetInt("seller"));
                 var f = Find(seller.GetSFSArray("footballers"), "id", lot.GetLong("footballer"));
-                var top = lot.GetSFSArray("bids").Cast<ISFSObject>().OrderByDescending(b => b.GetLong("offer")).FirstOrDefault();
+                var top = f == null ? null : lot.GetSFSArray("bids").Cast<ISFSObject>().OrderByDescending(b => b.GetLong("offer"))
+                    .FirstOrDefault(b => Pay(World.Club(b.GetInt("clubid")), b.GetLong("offer"), 0));   // the first that pays wins
                 var winner = top == null ? null : World.Club(top.GetInt("clubid"));
                 f?.PutByte("transfer", 0);
-                if (winner == null || f == null) continue;
+                if (winner == null) continue;
                 Remove(seller.GetSFSArray("footballers"), "id", f.GetLong("id"));
                 f.PutInt("club_id", winner.GetInt("id"));
                 f.PutByte("position", 16);   // reserve
                 winner.GetSFSArray("footballers").AddSFSObject(f);
-                winner.PutLong("moneys", winner.GetLong("moneys") - top.GetLong("offer"));
                 seller.PutLong("moneys", seller.GetLong("moneys") + top.GetLong("offer"));
                 foreach (var c in new[] { winner, seller })
                     foreach (var x in SessionsOf(c.GetInt("id"))) x.Reply("club.update", ClubPayload(c, "footballers"));
             }
-            foreach (SFSObject club in World.Clubs)
-                foreach (SFSObject f in club.GetSFSArray("footballers"))
-                    if (f.GetByte("transfer") == 1 && !Lots.Cast<ISFSObject>().Any(l => l.GetLong("footballer") == f.GetLong("id")))
-                    {
-                        var lot = new SFSObject();
-                        lot.PutLong("lotid", NextId(Lots, "lotid", 0));
-                        lot.PutInt("seller", club.GetInt("id"));
-                        lot.PutLong("footballer", f.GetLong("id"));
-                        lot.PutInt("round", 1);
-                        lot.PutLong("roundstarts", Secs(now));
-                        lot.PutLong("roundends", Secs(now.AddDays(1)));
-                        lot.PutLong("nextoffer", f.GetLong("cost"));
-                        lot.PutSFSArray("bids", new SFSArray());
-                        ((SFSArray)Lots).AddSFSObject(lot);
-                    }
+        }
+
+        /// <summary>footballer.sell: the footballer goes on the market as a lot of his club for a day, at his cost.</summary>
+        void PutUp(SFSObject club, SFSObject f)
+        {
+            f.PutByte("transfer", 1);
+            var lot = new SFSObject();
+            lot.PutLong("lotid", NextId(Lots, "lotid", 0));
+            lot.PutInt("seller", club.GetInt("id"));
+            lot.PutLong("footballer", f.GetLong("id"));
+            lot.PutInt("round", 1);
+            lot.PutLong("roundstarts", Secs(Now));
+            lot.PutLong("roundends", Secs(Now.AddDays(1)));
+            lot.PutLong("nextoffer", f.GetLong("cost"));
+            lot.PutSFSArray("bids", new SFSArray());
+            ((SFSArray)Lots).AddSFSObject(lot);
         }
 
         /// <summary>The chosen lots as TransferLot.FromSFSObject reads them; bidders as TransferCustomer reads them.</summary>

@@ -91,12 +91,23 @@ namespace GameServer
             KickOff(club, next);
         }
 
-        /// <summary>Keys: matchId, sum (substitutions it uses), subs[{footballerOld, footballerNew}]. "Error" once 3 are spent.</summary>
+        /// <summary>
+        /// Keys: matchId, sum (substitutions it uses), subs[{footballerOld, footballerNew}], each taking a footballer then
+        /// on the pitch off for one then on the bench. "Error" for any other, or once 3 are spent.
+        /// </summary>
         void MatchSubstitution(Session s, SFSObject club, ISFSObject p)
         {
             var m = Matches(club).Cast<SFSObject>().FirstOrDefault(x => x.GetInt("id") == p.GetInt("matchId") && x.GetInt("minute") >= 0 && !x.ContainsKey("datetimeend"));
+            var pos = club.GetSFSArray("footballers").Cast<ISFSObject>().ToDictionary(f => f.GetLong("id"), f => (int)f.GetByte("position"));
+            bool valid = true;
+            foreach (ISFSObject sub in p.GetSFSArray("subs"))
+            {
+                long off = sub.GetLong("footballerOld"), on = sub.GetLong("footballerNew");
+                valid &= pos.ContainsKey(off) && pos[off] > 0 && pos[off] < SubPosition && pos.ContainsKey(on) && pos[on] == SubPosition;
+                if (valid) { pos[on] = pos[off]; pos[off] = SubPosition; }
+            }
             var r = new SFSObject();
-            if (m == null || m.GetInt("subs") + p.GetInt("sum") > SubsAllowed) r.PutBool("Error", true);
+            if (m == null || !valid || m.GetInt("subs") + p.GetInt("sum") > SubsAllowed) r.PutBool("Error", true);
             else
             {
                 m.PutInt("subs", m.GetInt("subs") + p.GetInt("sum"));
@@ -125,7 +136,7 @@ namespace GameServer
             foreach (var s in sessions) s.Reply("match.start", MatchPayload(club, m));
         }
 
-        /// <summary>Plays the events after the last minute sent up to minute; at minute 90 the match ends.</summary>
+        /// <summary>Plays the events after the last minute sent up to minute; at minute 90 the match ends and its award is credited.</summary>
         void Play(SFSObject club, SFSObject m, int minute)
         {
             var played = new SFSArray();
@@ -165,8 +176,20 @@ namespace GameServer
             End(club, m);
             var fin = new SFSObject();
             fin.PutLong("datetimeend", m.GetLong("datetimeend"));
-            fin.PutSFSObject("Award", CloneObj((SFSObject)m.GetSFSObject("award")));
-            foreach (var s in sessions) s.Reply("match.finish", fin);
+            var award = (SFSObject)m.GetSFSObject("award");
+            fin.PutSFSObject("Award", CloneObj(award));
+            club.PutInt("points", club.GetInt("points") + (int)award.GetLong("points"));
+            club.PutLong("moneys", club.GetLong("moneys") + award.GetLong("money"));
+            foreach (SFSObject f in club.GetSFSArray("footballers"))
+            {
+                f.PutFloat("form", Math.Min(100f, f.GetFloat("form") + award.GetInt("form")));
+                f.PutInt("morale", Math.Min(100, f.GetInt("morale") + award.GetInt("morale")));
+            }
+            foreach (var s in sessions)
+            {
+                s.Reply("match.finish", fin);
+                s.Reply("club.update", ClubPayload(club, "footballers"));
+            }
         }
 
         /// <summary>Ends a match at start + 90 s with its line-ups as they stand.</summary>

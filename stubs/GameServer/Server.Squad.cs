@@ -1,5 +1,6 @@
-// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands (and the old footballer commands).
+// Stand-in for the game server's extension: footballer.*, learning.* and training.* commands, and form recovery.
 using System;
+using System.Linq;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -11,9 +12,19 @@ namespace GameServer
 
         void RegisterSquad()
         {
-            Func<SFSObject, SFSObject, ISFSObject, string> fire = (c, f, p) => { Remove(c.GetSFSArray("footballers"), "id", f.GetLong("id")); return null; };
+            // Fire and renew cost what the card's alert shows (DataFootballer.ContractFirePrice / ContractRenewPrice).
+            Func<SFSObject, SFSObject, ISFSObject, string> fire = (c, f, p) =>
+            {
+                int level = f.GetInt("level");
+                if (!Pay(c, Math.Max(0, (int)((5 * (level * level) - 20 * level) * (0.25 + ((37 - f.GetInt("age")) * 0.1)) * 1000)), 0)) return "Not enough money";
+                Remove(c.GetSFSArray("footballers"), "id", f.GetLong("id"));
+                return null;
+            };
             Func<SFSObject, SFSObject, ISFSObject, string> renew = (c, f, p) =>
             {
+                double days = (DateTime.UnixEpoch.AddMilliseconds(f.GetLong("contractend")) - Now).TotalDays;
+                int years = 3 - (days > 0 ? (int)(days / 30 + 1) : 0);
+                if (!Pay(c, Math.Max(0, (int)((long)f.GetDouble("salary") * 1.1f * years)), 0)) return "Not enough money";
                 f.PutLong("contractstart", Ms(Now));
                 f.PutLong("contractend", Ms(Now.AddDays(90)));   // the client counts 30-day "years"; 3 of them
                 return null;
@@ -22,9 +33,8 @@ namespace GameServer
             {
                 if (c.GetInt("points") < 100) return "Not enough points";
                 c.PutInt("points", c.GetInt("points") - 100);
-                f.PutByte("positionlearn", p.GetByte("position"));
-                f.PutInt("positionprogress", 0);
-                f.PutInt("positioncost", 100);
+                var known = f.GetByteArray("positions").Bytes;
+                f.PutByteArray("positions", new Sfs2X.Util.ByteArray(known.Append(p.GetByte("position")).ToArray()));
                 return null;
             };
             Func<SFSObject, SFSObject, ISFSObject, string> ability = (c, f, p) =>
@@ -38,7 +48,7 @@ namespace GameServer
             Footballer("footballer.edit", "id", (c, f, p) => Rename(f, p.GetUtfString("firstName"), p.GetUtfString("lastName"), p.GetByte("country")));
             Footballer("footballer.fire", "id", fire);
             Footballer("footballer.renew", "id", renew);
-            Footballer("footballer.sell", "id", (c, f, p) => { f.PutByte("transfer", 1); return null; });
+            Footballer("footballer.sell", "id", (c, f, p) => { PutUp(c, f); return null; });
             Footballer("footballer.sellnow", "id", (c, f, p) =>
             {
                 c.PutLong("moneys", c.GetLong("moneys") + f.GetLong("cost") / 2);
@@ -62,22 +72,7 @@ namespace GameServer
                 int points = p.GetInt("trainingpoints");
                 if (points <= 0 || c.GetInt("points") < points) return "Not enough points";
                 c.PutInt("points", c.GetInt("points") - points);
-                if (f.GetByte("positionlearn") != 0)
-                {
-                    int progress = f.GetInt("positionprogress") + points;
-                    if (progress >= f.GetInt("positioncost"))
-                    {
-                        var known = f.GetByteArray("positions").Bytes;
-                        var learnt = new byte[known.Length + 1];
-                        known.CopyTo(learnt, 0);
-                        learnt[known.Length] = f.GetByte("positionlearn");
-                        f.PutByteArray("positions", new Sfs2X.Util.ByteArray(learnt));
-                        f.PutByte("positionlearn", 0);
-                        progress = 0;
-                    }
-                    f.PutInt("positionprogress", progress);
-                }
-                else if (f.GetByte("ability") != 0 && f.GetInt("abilityprogress") < 100)
+                if (f.GetByte("ability") != 0 && f.GetInt("abilityprogress") < 100)
                     f.PutInt("abilityprogress", Math.Min(100, f.GetInt("abilityprogress") + points));
                 else f.PutInt("skillpoints", f.GetInt("skillpoints") + points);
                 return null;
@@ -109,6 +104,25 @@ namespace GameServer
                     Find(c.GetSFSArray("footballers"), "id", t.GetLong("id"))?.PutFloat("form", 100);
                 s.Reply("club.update", ClubPayload(c, "footballers"));
             });
+        }
+
+        /// <summary>Half-days (00:00 and 12:00 server time) passed since 1970 when the server last recovered form.</summary>
+        long recovered = Secs(DateTime.UtcNow) / 43200;
+
+        /// <summary>
+        /// At 00:00 and 12:00 server time (where UIPageTraining's timer counts down to) every footballer recovers 5 form
+        /// points, as TrainigController.AddFormPoints adds; each club then goes to its users as club.update.
+        /// </summary>
+        void RecoverForm(DateTime now)
+        {
+            long due = Secs(now) / 43200 - recovered;
+            if (due <= 0) return;
+            recovered += due;
+            foreach (SFSObject club in World.Clubs)
+            {
+                foreach (SFSObject f in club.GetSFSArray("footballers")) f.PutFloat("form", Math.Min(100f, f.GetFloat("form") + 5 * due));
+                foreach (var s in SessionsOf(club.GetInt("id"))) s.Reply("club.update", ClubPayload(club, "footballers"));
+            }
         }
 
         static string Rename(SFSObject f, string first, string last, byte country)

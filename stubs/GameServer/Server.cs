@@ -164,6 +164,7 @@ namespace GameServer
                 }
                 TickMatch(now);
                 TickAuction(now);
+                RecoverForm(now);
             }
         }
 
