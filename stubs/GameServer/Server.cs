@@ -170,6 +170,7 @@ namespace GameServer
                 }
                 TickMatch(now);
                 TickAuction(now);
+                RecoverForm(now);
             }
         }
 
