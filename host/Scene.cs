@@ -77,8 +77,9 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The shop page: its list (scroll, page strip holding the first grid, page dots, offer filters and the category
-	/// menu), the storage popup, and the tile prefabs under an inactive holder, as prefab assets are outside the scene.
+	/// The shop page: the top menu (the category menu, each entry opening its list), the list (scroll, page strip
+	/// holding the first grid, page dots, the offer and health-pack filters), the storage popup, and the tile prefabs
+	/// under an inactive holder, as prefab assets are outside the scene.
 	/// </summary>
 	static GameObject Shop(GameObject page)
 	{
@@ -92,13 +93,17 @@ public static class Scene
 		shop.pageIndicator.sprites = new[] { Get<UISprite>(shop.pageIndicator.gameObject, "dot") };
 		shop.offersPopup = Get<UIPopupList>(shop.itemList, "offersPopup");
 		shop.offersPopup.items.AddRange(new[] { "Offers", "New", "On sale", "Logos", "Shirts" });
+		shop.offersPopup.onChange.Add(new EventDelegate(() => shop.RequestOffers(shop.offersPopup)));
 		shop.heatlthPacksPopup = Get<UIPopupList>(shop.itemList, "heatlthPacksPopup");
 		shop.heatlthPacksPopup.items.AddRange(new[] { "Kits", "Treatments", "Morale", "Rests" });
-		MenuAccordeon menu = Get<MenuAccordeon>(shop.itemList, "menu", typeof(UITable));
+		shop.heatlthPacksPopup.onChange.Add(new EventDelegate(() => shop.RequestHealthPacks(shop.heatlthPacksPopup)));
+		shop.topMenu = Add(page, "topMenu", false);
+		MenuAccordeon menu = Get<MenuAccordeon>(shop.topMenu, "menu", typeof(UITable));
 		menu.table = menu.GetComponent<UITable>();
 		menu.marker = Get<AccordeonMarker>(menu.gameObject, "marker");
-		string[][] groups = { new[] { "1 ItemShop", "new", "onsale", "logos", "shirts" }, new[] { "2 ItemBank", "forents", "moneys" },
-			new[] { "3 ItemKits", "treatments", "morale", "rests" } };
+		// Each entry is named after the UIShop method (Open...) that opens its list.
+		string[][] groups = { new[] { "1 ItemShop", "LogosMenu", "ShirtsMenu" }, new[] { "2 ItemBank", "Forents", "Moneys" },
+			new[] { "3 ItemKits", "MedKits", "MoraleKits", "RestKits" } };
 		menu.items = new GameObject[groups.Length];
 		for (int i = 0; i < groups.Length; i++)
 		{
@@ -110,8 +115,9 @@ public static class Scene
 			foreach (string type in groups[i].Skip(1))
 			{
 				AccordeonSubitem sub = Get<AccordeonSubitem>(item.collapsible, type, typeof(UIButton), typeof(UILabel));
-				sub.GetComponent<UILabel>().text = sub.type = type;
-				sub.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => { shop.RequestPacksOfType(sub); menu.AccordeonSubItemClicked(); }));
+				sub.GetComponent<UILabel>().text = type;
+				sub.GetComponent<UIButton>().onClick.Add(new EventDelegate(shop, "Open" + type));
+				sub.GetComponent<UIButton>().onClick.Add(new EventDelegate(menu, "AccordeonSubItemClicked"));
 				item.defaultCollapsibleItem = item.defaultCollapsibleItem ?? sub.transform;
 			}
 			menu.items[i] = item.gameObject;
@@ -174,6 +180,12 @@ public static class Scene
 	/// <summary>Builds the scene's root objects, completes them and activates them, as loading scene 0 does.</summary>
 	public static void Build()
 	{
+		// Every view that draws a logo or a kit holds two premium atlases (completed with the scene's atlas).
+		EngineLoop.Completing = c =>
+		{
+			if (c is UILogo logo && logo.atlasPart == null) logo.atlasPart = new UIAtlas[2];
+			if (c is UITShirt shirt && shirt.premiumAtlas == null) shirt.premiumAtlas = new UIAtlas[2];
+		};
 		GameObject wof = Add(null, "WOF1", false, typeof(Animator), typeof(SmoothEffectsSwitch));
 		Add(wof, "Logo", true);
 		Add(wof, "Players", true, typeof(Animator));
@@ -218,7 +230,12 @@ public static class Scene
 		Add(ipPanel, "Server", true, typeof(UIPopupList)).GetComponent<UIPopupList>().items.AddRange(new[] { "global_ip", "local_ip" });
 
 		GameObject ingame = Add(ui, "WndIngame", false, typeof(UIGame));
-		Add(ingame, "TopBar", true, typeof(UITopBar));
+		// The sound switch in the top bar holds the sound-off mark (outside the MusicController it switches off).
+		UIButton sound = Get<UIButton>(Add(ingame, "TopBar", true, typeof(UITopBar)), "ButtonSound");
+		sound.onClick.Add(new EventDelegate(mc, "SwitchPlay"));
+		GameObject soundOff = Add(sound.gameObject, "SpriteSoundOff", false, typeof(UISprite));
+		soundOff.GetComponent<UISprite>().spriteName = "SoundOff";
+		SetField(mc, "SpriteSoundOff", soundOff);
 		GameObject office = Add(null, "PageOffice", false, typeof(UIPageOffice));
 		GameObject sponsors = Add(null, "PageSponsors", false, typeof(UIPageSponsors));
 		office.GetComponent<UIPageOffice>().TabManager = Tabs(office,
@@ -229,6 +246,11 @@ public static class Scene
 		GameObject slots = Add(office, "Personals", true);
 		for (int i = 0; i < 8; i++)
 			office.GetComponent<UIPageOffice>().personals[i] = Add(slots, "Personal" + i, true, typeof(UIPersonal), typeof(UIButton), typeof(UISprite));
+		// The candidate row prefabs sit in a hidden holder; a row's hire button hires its own candidate.
+		GameObject officePrefabs = Add(office, "Prefabs", false);
+		UIPersonalForHire candidate = office.GetComponent<UIPageOffice>().personalForHirePref = Get<UIPersonalForHire>(officePrefabs, "personalForHirePref");
+		Get<UIButton>(candidate.gameObject, "ButtonHire").onClick.Add(new EventDelegate(candidate, "HireSpecialist"));
+		office.GetComponent<UIPageOffice>().personalForHireEmptyPref = Add(officePrefabs, "personalForHireEmptyPref", true);
 		// The sponsor cards' background sprites by contract state.
 		SetField(sponsors.GetComponent<UIPageSponsors>(), "ContractEnabledSpritName", "ContractEnabled");
 		SetField(sponsors.GetComponent<UIPageSponsors>(), "ContractDisabledSpriteName", "ContractDisabled");
@@ -253,6 +275,10 @@ public static class Scene
 		cal.LabelsWeekDays = new UILabel[7];
 		cal.dayPrefab = Add(calendar, "DayPrefab", true, typeof(UICalendarDay), typeof(UIEventTrigger), typeof(UIWidget));
 		cal.dayPrefab.GetComponent<UICalendarDay>().markerSpriteName = "CalendarCircleCheckmark";
+		// The match row prefab (hidden holder): its toggle opens and closes the match's events.
+		UIMatchInCalendar matchRow = Get<UIMatchInCalendar>(Add(calendar, "Prefabs", false), "PrefabMatch");
+		Get<UIToggle>(matchRow.gameObject, "ToggleEvents").onChange.Add(new EventDelegate(matchRow, "OnToggleEvents"));
+		calendar.GetComponent<UIPageTournamentPageCalendar>().PrefabMatch = matchRow.gameObject;
 		GameObject transfers = Add(null, "PageTransfers", false, typeof(UIPageTransfers));
 		UIPageTransfers market = transfers.GetComponent<UIPageTransfers>();
 		GameObject marketAll = Add(null, "PageTransfersAll", true);
@@ -264,12 +290,15 @@ public static class Scene
 			UIBuilding building = Add(build, ((Buildings)(i + 1)).ToString(), true, typeof(UIBuilding)).GetComponent<UIBuilding>();
 			building.buildingType = (Buildings)(i + 1);
 			building.type = (byte)(i + 1);
-			// The countdown sits in the block shown while building; the upgrade button holds its label.
+			// The countdown and the speed-up button sit in the block shown while building; the upgrade button holds its label.
 			building.BlockUpgrade = Add(building.gameObject, "BlockUpgrade", false);
 			building.ProgressUpgrade = Add(building.BlockUpgrade, "ProgressUpgrade", true, typeof(UIProgressBar)).GetComponent<UIProgressBar>();
 			building.LabelTimeLeft = Add(building.BlockUpgrade, "LabelTimeLeft", true, typeof(UILabel)).GetComponent<UILabel>();
 			building.ButtonUpgrade = Add(building.gameObject, "ButtonUpgrade", true, typeof(UIButton)).GetComponent<UIButton>();
 			building.UpgradeLabel = Add(building.ButtonUpgrade.gameObject, "UpgradeLabel", true, typeof(UILabel)).GetComponent<UILabel>();
+			building.ButtonUpgrade.onClick.Add(new EventDelegate(building, "OnButtonUpgradeClick"));
+			building.ButtonSpeedUp = Get<UIButton>(building.BlockUpgrade, "ButtonSpeedUp");
+			building.ButtonSpeedUp.onClick.Add(new EventDelegate(building, "OnButtonSpeedUpClick"));
 			build.GetComponent<UIPageBuild>().buildings[i] = building;
 		}
 		// The negotiation and lot lists sit in panels: the code resizes and re-anchors their parents.
@@ -293,6 +322,11 @@ public static class Scene
 		sponsorPopup.GetComponent<UISponsorPopup>().purchaseUI = new PurchaseUI { go = sponsorPopup };
 		Add(common, "CurrentMatchAlert", true, typeof(UICurrentMatchAlert), typeof(UIWidget), typeof(TweenPosition));   // slides in and out
 		GameObject mail = Add(common, "Mail", false, typeof(UIPageMail));
+		// A letter row (kept in a hidden holder): its checkbox marks the letter.
+		UIMailItem letter = Get<UIMailItem>(Add(mail, "Prefabs", false), "PrefabMailItem", typeof(UIButton), typeof(UIEventListener));
+		letter.Checkbox = Get<UIToggle>(letter.gameObject, "Checkbox");
+		letter.Checkbox.onChange.Add(new EventDelegate(letter, "OnCheckboxClick"));
+		mail.GetComponent<UIPageMail>().PrefabMailItem = letter.gameObject;
 		GameObject alert = Add(common, "WndAlert", false, typeof(UIAlert));
 		GameObject tradeWin = Add(alert, "TradeWin", true, typeof(TradeWinAlert));
 		tradeWin.GetComponent<TradeWinAlert>().role = new UISprite[2];   // role slots: Set fills one per known position
@@ -319,8 +353,10 @@ public static class Scene
 		SetField(close, "CurrentWindow", teamInfo);
 		SetField(close, "PreviousWindow", common);
 		SetField(fm, "TeamInfoWindow", teamInfo.GetComponent<UITeamInfoWindow>());
-		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase)).GetComponent<UIPopupPurchase>();
+		// The purchase popup and the match-time lock alert show the manager's portrait (UIRestBoostAlert answers RepaintManager).
+		fm.purchasePopup = Add(common, "PurchasePopup", false, typeof(UIPopupPurchase), typeof(UIRestBoostAlert)).GetComponent<UIPopupPurchase>();
 		fm.purchasePopup.purchaseUI = new PurchaseUI { go = fm.purchasePopup.gameObject };
+		fm.LockedForMatchAlert = Add(common, "LockedForMatchAlert", false, typeof(AlertWindowWithNoFunctions), typeof(UIRestBoostAlert)).GetComponent<AlertWindowWithNoFunctions>();
 		SetField(fm, "CommonWindowsRoot", common);
 		if (Environment.GetEnvironmentVariable("PARTNER_SIGNIN") == "1")
 			fm.jalraRia = new JalraRia.NativeSDK();
@@ -346,14 +382,16 @@ public static class Scene
 			root.SetActive(true);
 	}
 
-	/// <summary>The club overview (office page 3): its links go through the main tab bar; five form dots. The league's rules popup is closed.</summary>
+	/// <summary>The club overview (office page 3): its links go through the main tab bar; five form dots. The league's rules popup (its text) is closed.</summary>
 	static void MainWindowParts(UITabManager main)
 	{
 		UIPageOfficePageClub club = main.Pages[1].GetComponent<UITabManager>().Pages[3].GetComponent<UIPageOfficePageClub>();
 		club.TabManagerMain = main;
 		club.form = new UISprite[5];
 		GameObject league = Array.Find(main.Pages[3].GetComponent<UITabManager>().Pages, p => p.GetComponent<UILeague>() != null);
-		SetField(league.GetComponent<UILeague>(), "RulesPopupWindow", Add(league, "RulesPopupWindow", false));
+		GameObject rules = Add(league, "RulesPopupWindow", false);
+		Get<UILocalize>(rules, "LabelRules", typeof(UILabel)).key = "League rules";
+		SetField(league.GetComponent<UILeague>(), "RulesPopupWindow", rules);
 	}
 
 	/// <summary>
@@ -439,10 +477,15 @@ public static class Scene
 			button.GetComponent<TrainingIntensityButton>().animationController = players;
 			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(training, "Set" + i));
 		}
-		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining));
-		SetField(row.GetComponent<UIFootballerTraining>(), "SelectChecker", Add(row, "SelectChecker", false));
+		// A training row: a click selects it, its skill popup sets the skill trained.
+		GameObject row = Add(prefabs[0], "TrainingPrefab", true, typeof(UIFootballerTraining), typeof(UIButton));
+		row.GetComponent<UIButton>().onClick.Add(new EventDelegate(row.GetComponent<UIFootballerTraining>(), "SwitchSelect"));
+		GameObject selected = Add(row, "SelectChecker", false, typeof(UISprite));
+		selected.GetComponent<UISprite>().spriteName = "Selected";
+		SetField(row.GetComponent<UIFootballerTraining>(), "SelectChecker", selected);
 		UIPopupList skills = Add(row, "TrainingSkillPopup", true, typeof(UIPopupList)).GetComponent<UIPopupList>();
 		skills.items.AddRange(new[] { "Attack", "Defence", "Phys/Ment" });
+		skills.onChange.Add(new EventDelegate(row.GetComponent<UIFootballerTraining>(), "SetSkill"));
 		SetField(row.GetComponent<UIFootballerTraining>(), "TrainingSkillPopup", skills);
 		training.footballerPref = row.GetComponent<UIFootballerTraining>();
 

@@ -45,12 +45,12 @@ public class MailTests
 	public void DeletingOneOrTheCheckedLettersRemovesThemHereAndOnTheServer()
 	{
 		GameHost host = OpenMail();
-		host.Execute("call UIPageMail Delete");
+		host.Execute("click " + Mail + "/RootItems/item8001/Checkbox");
+		host.Execute("click " + Mail + "/RootItems/item8002/Checkbox");
+		host.Execute("call UIPageMail Delete");   // the list is rebuilt: the ticks stay with their letters
 		Assert.Equal("7", Label(Mail + "/LabelNumTotal"));
 		Assert.Null(GameServer.Server.Find(Letters(), "id", 8006));
 
-		host.Execute("click " + Mail + "/RootItems/item8001/Checkbox");
-		host.Execute("click " + Mail + "/RootItems/item8002/Checkbox");
 		host.Execute("call UIPageMail DeleteAll");
 		Assert.Equal("5", Label(Mail + "/LabelNumTotal"));
 		Assert.Equal(5, Letters().Count);

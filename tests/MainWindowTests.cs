@@ -139,7 +139,7 @@ public class MainWindowTests
 		Assert.Single(tints, c => !c.Equals(Color.white));
 
 		host.Execute("call UILeague ShowRules");
-		Assert.True(GameHost.Find(League + "/RulesPopupWindow").activeSelf);
+		Assert.Contains("RulesPopupWindow/LabelRules \"League rules\"", Support.Screen(League));
 	}
 
 	[Fact]

@@ -41,7 +41,14 @@ public class MatchTests
 		Assert.Contains("PrefabMatch(Clone)/LabelScoreLeft \"1\"", screen);   // the played away match: host score left
 		Assert.Contains("PrefabMatch(Clone)/LabelScoreRight \"2\"", screen);
 		Assert.Equal(3, Count(screen, "ч\""));
-		GameHost.Find(Tournament + "PageCalendar/GridMatches").transform.GetChild(1).GetComponent<UIMatchInCalendar>().ShowMatch();
+		Transform rows = GameHost.Find(Tournament + "PageCalendar/GridMatches").transform;
+		Team.Click(host, rows.GetChild(0).FindChild("ToggleEvents").gameObject);   // the played match's events open
+		Team.Click(host, rows.GetChild(1).FindChild("ToggleEvents").gameObject);   // refused before kick-off
+		screen = Support.Screen(Tournament + "PageCalendar");
+		Assert.Contains("GridEvents/PrefabEventOwn(Clone)/LabelMinute \"21'\"", screen);
+		Assert.Equal(4, Count(screen, "LabelMinute"));
+		Assert.False(rows.GetChild(1).FindChild("ToggleEvents").GetComponent<UIToggle>().value);
+		rows.GetChild(1).GetComponent<UIMatchInCalendar>().ShowMatch();
 		host.Wait(0.2f);
 		Assert.True(GameHost.Find(Tournament + "PageCup").activeInHierarchy);
 		Assert.Contains("\"Riverside Rovers\"", Support.Screen(Tournament + "PageCup/LabelClubNameGuest"));
@@ -63,7 +70,7 @@ public class MatchTests
 		host.Execute("click /UIRoot/WndIngame/Tab2");
 		host.Execute("call UIPageTeam GoToTactics");
 		host.Execute("click PopupListFormation");
-		Assert.True(GameHost.Find("/FootballManager/LockedForMatchAlert").activeSelf);
+		Assert.Contains("LockedForMatchAlert/nameLabel \"Ken Adler\"", Support.Screen("/UIRoot/CommonWindows/LockedForMatchAlert"));
 		Assert.Contains("ClubEnemyNextMatch/LabelTitle \"Steel City\"", Support.Screen("/UIRoot/CommonWindows/CurrentMatchAlert"));
 		host.Wait(13);   // the match kicks off at its time
 		Assert.InRange(Live().GetInt("minute"), 0, 5);

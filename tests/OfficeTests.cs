@@ -11,7 +11,7 @@ public class OfficeTests
 	const string Sponsors = "/UIRoot/WndIngame/PageOffice/PageSponsors";
 	const string Office = "/UIRoot/WndIngame/PageOffice";
 	const string Popup = "/UIRoot/CommonWindows/PurchasePopup";
-	const string Hospital = "/UIRoot/WndIngame/PageBuild/Hospital";
+	const string Hospital = "/UIRoot/WndIngame/PageBuild/Hospital", Parking = "/UIRoot/WndIngame/PageBuild/Parking";
 
 	static GameHost InGame(Action<SFSObject> newClub)
 	{
@@ -66,8 +66,9 @@ public class OfficeTests
 		Assert.Contains("selectedPersonalInfo.nameLabel \"Ken Adler\"", page);
 		Assert.Contains("personalForHirePref(Clone)/name \"Olaf Berg\"", page);
 
-		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(0).GetComponent<UIPersonalForHire>().HireSpecialist();
+		host.Execute("click " + Office + "/personalForHireGrid/personalForHirePref(Clone)/ButtonHire");
 		Assert.Contains("purchaseUI.objectDescr \"Do you want to hire Olaf Berg for 80 K\"", Support.Screen(Popup));
+		Assert.Contains("PurchasePopup/nameLabel \"Ken Adler\"", Support.Screen(Popup));   // the assistant manager's portrait
 		host.Execute("click " + Popup + "/OkButton");
 		Assert.Contains("Personals/Personal1/levelLabel \"1/10\"", Support.Screen(Office));
 		Assert.DoesNotContain("name \"Olaf Berg\"", Support.Screen(Office + "/personalForHireGrid"));
@@ -98,20 +99,20 @@ public class OfficeTests
 	{
 		GameHost host = InGame(c => { });
 		host.Execute("click /UIRoot/WndIngame/Tab5");
-		string page = Support.Screen(Hospital);
+		string page = Support.Screen(Parking);
 		Assert.Contains("LabelLevel \"Level 1\"", page);
 		Assert.Contains("LabelUpgradeCost \"100000\"", page);
 		Assert.Contains("UpgradeLabel \"UPGRADE\"", page);
 
-		host.Execute("call UIBuilding OnButtonUpgradeClick");
-		Assert.Contains("BlockUpgrade/LabelTimeLeft \"7 days\"", Support.Screen(Hospital));
-		Assert.True(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));
+		host.Execute("click " + Parking + "/ButtonUpgrade");
+		Assert.Contains("BlockUpgrade/LabelTimeLeft \"7 days\"", Support.Screen(Parking));
+		Assert.Equal(2, Club().GetSFSObject("infrastructure").GetByte("building"));
 
-		host.Execute("call UIBuilding OnButtonSpeedUpClick");
+		host.Execute("click " + Parking + "/BlockUpgrade/ButtonSpeedUp");
 		Assert.Contains("objectDescr \"Speed up building for 35\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
-		Assert.Contains("buildingLabel \"Hospital: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
-		page = Support.Screen(Hospital);
+		Assert.Contains("buildingLabel \"Parking: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
+		page = Support.Screen(Parking);
 		Assert.Contains("LabelUpgradeCost \"200000\"", page);
 		Assert.DoesNotContain("BlockUpgrade", page);
 		Assert.Equal(50 - 35, Club().GetLong("tokens"));
@@ -122,7 +123,7 @@ public class OfficeTests
 	{
 		GameHost host = InGame(c => { });
 		host.Execute("click /UIRoot/WndIngame/Tab5");
-		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		host.Execute("click " + Hospital + "/ButtonUpgrade");
 		GameServer.Server.Instance.TimeOffset += TimeSpan.FromDays(7);
 		host.Wait(1);
 		Assert.Contains("buildingLabel \"Hospital: Level 2\"", Support.Screen("/UIRoot/CommonWindows/WndAlert"));
@@ -136,7 +137,7 @@ public class OfficeTests
 		GameHost host = InGame(c => c.PutLong("moneys", 90000));
 		host.Execute("click /UIRoot/WndIngame/Tab1");
 		host.Execute("click " + Office + "/Tab2");
-		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).GetComponent<UIPersonalForHire>().HireSpecialist();
+		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).FindChild("ButtonHire").gameObject.SendMessage("OnClick");
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
 		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);   // OK leads to the money packs
@@ -152,7 +153,7 @@ public class OfficeTests
 		GameHost host = InGame(c => c.PutLong("moneys", 90000));
 		host.Execute("click /UIRoot/WndIngame/Tab5");
 		Assert.Contains("UpgradeLabel \"BANK\"", Support.Screen(Hospital));
-		host.Execute("call UIBuilding OnButtonUpgradeClick");
+		host.Execute("click " + Hospital + "/ButtonUpgrade");
 		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageShop").activeSelf);
 		Assert.False(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));
 	}
@@ -162,8 +163,8 @@ public class OfficeTests
 	{
 		GameHost host = InGame(c => c.PutLong("tokens", 0));
 		host.Execute("click /UIRoot/WndIngame/Tab5");
-		host.Execute("call UIBuilding OnButtonUpgradeClick");
-		host.Execute("call UIBuilding OnButtonSpeedUpClick");
+		host.Execute("click " + Hospital + "/ButtonUpgrade");
+		host.Execute("click " + Hospital + "/BlockUpgrade/ButtonSpeedUp");
 		Assert.Contains("purchaseUI.objectDescr \"No forints\"", Support.Screen(Popup));
 		Assert.Contains("BlockUpgrade/LabelTimeLeft \"7 days\"", Support.Screen(Hospital));
 		Assert.True(Club().GetSFSObject("infrastructure").GetBool("isbuildingnow"));

@@ -42,11 +42,14 @@ public class ShopTests
 	public void ShirtsListWithPricesAndBuyingOneTakesItsSalePriceAndPutsItInStorage()
 	{
 		GameHost host = InShop();
-		host.Execute("call UIShop OpenShirtsMenu");
+		host.Execute("click \"/UIRoot/WndIngame/PageShop/topMenu/menu/1 ItemShop/collapsible/ShirtsMenu\"");
 		string list = Support.Screen(Grid);
 		Assert.Contains("ShopPack(Clone)/price \"10\"", list);
 		Assert.Contains("ShopPack(Clone)/price \"20\"", list);   // on sale: 20 instead of 30
 		Assert.Contains("ShopPack(Clone)/icon [sprite shirt3]", list);
+		host.Execute("set /UIRoot/WndIngame/PageShop/itemList/offersPopup \"On sale\"");
+		host.Wait(0.2f);
+		Assert.Equal(new[] { 4, 12 }, Packs().Select(p => p.item.id));
 		Tap(host, i => i.id == 4);
 		Assert.Contains("objectDescr \"Do you want to purchase it for 20 forints?\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
@@ -83,25 +86,45 @@ public class ShopTests
 		UIGame.instance.tabManager.GoToPage(7);
 		host.Wait(0.5f);
 		Assert.Single(Packs());
+		host.Execute("set /UIRoot/WndIngame/PageShop/itemList/heatlthPacksPopup Rests");
+		host.Wait(0.2f);
+		Assert.Equal(new[] { 11, 12 }, Packs().Select(p => p.item.id));
 		host.Execute("click " + Grid + "/shopGrid/BackCell(Clone)");
 		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageTeam/PageClinic").activeInHierarchy);
 	}
 
-	[Fact]
-	public void StorageListsOwnedLogoAndKitsAndChoosingAKitMakesItTheAwayKit()
+	static SFSArray Premium(int premiumId)
 	{
-		GameHost host = Support.InGame();
-		int home = Club().GetInt("shirthome");
+		SFSObject item = new SFSObject();
+		item.PutInt("id", 1);
+		item.PutBool("isPremium", true);
+		item.PutInt("premiumid", premiumId);
+		SFSArray owned = new SFSArray();
+		owned.AddSFSObject(item);
+		return owned;
+	}
+
+	[Fact]
+	public void StorageListsOwnedLogosAndKitsAndChosenPremiumOnesShowOnTheClubPage()
+	{
+		GameHost host = Support.InGame(s => { s.World.NewClub.PutSFSArray("logos", Premium(1)); s.World.NewClub.PutSFSArray("shirts", Premium(2)); });
 		host.Execute("call UIPageOfficePageClub GoToShopPage");
-		Assert.Equal(3, Packs().Length);
+		Assert.Equal(5, Packs().Length);
 		Assert.Contains("BuyCell(Clone) \"Buy\"", Support.Screen(Grid));
-		Tap(host, i => i.itemType == ItemShopType.SHIRT && i.id == home);
-		Assert.Contains("storagePopupLabel \"change shirt?\"", Support.Screen("/UIRoot/WndIngame/PageShop/storagePopup"));
+		Tap(host, i => i.itemType == ItemShopType.SHIRT && i.id == 1);
+		string popup = Support.Screen("/UIRoot/WndIngame/PageShop/storagePopup");
+		Assert.Contains("storagePopupLabel \"change shirt?\"", popup);
+		Assert.Contains("selectedShirt/PremiumShirt [sprite shirt3]", popup);
 		host.Execute("call UIShop SetAsAway");
+		Tap(host, i => i.itemType == ItemShopType.LOGO && i.id == 1);
+		Assert.Contains("selectedLogo/PremiumLogo [sprite logo2]", Support.Screen("/UIRoot/WndIngame/PageShop/storagePopup"));
+		host.Execute("call UIShop SetLogo");
 		host.Execute("call UIShop CloseStoragePopup");
-		Assert.Equal(home, Club().GetInt("shirtguest"));
-		Assert.Equal(home, FootballManager.ClubCurrent.ShirtAwayId);
-		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageOffice/PageClub").activeInHierarchy);
+		Assert.Equal(1, Club().GetInt("shirtguest"));
+		Assert.Equal(1, FootballManager.ClubCurrent.ShirtAwayId);
+		string club = Support.Screen("/UIRoot/WndIngame/PageOffice/PageClub");
+		Assert.Contains("TextureFormAway/PremiumShirt [sprite shirt3]", club);
+		Assert.Contains("TextureClubLogo/PremiumLogo [sprite logo2]", club);
 	}
 
 	[Fact]

@@ -31,16 +31,16 @@ public class ToolsTests
 		Assert.Equal("Mail", Source("sfxSource").clip.name);   // the unread mail counted on entering the game
 		Assert.True(Source("musicLoop").isPlaying);
 
-		host.Execute("call MusicController SwitchPlay");
+		host.Execute("click ButtonSound");
 		Assert.False(GameHost.Find("/MusicController").activeSelf);
-		Assert.True(GameHost.Find("/MusicController/SpriteSoundOff").activeSelf);
+		Assert.Contains("ButtonSound/SpriteSoundOff [sprite SoundOff]", Support.Screen("/UIRoot/WndIngame/TopBar"));
 		Assert.False(Source("musicLoop").isPlaying);
 		host.Execute("call MusicController Play Sponsor");
 		Assert.False(Source("sfxSource").isPlaying);
 
-		host.Execute("call MusicController SwitchPlay");
+		host.Execute("click ButtonSound");
 		Assert.True(Source("musicLoop").isPlaying);
-		Assert.False(GameHost.Find("/MusicController/SpriteSoundOff").activeSelf);
+		Assert.DoesNotContain("SpriteSoundOff", Support.Screen("/UIRoot/WndIngame/TopBar"));
 		host.Execute("call MusicController FadeLoop MatchLoop");
 		Assert.True(Source("fadeSource").isPlaying);
 		Assert.True(Source("musicLoop").volume < 0.7f);   // the music ducks under the fading sound

@@ -27,10 +27,9 @@ public class TrainingTests
 		Assert.True(main >= 0 && main < sub && sub < reserve);
 		Assert.Equal(16, GameHost.Find(Training + "/footballersGrid").GetComponentsInChildren<UIFootballerTraining>().Length);
 
-		Row(10).SwitchSelect();
-		Row(13).SwitchSelect();
+		Team.Click(host, Row(10).gameObject);
+		Team.Click(host, Row(13).gameObject);
 		host.Execute("set \"" + GameHost.PathOf(Row(10).gameObject) + "/TrainingSkillPopup\" Defence");
-		Row(10).SetSkill();
 		float attack = Team.Footballer(13).GetFloat("atack");
 		host.Execute("click " + Training + "/ButtonTwoSide");
 		Assert.Equal("Training: Two Side", GameHost.Find(Training + "/Training3D/playerAnimation").GetComponent<Animator>().lastTrigger);
@@ -54,7 +53,7 @@ public class TrainingTests
 	public void RestBoostRestoresConditionAndWithFewerThanFivePacksSendsToTheShop()
 	{
 		GameHost host = Open("Training", c => c.PutInt("restpack", 5));
-		Row(13).SwitchSelect();
+		Team.Click(host, Row(13).gameObject);
 		host.Execute("call UIPageTraining OnBoostRestClick");
 		Assert.Contains("RestBoostAlert/alertLabel \"Rest boost info\"", Support.Screen(Training));
 		host.Execute("call UIRestBoostAlert OkButtonPress");

@@ -193,9 +193,20 @@ public class UIToggle : UIWidgetContainer
 public class UIPopupList : UIWidgetContainer
 {
     public List<string> items = new List<string>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] protected string mSelectedItem;
 
-    public virtual string value { get { return mSelectedItem; } set { mSelectedItem = value; } }
+    // As in NGUI, a changed choice runs onChange.
+    public virtual string value
+    {
+        get { return mSelectedItem; }
+        set
+        {
+            if (mSelectedItem == value) return;
+            mSelectedItem = value;
+            EventDelegate.Execute(onChange);
+        }
+    }
 
     protected void Start()
     {

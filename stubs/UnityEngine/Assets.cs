@@ -41,8 +41,13 @@ namespace UnityEngine
             get { return !playing ? offset : loop && Length > 0f ? Elapsed % Length : Elapsed; }
             set { offset = value; startedAt = EngineLoop.time; }
         }
-        // As in Unity, a source on an inactive object (or disabled) does not play.
-        public void Play() { if (isActiveAndEnabled) { playing = true; offset = 0f; startedAt = EngineLoop.time; } }
+        // As in Unity, a source on an inactive object (or disabled) does not play. There is no audio: a play is logged.
+        public void Play()
+        {
+            if (!isActiveAndEnabled) return;
+            playing = true; offset = 0f; startedAt = EngineLoop.time;
+            if (clip is not null) Debug.Log("Sound: " + name + " plays " + clip.name);
+        }
         public void Stop() { playing = false; offset = 0f; }
     }
 

@@ -13,6 +13,9 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         /// <summary>Called by SceneManager.LoadScene(int), after the engine destroyed every object (OnDisable/OnDestroy ran).</summary>
         public static Action<int> SceneLoader;
+        /// <summary>Called with each component about to be completed (in the scene or on a blank object): the host gives it
+        /// what every scene or prefab part of its type holds.</summary>
+        public static Action<Component> Completing;
         /// <summary>Called by SceneManager.LoadScene(string, LoadSceneMode); when null the load is logged and skipped.</summary>
         /// <summary>Set by Application.Quit().</summary>
         public static bool QuitRequested;
@@ -417,7 +420,7 @@ namespace UnityEngine
 
         static bool Missing(object v) => v is null || (v is Object o && !o);
 
-        static void Fill(Component c, List<GameObject> made) { Fill(c, c.go, "", made); }
+        static void Fill(Component c, List<GameObject> made) { Completing?.Invoke(c); Fill(c, c.go, "", made); }
 
         static void Fill(object c, GameObject owner, string prefix, List<GameObject> made)
         {
