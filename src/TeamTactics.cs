@@ -288,7 +288,7 @@ public class TeamTactics
         if (newF != null && oldF != null)
         {
             // The newcomer takes the old player's slot on the field, or the old player's current
-            // position if he was not on the field. The old player is not moved to subs here.
+            // position if he was not on the field; he leaves the bench and the old player takes it.
             var newPos = oldF.PositionCurrent;
             if (footballersOnField.ContainsKey(oldF))
             {
@@ -297,6 +297,8 @@ public class TeamTactics
             }
             // Add throws if newF is already on the field.
             footballersOnField.Add(newF, newPos);
+            footballersSubs.Remove(newF);
+            footballersSubs[oldF] = FootballerPositions.Sub;
         }
     }
 
@@ -531,6 +533,7 @@ public class TeamTactics
                 FootballerPositions newPos = footballersOnField[oldPlayer];
                 footballersOnField.Remove(oldPlayer);
                 footballersSubs.Add(oldPlayer, FootballerPositions.Sub);
+                footballersSubs.Remove(DataFootballer.All[subs.NewFootballerId]);
                 footballersOnField.Add(DataFootballer.All[subs.NewFootballerId], newPos);
             }
         }

@@ -159,7 +159,7 @@ public static class TrainigController
     {
         foreach (long fId in DataClub.instance.FootballersWithoutTransferOnes)
         {
-            UnityEngine.Mathf.Clamp(DataFootballer.All[fId].condition + 5, 0, 100);
+            DataFootballer.All[fId].condition = UnityEngine.Mathf.Clamp(DataFootballer.All[fId].condition + 5, 0, 100);
         }
     }
 }

@@ -63,9 +63,9 @@ public class UIFootballerUpdateEventListener : MonoBehaviour
 
     private void SubscribeOnEvents()
     {
-        if (_id > 0)
+        if (_id > 0 && DataFootballer.All.ContainsKey(_id))
         {
-            // Assumes the id is present in DataFootballer.All; a missing key throws here.
+            // A released footballer is no longer in DataFootballer.All and is skipped.
             DataFootballer.All[_id].OnUpdate += OnFootballerUpdate;
             data = DataFootballer.All[_id];
         }
@@ -73,7 +73,7 @@ public class UIFootballerUpdateEventListener : MonoBehaviour
 
     private void UnsubscribeFromEvents()
     {
-        if (_id > 0)
+        if (_id > 0 && DataFootballer.All.ContainsKey(_id))
         {
             DataFootballer.All[_id].OnUpdate -= OnFootballerUpdate;
         }

@@ -87,9 +87,9 @@ public class UIPageClinic : UIClubAndFootballerEventListenerForm
 	{
 		try
 		{
-			// First throws when the club has no doctor; the catch turns that into the "No doctor"
-			// placeholder with level 0.
-			var myDoctor = DataClub.instance.allPersonal.First(p => p.Value.type == PersonalPositions.Doctor);
+			// First throws when the club has no hired doctor; the catch turns that into the
+			// "No doctor" placeholder with level 0.
+			var myDoctor = DataClub.instance.allPersonal.First(p => p.Value.isHired && p.Value.type == PersonalPositions.Doctor);
 			DoctorName.key = myDoctor.Value.name;
 			DoctorLevel.text = myDoctor.Value.level.ToString();
 		}

@@ -101,7 +101,7 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 		LabelAuthor.text = Data.From;
 		LabelSubject.text = Utils.Crop(Data.Subject, 30, "...");
 
-		LabelOccupation.text = "Training coach";
+		LabelOccupation.text = Data.FromProfession;
 		LabelDate.text = Data.DateString;
 
 		GoToSubjectLabel.text = GetGoToSubjectLabel();

@@ -115,7 +115,7 @@ public class UIPageTransfers : MonoBehaviour
 
 	private int pageSize = 10;
 
-	private int pagePtr;
+	private int pagePtr { get { return FootballManager.transfer.curPage; } }
 
 	private int lastPagePtr = 8;
 
@@ -608,14 +608,13 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void RepaintNegotiations()
 	{
-		// Indexes of rows whose lot has left TransferLotsBid are collected but never used; those
-		// rows stay on screen.
-		List<int> list = new List<int>();
+		// Rows whose lot has left TransferLotsBid (won, lost or over) are destroyed and dropped.
 		for (int j = this.negotiations.Count - 1; j > -1; j--)
 		{
 			if (!FootballManager.transfer.TransferLotsBid.Any((KeyValuePair<long, TransferLot> l) => l.Value.lotId == this.negotiations[j].lot.lotId))
 			{
-				list.Add(j);
+				UnityEngine.Object.Destroy(this.negotiations[j].gameObject);
+				this.negotiations.RemoveAt(j);
 			}
 		}
 		for (int i = 0; i < FootballManager.transfer.TransferLotsBid.Count; i++)
@@ -770,8 +769,8 @@ public class UIPageTransfers : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The server works out the target page from the current page sent here; pagePtr is not changed
-	/// locally.
+	/// The server works out the target page from the current page sent here; pagePtr follows the
+	/// page the server last named current.
 	/// </summary>
 	public void NextPage()
 	{

@@ -78,7 +78,7 @@ public class MatchTests
 		Assert.Contains("LabelClubNameGuest \"Riverside Rovers\"", screen);
 		Assert.InRange(int.Parse(screen.Split('\n').First(l => l.Contains("LabelMatchMinute")).Split('"')[1]), 15, 22);
 		Assert.Contains("LabelMatchResult \"1 : 0\"", screen);
-		Assert.Contains("Comment 12/LabelText \"comm_goal2\"", screen);
+		Assert.Contains("Comment 12/LabelText \"Rafael Costa scores!\"", screen);
 		Assert.Contains("Event 12/LabelName \"Rafael Costa\"", screen);
 		Assert.Contains("GridFootballersHost/PrefabFootballer(Clone)/Name \"Rafael Costa\"", screen);
 		Assert.Contains("GridFootballersGuest/PrefabFootballer(Clone)/Rating \"8\"", screen);
@@ -99,7 +99,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void SubstitutionSavedDuringTheMatchIsConfirmedAndShown()
+	public void SubstitutionsSavedDuringTheMatchAreConfirmedAndShownUpToThree()
 	{
 		GameHost host = Play(18);
 		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
@@ -110,6 +110,20 @@ public class MatchTests
 		Assert.Equal(1, Position(12));
 		Assert.Equal(15, Position(1));
 		Assert.Equal(1, Live().GetInt("subs"));
+		Assert.Equal(new[] { "1", "13", "14" }, Bench());
+		for (int i = 0; i < 2; i++)   // the benched keeper back on, then off again
+		{
+			host.Execute("click " + Subs + "GridSubstitution/PrefabFootballer(Clone)");
+			host.Execute("call UIPageTournamentPageMatchTactics OnSaveClicked");
+		}
+		Assert.Equal(3, Live().GetInt("subs"));
+		Assert.Equal(1, Position(12));
+		Assert.Equal(new[] { "1", "13", "14" }, Bench());
+	}
+
+	static string[] Bench()
+	{
+		return Support.Screen(Subs + "GridSubstitution").Split('\n').Where(l => l.Contains("/LabelNumber ")).Select(l => l.Split('"')[1]).ToArray();
 	}
 
 	[Fact]

@@ -1,6 +1,5 @@
 // J32 shop lists and buying with tokens, J33 storage, J34 token packs for real money, J35 the purchase popup.
 using System;
-using System.IO;
 using System.Linq;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -27,15 +26,6 @@ public class ShopTests
 	{
 		Packs().First(p => which(p.item)).gameObject.SendMessage("OnClick");
 		host.Wait(0.2f);
-	}
-
-	static string Logged(Action run)
-	{
-		TextWriter err = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try { run(); } finally { Console.SetError(err); }
-		return log.ToString();
 	}
 
 	[Fact]
@@ -114,7 +104,7 @@ public class ShopTests
 			Assert.Contains("getVirtual \"" + count + "\"", list);
 		Tap(host, i => i.id == 1);
 		Assert.Contains("objectDescr \"Do you want to purchase it for -?\"", Support.Screen(Popup));
-		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
+		string log = Support.Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
 		Assert.Contains("OnPurchaseFailed", log);
 		Assert.DoesNotContain("check.validate", log);
 		Assert.Equal(50, Club().GetLong("tokens"));
@@ -128,7 +118,7 @@ public class ShopTests
 		host.Execute("call UIShop OpenForents");
 		Tap(host, i => i.id == 6);
 		UnityEngine.Purchasing.StoreStandIn.PayNextPurchase();
-		string log = Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
+		string log = Support.Logged(() => { host.Execute("click " + Popup + "/OkButton"); host.Wait(0.5f); });
 		Assert.Contains("extension comand check.validate", log);
 		Assert.Equal(50, Club().GetLong("tokens"));
 		Assert.Contains("LabelClubCoins \"50\"", Support.Screen("/UIRoot/WndIngame/TopBar"));

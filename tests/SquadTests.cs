@@ -125,6 +125,8 @@ public class SquadTests
 		string rows = Support.Screen(Grid);
 		Assert.DoesNotContain("Adam Sokolov", rows);
 		Assert.Equal(14, rows.Split('\n').Count(l => l.Contains("/LabelName ")));
+		// Another footballer's card opens and closes after the release.
+		Assert.DoesNotContain("Exception", Support.Logged(() => { Click(host, Grid, "Felix Holm"); host.Execute("call UIPageTeam GoToLineUp"); }));
 	}
 
 	[Fact]

@@ -63,6 +63,16 @@ public static class Support
 		host.Wait(1);
 	}
 
+	/// <summary>What the game logs (Debug.Log* go to standard error) while run runs.</summary>
+	public static string Logged(Action run)
+	{
+		System.IO.TextWriter err = Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetError(log);
+		try { run(); } finally { Console.SetError(err); }
+		return log.ToString();
+	}
+
 	public static string Screen(string path = null)
 	{
 		return GameHost.Show(path == null ? null : GameHost.Find(path));

@@ -128,6 +128,8 @@ public class TransferTests
 		Assert.Contains(6009L, FootballManager.ClubCurrent.Footballers);
 		Assert.Contains("LabelClubMoney \"€ 4.7 M\"", Support.Screen("/UIRoot/WndIngame/TopBar"));
 		Assert.DoesNotContain("Milan Mendes", Support.Screen(All));
+		host.Execute("click " + Page + "/Tab0");
+		Assert.Empty(Shown(Page + "/PageTransfersAll/NegotiationsPanel", "LabelName"));   // the won lot left the negotiations
 	}
 
 	[Fact]
