@@ -41,14 +41,14 @@ public class MatchTests
 		Assert.Contains("PrefabMatch(Clone)/LabelScoreLeft \"1\"", screen);   // the played away match: host score left
 		Assert.Contains("PrefabMatch(Clone)/LabelScoreRight \"2\"", screen);
 		Assert.Equal(3, Count(screen, "ч\""));
-		Transform rows = GameHost.Find(Tournament + "PageCalendar/GridMatches").transform;
-		Team.Click(host, rows.GetChild(0).FindChild("ToggleEvents").gameObject);   // the played match's events open
-		Team.Click(host, rows.GetChild(1).FindChild("ToggleEvents").gameObject);   // refused before kick-off
+		string rows = Tournament + "PageCalendar/GridMatches/PrefabMatch(Clone)";
+		host.Execute("click " + rows + "[1]/ToggleEvents");   // the played match's events open
+		host.Execute("click " + rows + "[2]/ToggleEvents");   // refused before kick-off
 		screen = Support.Screen(Tournament + "PageCalendar");
 		Assert.Contains("GridEvents/PrefabEventOwn(Clone)/LabelMinute \"21'\"", screen);
 		Assert.Equal(4, Count(screen, "LabelMinute"));
-		Assert.False(rows.GetChild(1).FindChild("ToggleEvents").GetComponent<UIToggle>().value);
-		rows.GetChild(1).GetComponent<UIMatchInCalendar>().ShowMatch();
+		Assert.False(GameHost.Find(rows + "[2]/ToggleEvents").GetComponent<UIToggle>().value);
+		GameHost.Find(rows + "[2]").GetComponent<UIMatchInCalendar>().ShowMatch();
 		host.Wait(0.2f);
 		Assert.True(GameHost.Find(Tournament + "PageCup").activeInHierarchy);
 		Assert.Contains("\"Riverside Rovers\"", Support.Screen(Tournament + "PageCup/LabelClubNameGuest"));

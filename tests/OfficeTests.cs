@@ -124,7 +124,7 @@ public class OfficeTests
 		GameHost host = InGame(c => c.PutLong("moneys", 90000));
 		host.Execute("click /UIRoot/WndIngame/Tab1");
 		host.Execute("click " + Office + "/Tab2");
-		GameHost.Find(Office + "/personalForHireGrid").transform.GetChild(1).FindChild("ButtonHire").gameObject.SendMessage("OnClick");
+		host.Execute("click " + Office + "/personalForHireGrid/personalForHirePref(Clone)[2]/ButtonHire");
 		Assert.Contains("purchaseUI.objectDescr \"No money\"", Support.Screen(Popup));
 		host.Execute("click " + Popup + "/OkButton");
 		Assert.Contains("investmentValue \"5M\"", Support.Screen("/UIRoot/WndIngame/PageShop"));   // OK leads to the money packs

@@ -11,19 +11,6 @@ public class ToolsTests
 
 	static AudioSource Source(string name) { return GameHost.Find("/MusicController/" + name).GetComponent<AudioSource>(); }
 
-	/// <summary>Places a tool on a new object of the scene, wired as the scene completes it, and starts it.</summary>
-	static T Place<T>(GameHost host, Action<T> set = null) where T : MonoBehaviour
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T tool = go.AddComponent<T>();
-		EngineLoop.Complete(go);
-		set?.Invoke(tool);
-		go.SetActive(true);
-		host.Wait(0.5f);
-		return tool;
-	}
-
 	[Fact]
 	public void SoundSwitchTurnsMusicOffAndOnAndEventsPlayTheirNamedSounds()
 	{
@@ -81,15 +68,18 @@ public class ToolsTests
 	public void LoginToolLogsInAndRegistersAClubOnTheServer()
 	{
 		GameHost host = Support.Start();
-		Login login = Place<Login>(host, l => l.ServerIP = SmartFoxConnector.ServerName);
-		Assert.Contains(GameServer.Server.Instance.World.Clubs.Cast<Sfs2X.Entities.Data.ISFSObject>(), c => c.GetUtfString("name") == login.ClubName);
+		host.Execute("add Login ServerIP=" + SmartFoxConnector.ServerName);
+		host.Wait(0.5f);
+		string club = GameHost.Find("/Login").GetComponent<Login>().ClubName;
+		Assert.Contains(GameServer.Server.Instance.World.Clubs.Cast<Sfs2X.Entities.Data.ISFSObject>(), c => c.GetUtfString("name") == club);
 	}
 
 	[Fact]
 	public void TestRegistrationsRegistersEachRoundAndOverwritesTheSavedAccount()
 	{
 		GameHost host = Support.Start();
-		Place<TestRegistrations>(host, t => t.registrationsNumber = 3);
+		host.Execute("add TestRegistrations registrationsNumber=3");
+		host.Wait(0.5f);
 		GameServer.World world = GameServer.Server.Instance.World;
 		Assert.Equal(3, world.Users.Values.Count(u => u.ClubId != 0));
 		Assert.NotNull(world.ClubOf(PlayerPrefs.GetString("user", "")));
@@ -99,25 +89,20 @@ public class ToolsTests
 	public void ControllsFiresTheTriggerOfTheChosenButtonAndSetsTheRunSpeed()
 	{
 		GameHost host = Support.Start();
-		Controlls controls = Place<Controlls>(host);
-		GUI.Press("пенальти");
-		host.Wait(0.1f);
-		Assert.Equal("Penalty", controls.anim.lastTrigger);
-		GUI.Press("Бег");
-		host.Wait(0.1f);
-		Assert.Equal(2f, controls.anim.floats["RunSpeed"]);
+		host.Execute("add Controlls");
+		host.Execute("click пенальти");
+		host.Execute("click Бег");
+		Assert.Contains("[animator trigger Penalty RunSpeed 2]", Support.Screen("/Controlls"));
 	}
 
 	[Fact]
 	public void LabelToolsShowTheButtonStatesAndTheHoveredObjectOnAClick()
 	{
 		GameHost host = Support.Start();
-		ButtonActivityLabel buttons = Place<ButtonActivityLabel>(host, t => t.gameObject.AddComponent<UILabel>());
-		CurrentClickedObjectLabel hovered = Place<CurrentClickedObjectLabel>(host, t => t.gameObject.AddComponent<UILabel>());
-		UICamera.hoveredObject = GameHost.Find("/UIRoot/WndLogin");
-		Input.SimulateClick();
-		host.Wait(0.1f);
-		Assert.Equal("True True True", buttons.GetComponent<UILabel>().text);
-		Assert.Equal("WndLogin", hovered.GetComponent<UILabel>().text);
+		host.Execute("add ButtonActivityLabel UILabel");
+		host.Execute("add CurrentClickedObjectLabel UILabel");
+		host.Execute("click /UIRoot/WndLogin");
+		Assert.Contains("/ButtonActivityLabel \"True True True\"", Support.Screen("/ButtonActivityLabel"));
+		Assert.Contains("/CurrentClickedObjectLabel \"WndLogin\"", Support.Screen("/CurrentClickedObjectLabel"));
 	}
 }
