@@ -1,6 +1,5 @@
 // J5 logo and kit constructors (default path) and J4 registration form: a new account gets a club, a logo and two kits.
 using System;
-using System.IO;
 using System.Linq;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -60,15 +59,11 @@ public class RegistrationTests
 
 	static GameHost OpenForm()
 	{
-		TextWriter stderr = Console.Error, log = new StringWriter();
-		Console.SetError(log);
+		GameHost host = null;
 		Environment.SetEnvironmentVariable("GAME_REGISTRATION", "1");   // the host's --registration 1
-		GameHost host = Support.Start();
+		string log = Support.Logged(() => { host = Support.Start(); host.Execute("call UILogin OnGuestLoginClick"); host.Wait(1); });
 		Environment.SetEnvironmentVariable("GAME_REGISTRATION", null);
-		host.Execute("call UILogin OnGuestLoginClick");
-		host.Wait(1);
-		Console.SetError(stderr);
-		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.DoesNotContain("Exception", log);
 		Assert.True(GameHost.Find(Form).activeInHierarchy);
 		host.Execute("set " + Form + "/InputManagerNameFirst Anna");
 		host.Execute("call UIRegistrationClub InputManagerNameFirstChanged");
