@@ -2,19 +2,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Lays its children out in cells, in child order: left to right, top to bottom (y grows down as -cellHeight).
-public class UIGrid : UIWidgetContainer
+// What the grid and the table share: they lay out at start and again at the next Update after repositionNow.
+public abstract class UILaidOut : UIWidgetContainer
 {
-    public enum Arrangement { Horizontal }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public bool hideInactive;
     bool mReposition;
 
-    // Repositions at the grid's next Update.
     public bool repositionNow { set { if (value) mReposition = true; } }
 
     protected void Start()
@@ -29,6 +21,20 @@ public class UIGrid : UIWidgetContainer
         mReposition = false;
         Reposition();
     }
+
+    public abstract void Reposition();
+}
+
+// Lays its children out in cells, in child order: left to right, top to bottom (y grows down as -cellHeight).
+public class UIGrid : UILaidOut
+{
+    public enum Arrangement { Horizontal }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool hideInactive;
 
     public List<Transform> GetChildList()
     {
@@ -55,7 +61,7 @@ public class UIGrid : UIWidgetContainer
         Reposition();
     }
 
-    public virtual void Reposition()
+    public override void Reposition()
     {
         int x = 0, y = 0;
         foreach (Transform t in GetChildList())
@@ -70,26 +76,10 @@ public class UIGrid : UIWidgetContainer
 }
 
 // Stacks its active children downwards, each below the previous one's widget height (one column).
-public class UITable : UIWidgetContainer
+public class UITable : UILaidOut
 {
-    bool mReposition;
 
-    public bool repositionNow { set { if (value) mReposition = true; } }
-
-    protected void Start()
-    {
-        mReposition = false;
-        Reposition();
-    }
-
-    protected void Update()
-    {
-        if (!mReposition) return;
-        mReposition = false;
-        Reposition();
-    }
-
-    public virtual void Reposition()
+    public override void Reposition()
     {
         Transform table = transform;
         float top = 0f;
