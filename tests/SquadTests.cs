@@ -148,14 +148,6 @@ public class SquadTests
 	public void TrainingPointsAreSpentAndARoleAndAnAbilityLearnt()
 	{
 		GameHost host = Open("Stefan Lind");
-		for (int i = 0; i < 40; i++) host.Execute("call UIPageTeamPageFootballer DecreaseSpendingPoints");
-		Assert.Contains("SpendingPanel/pointsCount \"60\"", Support.Screen(Card));
-		host.Execute("call UIPageTeamPageFootballer SpendTrainingPoints");
-		host.Wait(0.3f);
-		Assert.Equal(240, Club.GetInt("points"));
-		Assert.Equal(60, Player("Stefan Lind").GetInt("skillpoints"));
-
-		for (int i = 0; i < 40; i++) host.Execute("call UIPageTeamPageFootballer IncreaseSpendingPoints");
 		host.Execute("call UIPageTeamPageFootballer OpenPositionLearning");
 		Assert.True(Shown(Card + "/LearningPositions"));
 		Assert.True(GameHost.Find(Card + "/LearningPositions/DM").GetComponent<UIButton>().enabled);
@@ -167,8 +159,19 @@ public class SquadTests
 		Assert.False(Shown(Card + "/LearningPositions") || Shown(Card + "/LearningAbilities"));
 		Assert.Contains((byte)FootballerPositions.Dm, Player("Stefan Lind").GetByteArray("positions").Bytes);
 		Assert.Equal((byte)SpecialAbility.Leader, Player("Stefan Lind").GetByte("ability"));
+		Assert.Equal(100, Club.GetInt("points"));
+		host.Wait(6);
+		string card = Support.Screen(Card);
+		Assert.Contains("PageFootballer/SpriteAbility [sprite AbilityLeader]", card);
+		Assert.Contains("PageFootballer/LabelLearningPosition \"DM\"", card);
+		Assert.Equal(new[] { "CB", "DM" }, card.Split('\n').Where(l => l.Contains("/GridPositions/") && l.Contains("\"")).Select(l => l.Split('"')[1]));
+
+		for (int i = 0; i < 40; i++) host.Execute("call UIPageTeamPageFootballer DecreaseSpendingPoints");
+		Assert.Contains("SpendingPanel/pointsCount \"60\"", Support.Screen(Card));
+		host.Execute("call UIPageTeamPageFootballer SpendTrainingPoints");
+		host.Wait(0.3f);
 		Assert.Equal(40, Club.GetInt("points"));
-		Assert.Contains("PageFootballer/SpriteAbility [sprite AbilityLeader]", Support.Screen(Card));
+		Assert.Equal(60, Player("Stefan Lind").GetInt("abilityprogress"));
 	}
 
 	[Fact]

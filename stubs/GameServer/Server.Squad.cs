@@ -145,7 +145,9 @@ namespace GameServer
                 var f = Find(club.GetSFSArray("footballers"), "id", p.GetLong(idKey));
                 var error = f == null ? "No such footballer" : change(club, f, p);
                 if (error != null) { s.Error(cmd, error); return; }
-                if (Find(club.GetSFSArray("footballers"), "id", f.GetLong("id")) != null)
+                // The client learns a role or an ability itself, on the card's bars: only the club's points go back.
+                bool card = cmd != "learning.role" && cmd != "learning.ability";
+                if (card && Find(club.GetSFSArray("footballers"), "id", f.GetLong("id")) != null)
                 {
                     var one = new SFSObject();
                     one.PutInt("id", club.GetInt("id"));
@@ -154,7 +156,7 @@ namespace GameServer
                     one.PutSFSArray("footballers", list);
                     s.Reply("footballer.update", one);
                 }
-                s.Reply("club.update", ClubPayload(club, "footballers"));
+                s.Reply("club.update", card ? ClubPayload(club, "footballers") : ClubPayload(club));
                 if (cmd == "footballer.fire")
                 {
                     var r = new SFSObject();
