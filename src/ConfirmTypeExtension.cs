@@ -11,9 +11,8 @@ public static class ConfirmTypeExtension
     public static string GetText(this ConfirmType confirmType)
     {
         string text = string.Empty;
-        // footballer is always null here, so the FootballerRenew case throws a
-        // NullReferenceException.
-        DataFootballer footballer = null;
+        // The renew text names the footballer whose card is open.
+        DataFootballer footballer = FootballManager.selectedFootballer != null ? FootballManager.selectedFootballer.Data : null;
         switch (confirmType)
         {
             // FootballerSell and any unlisted type return an empty string.

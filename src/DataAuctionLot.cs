@@ -69,7 +69,7 @@ public class DataAuctionLot : DataItem
         StartRoundTime = data.GetDateTime( "roundtimestart" );
         EndRoundTime = data.GetDateTime( "roundtimeend" );
         // The sprite name is picked by the finished flag.
-        FinishedSprite = IsFinished ? "transferActive" : "transferEnd";
+        FinishedSprite = IsFinished ? "transferEnd" : "transferActive";
 
         ISFSArray bidsArr = data.GetSFSArray( "bids" );
         int bidsCount = bidsArr.Count;

@@ -380,13 +380,13 @@ public class DataClub : DataItem
 
         if (data.ContainsKey("footballers"))
         {
-            // An empty "footballers" array keeps the previous squad and totals unchanged.
-            if (data.GetSFSArray("footballers").Count > 0)
+            // An empty "footballers" array keeps the previous squad and totals unchanged, and so
+            // does a one-element array (a single changed footballer, below).
+            if (data.GetSFSArray("footballers").Count > 1)
             {
 
                 Footballers = data.GetArrayOfIndexedFootballers<DataFootballer>("footballers");
                 FootballersWithoutTransferOnes = Footballers.Where(i => DataFootballer.All[i].TransferStatus == TransferStatuses.Available).ToList();
-                FootballersWithoutTransferOnes = Footballers;
 
                 // Despite the name, this holds the summed age of the squad and is never divided
                 // here.
@@ -404,7 +404,7 @@ public class DataClub : DataItem
                             FootballerAvgAge += fb.Age;
                             AllFootballersCost += fb.Cost;
                             // Counts outfield starters: everyone except reserves, substitutes and
-                            // the goalkeeper. Anything other than 11 is only logged.
+                            // the goalkeeper. Anything other than 10 is only logged.
                             if (fb.PositionCurrent != FootballerPositions.Res && fb.PositionCurrent != FootballerPositions.Sub
                                 && fb.PositionCurrent != FootballerPositions.Gk)
                             {
@@ -412,7 +412,7 @@ public class DataClub : DataItem
                             }
                         }
                     }
-                    if (totalFirstTeamfootballers != 11)
+                    if (totalFirstTeamfootballers != 10)
                     {
                         Debug.LogError("Footballer field count = " + totalFirstTeamfootballers);
                     }
@@ -428,8 +428,8 @@ public class DataClub : DataItem
                 }
             }
 
-            // A one-element array is treated as a single changed footballer. It also passed the
-            // block above, so Footballers has just been replaced by that one id.
+            // A one-element array is treated as a single changed footballer; the squad above is
+            // left as it was.
             if (data.GetSFSArray("footballers").Count == 1)
             {
                 List<long> changedFootballer = data.GetArrayOfIndexedFootballers<DataFootballer>("footballers");

@@ -54,9 +54,9 @@ public class DataClubOther : DataItem
 
         AvgTeamAge = 0;
         TeamValue = 0;
+        int known = 0;
 
-        // Ids missing from DataFootballer.All add nothing, yet they still count in the divisor
-        // below, which lowers the average.
+        // Ids missing from DataFootballer.All add nothing and are not counted in the divisor.
         foreach (int i in Footballers)
         {
             DataFootballer fb;
@@ -64,12 +64,13 @@ public class DataClubOther : DataItem
             {
                 AvgTeamAge += fb.Age;
                 TeamValue += fb.Cost;
+                known++;
             }
         }
 
-        // Integer division drops the remainder: ages 20, 21 and 22 give 63 / 3 = 21. An empty
-        // squad throws DivideByZeroException.
-        AvgTeamAge /= Footballers.Count;
+        // Integer division drops the remainder: ages 20, 21 and 22 give 63 / 3 = 21. A squad
+        // with no known footballer keeps an average of 0.
+        if (known > 0) AvgTeamAge /= known;
 
         TacticScheme = data.GetEnum<TacticScheme>("tactic");
         Stadium = new DataBuilding(data.GetSFSObject("infrastructure"));

@@ -269,7 +269,7 @@ public class DataMail : DataItemLongId
 				DataFootballer f = DataFootballer.All[SubjectId];
 				SetAssistant(PersonalPositions.AssistantManager);
 				_subject = Localization.Get("Mail footballer scout caption");
-				_text = string.Format(Localization.Get("Mail footballer young"),
+				_text = string.Format(Localization.Get("Mail footballer scout"),
 				                        f.NameFull,
 				                        f.Age,
 				                        f.Level,

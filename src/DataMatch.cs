@@ -321,7 +321,7 @@ public class DataMatch
 			if (footballer.ContainsKey("rating"))
 			{
 				h.Rating = footballer.GetInt("rating");
-                if (IsMatchCurrent()) MatchEventController.ApplyRatingFromServer(true);
+                if (IsMatchCurrent()) MatchEventController.ApplyRatingFromServer(own);
 			}
 			if (footballer.ContainsKey("captain"))
 				h.IsCaptain = footballer.GetBool("captain");

@@ -76,8 +76,12 @@ public class DataMatchComment
                     UnityEngine.Debug.LogError("Null footballer: footballer id is " + evt.FootballerId.ToString());
                     break;
                 }
-                // Only the main footballer is null-checked here; the other footballer and club
-                // must both be known.
+                if (footballerOther == null)
+                {
+                    UnityEngine.Debug.LogError("Null footballer: footballer id is " + evt.FootballerIdOther.ToString());
+                    break;
+                }
+                // The club must be known.
                 Text = GetText(GetKey(evt.CommentKey, evt.EventType), footballer.NameFull, footballerOther.NameFull, DataClub.All[ClubId].Name);
                 break;
             case MatchEventTypes.Penalty:

@@ -205,7 +205,7 @@ public class ShopItemPack
             pack.isOnSale = data.GetBool("isOnSale");
             // A sale price replaces cost, and the previous cost moves to oldCost. For cost 500 and
             // salePrice 300, the entry shows 300 with 500 as oldCost. This overrides the cost read
-            // above and reads "cost" even when the server sent "price".
+            // above; oldCost is read from "cost", or from "price" when the server sent that.
             if (data.ContainsKey("saleUntil"))
             {
                 pack.expiresDate = data.GetLong("saleUntil");
@@ -213,7 +213,7 @@ public class ShopItemPack
             if (data.ContainsKey("salePrice"))
             {
                 pack.cost = data.GetInt("salePrice");
-                pack.oldCost = data.GetInt("cost");
+                pack.oldCost = data.GetInt(data.ContainsKey("cost") ? "cost" : "price");
             }
 
         }

@@ -91,6 +91,25 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void AnEnemySubstitutionOfAnUnknownFootballerKeepsTheRestOfItsUpdate()
+	{
+		GameHost host = Play(15, s =>
+		{
+			SFSArray events = (SFSArray)s.World.Root.GetSFSArray("matches").GetSFSObject(1).GetSFSArray("events");
+			ISFSObject goal = events.GetSFSObject(1);   // 12', played after the substitution in the same update
+			events.RemoveElementAt(1);
+			SFSObject sub = new SFSObject();
+			foreach ((string key, int value) in new[] { ("minute", 12), ("club", 2), ("commentVariationId", 1) }) sub.PutInt(key, value);
+			sub.PutByte("type", (byte)MatchEventTypes.Substitution);
+			sub.PutLong("footballer", 2009);
+			sub.PutLong("footballerother", 2099);
+			events.AddSFSObject(sub);
+			events.AddSFSObject(goal);
+		});
+		Assert.Contains("Comment 12/LabelText \"Rafael Costa scores!\"", Support.Screen(Tournament + "PageCup"));
+	}
+
+	[Fact]
 	public void LineUpsShowBothElevensWithCardsAndInjuries()
 	{
 		GameHost host = Play(44);

@@ -133,6 +133,21 @@ public class SquadTests
 	}
 
 	[Fact]
+	public void AOneFootballerUpdateKeepsTheRestOfTheSquad()
+	{
+		GameHost host = Open("Felix Holm");
+		SFSObject one = new SFSObject();
+		one.PutInt("id", Club.GetInt("id"));
+		SFSArray list = new SFSArray();
+		list.AddSFSObject(Player("Felix Holm"));
+		one.PutSFSArray("footballers", list);
+		Server.Instance.SessionsOf(Club.GetInt("id")).Single().Reply("footballer.update", one);
+		host.Wait(0.3f);
+		host.Execute("call UIPageTeam GoToLineUp");
+		Assert.Equal(16, Support.Screen(Grid).Split('\n').Count(l => l.Contains("/LabelName ")));
+	}
+
+	[Fact]
 	public void ContractButtonsFollowTheTermAndTheSquadSize()
 	{
 		Open("Adam Sokolov");
