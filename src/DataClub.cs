@@ -387,6 +387,7 @@ public class DataClub : DataItem
 
                 Footballers = data.GetArrayOfIndexedFootballers<DataFootballer>("footballers");
                 FootballersWithoutTransferOnes = Footballers.Where(i => DataFootballer.All[i].TransferStatus == TransferStatuses.Available).ToList();
+                FootballersWithoutTransferOnes = Footballers;
 
                 // Despite the name, this holds the summed age of the squad and is never divided
                 // here.
