@@ -123,7 +123,7 @@ public class AlertWindowMatch : MonoBehaviour
             bonusPlace.SetActive(false);
         }
 
-        if (klubEnemy.Name == FootballManager.ClubCurrent.Name)
+        if (klubEnemy != null && klubEnemy.Name == FootballManager.ClubCurrent.Name)
         {
             Debug.LogError("Enemy is me!");
         }
@@ -138,7 +138,9 @@ public class AlertWindowMatch : MonoBehaviour
         bonusPlace.SetActive(false);
         // MatchId 0 means "no match chosen"; WindowClose resets it so the next open picks up the
         // latest match.
-        if (MatchId == 0) MatchId = DataClub.instance.lastMatch.Id;
+        if (MatchId == 0 && DataClub.instance.lastMatch != null) MatchId = DataClub.instance.lastMatch.Id;
+        // Until the match list is loaded there is no match to draw.
+        if (!DataMatch.All.ContainsKey((int)MatchId)) return;
         DataClub klubEnemy;
         DataClub.All.TryGetValue(Match.ClubEnemy, out klubEnemy);
         if (Match.isGuestArena)
@@ -155,7 +157,7 @@ public class AlertWindowMatch : MonoBehaviour
             LabelScore.text = string.Format("{1} : {0}", Match.ScoreEnemy, Match.ScoreOwn);
         }
 
-        if (klubEnemy.clubId == FootballManager.ClubCurrent.clubId)
+        if (klubEnemy != null && klubEnemy.clubId == FootballManager.ClubCurrent.clubId)
         {
             Debug.LogError("Enemy is me!");
         }

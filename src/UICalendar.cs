@@ -109,9 +109,8 @@ public class UICalendar : MonoBehaviour
 		Marks.Update(date, color);
 		if (_mode == Mode.Days)
 		{
-			// Only cells of the month shown by _date are touched; leading and trailing days of
-			// other months keep their mark state until the next redraw.
-			if (date.Year == _date.Year && date.Month == _date.Month)
+			// Every visible cell is touched, leading and trailing days of other months included.
+			if (_buttons.ContainsValue(date))
 			{
 				foreach (var button in _buttons)
 				{
@@ -132,7 +131,7 @@ public class UICalendar : MonoBehaviour
 		}
 		if (_mode == Mode.Days)
 		{
-			if (date.Year == _date.Year && date.Month == _date.Month)
+			if (_buttons.ContainsValue(date))
 			{
 				foreach (var button in _buttons)
 				{
@@ -257,8 +256,8 @@ public class UICalendar : MonoBehaviour
 				SetDate(_date.AddYears(1), _mode);
 				break;
 			case Mode.Year:
-				// Paging in year view moves 100 years, not the 11 the grid shows.
-				SetDate(_date.AddYears(100), _mode);
+				// Paging in year view moves by the 11 years the grid shows.
+				SetDate(_date.AddYears(11), _mode);
 				break;
 		}
 	}
@@ -273,7 +272,7 @@ public class UICalendar : MonoBehaviour
 			SetDate(_date.AddYears(-1), _mode);
 			break;
 		case Mode.Year:
-			SetDate(_date.AddYears(-100), _mode);
+			SetDate(_date.AddYears(-11), _mode);
 			break;
 		}
 	}

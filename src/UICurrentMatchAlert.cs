@@ -26,13 +26,13 @@ public class UICurrentMatchAlert : MonoBehaviour
         {
             // When opening, snap to one widget width to the right so the slide-in starts
             // offscreen.
-            if (show) transform.position = new Vector3(ww.width, transform.position.y, transform.position.z);
+            if (show) transform.localPosition = new Vector3(ww.width, transform.localPosition.y, transform.localPosition.z);
             foreach (UITweener tw in tweeners)
             {
                 if (tw.GetType() == typeof(TweenPosition))
                 {
-                    ((TweenPosition)tw).from = new Vector3(ww.width, transform.position.y, transform.position.z);
-                    ((TweenPosition)tw).to = new Vector3(0, transform.position.y, transform.position.z);
+                    ((TweenPosition)tw).from = new Vector3(ww.width, transform.localPosition.y, transform.localPosition.z);
+                    ((TweenPosition)tw).to = new Vector3(0, transform.localPosition.y, transform.localPosition.z);
                 }
                 if (show)
                 {
@@ -53,7 +53,7 @@ public class UICurrentMatchAlert : MonoBehaviour
         }
         else
         {
-            transform.position = new Vector3(show ? 0 : ww.width, transform.position.y, transform.position.z);
+            transform.localPosition = new Vector3(show ? 0 : ww.width, transform.localPosition.y, transform.localPosition.z);
             if (!show) this.gameObject.SetActive(false);
         }
     }
@@ -98,7 +98,7 @@ public class UICurrentMatchAlert : MonoBehaviour
         ClubEnemyNextMatch.Data = klubEnemy;
         ClubOwnNextMatch.Data = FootballManager.ClubCurrent;
 
-        if (klubEnemy.Name == FootballManager.ClubCurrent.Name)
+        if (klubEnemy != null && klubEnemy.Name == FootballManager.ClubCurrent.Name)
         {
             Debug.LogError("Enemy is me!");
         }

@@ -166,7 +166,7 @@ public class UIMatchInCalendar : MonoBehaviour
         else
         {
             UIToggle.current.value = false;
-            Debug.LogWarning("time " + _data.DateTimeStart + " " + SmartFoxConnector.ServerTime);
+            if (_data != null) Debug.LogWarning("time " + _data.DateTimeStart + " " + SmartFoxConnector.ServerTime);
         }
     }
 

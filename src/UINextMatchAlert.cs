@@ -54,12 +54,12 @@ public class UINextMatchAlert : MonoBehaviour
 		
 		DataClub clubEnemy;
 		// TryGetValue leaves clubEnemy null when the id is unknown; the Name check below then
-		// throws, so the enemy club must already be loaded.
+		// skips it.
 		DataClub.All.TryGetValue(_matchNext.ClubEnemy, out clubEnemy);
 		ClubEnemyNextMatch.Data = clubEnemy;
 		ClubOwnNextMatch.Data = FootballManager.ClubCurrent;
 
-		if (clubEnemy.Name == FootballManager.ClubCurrent.Name)
+		if (clubEnemy != null && clubEnemy.Name == FootballManager.ClubCurrent.Name)
 		{
 			UnityEngine.Debug.LogError("Enemy is me!");
 		}
@@ -87,7 +87,7 @@ public class UINextMatchAlert : MonoBehaviour
 		ClubEnemyNextMatch.Data = clubEnemy;
 		ClubOwnNextMatch.Data = FootballManager.ClubCurrent;
 
-		if (clubEnemy.clubId == FootballManager.ClubCurrent.clubId)
+		if (clubEnemy != null && clubEnemy.clubId == FootballManager.ClubCurrent.clubId)
 		{
 			UnityEngine.Debug.LogError("Enemy is me!");
 		}

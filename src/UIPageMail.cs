@@ -162,8 +162,8 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 	{
 		MusicController.instance.Play("MailDelete");
 
-		// Throws when there are no letters, as the index is then out of range.
-		var data = _itemsMail[_mailLastNum];
+		// With no letters there is nothing to delete.
+		var data = _itemsMail.Count > 0 ? _itemsMail[_mailLastNum] : null;
 		if (data != null)
 		{
 			data.Delete();
@@ -347,23 +347,22 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 	
 	private void GoToFootballer()
 	{
+		// Tab path 2 then 5 holds the footballer card; it is cached as the selected footballer
+		// on first use.
+		if (FootballManager.selectedFootballer == null)
+		{
+			var uiTabManager = FootballManager.Instance.WndIngame.GetComponent<UITabManager>();
+			uiTabManager = uiTabManager.Pages[2].GetComponent<UITabManager>();
+			var footballerManagerTab = uiTabManager.Pages[5].GetComponent<UIFootballer>();
+			FootballManager.selectedFootballer = footballerManagerTab;
+		}
 		if (DataFootballer.All.ContainsKey(Data.SubjectId))
 		{
-			// Tab path 2 then 5 holds the footballer card; it is cached as the selected footballer
-			// on first use.
-			if (FootballManager.selectedFootballer == null)
-			{
-				var uiTabManager = FootballManager.Instance.WndIngame.GetComponent<UITabManager>();
-				uiTabManager = uiTabManager.Pages[2].GetComponent<UITabManager>();
-				var footballerManagerTab = uiTabManager.Pages[5].GetComponent<UIFootballer>();
-				FootballManager.selectedFootballer = footballerManagerTab;
-			}
 			FootballManager.selectedFootballer.Data = DataFootballer.All[Data.SubjectId];
 		}
 		else
 		{
-			// An unknown subject shows the first known player; this needs selectedFootballer
-			// already set, or it throws.
+			// An unknown subject shows the first known player.
 			FootballManager.selectedFootballer.Data = DataFootballer.All.First().Value;
 		}
 

@@ -79,11 +79,13 @@ public class UIPageTournamentPageCup : UIEventListenerForm
         {
             Destroy(transform.gameObject);
         }
+        CommentsRoot.DetachChildren();
 
         foreach (Transform child in HighlightsRoot)
         {
             Destroy(child.gameObject);
         }
+        HighlightsRoot.DetachChildren();
     }
 
     private void Start()
@@ -92,7 +94,7 @@ public class UIPageTournamentPageCup : UIEventListenerForm
         {
             _match = DataMatch.All[FootballManager.Instance.curMatch.Id];
         }
-        else
+        else if (DataClub.instance.lastMatch != null)
         {
             _match = DataMatch.All[DataClub.instance.lastMatch.Id];
         }

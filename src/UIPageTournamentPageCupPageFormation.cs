@@ -135,7 +135,7 @@ public class UIPageTournamentPageCupPageFormation : MonoBehaviour
         }
         else
         {
-            foreach (int id in FootballManager.ClubCurrent.FootballersWithoutTransferOnes)
+            foreach (int id in _match.clubEnemy.Footballers)
             {
                 DataFootballer footballer;
                 if (!DataFootballer.All.TryGetValue(id, out footballer))
@@ -148,9 +148,9 @@ public class UIPageTournamentPageCupPageFormation : MonoBehaviour
                     continue;
                 }
 
-                if (!_footballersFieldOwn.ContainsKey(footballer))
+                if (!_footballersFieldEnemy.ContainsKey(footballer))
                 {
-                    _footballersFieldOwn.Add(footballer, footballer.PositionCurrent);
+                    _footballersFieldEnemy.Add(footballer, footballer.PositionCurrent);
                 }
             }
         }

@@ -62,6 +62,7 @@ public class MailTests
 		Assert.Equal("No letters", Label(Mail + "/LabelSubject"));
 		Assert.Equal(0, Letters().Count);
 		Assert.Equal("0", Label("/UIRoot/WndIngame/LabelMailBadge"));
+		Assert.Equal("", host.Execute("call UIPageMail Delete"));   // nothing left to delete
 	}
 
 	[Fact]
@@ -83,5 +84,15 @@ public class MailTests
 		host.Execute("call UIPageMail OnGoToSubjectClick");
 		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageTeam/PageFootballer").activeInHierarchy);
 		Assert.Equal(8014, FootballManager.selectedFootballer.Data.Id);
+	}
+
+	[Fact]
+	public void GoToSubjectOfALetterAboutAFootballerNoLongerKnownOpensTheCard()
+	{
+		GameHost host = Support.InGame(s => ((SFSObject)s.World.NewClub.GetSFSArray("messages").GetSFSObject(4)).PutLong("objectId", 99));
+		host.Execute("click ButtonMail");
+		host.Execute("click " + Mail + "/RootItems/item8005");   // young footballer, id 8099 unknown
+		Assert.Equal("", host.Execute("call UIPageMail OnGoToSubjectClick"));
+		Assert.True(GameHost.Find("/UIRoot/WndIngame/PageTeam/PageFootballer").activeInHierarchy);
 	}
 }

@@ -48,10 +48,28 @@ public class MatchTests
 		Assert.Contains("GridEvents/PrefabEventOwn(Clone)/LabelMinute \"21'\"", screen);
 		Assert.Equal(4, Count(screen, "LabelMinute"));
 		Assert.False(GameHost.Find(rows + "[2]/ToggleEvents").GetComponent<UIToggle>().value);
+		host.Execute("call UICalendar GotoMonthSelector");
+		host.Execute("call UICalendar GotoYearSelector");
+		host.Execute("call UICalendar GotoNext");   // the next eleven years
+		int year = DateTime.Today.Year + 11;
+		Assert.Contains("LabelYearsTitle \"" + year + " -- " + (year + 10) + "\"", Support.Screen(Tournament + "PageCalendar/LabelYearsTitle"));
 		GameHost.Find(rows + "[2]").GetComponent<UIMatchInCalendar>().ShowMatch();
 		host.Wait(0.2f);
 		Assert.True(GameHost.Find(Tournament + "PageCup").activeInHierarchy);
 		Assert.Contains("\"Riverside Rovers\"", Support.Screen(Tournament + "PageCup/LabelClubNameGuest"));
+	}
+
+	[Fact]
+	public void WithNoMatchPlayedYetTheCupPageAndTheMatchEndWindowOpenWithoutErrors()
+	{
+		GameHost host = Play(0, s => s.World.Root.GetSFSArray("matches").GetSFSObject(0).PutLong("datetimestart", Server.Ms(s.Now) + 3600000), false);
+		string log = Support.Logged(() =>
+		{
+			host.Execute("call UIGame GotoTournament");
+			host.Execute("add AlertWindowMatch");
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.True(GameHost.Find(Tournament + "PageCup").activeInHierarchy);
 	}
 
 	[Fact]
@@ -86,6 +104,11 @@ public class MatchTests
 		Assert.Contains("Event 12/LabelName \"Rafael Costa\"", screen);
 		Assert.Contains("GridFootballersHost/PrefabFootballer(Clone)/Name \"Rafael Costa\"", screen);
 		Assert.Contains("GridFootballersGuest/PrefabFootballer(Clone)/Rating \"8\"", screen);
+		host.Execute("click " + Tournament + "Tab3");   // away and back: comments and highlights stay
+		host.Execute("click " + Tournament + "Tab0");
+		screen = Support.Screen(Tournament + "PageCup");
+		Assert.Contains("Comment 12/LabelText \"Rafael Costa scores!\"", screen);
+		Assert.Contains("Event 12/LabelName \"Rafael Costa\"", screen);
 		host.Wait(25);
 		Assert.Contains("LabelMatchResult \"1 : 1\"", Support.Screen(Tournament + "PageCup/LabelMatchResult"));
 	}

@@ -106,6 +106,7 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 position) => Vector3.Add(this.position, position, 1);
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
         public Transform FindChild(string n) => Child(n, true);
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
