@@ -369,9 +369,12 @@ public class UIBuilding : MonoBehaviour
         // at level 10 through the building-now branch.
         if (LabelLevel != null && LabelLevel.text == String.Format(Localization.Get("Level X"), 10) && !DataClub.infrastructure.isBuildingNow)
         {
-            ButtonUpgrade.gameObject.SetActive(false);
-            BlockUpgrade.SetActive(false);
-            NoMoneyLabel.gameObject.SetActive(false);
+            if (ButtonUpgrade != null)
+                ButtonUpgrade.gameObject.SetActive(false);
+            if (BlockUpgrade != null)
+                BlockUpgrade.SetActive(false);
+            if (NoMoneyLabel != null)
+                NoMoneyLabel.gameObject.SetActive(false);
         }
 	}
 

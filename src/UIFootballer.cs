@@ -176,14 +176,14 @@ public class UIFootballer : MonoBehaviour
           club.ShirtHomeId :
           club.ShirtAwayId;
 
-        // When the shirt is missing, or already equals the shown one, Data is set to null before
-        // the repaint.
+        // When the shirt is missing, Data is set to null before the repaint; one already shown is
+        // kept.
         if (DataClub.instance.allMyShirts.ContainsKey(shirtId) &&
         DataClub.instance.allMyShirts[shirtId] != this.Shirt.Data)
         {
           this.Shirt.Data = DataClub.instance.allMyShirts[shirtId];
         }
-        else
+        else if (!DataClub.instance.allMyShirts.ContainsKey(shirtId))
         {
           this.Shirt.Data = null;
         }

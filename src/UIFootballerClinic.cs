@@ -124,7 +124,7 @@ public class UIFootballerClinic : MonoBehaviour
     {
       // Whole days left, rounded up: 1.5 days remaining counts as 2; an injury already over hides
       // the row.
-      int d = (Data.InjureEnds - SmartFoxConnector.ServerTime).Days + 1;
+      int d = (int)Math.Ceiling((Data.InjureEnds - SmartFoxConnector.ServerTime).TotalDays);
 
       if (d <= 0)
       {
@@ -142,6 +142,7 @@ public class UIFootballerClinic : MonoBehaviour
         this.gameObject.SetActive(true);
         DaysLabel.gameObject.SetActive(true);
         DaysLabel.text = d.ToString();
+        diseaseLabel.text = Localization.Get(type);
       }
     }
     else

@@ -37,6 +37,7 @@ public class UIFootballerUpdateEventListener : MonoBehaviour
     {
         if (_id > 0)
         {
+            UnsubscribeFromEvents();
             SubscribeOnEvents();
         }
     }
@@ -55,6 +56,8 @@ public class UIFootballerUpdateEventListener : MonoBehaviour
         // rebinds and refreshes at once.
         if (data != DataFootballer.All[_id])
         {
+            if (data != null)
+                data.OnUpdate -= OnFootballerUpdate;
             data = DataFootballer.All[_id];
             SubscribeOnEvents();
             OnFootballerUpdate();

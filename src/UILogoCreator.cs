@@ -89,6 +89,13 @@ public class UILogoCreator : MonoBehaviour
         // Repaint reads the club data just randomised, so it must follow those assignments.
         Logo.Repaint();
 
+        // The buttons are built on the first enable only; a later one recolours them.
+        if (_btnsShape.Count > 0)
+        {
+            RedrawTextures();
+            return;
+        }
+
         #region Shape
         {
             Transform trRoot = TableShape.transform;

@@ -223,6 +223,7 @@ public class UIPageClinic : UIClubAndFootballerEventListenerForm
 	
 	public void OnClickHeal(UIFootballerClinic sender)
 	{
+		if (LockedForAlertWindow) return;
 		Data = sender.Data;
 
 		// Если у игрока здоров, тогда пакеты лечения закончились или пакетов мало для каждого типа

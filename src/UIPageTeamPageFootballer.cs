@@ -123,13 +123,13 @@ public class UIPageTeamPageFootballer : UIEventListenerForm
 
     }
     /// <summary>
-    /// Closes the contract alert so it isn't left open when the page comes back. Its OnOk/OnCancel
-    /// handlers stay subscribed because only the dialog's own buttons remove them.
+    /// Closes the contract alert as Cancel does, so it isn't left open when the page comes back and
+    /// its OnOk/OnCancel handlers are removed with it.
     /// </summary>
     protected override void OnDisable()
     {
         base.OnDisable();
-        AlertWindow.gameObject.SetActive(false);
+        OnAlertWindowCancel();
     }
     void Start()
     {
@@ -1084,8 +1084,8 @@ void OnEnableMock()
         }
 
         AlertWindow.gameObject.SetActive(true);
-        // Handlers are added on each open and removed only by OK or Cancel; the lock above stops a
-        // second add while the dialog is shown.
+        // Handlers are added on each open and removed by OK, Cancel or leaving the page; the lock
+        // above stops a second add while the dialog is shown.
         AlertWindow.OnOk += OnAlertWindowOK;
         AlertWindow.OnCancel += OnAlertWindowCancel;
         // {0} is the player's full name, {1} the price as readable text. An unknown type gives key

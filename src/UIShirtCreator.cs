@@ -130,12 +130,18 @@ public class UIShirtCreator : MonoBehaviour
         _colorShape = ShirtDataHome.color1;
         _colorPattern = ShirtDataHome.color2;
 
+        // The buttons are built on the first enable only; a later one recolours them.
+        if (_itemsPattern.Count > 0)
+        {
+            RedrawTextures();
+            return;
+        }
+
         // Паттерны Майки ФК
         var table = TablePatterns.transform;
         // The null placeholder shifts the list so that a button's list index equals its pattern
         // number, from 1 to 14.
         _itemsPattern.Add(null);
-        // Each enable adds buttons and list entries again without removing the earlier ones.
         for (int index = 1; index < 15; ++index)
         {
             var texture = CreateTextureButton(table, "TShirts/" + index.ToString(Utils.CultureInvariant));

@@ -219,9 +219,8 @@ public class UISponsor : FormOnClickLockedForMatch
             else
             {
                 SetButtonActive(true);
-                // Unlike the branch above, this dereferences UIPageSponsors.instance without a
-                // null check.
-                RepaingBackgroundSprite(UIPageSponsors.instance.ContractEnabledSpritName);
+                if(UIPageSponsors.instance)
+                    RepaingBackgroundSprite(UIPageSponsors.instance.ContractEnabledSpritName);
             }
         }
         else
@@ -237,7 +236,8 @@ public class UISponsor : FormOnClickLockedForMatch
             else
             {
                 SetButtonActive(true);
-                RepaingBackgroundSprite(UIPageSponsors.instance.ContractEnabledSpritName);
+                if(UIPageSponsors.instance)
+                    RepaingBackgroundSprite(UIPageSponsors.instance.ContractEnabledSpritName);
             }
         }
         
