@@ -108,6 +108,38 @@ public class RegistrationTests
 	}
 
 	[Fact]
+	public void CreatorsShownAgainKeepOneButtonEachSoTheLastShapePatternAndColourAreStored()
+	{
+		GameHost host = OpenForm();
+		host.Execute("click " + Form + "/PopupListClubCountry");
+		ClickChild(host, Form + "/PopupScrollView List", (int)Countries.Latvia);
+		host.Execute("call UIRegistrationClub OnButtonCreateClick");
+		host.Wait(1);
+		void Last(string table) { ClickChild(host, table, GameHost.Find(table).transform.childCount - 1); }
+		void HiddenAndShown() { GameHost.Find("/UIRoot/WndRegister").SetActive(false); GameHost.Find("/UIRoot/WndRegister").SetActive(true); }
+		string log = Support.Logged(() =>
+		{
+			HiddenAndShown();
+			Last("/UIRoot/WndRegister/LogoCreator/TableShape");
+			Last("/UIRoot/WndRegister/LogoCreator/TableColorsMain");
+			host.Execute("call UILogoCreator OnClickBuy");
+			host.Wait(1);
+			HiddenAndShown();
+			Last("/UIRoot/WndRegister/ShirtCreator/TablePatterns");
+			Last("/UIRoot/WndRegister/ShirtCreator/TableColorsShape");
+			host.Execute("call UIShirtCreator OnClickBuy");
+			host.Wait(1);
+		});
+		Assert.DoesNotContain("Exception", log);
+		string last = ColorToHexConverter.ColorToHex(DataShopItem.Colors[DataShopItem.Colors.Length - 1]);
+		ISFSObject logo = Item("logos", Club().GetInt("logo")), home = Item("shirts", Club().GetInt("shirthome"));
+		Assert.Equal(10, logo.GetByte("shape"));
+		Assert.Equal(last, logo.GetUtfString("color1"));
+		Assert.Equal(14, home.GetByte("pattern"));
+		Assert.Equal(last, home.GetUtfString("color1"));
+	}
+
+	[Fact]
 	public void FormLeftOnUnknownCountryIsRefusedAndSendsNothing()
 	{
 		GameHost host = OpenForm();

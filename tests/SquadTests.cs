@@ -57,6 +57,9 @@ public class SquadTests
 		Assert.Equal(order.OrderBy(i => i), order);
 		foreach (string shown in new[] { "LabelName \"Adam Sokolov\"", "LabelNumber \"1\"", "LabelAge \"29\"", "LabelPrice \"225 K\"", "SpriteLevel [sprite Stars2]" })
 			Assert.Contains("FootballerRow(Clone)/" + shown, rows);
+		Color.RGBToHSV(DataClub.instance.allMyShirts[FootballManager.ClubCurrent.ShirtHomeId].color1, out float h, out float s, out float v);   // the rows wear the home kit
+		foreach ((string bar, float value) in new[] { ("hue", h), ("saturation", s), ("brightness", v) })
+			Assert.Contains("FootballerRow(Clone)/Shirt/mainColorSelector/" + bar + "Slider [value " + value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]", rows);
 		Click(host, Grid, "Felix Holm");
 		Assert.Contains("PageFootballer/LabelName \"Felix Holm\"", Support.Screen(Card));
 		Assert.Contains("PageFootballer/LabelTerm \"1\"", Support.Screen(Card));
@@ -97,10 +100,13 @@ public class SquadTests
 		Assert.False(Enabled("RenewButton"));
 
 		host.Execute("call UIPageTeamPageFootballer ShowAuctionAlertWindow");
+		host.Execute("call UIPageTeam GoToLineUp");   // leaving the card closes the dialog; it is opened again on return
+		Click(host, Grid, "Felix Holm");
+		host.Execute("call UIPageTeamPageFootballer ShowAuctionAlertWindow");
 		host.Execute("call SimpleAlertWindow OkButtonPress");
 		host.Wait(0.3f);
 		Assert.Equal(1, Player("Felix Holm").GetByte("transfer"));
-		Assert.Contains(Server.Instance.Lots.Cast<ISFSObject>(), l => l.GetLong("footballer") == Player("Felix Holm").GetLong("id"));
+		Assert.Single(Server.Instance.Lots.Cast<ISFSObject>(), l => l.GetLong("footballer") == Player("Felix Holm").GetLong("id"));
 		Assert.False(Shown(Card + "/EditSprite"));
 		Assert.False(Enabled("FireButton") || Enabled("AuctionButton") || Enabled("SimpleSellButton"));
 	}

@@ -92,6 +92,7 @@ public class TrainingTests
 		Assert.Contains("DoctorName \"Rui Faria\"", screen);
 		Assert.Contains("DoctorLevel \"2\"", screen);
 		Assert.Contains("FormPackCount \"10\"", screen);
+		Assert.Contains("ClinicPrefab(Clone)/diseaseLabel \"Low Health 2\"", screen);
 		string[] shown() => GameHost.Find(Clinic + "/Grid").GetComponentsInChildren<UIFootballerClinic>().Select(r => r.Data.NameFull).ToArray();
 		Assert.Equal(new[] { "Andre Popescu" }, shown());
 		host.Execute("call UIPageClinic ShowIllMorale");
@@ -101,6 +102,7 @@ public class TrainingTests
 
 		UIFootballerClinic row = GameHost.Find(Clinic + "/Grid").GetComponentsInChildren<UIFootballerClinic>().First(r => r.Data.Number == 13);
 		Team.Click(host, row.gameObject);
+		Team.Click(host, GameHost.Find(Clinic + "/Grid").GetComponentsInChildren<UIFootballerClinic>().First(r => r.Data.Number == 6).gameObject);   // ignored while the dialog is open
 		host.Execute("call UIHealAlert Increase");
 		Assert.Contains("PacksCountLabel \"2\"", Support.Screen(Clinic + "/HealAlert"));
 		host.Execute("call UIHealAlert OkButtonPress");
