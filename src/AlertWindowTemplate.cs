@@ -33,13 +33,14 @@ public class AlertWindowTemplate : MonoBehaviour
 
     /// <summary>
     /// Keeps one instance per concrete type: a second copy of the same type destroys its own
-    /// GameObject, though _instance is still reassigned afterwards.
+    /// GameObject and leaves _instance as it was.
     /// </summary>
     private void Awake()
     {
         if ((_instance != null) && (_instance != this) && (GetType() == _instance.GetType()))
         {
             Destroy(gameObject);
+            return;
         }
 
         _instance = this;

@@ -16,9 +16,9 @@ public class CurrentClickedObjectLabel : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-        if (Input.GetMouseButtonDown(0))
+        // A click over no object leaves the label as it is.
+        if (Input.GetMouseButtonDown(0) && UICamera.hoveredObject)
 	    {
-            // Throws if nothing is hovered, because hoveredObject is null then.
             GetComponent<UILabel>().text = UICamera.hoveredObject.name;
         }
 	}

@@ -225,7 +225,9 @@ public partial class FootballManager : MonoBehaviour
     }
     void OnDestroy()
     {
-        SmartFoxConnector.Disconnect();
+        // A second copy, removed in Awake, leaves the first one's connection alone.
+        if (Instance == this)
+            SmartFoxConnector.Disconnect();
         SmartFoxConnector.ConnectionEvent -= SmartFoxConnectorOnConnectionEvent;
         SmartFoxConnector.ConnectionLostEvent -= SmartFoxConnectorOnConnectionLostEvent;
         SmartFoxConnector.ConnectionResumeEvent -= SmartFoxConnectorOnConnectionResumeEvent;
@@ -672,10 +674,9 @@ public partial class FootballManager : MonoBehaviour
         msgobj.PutSFSObject("home", msg);
         msgobj.PutSFSObject("away", msg1);
         SmartFoxConnector.Send("shirts.update", msgobj);
-        ClubCurrent.ShirtHomeId = newShirtH.id;
-        ClubCurrent.ShirtAwayId = newShirtA.id;
-        ClubCurrent.Shirts.Add(ClubCurrent.ShirtAwayId);
-        ClubCurrent.Shirts.Add(ClubCurrent.ShirtHomeId);
+        // The kits are kept as the constructor path keeps them; their ids come with the reply.
+        ClubCurrent.shirtHome = newShirtH;
+        ClubCurrent.shirtAway = newShirtA;
 
 
         Instance.WndIngame.SetActive(true);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class MergeScenes : MonoBehaviour {
@@ -24,10 +25,11 @@ public class MergeScenes : MonoBehaviour {
     /// <summary>
     /// Walks this object's children and merges them into the scene by path; a child whose path
     /// already exists is descended into, otherwise it is reparented under the matching parent.
+    /// The children are listed first, so moving one does not shift the next.
     /// </summary>
     void mergeRecursive(Transform trans, string path = "", Transform parrentToAttach = null)
     {
-        foreach (Transform item in trans)
+        foreach (Transform item in trans.Cast<Transform>().ToArray())
         {
             string childPath = path + "/" + item.name;
             // At the top level the lookup is by absolute path through GameObject.Find, which skips
@@ -41,9 +43,9 @@ public class MergeScenes : MonoBehaviour {
             else 
             {
                 // At the top level parrentToAttach is null, so an unmatched root child moves to
-                // the scene root, and the tab lookup below would then throw on null.
+                // the scene root, where there is no tab manager to attach it to.
                 item.parent = parrentToAttach;
-                if (attachToTab >= 0)
+                if (attachToTab >= 0 && parrentToAttach)
                 {
 					UITabManager tabmgr = parrentToAttach.gameObject.GetComponent<UITabManager>();
 					if (tabmgr)

@@ -58,10 +58,12 @@ public class MusicController : MonoBehaviour
 
 		if (fadeSource.isPlaying)
 		{
-			// Zero or less marks a looped clip, which stays at full volume.
+			// Zero or less marks a looped clip, which stays at full volume: once faded in, it does
+			// not fade in again when the clip wraps to its start.
 			if (fadeSource.time < fadeOutTime || fadeOutTime <= 0)
 			{
-				fadeSource.volume = Mathf.Lerp (0f, 1f, fadeSource.time * fadeSpeed);
+				if (!fadeSource.loop || fadeSource.volume < 1f)
+					fadeSource.volume = Mathf.Lerp (0f, 1f, fadeSource.time * fadeSpeed);
 			}
 			else
 			{
@@ -121,6 +123,7 @@ public class MusicController : MonoBehaviour
 			
 			fadeSource.loop = true;
 			fadeSource.clip = clip;
+			fadeSource.volume = 0f;
 			fadeSource.Play();
 
 			fadeOutTime = 0;

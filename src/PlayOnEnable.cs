@@ -52,8 +52,9 @@ public class PlayOnEnable : MonoBehaviour
             tw.PlayForward();
             if (disableOnCompletion)
             {
-                // This disables the component, not the game object.
-                tw.onFinished.Add(new EventDelegate(this.disable));
+                // This disables the component, not the game object. It is added once, however
+                // often the object is enabled.
+                EventDelegate.Add(tw.onFinished, this.disable);
             }
         }
     }

@@ -14,12 +14,12 @@ public class Singleton : MonoBehaviour
 
     private void Awake()
     {
-        // A duplicate of the same type destroys its own object, yet the assignment below still
-        // runs and makes it the instance.
+        // A duplicate of the same type destroys its own object and leaves the first as the instance.
         if (_instance != null && _instance != this
             && GetType() == _instance.GetType())
         {
             Destroy(gameObject);
+            return;
         }
         _instance = this;
     }

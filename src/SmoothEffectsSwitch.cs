@@ -45,8 +45,8 @@ public class SmoothEffectsSwitch : MonoBehaviour
 			blur.blurSize=Mathf.Lerp(0,blurValue,progress);
 			yield return 0;
 		}
-		blur.blurSize=2f;
-		saturation.saturation=0.5f;
+		blur.blurSize=blurValue;
+		saturation.saturation=saturationValue;
 	}
 
 	IEnumerator smothOff()

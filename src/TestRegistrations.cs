@@ -2,6 +2,7 @@ using Sfs2X.Entities.Data;
 using UnityEngine;
 using Sfs2X.Entities;
 using System;
+using System.Collections;
 using Random = System.Random;
 
 public class TestRegistrations : MonoBehaviour
@@ -33,17 +34,21 @@ public class TestRegistrations : MonoBehaviour
 
     /// <summary>
     /// Each round connects, logs in with new random credentials, sends a club update and then logs
-    /// out. Every call runs in the same frame, one after another.
+    /// out. The login waits for the connection, and the club update for the login.
     /// </summary>
-    void Start()
+    IEnumerator Start()
     {
 		for(int i = 0; i<registrationsNumber; ++i)
 		{
 			Debug.Log("===Connection: TestRegistration Start");
 
 			SmartFoxConnector.Connect();
+			while (!SmartFoxConnector.smartFox.IsConnected)
+				yield return null;
 
 			Login();
+			while (SmartFoxConnector.smartFox.MySelf == null)
+				yield return null;
 
 
 			ISFSObject data = new SFSObject();

@@ -243,11 +243,13 @@ public class UIAnimatedTutorial : MonoBehaviour
 
     /// <summary>
     /// Animates from the previous step (lastStep) to the new one, so lastStep must hold the old
-    /// step until the end of this method.
+    /// step until the end of this method. Another tour starts from its own step 0.
     /// </summary>
     public void GoToStep(int step, TutorialType type = TutorialType.Main)
     {
         UITutorialStepInfo[] info = getInfo(type);
+        if (type != lastType)
+            lastStep = 0;
         lastType = type;
         try
         {

@@ -34,9 +34,14 @@ public class UILogin : MonoBehaviour
     private void Awake()
     {
         instance = this;
-        // Subscribed in Awake and never removed, so the static event keeps this handler after the
-        // object is destroyed.
+        // Subscribed in Awake and removed in OnDestroy, so a reloaded login screen does not leave
+        // this handler on the static event.
         FootballManager.LoginFailEvent += FootballManager_LoginFailEvent;
+    }
+
+    private void OnDestroy()
+    {
+        FootballManager.LoginFailEvent -= FootballManager_LoginFailEvent;
     }
 
     private void FootballManager_LoginFailEvent(string errMsg)
