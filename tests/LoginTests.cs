@@ -52,6 +52,16 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void ASecondFootballManagerGoesAndLeavesTheSessionConnected()
+	{
+		GameHost host = Support.InGame();
+		host.Execute("add FootballManager");
+		host.Wait(1);
+		Assert.True(SmartFoxConnector.smartFox.IsConnected);
+		Assert.True(Active("/UIRoot/WndIngame"));
+	}
+
+	[Fact]
 	public void ALostConnectionIsResumedThreeTimesThenTheGameRestarts()
 	{
 		GameHost host = Support.InGame();

@@ -97,6 +97,39 @@ public class MainWindowTests
 	}
 
 	[Fact]
+	public void AMergedScenePartJoinsTheSceneByPathAndItsHolderGoes()
+	{
+		GameHost host = Support.Start();
+		GameObject part = new GameObject("Part"), root = new GameObject("UIRoot");
+		part.SetActive(false);
+		root.transform.parent = part.transform;
+		new GameObject("WndExtra").transform.parent = root.transform;
+		new GameObject("Camera").transform.parent = part.transform;
+		MergeScenes merge = part.AddComponent<MergeScenes>();
+		merge.unactivateList = new GameObject[0];
+		merge.attachToTab = 0;
+		part.SetActive(true);
+		host.Wait(0.1f);
+		Assert.NotNull(GameHost.Find("/UIRoot/WndExtra"));
+		Assert.NotNull(GameHost.Find("/Camera"));
+		Assert.False(part);
+	}
+
+	[Fact]
+	public void ASecondSingletonOfATypeGoesAndTheFirstStaysTheInstance()
+	{
+		GameHost host = Support.Start();
+		host.Execute("add UIAutosubsController");
+		host.Execute("add AlertWindowTemplate");
+		Singleton first = Singleton.Instance;
+		AlertWindowTemplate alert = AlertWindowTemplate.Instance;
+		host.Execute("add UIAutosubsController");
+		host.Execute("add AlertWindowTemplate");
+		Assert.True(first && first == Singleton.Instance);
+		Assert.True(alert && alert == AlertWindowTemplate.Instance);
+	}
+
+	[Fact]
 	public void ClubOverviewShowsFansManagerStadiumPositionAndTheLastFiveResults()
 	{
 		GameHost host = InGameAfterMatches();

@@ -57,6 +57,18 @@ public class RegistrationTests
 		Assert.Equal(9, FootballManager.ClubCurrent.shirtAway.pattern);
 	}
 
+	[Fact]
+	public void WithoutTheConstructorRandomKitsAreSentAndTheClubKeepsTheServersKitIds()
+	{
+		GameHost host = Support.Start();
+		UILogin.USE_CONSTRUCTOR = false;
+		host.Execute("call UILogin OnGuestLoginClick");
+		host.Wait(1);
+		Assert.True(GameHost.Find("/UIRoot/WndIngame").activeSelf);
+		Assert.Equal(Club().GetInt("shirthome"), FootballManager.ClubCurrent.ShirtHomeId);
+		Assert.DoesNotContain(0, FootballManager.ClubCurrent.Shirts);
+	}
+
 	static GameHost OpenForm()
 	{
 		GameHost host = null;

@@ -65,6 +65,27 @@ public class ToolsTests
 	}
 
 	[Fact]
+	public void AStaffTourOpensAfterALongerMainTourHasEnded()
+	{
+		string steps = Path.GetTempFileName();
+		File.WriteAllLines(steps, new[] { "Main|Start", "Main|One|FinishTutorial", "Main|Done", "Personal|Start", "Personal|Your staff" });
+		Environment.SetEnvironmentVariable("GAME_TUTORIAL", steps);
+		try
+		{
+			GameHost host = Support.InGame();
+			host.Execute("call UIAnimatedTutorial GoToNextStep");
+			host.Execute("click /UIRoot/WndIngame/Tab1");
+			host.Execute("click /UIRoot/WndIngame/PageOffice/Tab2");
+			Assert.Contains("windowText \"Your staff\"", Support.Screen(Tutorial));
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_TUTORIAL", null);
+			File.Delete(steps);
+		}
+	}
+
+	[Fact]
 	public void LoginToolLogsInAndRegistersAClubOnTheServer()
 	{
 		GameHost host = Support.Start();
@@ -101,6 +122,8 @@ public class ToolsTests
 		GameHost host = Support.Start();
 		host.Execute("add ButtonActivityLabel UILabel");
 		host.Execute("add CurrentClickedObjectLabel UILabel");
+		Input.SimulateClick();   // a click over no object
+		Assert.DoesNotContain("Exception", Support.Logged(() => host.Wait(0.1f)));
 		host.Execute("click /UIRoot/WndLogin");
 		Assert.Contains("/ButtonActivityLabel \"True True True\"", Support.Screen("/ButtonActivityLabel"));
 		Assert.Contains("/CurrentClickedObjectLabel \"WndLogin\"", Support.Screen("/CurrentClickedObjectLabel"));
