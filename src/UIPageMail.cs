@@ -52,6 +52,7 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 		if (_instance != null)
 		{
 			DestroyImmediate(this);
+			return;
 		}
 
 		_instance = this;
