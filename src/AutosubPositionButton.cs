@@ -58,6 +58,7 @@ public class AutosubPositionButton : MonoBehaviour
         else
         {
             localize.key = "Select player";
+            nameLabel.text = Localization.Get(localize.key);
             flagSprite.spriteName = "0";
         }
 

@@ -21,7 +21,7 @@ public class EventOnButton : MonoBehaviour
         long playerOffFieldId = -1;
         long playerSubstitutedId = -1;
         //Определение игроков, которые участвуют в замене.
-        foreach (var player in DataFootballer.All)
+        foreach (var player in DataFootballer.All.Where(f => DataClub.instance.Footballers.Contains(f.Key)))
         {
             // The last matching player in the loop wins for each role. A bench player not on the
             // field becomes the one coming on, and any other non-default, non-Res player becomes

@@ -227,6 +227,7 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
             // changes.
             if (_isTacticChanged == false)
             {
+                _scheme = _schemeOld;
                 _footballersField = new Dictionary<DataFootballer, FootballerPositions>(_footballersFieldOld);
                 _footballersSubst = new Dictionary<DataFootballer, FootballerPositions>(_footballersSubstOld);
             }           
@@ -343,7 +344,9 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
     private void SelectedSubstitutionPrivate(UIFootballer footballerSubstitution)
     {        
         // A field slot must be selected first; _fieldPositionCurrentSelected is null until Placer
-        // reports a selection.
+        // reports a selection, and until then the click does nothing.
+        if (_fieldPositionCurrentSelected == null)
+            return;
         DataFootballer tempFootball = _fieldPositionCurrentSelected.Data;
         _fieldPositionCurrentSelected.Data = footballerSubstitution.Data;
         _footballersSubst.Remove(footballerSubstitution.Data);
@@ -382,10 +385,10 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
 
     protected virtual void CheckChanges()
     {
-        // SequenceEqual compares entries in insertion order, so the same lineup built in a
-        // different order also counts as changed.
-        _isTacticChanged = _footballersFieldOld.SequenceEqual(_footballersField) == false ||
-                           _footballersSubstOld.SequenceEqual(_footballersSubst) == false ||
+        // Entries are compared whatever their order, so the same lineup built in a different order
+        // counts as unchanged.
+        _isTacticChanged = _footballersFieldOld.Count != _footballersField.Count || _footballersFieldOld.Except(_footballersField).Any() ||
+                           _footballersSubstOld.Count != _footballersSubst.Count || _footballersSubstOld.Except(_footballersSubst).Any() ||
                            _schemeOld != _scheme;
 
         if (_isTacticChanged)

@@ -54,6 +54,7 @@ public class TacticPositionButton : MonoBehaviour
         else
         {
             localize.key = "Select player";
+            nameLabel.text = Localization.Get(localize.key);
             flagSprite.spriteName = "0";
         }
 

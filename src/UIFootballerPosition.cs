@@ -40,6 +40,8 @@ public class UIFootballerPosition : MonoBehaviour
       SpriteShirt.color = Color.white;
       LabelNumber.gameObject.SetActive(false);
       SpriteAttention.gameObject.SetActive(false);
+      SpriteCard.gameObject.SetActive(false);
+      if (SpriteInjure != null) SpriteInjure.SetActive(false);
       return;
     }
 

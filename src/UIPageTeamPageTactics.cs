@@ -262,13 +262,13 @@ public class UIPageTeamPageTactics : MonoBehaviour {
         // break, so the enumeration never continues after a change.
         var footballers = new Dictionary<DataFootballer, FootballerPositions>(_footballersField);
 
-        // First pass: each slot takes a player whose current position equals the slot's position.
+        // First pass: each slot takes a player whose working position equals the slot's position.
         foreach (var position in Placer.Positions) {
             position.Data = null;
 
             foreach (var pair in footballers) {
                 var footballer = pair.Key;
-                if (position.Position != footballer.PositionCurrent)
+                if (position.Position != pair.Value)
                     continue;
 
                 position.Data = footballer;
@@ -346,6 +346,10 @@ public class UIPageTeamPageTactics : MonoBehaviour {
         var go = UIEventTrigger.current.gameObject;
         var uiFootballer = go.GetComponent<UIFootballer>();
 
+        // Nothing to swap with until a field slot is selected.
+        if (_fieldPositionCurrentSelected == null)
+            return;
+
         // Remembers the player currently in the selected slot, if any, so the two can swap places.
         var footballer = _fieldPositionCurrentSelected.Data;
         _fieldPositionCurrentSelected.Data = uiFootballer.Data;
@@ -383,10 +387,10 @@ public class UIPageTeamPageTactics : MonoBehaviour {
     }
 
     void CheckChanges() {
-        // SequenceEqual depends on dictionary enumeration order, so equal contents inserted in a
-        // different order count as changed.
-        _isTacticChanged = !_footballersFieldOld.SequenceEqual(_footballersField) ||
-            !_footballersSubstOld.SequenceEqual(_footballersSubst) ||
+        // Entries are compared whatever their order, so equal contents inserted in a different
+        // order count as unchanged.
+        _isTacticChanged = _footballersFieldOld.Count != _footballersField.Count || _footballersFieldOld.Except(_footballersField).Any() ||
+            _footballersSubstOld.Count != _footballersSubst.Count || _footballersSubstOld.Except(_footballersSubst).Any() ||
             _schemeOld != _scheme;
 
         if (_isTacticChanged) {

@@ -69,6 +69,7 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
         if (!Locked)
         {
             DataClub.instance.lastMatch.CurrentTactics.ClearUnsavedSubs();
+            SubsMade = 0;
         }
     }
 
@@ -97,7 +98,8 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
     public override void OnCancelClicked()
     {
         DataClub.instance.lastMatch.CurrentTactics.CancelUnsavedChanges();
-        CheckChanges();
+        SubsMade = 0;
+        Repaint();
     }
 
     void SaveSubs()
@@ -117,6 +119,7 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
 
     public override void OnCancelFormationClicked()
     {
+        DataClub.instance.lastMatch.CurrentTactics.CancelUnsavedChanges();
         base.OnCancelFormationClicked();
         SubsMade = 0;
         SubsLeftLabel.text = SubsLeft.ToString();
@@ -169,7 +172,7 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
     /// </summary>
     protected override void SelectionChanged(UIFootballerPosition footballerPosition)
     {
-        if (_fieldPositionCurrentSelected != null && _fieldPositionCurrentSelected.Data != null && _fieldPositionCurrentSelected.Data.Card == CardState.Red)
+        if (_fieldPositionCurrentSelected != null && _fieldPositionCurrentSelected.Data != null && _fieldPositionCurrentSelected.Data.Card == CardState.Red && footballerPosition.Data != null)
         {
             var formerId = _fieldPositionCurrentSelected.Data.Id;
             var newId = footballerPosition.Data.Id;

@@ -104,9 +104,8 @@ public class UIPositionsPlacer : MonoBehaviour
                 if (i == 0)
                     toggle.startsActive = true;
 
-                // Reposition adds a handler every time it runs, so the same toggle can collect
-                // duplicate OnSelectionChange calls.
-                toggle.onChange.Add(new EventDelegate(OnSelectionChange));
+                // The handler is added only once, however often Reposition runs.
+                EventDelegate.Add(toggle.onChange, OnSelectionChange);
 
                 pos.Depth = depth;
 
