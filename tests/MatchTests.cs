@@ -131,6 +131,44 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void CancelledOrLeftSubstitutionsAreNotCountedOrSent()
+	{
+		GameHost host = Play(18);
+		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
+		string bench = "click " + Subs + "GridSubstitution/PrefabFootballer(Clone)";
+		host.Execute(bench);
+		host.Execute("call UIPageTournamentPageMatchTactics OnCancelClicked");
+		Assert.Contains("\"3\"", Support.Screen(Subs + "SubsLeftLabel"));
+		Assert.Contains("LabelNumber \"1\"", Support.Screen(Subs + "Placer"));
+		host.Execute(bench);
+		host.Execute("click /UIRoot/WndIngame/Tab2");   // to the team tab and back
+		host.Execute("call UIGame GotoTournament");
+		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
+		Assert.Contains("\"3\"", Support.Screen(Subs + "SubsLeftLabel"));
+		host.Execute(bench);
+		host.Execute("call UIPageTournamentPageMatchTactics OnCancelFormationClicked");
+		Assert.False(GameHost.Find(Subs + "ButtonSave").activeSelf);
+	}
+
+	[Fact]
+	public void PickingAnEmptySlotAfterASentOffPlayerOnlySelectsIt()
+	{
+		GameHost host = Play(10, s =>
+		{
+			s.World.NewClub.GetSFSArray("footballers").GetSFSObject(10).PutByte("position", (byte)FootballerPositions.Sub);
+			SFSObject red = new SFSObject();
+			red.PutByte("type", (byte)MatchEventTypes.CardRed);
+			red.PutInt("minute", 5);
+			red.PutLong("footballer", 2);
+			s.World.Root.GetSFSArray("matches").GetSFSObject(1).GetSFSArray("events").AddSFSObject(red);
+		});
+		host.Execute("call UIPageTournamentPageCup GotoSubstitutions");
+		UIFootballerPosition[] slots = GameHost.Find(Subs + "Placer").GetComponent<UIPositionsPlacer>().Positions;
+		Assert.Equal(CardState.Red, slots[1].Data.Card);
+		Assert.DoesNotContain("Exception", Support.Logged(() => { Team.Click(host, slots[1].gameObject); Team.Click(host, slots[10].gameObject); }));
+	}
+
+	[Fact]
 	public void SubstitutionIsRefusedWhenTheServerHasSpentTheLastOneFirst()
 	{
 		GameHost host = Play(76);   // two own substitutions played (50', 70'): one left

@@ -96,15 +96,44 @@ public class TacticsTests
 	}
 
 	[Fact]
-	public void DuringMatchTimeTheBenchAndTheSlotsAreLocked()
+	public void SwappedPlayersKeepTheirSlotsWhenTheFieldIsFilledAgain()
 	{
 		GameHost host = Formation();
+		Team.Click(host, Placer.Positions[10].gameObject);
+		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15));
+		Team.Click(host, Placer.Positions[1].gameObject);
+		Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 11));
+		ChooseScheme(host, "4 - 4 - 2");
+		Assert.Equal(11, Placer.Positions[1].Data.Number);
+		Assert.Equal(15, Placer.Positions[10].Data.Number);
+	}
+
+	static DataMatch UnderWay()
+	{
 		SFSObject m = new SFSObject();
 		m.PutInt("id", 99);
 		m.PutDateTime("datetimestart", SmartFoxConnector.ServerTime.AddSeconds(-10));   // under way (and past for later tests)
 		m.PutBool("isGuestArena", false);
-		DataMatch match = new DataMatch(m) { ClubEnemy = FootballManager.ClubCurrent.Id };
-		FootballManager.ClubCurrent.lastMatch = match;
+		return FootballManager.ClubCurrent.lastMatch = new DataMatch(m) { ClubEnemy = FootballManager.ClubCurrent.Id };
+	}
+
+	[Fact]
+	public void ABenchClickBeforeAnySlotIsPickedSwapsNothing()
+	{
+		GameHost host = Team.InGame();
+		DataMatch match = UnderWay();
+		host.Execute("call UIPageTeam GoToTactics");   // the first slot's selection is refused while the match is on
+		host.Wait(0.5f);
+		match.DateTimeEnd = SmartFoxConnector.ServerTime;
+		Assert.DoesNotContain("Exception", Support.Logged(() => Team.Click(host, Team.Row(Team.Formation + "/GridSubstitution", 15))));
+		Assert.Equal(11, Placer.Positions[10].Data.Number);
+	}
+
+	[Fact]
+	public void DuringMatchTimeTheBenchAndTheSlotsAreLocked()
+	{
+		GameHost host = Formation();
+		UnderWay();
 
 		Team.Click(host, Placer.Positions[10].gameObject);
 		Assert.True(GameHost.Find("CurrentMatchAlert").activeSelf);
