@@ -42,6 +42,8 @@ public class UILogin : MonoBehaviour
     private void OnDestroy()
     {
         FootballManager.LoginFailEvent -= FootballManager_LoginFailEvent;
+        com.playGenesis.VkUnityPlugin.VkApi.VkApiInstance.LoggedIn -= VkAuthCallback;
+        com.playGenesis.VkUnityPlugin.VkApi.VkApiInstance.AccessDenied -= VkAuthErrorCallback;
     }
 
     private void FootballManager_LoginFailEvent(string errMsg)
@@ -123,7 +125,7 @@ public class UILogin : MonoBehaviour
 			}
 		}
 		
-		// These subscriptions are never removed.
+		// These subscriptions are removed in OnDestroy.
 		com.playGenesis.VkUnityPlugin.VkApi.VkApiInstance.LoggedIn += VkAuthCallback;
 		com.playGenesis.VkUnityPlugin.VkApi.VkApiInstance.AccessDenied += VkAuthErrorCallback;
 
