@@ -284,8 +284,7 @@ public class DataClub : DataItem
 
         // No ContainsKey check here; the code treats a missing "results" key as a null array.
         // Results are appended, so repeated reads grow MatchResults.
-        int[] results;
-        results = data.GetIntArray("results");
+        int[] results = data.GetIntArray("results");
 
         if (results != null)
         {
@@ -780,7 +779,7 @@ public class DataClub : DataItem
         data.PutBool("playtrap", PlayOffsideTrap);
         data.PutBool("forceatack", ForceCounterAttack);
         SmartFoxConnector.Send("club.tactic", data);
-        UnityEngine.Debug.Log("_____ send tactic _________");
+        Debug.Log("_____ send tactic _________");
     }
 
     public override string ToString()
@@ -939,7 +938,7 @@ public class DataClub : DataItem
             return;
         }
 
-        IEnumerable<PositionsForAutosubs> values = ((PositionsForAutosubs[])Enum.GetValues(typeof(PositionsForAutosubs))).Cast<PositionsForAutosubs>();
+        IEnumerable<PositionsForAutosubs> values = (PositionsForAutosubs[])Enum.GetValues(typeof(PositionsForAutosubs));
         foreach (var value in values)
         {
             AutosubFootballers.Add(value, -1);
