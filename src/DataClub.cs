@@ -313,60 +313,60 @@ public class DataClub : DataItem
             for (int i = 0; i < personalStaff.Count; i++)
             {
                 ISFSObject sf = personalStaff.GetSFSObject(i);
-                Personal p = new Personal();
-                p.staffId = sf.GetLong("staffid");
-                p.country = sf.GetEnum<Countries>("country");
-                p.level = sf.GetInt("level");
+                Personal personal = new Personal();
+                personal.staffId = sf.GetLong("staffid");
+                personal.country = sf.GetEnum<Countries>("country");
+                personal.level = sf.GetInt("level");
                 // Server staff type codes 0 to 7 map to these positions; any other code leaves
-                // p.type at its default.
+                // personal.type at its default.
                 switch (sf.GetByte("stafftype"))
                 {
                     case 0:
-                        p.type = PersonalPositions.AssistantManager;
+                        personal.type = PersonalPositions.AssistantManager;
                         break;
                     case 1:
-                        p.type = PersonalPositions.GoalkeeperCoach;
+                        personal.type = PersonalPositions.GoalkeeperCoach;
                         break;
                     case 2:
-                        p.type = PersonalPositions.Coach;
+                        personal.type = PersonalPositions.Coach;
                         break;
                     case 3:
-                        p.type = PersonalPositions.PhysicalTrainingCoach;
+                        personal.type = PersonalPositions.PhysicalTrainingCoach;
                         break;
                     case 4:
-                        p.type = PersonalPositions.StadiumManager;
+                        personal.type = PersonalPositions.StadiumManager;
                         break;
                     case 5:
-                        p.type = PersonalPositions.FinanceManager;
+                        personal.type = PersonalPositions.FinanceManager;
                         break;
                     case 6:
-                        p.type = PersonalPositions.Scout;
+                        personal.type = PersonalPositions.Scout;
                         break;
                     case 7:
-                        p.type = PersonalPositions.Doctor;
+                        personal.type = PersonalPositions.Doctor;
                         break;
                 }
-                p.salary = sf.GetLong("salary");
-                p.name = sf.GetUtfString("firstname") + " " + sf.GetUtfString("lastname");
-                p.levelUpCost = sf.GetDouble("levelupcost");
-                p.marketValue = sf.GetLong("marketvalue");
-                p.isHired = sf.GetBool("ishired");
-                p.upgrading = sf.GetBool("upgrading");
-                if (p.upgrading)
+                personal.salary = sf.GetLong("salary");
+                personal.name = sf.GetUtfString("firstname") + " " + sf.GetUtfString("lastname");
+                personal.levelUpCost = sf.GetDouble("levelupcost");
+                personal.marketValue = sf.GetLong("marketvalue");
+                personal.isHired = sf.GetBool("ishired");
+                personal.upgrading = sf.GetBool("upgrading");
+                if (personal.upgrading)
                 {
-                    p.startTime = sf.GetLong("starttime");
-                    p.endTime = sf.GetLong("endtime");
+                    personal.startTime = sf.GetLong("starttime");
+                    personal.endTime = sf.GetLong("endtime");
                 }
-                Personal p2;
+                Personal existingPersonal;
                 // Staff are keyed by staffId cut down to int; an entry that already exists is
                 // replaced by the new object rather than merged.
-                if (allPersonal.TryGetValue((int)p.staffId, out p2))
+                if (allPersonal.TryGetValue((int)personal.staffId, out existingPersonal))
                 {
-                    allPersonal[(int)p.staffId] = p;
+                    allPersonal[(int)personal.staffId] = personal;
                 }
                 else
                 {
-                    allPersonal.Add((int)p.staffId, p);
+                    allPersonal.Add((int)personal.staffId, personal);
                 }
             }
             if (UIPageOffice.instance != null)
@@ -396,17 +396,17 @@ public class DataClub : DataItem
                 if (Footballers != null)
                 {
                     int totalFirstTeamfootballers = 0;
-                    foreach (int i in Footballers)
+                    foreach (int id in Footballers)
                     {
-                        DataFootballer fb;
-                        if (DataFootballer.All.TryGetValue(i, out fb))
+                        DataFootballer footballer;
+                        if (DataFootballer.All.TryGetValue(id, out footballer))
                         {
-                            FootballerAvgAge += fb.Age;
-                            AllFootballersCost += fb.Cost;
+                            FootballerAvgAge += footballer.Age;
+                            AllFootballersCost += footballer.Cost;
                             // Counts outfield starters: everyone except reserves, substitutes and
                             // the goalkeeper. Anything other than 10 is only logged.
-                            if (fb.PositionCurrent != FootballerPositions.Res && fb.PositionCurrent != FootballerPositions.Sub
-                                && fb.PositionCurrent != FootballerPositions.Gk)
+                            if (footballer.PositionCurrent != FootballerPositions.Res && footballer.PositionCurrent != FootballerPositions.Sub
+                                && footballer.PositionCurrent != FootballerPositions.Gk)
                             {
                                 totalFirstTeamfootballers++;
                             }
@@ -483,8 +483,8 @@ public class DataClub : DataItem
                 this.matches.Add(match.Id);
                 // Seconds since kickoff by server time. Past 90, the match end is set to start
                 // plus 90 seconds, so 120 seconds elapsed gives an end at start + 90.
-                var now = (SmartFoxConnector.ServerTime - match.DateTimeStart).TotalSeconds;
-                if (now > 90)
+                var secondsSinceStart = (SmartFoxConnector.ServerTime - match.DateTimeStart).TotalSeconds;
+                if (secondsSinceStart > 90)
                 {
                     match.DateTimeEnd = match.DateTimeStart;
                     match.DateTimeEnd = match.DateTimeEnd.Value.AddSeconds(90);
@@ -585,19 +585,19 @@ public class DataClub : DataItem
 
         if (FootballManager.ClubCurrent != null && FootballManager.ClubCurrent.clubId == clubId)
         {
-            ISFSObject isb = data.GetSFSObject("infrastructure");
-            if (isb != null)
+            ISFSObject infrastructureData = data.GetSFSObject("infrastructure");
+            if (infrastructureData != null)
             {
-                infrastructure.seats = isb.GetInt("seats");
-                infrastructure.name = isb.GetUtfString("name");
-                infrastructure.hospitalLevel = isb.GetInt("hospitallevel");
-                infrastructure.parkingLevel = isb.GetInt("parkinglevel");
-                infrastructure.foodLevel = isb.GetInt("foodlevel");
-                infrastructure.schoolLevel = isb.GetInt("schoollevel");
-                infrastructure.stadiumLevel = isb.GetInt("stadiumlevel");
-                infrastructure.shopLevel = isb.GetInt("shoplevel");
-                infrastructure.trainingRoomLevel = isb.GetInt("traininglevel");
-                bool isBuildingNow = isb.GetBool("isbuildingnow");
+                infrastructure.seats = infrastructureData.GetInt("seats");
+                infrastructure.name = infrastructureData.GetUtfString("name");
+                infrastructure.hospitalLevel = infrastructureData.GetInt("hospitallevel");
+                infrastructure.parkingLevel = infrastructureData.GetInt("parkinglevel");
+                infrastructure.foodLevel = infrastructureData.GetInt("foodlevel");
+                infrastructure.schoolLevel = infrastructureData.GetInt("schoollevel");
+                infrastructure.stadiumLevel = infrastructureData.GetInt("stadiumlevel");
+                infrastructure.shopLevel = infrastructureData.GetInt("shoplevel");
+                infrastructure.trainingRoomLevel = infrastructureData.GetInt("traininglevel");
+                bool isBuildingNow = infrastructureData.GetBool("isbuildingnow");
                 // The alert fires on the change from building to not building, so it has to run
                 // before isBuildingNow is overwritten; buildingType still holds the type from the
                 // last build.
@@ -610,9 +610,9 @@ public class DataClub : DataItem
                 // last values.
                 if (infrastructure.isBuildingNow)
                 {
-                    infrastructure.buildingType = isb.GetByte("building");
-                    infrastructure.buildingStarted = isb.GetLong("buildingstarted");
-                    infrastructure.buildingEnd = isb.GetLong("buildingend");
+                    infrastructure.buildingType = infrastructureData.GetByte("building");
+                    infrastructure.buildingStarted = infrastructureData.GetLong("buildingstarted");
+                    infrastructure.buildingEnd = infrastructureData.GetLong("buildingend");
                 }
                 if (UIPageBuild.instance != null)
                 {
@@ -738,9 +738,9 @@ public class DataClub : DataItem
         data.PutInt("id", Id);
         data.PutByte("schema", (byte)Scheme);
 
-        var allinones = footballersOnField.Count + footballersSubstitution.Count;
-        long[] footballers = new long[allinones];
-        byte[] positions = new byte[allinones];
+        var footballersCount = footballersOnField.Count + footballersSubstitution.Count;
+        long[] footballers = new long[footballersCount];
+        byte[] positions = new byte[footballersCount];
         var count = 0;
         foreach (var footballerPose in footballersOnField)
         {
@@ -846,22 +846,22 @@ public class DataClub : DataItem
         }
         else if (data.ContainsKey("club"))
         {
-            ISFSObject club = data.GetSFSObject("club");
-            id = club.GetInt("id");
+            ISFSObject clubData = data.GetSFSObject("club");
+            id = clubData.GetInt("id");
             oldId = id;
         }
 
-        DataClub fb;
-        if (All.TryGetValue(oldId, out fb))
+        DataClub club;
+        if (All.TryGetValue(oldId, out club))
         {
             if (oldIdExist)
             {
                 All.Remove(oldId);
-                All.Update(id, fb);
+                All.Update(id, club);
             }
 
-            fb.ReadData(data);
-            Debug.LogWarning(fb.ToString());
+            club.ReadData(data);
+            Debug.LogWarning(club.ToString());
         }
         else
         {
@@ -889,13 +889,13 @@ public class DataClub : DataItem
         {
             return;
         }
-        DataClub cl;
-        if (!All.TryGetValue(id, out cl))
+        DataClub club;
+        if (!All.TryGetValue(id, out club))
         {
             return;
         }
 
-        cl.Understanding = data.GetByte("teamwork");
+        club.Understanding = data.GetByte("teamwork");
 
         if (ClubUpdated != null)
         {
@@ -911,8 +911,8 @@ public class DataClub : DataItem
         {
             return;
         }
-        DataClub cl;
-        if (!All.TryGetValue(id, out cl))
+        DataClub club;
+        if (!All.TryGetValue(id, out club))
         {
             return;
         }
