@@ -42,13 +42,13 @@ public class FootballerStatistics
         }
     }
 
-    public FootballerStatistics.Stats SeasonChampionshipStats;
+    public Stats SeasonChampionshipStats;
 
-    public FootballerStatistics.Stats SeasonChampionLeagueStats;
+    public Stats SeasonChampionLeagueStats;
 
-    public FootballerStatistics.Stats SeasonCupStats;
+    public Stats SeasonCupStats;
 
-    public FootballerStatistics.Stats AllStats;
+    public Stats AllStats;
 }
 
 /// <summary>
@@ -255,9 +255,9 @@ public class DataFootballer {
 
         // The union of all positions reachable from any known position, with duplicates removed.
         PositionsToLearn = new FootballerPositions[0];
-        foreach (FootballerPositions pp in Positions)
+        foreach (FootballerPositions position in Positions)
         {
-            PositionsToLearn = PositionsToLearn.Union(pp.AvailablePositionsToLearn()).ToArray();
+            PositionsToLearn = PositionsToLearn.Union(position.AvailablePositionsToLearn()).ToArray();
         }
 
         Groups = PositionCurrent.GetGroups();
@@ -312,7 +312,7 @@ public class DataFootballer {
         }
 
         // Replaces the registry entry only after every read that looks at the old entry is done.
-        All.Update<long, DataFootballer>(Id, this);
+        All.Update(Id, this);
 
 		if (OnUpdate != null)
 		{
@@ -325,20 +325,20 @@ public class DataFootballer {
     /// when the direction group matches one of the learned flank groups, 0.30 when the flank group
     /// matches one of the learned direction groups, and 0.5 otherwise.
     /// </summary>
-    public float PositionPenalty(FootballerPositions p)
+    public float PositionPenalty(FootballerPositions position)
     {
-        if (!p.IsFieldPos())
+        if (!position.IsFieldPos())
             return 0;
 
-        if (Positions.Contains(p))
+        if (Positions.Contains(position))
             return 0;
 
         FootballerGroups[] flank = Positions.GetFlankGroups();
-        if (flank.Contains(p.GetDirectionGroup()))
+        if (flank.Contains(position.GetDirectionGroup()))
             return 0.15f;
 
-        FootballerGroups[] side = Positions.GetDirectionGroups();
-        if (side.Contains(p.GetFlankGroup()))
+        FootballerGroups[] direction = Positions.GetDirectionGroups();
+        if (direction.Contains(position.GetFlankGroup()))
             return 0.30f;
             
         return 0.5f;
@@ -378,10 +378,10 @@ public class DataFootballer {
     /// </summary>
     public int ContractYearsLeft {
         get {
-            double tim = (ContractEndTime - SmartFoxConnector.ServerTime).TotalDays;
+            double daysLeft = (ContractEndTime - SmartFoxConnector.ServerTime).TotalDays;
 
-            if (tim > 0)
-                return (int)(tim / 30 + 1);
+            if (daysLeft > 0)
+                return (int)(daysLeft / 30 + 1);
             else
                 return 0;
         }
@@ -393,10 +393,10 @@ public class DataFootballer {
     /// </summary>
     public int DaysForContractSubscribe {
         get {
-            double tim = (ContractEndTime - SmartFoxConnector.ServerTime).TotalDays;
+            double daysLeft = (ContractEndTime - SmartFoxConnector.ServerTime).TotalDays;
 
-            if (tim < 0)
-                return (int)(tim + 10);
+            if (daysLeft < 0)
+                return (int)(daysLeft + 10);
             else
                 return 10;
         }
@@ -457,12 +457,12 @@ public class DataFootballer {
     /// </summary>
     public void SendHeal(HealType hType, int medKitsCount)
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("footballerId", Id);
-        obj.PutInt("kitsCount", medKitsCount);
-        obj.PutByte("healType", (byte)hType);
+        ISFSObject data = new SFSObject();
+        data.PutLong("footballerId", Id);
+        data.PutInt("kitsCount", medKitsCount);
+        data.PutByte("healType", (byte)hType);
 
-        SmartFoxConnector.Send("footballer.heal", obj);
+        SmartFoxConnector.Send("footballer.heal", data);
     }
 
     /// <summary>
@@ -470,48 +470,48 @@ public class DataFootballer {
     /// </summary>
     public void UpdateFootballerInfo(int footballerId, string firstName, string lastName, Countries country, int number)
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("id", Id);
-        obj.PutUtfString("namefirst", firstName);
-        obj.PutUtfString("namelast", lastName);
-        obj.PutInt("number", number);
-        obj.PutEnum("country", country);
+        ISFSObject data = new SFSObject();
+        data.PutLong("id", Id);
+        data.PutUtfString("namefirst", firstName);
+        data.PutUtfString("namelast", lastName);
+        data.PutInt("number", number);
+        data.PutEnum("country", country);
 
-        SmartFoxConnector.Send("footballerupdateinfo", obj);
+        SmartFoxConnector.Send("footballerupdateinfo", data);
     }
 
     public void RenewContract()
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("id", Id);
+        ISFSObject data = new SFSObject();
+        data.PutLong("id", Id);
 
-        SmartFoxConnector.Send("footballerrenewcontract", obj);
+        SmartFoxConnector.Send("footballerrenewcontract", data);
     }
 
     public void SackFootballer()
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("id", Id);
+        ISFSObject data = new SFSObject();
+        data.PutLong("id", Id);
 
-        SmartFoxConnector.Send("footballersack", obj);
+        SmartFoxConnector.Send("footballersack", data);
     }
 
     public void StartLearningSpecialAbility(SpecialAbility specialAbility)
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("id", Id);
-        obj.PutByte("ability", (byte)specialAbility);
+        ISFSObject data = new SFSObject();
+        data.PutLong("id", Id);
+        data.PutByte("ability", (byte)specialAbility);
 
-        SmartFoxConnector.Send("footballer.learnability", obj);
+        SmartFoxConnector.Send("footballer.learnability", data);
     }
 
     public void StartLearningPosition(FootballerPositions position)
     {
-        ISFSObject obj = new SFSObject();
-        obj.PutLong("id", Id);
-        obj.PutByte("position", (byte)position);
+        ISFSObject data = new SFSObject();
+        data.PutLong("id", Id);
+        data.PutByte("position", (byte)position);
 
-        SmartFoxConnector.Send("footballer.learnrole", obj);
+        SmartFoxConnector.Send("footballer.learnrole", data);
     }
 
     public void HandleApplyMoraleBoosters(ISFSObject data)
@@ -708,8 +708,8 @@ public class DataFootballer {
 
         Dictionary<FootballerPositions, List<FootballerPositions>> dic = new Dictionary<FootballerPositions, List<FootballerPositions>>();
         // Enum values with the same number would make Add throw a duplicate key error.
-        IEnumerable<FootballerPositions> uniqValues = Enum.GetValues(typeof(FootballerPositions)).Cast<FootballerPositions>();
-        foreach (FootballerPositions role in uniqValues)
+        IEnumerable<FootballerPositions> roles = Enum.GetValues(typeof(FootballerPositions)).Cast<FootballerPositions>();
+        foreach (FootballerPositions role in roles)
         {
             dic.Add(role, new List<FootballerPositions>());
         }
