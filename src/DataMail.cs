@@ -223,22 +223,22 @@ public class DataMail : DataItemLongId
 		case MessageTags.NewAssistantHired:
 			if (DataClub.instance.allPersonal.ContainsKey((int)SubjectId))
 			{
-                Personal a = DataClub.instance.allPersonal[(int)SubjectId];
+                Personal assistant = DataClub.instance.allPersonal[(int)SubjectId];
 				
 				SetAssistant(PersonalPositions.AssistantManager);
 				_subject = Localization.Get("Mail assistant hired caption");
-				_text = string.Format(Localization.Get("Mail assistant hired"), Localization.Get(a.type.ToString()), a.name, a.salary);
+				_text = string.Format(Localization.Get("Mail assistant hired"), Localization.Get(assistant.type.ToString()), assistant.name, assistant.salary);
 			}
 			break;
 
         case MessageTags.NewAssistantAllowed:
             if (DataClub.instance.allPersonal.ContainsKey((int)SubjectId))
             {
-                Personal p = DataClub.instance.allPersonal[(int)SubjectId];
+                Personal assistant = DataClub.instance.allPersonal[(int)SubjectId];
 
                 SetAssistant(PersonalPositions.AssistantManager);
                 _subject = Localization.Get("Mail assistant allowed caption");
-                _text = string.Format(Localization.Get("Mail assistant allowed"), Localization.Get(p.type.ToString()), p.name, p.salary);
+                _text = string.Format(Localization.Get("Mail assistant allowed"), Localization.Get(assistant.type.ToString()), assistant.name, assistant.salary);
             }
             break;
 
@@ -266,28 +266,28 @@ public class DataMail : DataItemLongId
 		case MessageTags.NewFootballersOnScoutList:
 			if (DataFootballer.All.ContainsKey(SubjectId))
 			{
-				DataFootballer f = DataFootballer.All[SubjectId];
+				DataFootballer footballer = DataFootballer.All[SubjectId];
 				SetAssistant(PersonalPositions.AssistantManager);
 				_subject = Localization.Get("Mail footballer scout caption");
 				_text = string.Format(Localization.Get("Mail footballer scout"),
-				                        f.NameFull,
-				                        f.Age,
-				                        f.Level,
-				                        f.Cost);
+				                        footballer.NameFull,
+				                        footballer.Age,
+				                        footballer.Level,
+				                        footballer.Cost);
 			}
 			break;
 			
 		case MessageTags.NewYoungFootballer:
 			if (DataFootballer.All.ContainsKey(SubjectId))
 			{
-				DataFootballer f = DataFootballer.All[SubjectId];
+				DataFootballer footballer = DataFootballer.All[SubjectId];
 				SetAssistant(PersonalPositions.AssistantManager);
 				_subject = Localization.Get("Mail footballer young caption");
 				_text = string.Format(Localization.Get("Mail footballer young"),
-				                       f.NameFull,
-				                       f.Age,
-				                        f.Level,
-				                        f.Cost);
+				                       footballer.NameFull,
+				                       footballer.Age,
+				                        footballer.Level,
+				                        footballer.Cost);
 			}
 			break;
 			
