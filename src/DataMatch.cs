@@ -112,19 +112,19 @@ public class DataMatch
         {
             clubEnemy = new DataClub(data.GetSFSObject("clubenemy"));
             ClubEnemy = clubEnemy.Id;
-            if (clubEnemy.Scheme == TacticScheme.None) UnityEngine.Debug.Log("Enemy Scheme None");
+            if (clubEnemy.Scheme == TacticScheme.None) Debug.Log("Enemy Scheme None");
         }
         if (data.ContainsKey("clubown"))
 		{
 			clubOwn = new DataClub(data.GetSFSObject("clubown"));
             ClubOwn = clubOwn.Id;
-            if (clubOwn.Scheme == TacticScheme.None) UnityEngine.Debug.Log("Own Scheme None");
+            if (clubOwn.Scheme == TacticScheme.None) Debug.Log("Own Scheme None");
         }
         if (data.ContainsKey("isGuestArena"))
             isGuestArena = data.GetBool("isGuestArena");
         else if (All.ContainsKey(id)) isGuestArena = All[id].isGuestArena;
         else
-            UnityEngine.Debug.LogError("new match without guest arena field");
+            Debug.LogError("new match without guest arena field");
 
         if (data.ContainsKey("schema")) SchemeOwn = (TacticScheme)data.GetByte("schema");
         if (data.ContainsKey("enemySchema")) SchemeEnemy = (TacticScheme)data.GetByte("enemySchema");
@@ -189,8 +189,8 @@ public class DataMatch
         // that entry instead of adding one.
         if (data.ContainsKey("rating"))
         {
-            var data1 = data.GetSFSArray("rating");
-            foreach (ISFSObject playerRating in data1)
+            var ratings = data.GetSFSArray("rating");
+            foreach (ISFSObject playerRating in ratings)
             {
                 var footballerId = playerRating.GetLong("footballerId");
                 var footballerRating = playerRating.GetInt("footballerRating");
@@ -200,8 +200,8 @@ public class DataMatch
         }
         if (data.ContainsKey("ratingEnemy"))
         {
-            var data1 = data.GetSFSArray("ratingEnemy");
-            foreach (ISFSObject playerRating in data1)
+            var ratings = data.GetSFSArray("ratingEnemy");
+            foreach (ISFSObject playerRating in ratings)
             {
                 var footballerId = playerRating.GetLong("footballerId");
                 var footballerRating = playerRating.GetInt("footballerRating");
@@ -223,12 +223,12 @@ public class DataMatch
 			if(DataFootballer.All.ContainsKey(id))
 				names.Add(DataFootballer.All[id].NameFull);
 		}
-		List<CardState> currentlyNoCard = PositionsHistoricalOwn
+		List<CardState> lineupCards = PositionsHistoricalOwn
 					.Where(f => names.Contains(f.Key.Name))
 					.Select(f => f.Key.Card).ToList();
-		foreach(CardState old in currentlyNoCard)
+		foreach(CardState card in lineupCards)
 		{
-			if(old != CardState.Yellow)
+			if(card != CardState.Yellow)
 				Debug.LogWarning("Footballer got yellow card, but his data contains no card");
 		}
 	}
@@ -242,40 +242,40 @@ public class DataMatch
 			target = PositionsHistoricalOwn;
 		else
 			target = PositionsHistoricalEnemy;
-        bool start = true;
+        bool isNewPlayer = true;
 		foreach(var pair in target)
 		{
 			if(pair.Key.Name == name)
 			{
 				pair.Key.Rating = rating;
-                start = false;
+                isNewPlayer = false;
 			}
 		}
         // No entry had this name, so the player is added as a new line-up row.
-        if (start)
+        if (isNewPlayer)
         {
             // Тут игрок, которого не предобавляли в начале игры, выходит на поле
-            FootballerHistorical h = new FootballerHistorical();
-            DataFootballer df = DataFootballer.All[footballerId];
-            h.Card = df.Card;
-            h.Country = df.Country;
-            h.Injure = df.Injure;
-            if (h.Injure != InjureTypes.None) UnityEngine.Debug.Log(h.Injure);
-            h.Name = df.NameFull;
-            h.Number = df.Number;
-            h.Rating = rating;
+            FootballerHistorical historical = new FootballerHistorical();
+            DataFootballer footballer = DataFootballer.All[footballerId];
+            historical.Card = footballer.Card;
+            historical.Country = footballer.Country;
+            historical.Injure = footballer.Injure;
+            if (historical.Injure != InjureTypes.None) Debug.Log(historical.Injure);
+            historical.Name = footballer.NameFull;
+            historical.Number = footballer.Number;
+            historical.Rating = rating;
             if (DataClub.instance.Captains != null)
-                h.IsCaptain = DataClub.instance.Captains.Contains(df.Id);
+                historical.IsCaptain = DataClub.instance.Captains.Contains(footballer.Id);
             // Ten existing rows means this addition makes eleven.
             if (target.Count == 10)
             {
                 Debug.LogWarning("Goalkeeper coming!");
             }
-            if (df.PositionCurrent == FootballerPositions.Sub) Debug.LogError("Data of sub player");
+            if (footballer.PositionCurrent == FootballerPositions.Sub) Debug.LogError("Data of sub player");
             // Position from the live tactics wins over the footballer's stored position.
-            if (CurrentTactics.footballersOnField.ContainsKey(df))
-                target.Add(h, CurrentTactics.footballersOnField[df]);
-            else target.Add(h, df.PositionCurrent);
+            if (CurrentTactics.footballersOnField.ContainsKey(footballer))
+                target.Add(historical, CurrentTactics.footballersOnField[footballer]);
+            else target.Add(historical, footballer.PositionCurrent);
         }
 	}
 
@@ -302,31 +302,31 @@ public class DataMatch
 		if(data.Count == 0) Debug.LogError("Empty team!!!");
         foreach (ISFSObject footballer in data)
         {
-			FootballerHistorical h = new FootballerHistorical();
-			h.Name = footballer.GetUtfString("name");
+			FootballerHistorical historical = new FootballerHistorical();
+			historical.Name = footballer.GetUtfString("name");
 			if (footballer.ContainsKey("number"))
-				h.Number = footballer.GetInt("number");
+				historical.Number = footballer.GetInt("number");
 			if (footballer.ContainsKey("cardState"))
-				h.Card = (CardState)footballer.GetInt("cardState");
+				historical.Card = (CardState)footballer.GetInt("cardState");
 			if (footballer.ContainsKey("injure"))
-				h.Injure = (InjureTypes)footballer.GetInt("injure");
-            if (h.Injure != InjureTypes.None) UnityEngine.Debug.Log(h.Injure);
+				historical.Injure = (InjureTypes)footballer.GetInt("injure");
+            if (historical.Injure != InjureTypes.None) Debug.Log(historical.Injure);
             if (footballer.ContainsKey("country"))
-				h.Country = (Countries)footballer.GetInt("country");
+				historical.Country = (Countries)footballer.GetInt("country");
 			else if(own)
-				h.Country = country;
+				historical.Country = country;
 			else
-				h.Country = clubEnemy.Country;//Такого быть вроде не должно, сервер фиксит (по идее)
+				historical.Country = clubEnemy.Country;//Такого быть вроде не должно, сервер фиксит (по идее)
 			
 			if (footballer.ContainsKey("rating"))
 			{
-				h.Rating = footballer.GetInt("rating");
+				historical.Rating = footballer.GetInt("rating");
                 if (IsMatchCurrent()) MatchEventController.ApplyRatingFromServer(own);
 			}
 			if (footballer.ContainsKey("captain"))
-				h.IsCaptain = footballer.GetBool("captain");
+				historical.IsCaptain = footballer.GetBool("captain");
 			// position is read unconditionally, unlike the optional keys above.
-			target.Add(h, (FootballerPositions)footballer.GetByte("position"));
+			target.Add(historical, (FootballerPositions)footballer.GetByte("position"));
 		}
     }
 
@@ -341,7 +341,7 @@ public class DataMatch
         if (this == DataClub.instance.lastMatch) return DateTimeStart <= SmartFoxConnector.ServerTime;
         if (Id == DataClub.instance.lastMatch.Id)
         {
-            UnityEngine.Debug.LogError("Current match isn't current!");
+            Debug.LogError("Current match isn't current!");
             return DateTimeStart <= SmartFoxConnector.ServerTime;
         }
         return false;
@@ -410,14 +410,14 @@ public class DataMatch
     public static void HandleMatchStart(ISFSObject data, int err)
     {
         if (err < 0) return;
-        var m = new DataMatch(data);
-        if (m.clubEnemy != null)
+        var match = new DataMatch(data);
+        if (match.clubEnemy != null)
         {
             // Read back from All, which the constructor has just filled.
-            DataClub.instance.lastMatch = All[m.Id];
+            DataClub.instance.lastMatch = All[match.Id];
             DataClub.instance.lastMatch.CurrentTactics = new TeamTactics();
             DataClub.instance.lastMatch.CurrentTactics.Init();
-            FootballManager.Instance.MatchStart(m.Id);
+            FootballManager.Instance.MatchStart(match.Id);
         }
     }
 
@@ -496,8 +496,8 @@ public class DataMatch
     public void Tick()
     {
         if (!IsMatchCurrent()) return;
-        var ts = SmartFoxConnector.ServerTime - DateTimeStart;
-        Minute = (int)ts.TotalMinutes;
+        var elapsed = SmartFoxConnector.ServerTime - DateTimeStart;
+        Minute = (int)elapsed.TotalMinutes;
     }
 
     public string GetSpriteNameWeather()
