@@ -165,18 +165,18 @@ public class DataLogo : DataShopItem
 
         if (data.ContainsKey("id_old"))
         {
-            int id_old = data.GetInt("id_old");
+            int oldId = data.GetInt("id_old");
             // Id and key change together so All stays keyed by each crest's current Id.
-            if (All.ContainsKey(id_old))
+            if (All.ContainsKey(oldId))
             {
-                DataLogo d = All[id_old];
-                d.Id = id;
-                All.Remove(id_old);
-                All.Add(id, d);
+                DataLogo logo = All[oldId];
+                logo.Id = id;
+                All.Remove(oldId);
+                All.Add(id, logo);
             }
             else
             {
-                Debug.LogWarning("Logo id update failed " + id + " " + id_old);
+                Debug.LogWarning("Logo id update failed " + id + " " + oldId);
             }
         }
 
@@ -198,12 +198,9 @@ public class DataLogo : DataShopItem
             return;
         }
 		
-        string c1 = NGUIText.EncodeColor(Color1);
-        string c2 = NGUIText.EncodeColor(Color2);
-        string c3 = NGUIText.EncodeColor(Color3);
-		data.PutUtfString("color1", c1);
-		data.PutUtfString("color2", c2);
-		data.PutUtfString("color3", c3);
+		data.PutUtfString("color1", NGUIText.EncodeColor(Color1));
+		data.PutUtfString("color2", NGUIText.EncodeColor(Color2));
+		data.PutUtfString("color3", NGUIText.EncodeColor(Color3));
 		
         data.PutInt("shape", Shape);
 		data.PutInt("pattern", Pattern);

@@ -98,10 +98,8 @@ public class DataShirt : DataShopItem
         // only for non-premium ones.
         if (!IsPremium)
         {
-            var col = NGUIText.EncodeColor32(Color1);
-            var col2 = NGUIText.EncodeColor32(Color2);
-            data.PutUtfString("color1", col);
-            data.PutUtfString("color2", col2);
+            data.PutUtfString("color1", NGUIText.EncodeColor32(Color1));
+            data.PutUtfString("color2", NGUIText.EncodeColor32(Color2));
             // The byte pattern is widened to an int on send, while ReadData reads it with GetByte.
             data.PutInt("pattern", Pattern);
         }
