@@ -96,18 +96,18 @@ public class DataMatchComment
                 Text = GetText(GetKey(evt.CommentKey, evt.EventType), DataClub.instance.Name);
                 break;
             case MatchEventTypes.Match_End:
-                var res = string.Empty;
+                var score = string.Empty;
                 // Match_End here reads scores from lastMatch, unlike the constructor that takes
                 // them as arguments.
                 if (DataClub.instance.lastMatch.isGuestArena)
                 {
-                        res = DataClub.instance.lastMatch.ScoreEnemy +"-"+ DataClub.instance.lastMatch.ScoreOwn;
+                        score = DataClub.instance.lastMatch.ScoreEnemy +"-"+ DataClub.instance.lastMatch.ScoreOwn;
                 }
                 else
                 {
-                        res = DataClub.instance.lastMatch.ScoreOwn +"-"+ DataClub.instance.lastMatch.ScoreEnemy;
+                        score = DataClub.instance.lastMatch.ScoreOwn +"-"+ DataClub.instance.lastMatch.ScoreEnemy;
                 }
-                Text = GetText(GetKey(evt.CommentKey, evt.EventType), res, DataClub.instance.Name, DataClub.instance.lastMatch.clubEnemy.Name);
+                Text = GetText(GetKey(evt.CommentKey, evt.EventType), score, DataClub.instance.Name, DataClub.instance.lastMatch.clubEnemy.Name);
                 break;
         }
     }
@@ -123,16 +123,16 @@ public class DataMatchComment
         ClubId = evt.ClubId;
         if (evt.EventType == MatchEventTypes.Match_End)
         {
-            string res = string.Empty;
+            string score = string.Empty;
             if (guestArena)
             {
-                res = scoreEnemy + "-" + scoreOwn;
+                score = scoreEnemy + "-" + scoreOwn;
             }
             else
             {
-                res = scoreOwn + "-" + scoreEnemy;
+                score = scoreOwn + "-" + scoreEnemy;
             }
-            Text = GetText(GetKey(evt.CommentKey, evt.EventType), res, DataClub.instance.Name, clubEnemyName);
+            Text = GetText(GetKey(evt.CommentKey, evt.EventType), score, DataClub.instance.Name, clubEnemyName);
         }
     }
 
