@@ -28,7 +28,7 @@ public class ShopItemPack
     public string platformShopId;
 
     public enum ExtraType { None = 0, Free, Buy };
-    public ShopItemPack.ExtraType extraItem;
+    public ExtraType extraItem;
 
     public bool storageItem = false;
 
@@ -37,9 +37,9 @@ public class ShopItemPack
     /// <summary>
     /// Used for the Free and Buy extra entries, which carry no item data.
     /// </summary>
-    public ShopItemPack(ShopItemPack.ExtraType type)
+    public ShopItemPack(ExtraType type)
     {
-        this.extraItem = type;
+        extraItem = type;
     }
 
     /// <summary>
@@ -48,15 +48,15 @@ public class ShopItemPack
     public ShopItemPack(Logo logo, bool storage = false)
     {
         itemType = ItemShopType.LOGO;
-        this.id = logo.id;
-        this.isPremium = logo.isPremium;
-        this.premiumId = logo.premiumId;
-        this.pattern = logo.pattern;
-        this.shape = logo.shape;
-        this.image = logo.image;
-        this.color1 = ColorToHexConverter.ColorToHex(logo.color1);
-        this.color2 = ColorToHexConverter.ColorToHex(logo.color2);
-        this.color3 = ColorToHexConverter.ColorToHex(logo.color3);
+        id = logo.id;
+        isPremium = logo.isPremium;
+        premiumId = logo.premiumId;
+        pattern = logo.pattern;
+        shape = logo.shape;
+        image = logo.image;
+        color1 = ColorToHexConverter.ColorToHex(logo.color1);
+        color2 = ColorToHexConverter.ColorToHex(logo.color2);
+        color3 = ColorToHexConverter.ColorToHex(logo.color3);
 
         storageItem = storage;
     }
@@ -64,12 +64,12 @@ public class ShopItemPack
     public ShopItemPack(Shirt shirt, bool storage = false)
     {
         itemType = ItemShopType.SHIRT;
-        this.id = shirt.id;
-        this.isPremium = shirt.isPremium;
-        this.premiumId = shirt.premiumId;
-        this.pattern = shirt.pattern;
-        this.color1 = ColorToHexConverter.ColorToHex(shirt.color1);
-        this.color2 = ColorToHexConverter.ColorToHex(shirt.color2);
+        id = shirt.id;
+        isPremium = shirt.isPremium;
+        premiumId = shirt.premiumId;
+        pattern = shirt.pattern;
+        color1 = ColorToHexConverter.ColorToHex(shirt.color1);
+        color2 = ColorToHexConverter.ColorToHex(shirt.color2);
 
         storageItem = storage;
     }
