@@ -57,16 +57,16 @@ public class Sponsor
 	/// </summary>
 	public static Dictionary<long, Sponsor> FromSFSArray(ISFSArray from, Dictionary<long, Sponsor> dictionary = null)
 	{
-		Dictionary<long, Sponsor> list = new Dictionary<long, Sponsor>();
+		Dictionary<long, Sponsor> sponsors = new Dictionary<long, Sponsor>();
 
-		for (int count = 0; count < from.Count; count++)
+		for (int i = 0; i < from.Count; i++)
 		{
 			if (dictionary == null)
-				list.Update(Sponsor.FromSFSObject(from.GetSFSObject(count)).id, Sponsor.FromSFSObject(from.GetSFSObject(count)));
+				sponsors.Update(FromSFSObject(from.GetSFSObject(i)).id, FromSFSObject(from.GetSFSObject(i)));
 			else
-				dictionary.Update(Sponsor.FromSFSObject(from.GetSFSObject(count)).id, Sponsor.FromSFSObject(from.GetSFSObject(count)));
+				dictionary.Update(FromSFSObject(from.GetSFSObject(i)).id, FromSFSObject(from.GetSFSObject(i)));
 		}
 
-		return list;
+		return sponsors;
 	}
 }

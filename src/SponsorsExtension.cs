@@ -7,7 +7,6 @@ public static class SponsorsExtension
     /// </summary>
     public static Sponsors GetSponsor(this DataSponsor sponsorship)
     {
-        object result = Enum.Parse(typeof(Sponsors), sponsorship.Name, true);
-        return (Sponsors)result;
+        return (Sponsors)Enum.Parse(typeof(Sponsors), sponsorship.Name, true);
     }
 }
