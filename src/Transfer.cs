@@ -34,15 +34,13 @@ public class TransferSeller
 	public static TransferSeller FromSFSObject(ISFSObject from)
 	{
 
-		TransferSeller seller = new TransferSeller()
+		return new TransferSeller()
 		{
 			clubId	= from.GetInt("clubid"),
 			clubName = from.GetUtfString("clubname"),
 			sellerName = from.GetUtfString("firstname")+" "+ from.GetUtfString("lastname"),
 			logo = Logo.FromISFSObject(from.GetSFSObject("logo"))
 		};
-
-		return seller;
 	}
 }
 
@@ -74,7 +72,7 @@ public class Bid
 
 		for (int i = 0; i < from.Count; i++)
 		{
-			bids[i] = Bid.FromSFSObject(from.GetSFSObject(i));
+			bids[i] = FromSFSObject(from.GetSFSObject(i));
 		}
 
 		//  Сортировка массива ставок, на случай, если бэк выдаст неотсортированный массив.
