@@ -43,12 +43,12 @@ public static class TransferController
         // Keys are copied to a list first because removing from TransferLotsBid while enumerating
         // it would throw.
         LotsToDelete = FootballManager.transfer.TransferLotsBid.Where(l => l.Value.RoundFinished).Select(l => l.Key).ToList();
-        foreach (var item in LotsToDelete)
+        foreach (var lotId in LotsToDelete)
         {
-            switch (TransferController.BidNegotiationResult(FootballManager.transfer.TransferLotsBid[item]))
+            switch (BidNegotiationResult(FootballManager.transfer.TransferLotsBid[lotId]))
             {
                 case BidResult.Win:
-                    TransferController.ShowTradeWinAlertWindow(FootballManager.transfer.TransferLotsBid[item].footballer);
+                    ShowTradeWinAlertWindow(FootballManager.transfer.TransferLotsBid[lotId].footballer);
                     break;
                 case BidResult.Lost:
                     break;
@@ -56,7 +56,7 @@ public static class TransferController
                     break;
             }
             // Every finished lot is removed whatever the result, and only Win shows an alert.
-            FootballManager.transfer.TransferLotsBid.Remove(item);
+            FootballManager.transfer.TransferLotsBid.Remove(lotId);
             UIPageTransfers.instance.Refresh();
         }
         LotsToDelete.Clear();
