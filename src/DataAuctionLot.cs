@@ -142,29 +142,29 @@ public class DataAuctionLot : DataItem
                 for( var i = 1; i < Bids.Count; i++ )
                 {
                     DataAuctionBid currBid = Bids[i];
-                    var check = ReferenceEquals( playersBid, currBid );
+                    var isPlayersBid = ReferenceEquals( playersBid, currBid );
                     // Positions 0 to 2 are the top three, so i > 2 means outside the visible
-                    // leaders; check1 marks a bid dropped out of the top three in this same round.
-                    var check1 = check && i > 2 && RoundNumber == currBid.RoundNumber;
+                    // leaders; droppedThisRound marks a bid dropped out of the top three in this same round.
+                    var droppedThisRound = isPlayersBid && i > 2 && RoundNumber == currBid.RoundNumber;
                     // Inside the top three but placed two or more rounds ago counts as lost, for
                     // example round 5 against a bid from round 3.
-                    var check2 = check && i < 3 && RoundNumber - currBid.RoundNumber > 1;
-                    var check3 = check && i > 2 && RoundNumber > currBid.RoundNumber;
+                    var lostInTopThree = isPlayersBid && i < 3 && RoundNumber - currBid.RoundNumber > 1;
+                    var lostOutsideTopThree = isPlayersBid && i > 2 && RoundNumber > currBid.RoundNumber;
                     // Inside the top three and placed this round or the previous one is still in
                     // play, shown orange.
-                    var check4 = check && i < 3 && RoundNumber - currBid.RoundNumber < 2;
-                    if( check2 || check3 )
+                    var stillInPlay = isPlayersBid && i < 3 && RoundNumber - currBid.RoundNumber < 2;
+                    if( lostInTopThree || lostOutsideTopThree )
                     {
                         CurrColor = GameColor.RedTraining;
                         Timer = "YOU LOSE";
                         return false;
                     }
-                    if( check1 )
+                    if( droppedThisRound )
                     {
                         CurrColor = GameColor.RedTraining;
                         return null;
                     }
-                    if( check4 )
+                    if( stillInPlay )
                     {
                         CurrColor = GameColor.OrangeEldaria;
                         return null;
