@@ -90,7 +90,6 @@ public class DataChampionshipClub : DataItem
 	{
 		// The path is built from the enum name, so a country without a matching texture file
 		// yields a null texture.
-		Texture2D texture = Resources.Load<Texture2D>( "Textures/Countries/24/" + CountryEnum );
-		CountryTexture = texture;
+		CountryTexture = Resources.Load<Texture2D>( "Textures/Countries/24/" + CountryEnum );
 	}
 }

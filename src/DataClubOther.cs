@@ -57,13 +57,13 @@ public class DataClubOther : DataItem
         int known = 0;
 
         // Ids missing from DataFootballer.All add nothing and are not counted in the divisor.
-        foreach (int i in Footballers)
+        foreach (int id in Footballers)
         {
-            DataFootballer fb;
-            if (DataFootballer.All.TryGetValue(i, out fb))
+            DataFootballer footballer;
+            if (DataFootballer.All.TryGetValue(id, out footballer))
             {
-                AvgTeamAge += fb.Age;
-                TeamValue += fb.Cost;
+                AvgTeamAge += footballer.Age;
+                TeamValue += footballer.Cost;
                 known++;
             }
         }

@@ -421,26 +421,26 @@ public static class FootballerPositionsExtensions
 	}
 	
 	/// <summary>
-	/// Result is parallel to ps, same length and order; an empty input gives an empty array.
+	/// Result is parallel to positions, same length and order; an empty input gives an empty array.
 	/// </summary>
-	public static FootballerGroups[] GetFlankGroups(this FootballerPositions[] ps)
+	public static FootballerGroups[] GetFlankGroups(this FootballerPositions[] positions)
 	{
-		var r = new FootballerGroups[ps.Length];
-		for (var i = 0; i < ps.Length; ++i)
+		var groups = new FootballerGroups[positions.Length];
+		for (var i = 0; i < positions.Length; ++i)
 		{
-			r[i] = ps[i].GetFlankGroup();
+			groups[i] = positions[i].GetFlankGroup();
 		}
-		return r;
+		return groups;
 	}
 	
-	public static FootballerGroups[] GetDirectionGroups(this FootballerPositions[] ps)
+	public static FootballerGroups[] GetDirectionGroups(this FootballerPositions[] positions)
 	{
-		var r = new FootballerGroups[ps.Length];
-		for (var i = 0; i < ps.Length; ++i)
+		var groups = new FootballerGroups[positions.Length];
+		for (var i = 0; i < positions.Length; ++i)
 		{
-			r[i] = ps[i].GetDirectionGroup();
+			groups[i] = positions[i].GetDirectionGroup();
 		}
-		return r;
+		return groups;
 	}
 	
 	#endregion

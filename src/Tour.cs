@@ -9,12 +9,12 @@ public class Tour
 	public Tour( ISFSObject data )
 	{
 		Number = data.GetInt( "number" );
-		ISFSArray ar = data.GetSFSArray( "matches" );
+		ISFSArray matchesArr = data.GetSFSArray( "matches" );
 		Matches = new List<MatchTournament>();
 		// The count is read once before the loop.
-		for( int j = 0, l = ar.Count; j < l; j++ )
+		for( int j = 0, l = matchesArr.Count; j < l; j++ )
 		{
-			Matches.Add( new MatchTournament( ar.GetSFSObject( j ) ) );
+			Matches.Add( new MatchTournament( matchesArr.GetSFSObject( j ) ) );
 		}
 	}
 
