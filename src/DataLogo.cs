@@ -90,9 +90,9 @@ public class DataLogo : DataShopItem
         int itemsCount = array.Count;
         for (int i = 0; i < itemsCount; i++)
         {
-            ISFSObject res = array.GetSFSObject(i);
-            int id = res.GetInt("shape");
-            int price = res.GetInt("price");
+            ISFSObject priceEntry = array.GetSFSObject(i);
+            int id = priceEntry.GetInt("shape");
+            int price = priceEntry.GetInt("price");
 
             // Add throws on a duplicate shape id in one array, leaving the table partly filled.
             PricesShapes.Add(id, price);
@@ -106,9 +106,9 @@ public class DataLogo : DataShopItem
         int itemsCount = array.Count;
         for (int i = 0; i < itemsCount; i++)
         {
-            ISFSObject res = array.GetSFSObject(i);
-            int id = res.GetInt("pattern");
-            int price = res.GetInt("price");
+            ISFSObject priceEntry = array.GetSFSObject(i);
+            int id = priceEntry.GetInt("pattern");
+            int price = priceEntry.GetInt("price");
 
             PricesPatterns.Add(id, price);
         }
@@ -121,9 +121,9 @@ public class DataLogo : DataShopItem
         int itemsCount = array.Count;
         for (int i = 0; i < itemsCount; i++)
         {
-            ISFSObject res = array.GetSFSObject(i);
-            int id = res.GetInt("symbol");
-            int price = res.GetInt("price");
+            ISFSObject priceEntry = array.GetSFSObject(i);
+            int id = priceEntry.GetInt("symbol");
+            int price = priceEntry.GetInt("price");
 
             PricesSymbols.Add(id, price);
         }
