@@ -8,7 +8,7 @@ public class FootballerForAutosubInGrid : MonoBehaviour
 {
     internal Action<int> SelectFootballer;
 
-    internal int footballerId = -1;
+    internal int index = -1;
     
     void Start()
     {
@@ -21,9 +21,9 @@ public class FootballerForAutosubInGrid : MonoBehaviour
 
     void OnClick()
     {
-        if (footballerId != -1)
+        if (index != -1)
         {
-            SelectFootballer(footballerId);
+            SelectFootballer(index);
         }
     }
 }

@@ -44,7 +44,7 @@ public class FootballersForAutosubsList : MonoBehaviour
             item.localScale = Vector3.one;
             FootballerForAutosubInGrid script = item.GetComponent<FootballerForAutosubInGrid>();
             // Stores the list index; the receiver maps it back through the same list it passed in.
-            script.footballerId = i;
+            script.index = i;
             script.SelectFootballer += OnFootballerSelected;
 
             UIFootballer s2 = item.GetComponent<UIFootballer>();
@@ -56,9 +56,9 @@ public class FootballersForAutosubsList : MonoBehaviour
     /// <summary>
     /// Forwards the choice, then hides the list.
     /// </summary>
-    void OnFootballerSelected(int id)
+    void OnFootballerSelected(int index)
     {
-        OnSelectFootballer(id);
+        OnSelectFootballer(index);
         gameObject.SetActive(false);
     }
 }

@@ -117,13 +117,13 @@ public class UIAutosubsController : Singleton
     }
 
     /// <summary>
-    /// The id is an index into the list built for this selection, so that list must not change
+    /// The index refers to the list built for this selection, so that list must not change
     /// between showing and picking.
     /// </summary>
-    internal void SetSelectedFootballerToCurrentPosition(int id)
+    internal void SetSelectedFootballerToCurrentPosition(int index)
     {
         DataClub.AutosubFootballers[CurrentButton.PositionForAutosub] =
-            CurrentAvailableFootballers[id];
+            CurrentAvailableFootballers[index];
         CurrentButton.UpdateVisual();
     }
 
