@@ -47,8 +47,8 @@ public class FootballersForAutosubsList : MonoBehaviour
             script.index = i;
             script.SelectFootballer += OnFootballerSelected;
 
-            UIFootballer s2 = item.GetComponent<UIFootballer>();
-            s2.Data = DataFootballer.All[footballerIds[i]];
+            UIFootballer uiFootballer = item.GetComponent<UIFootballer>();
+            uiFootballer.Data = DataFootballer.All[footballerIds[i]];
         }
         Grid.Reposition();
     }
