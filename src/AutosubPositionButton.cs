@@ -48,12 +48,12 @@ public class AutosubPositionButton : MonoBehaviour
         if (id > -1)
         {
             var flagId = ((int)DataFootballer.All[id].Country).ToString(Utils.CultureInvariant);
-            var someNewName = DataFootballer.All[id].NameFull;
+            var fullName = DataFootballer.All[id].NameFull;
             flagSprite.spriteName = flagId;
             // The localize key is set to the name as well, so localization does not replace the
             // label with the placeholder.
-            localize.key = someNewName;
-            nameLabel.text = someNewName;
+            localize.key = fullName;
+            nameLabel.text = fullName;
         }
         else
         {

@@ -46,10 +46,10 @@ public class TacticPositionButton : MonoBehaviour
         if (footballerId > 0 && DataFootballer.All.ContainsKey(footballerId))
         {
             var flagId = ((int)DataFootballer.All[footballerId].Country).ToString(Utils.CultureInvariant);
-            var someNewName = DataFootballer.All[footballerId].NameFull;
+            var fullName = DataFootballer.All[footballerId].NameFull;
             flagSprite.spriteName = flagId;
-            localize.key = someNewName;
-            nameLabel.text = someNewName;
+            localize.key = fullName;
+            nameLabel.text = fullName;
         }
         else
         {
