@@ -52,7 +52,7 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         List<string> lstrPopupItems = new List<string>();
         // Enum values 1 through 17 are listed in order, so popup index i maps to scheme i+1;
         // OnFormationChanged relies on this.
-        for (int i = 1; i < 18; ++i)
+        for (int i = 1; i < (int)TacticScheme.Count; ++i)
             lstrPopupItems.Add(((TacticScheme)i).GetString());             
 
         PopupListFormation.Items = lstrPopupItems;

@@ -41,7 +41,7 @@ public class UIPageTeamPageTactics : MonoBehaviour {
         var items = new List<string>();
         // Fills the list with scheme values 1 through 17, so popup index i maps to scheme i + 1.
         // Value 0 is never offered.
-        for (int i = 1; i < 18; i++) {
+        for (int i = 1; i < (int)TacticScheme.Count; i++) {
             items.Add(((TacticScheme)i).GetString());
         }
 
@@ -137,7 +137,7 @@ public class UIPageTeamPageTactics : MonoBehaviour {
             tacticScheme = TacticScheme.Scheme5221;
         else {
             // Any scheme outside the listed ones is replaced by scheme 1 or 2, chosen at random.
-            tacticScheme = (TacticScheme)(UnityEngine.Random.Range(0, 2) == 0 ? 1 : 2);
+            tacticScheme = UnityEngine.Random.Range(0, 2) == 0 ? TacticScheme.Scheme541 : TacticScheme.Scheme532;
         }
 
         PopupListFormation.Value = tacticScheme.GetString();
