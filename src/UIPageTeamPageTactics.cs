@@ -73,21 +73,21 @@ public class UIPageTeamPageTactics : MonoBehaviour {
     }
 
     public void GotoPageTactics() {
-        var queue0 = new Queue<int>();
+        var pages = new Queue<int>();
 
-        queue0.Enqueue(6);
-        queue0.Enqueue(1);
+        pages.Enqueue(6);
+        pages.Enqueue(1);
 
-        TabManagerParent.GoToPage(queue0);
+        TabManagerParent.GoToPage(pages);
     }
 
     public void GotoPagePositions() {
-        var queue0 = new Queue<int>();
+        var pages = new Queue<int>();
 
-        queue0.Enqueue(6);
-        queue0.Enqueue(0);
+        pages.Enqueue(6);
+        pages.Enqueue(0);
 
-        TabManagerParent.GoToPage(queue0);
+        TabManagerParent.GoToPage(pages);
     }
 
     public void OnFormationChanged() {
