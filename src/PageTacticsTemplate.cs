@@ -320,9 +320,9 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         {
             NGUITools.Destroy(child.gameObject);
         }        
-        List<DataFootballer> lstrPlayer = _footballersSubst.Select(pair => pair.Key).ToList();
-        lstrPlayer.Sort(DataFootballer.SortFootballersByLearnedPosition);
-        foreach (DataFootballer footballer in lstrPlayer)
+        List<DataFootballer> footballers = _footballersSubst.Select(pair => pair.Key).ToList();
+        footballers.Sort(DataFootballer.SortFootballersByLearnedPosition);
+        foreach (DataFootballer footballer in footballers)
         {
             GameObject go = GameObject.Instantiate(PrefabFootballer) as GameObject;
             Transform tr = go.transform;
@@ -347,23 +347,23 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         // reports a selection, and until then the click does nothing.
         if (_fieldPositionCurrentSelected == null)
             return;
-        DataFootballer tempFootball = _fieldPositionCurrentSelected.Data;
+        DataFootballer previousFootballer = _fieldPositionCurrentSelected.Data;
         _fieldPositionCurrentSelected.Data = footballerSubstitution.Data;
         _footballersSubst.Remove(footballerSubstitution.Data);
         // Add throws if the incoming player is already on the field.
         _footballersField.Add(_fieldPositionCurrentSelected.Data, _fieldPositionCurrentSelected.Position);        
         // For an empty slot, the bench entry is removed. Otherwise the bench entry is reused for
         // the player being swapped out.
-        if (tempFootball == null)
+        if (previousFootballer == null)
         {
             NGUITools.Destroy(footballerSubstitution.gameObject);
             GridSubstitution.Reposition();
         }
         else
         {
-            _footballersField.Remove(tempFootball);
-            _footballersSubst.Add(tempFootball, FootballerPositions.Sub);            
-            footballerSubstitution.Data = tempFootball;
+            _footballersField.Remove(previousFootballer);
+            _footballersSubst.Add(previousFootballer, FootballerPositions.Sub);            
+            footballerSubstitution.Data = previousFootballer;
             footballerSubstitution.Repaint();
         }                
         DisplayCurrentFootballerData(_fieldPositionCurrentSelected.Data);
@@ -433,10 +433,10 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
     {
         if (GridSubstitution.transform.childCount > 0)
         {
-            UIFootballer uif = GridSubstitution.GetComponentInChildren<UIFootballer>();
-            if (uif != null)
+            UIFootballer uiFootballer = GridSubstitution.GetComponentInChildren<UIFootballer>();
+            if (uiFootballer != null)
             {
-                return uif.Data;
+                return uiFootballer.Data;
             }            
         }
         return null;
