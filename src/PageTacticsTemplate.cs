@@ -324,7 +324,7 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         footballers.Sort(DataFootballer.SortFootballersByLearnedPosition);
         foreach (DataFootballer footballer in footballers)
         {
-            GameObject go = GameObject.Instantiate(PrefabFootballer) as GameObject;
+            GameObject go = GameObject.Instantiate(PrefabFootballer);
             Transform tr = go.transform;
             GridSubstitution.AddChild(tr);
             tr.localScale = Vector3.one;

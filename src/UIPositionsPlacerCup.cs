@@ -78,7 +78,7 @@ public class UIPositionsPlacerCup : MonoBehaviour
             v.x *= turnby * Size.x;
             v.y *= Size.y;
 
-            var go = Object.Instantiate(Prefab) as GameObject;
+            var go = Object.Instantiate(Prefab);
             var tr = go.transform;
             tr.parent = _t;
             tr.localScale = Vector3.one;
