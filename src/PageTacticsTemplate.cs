@@ -107,13 +107,11 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
 
     public void OnFormationChanged()
     {
-        // A value not found in the list gives index -1, so j is 0. That falls to the default case,
+        // A value not found in the list gives index -1, so the scheme is 0. That falls to the default case,
         // which picks one of two schemes at random.
-        int i =  PopupListFormation.Items.IndexOf(PopupListFormation.Value);
-        int j = i+1;
-        TacticScheme newScheme = ((TacticScheme) j);
+        TacticScheme newScheme = (TacticScheme)(PopupListFormation.Items.IndexOf(PopupListFormation.Value) + 1);
         
-        Debug.LogWarning("formation changed "+ (newScheme).GetString());
+        Debug.LogWarning("formation changed "+ newScheme.GetString());
 
         switch (newScheme)
         {
