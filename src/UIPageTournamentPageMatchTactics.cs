@@ -203,8 +203,7 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
             return;
         }
         if (_fieldPositionCurrentSelected.Data.Card == CardState.Red) return;
-        var b = (IsInvertSub()); 
-        if (b)
+        if (IsInvertSub())
         {
             AddSub(_fieldPositionCurrentSelected.Data.Id, GetClickedFootballerSubstitution().Data.Id, -1);
             base.SelectedSubstitution();
