@@ -146,10 +146,10 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
             //хером тянул таскать old-листы и по старинке вывожу на поле людей по их позициям
             foreach (UIFootballerPosition position in Placer.Positions)
             {
-                foreach (var x in copy)
+                foreach (var pair in copy)
                 {
-                    var data = x.Key;
-                    if (position.Position != x.Value) continue;
+                    var data = pair.Key;
+                    if (position.Position != pair.Value) continue;
                     {
                         position.Data = data;
                         copy.Remove(data);
@@ -157,10 +157,10 @@ public class UIPageTournamentPageMatchTactics : PageTacticsTemplate
                     }
                 }
             }
-            foreach (var f in copy)
+            foreach (var pair in copy)
             {
-                _footballersField.Remove(f.Key);
-                _footballersSubst.Add(f.Key, FootballerPositions.Sub);
+                _footballersField.Remove(pair.Key);
+                _footballersSubst.Add(pair.Key, FootballerPositions.Sub);
             }
 
         }
