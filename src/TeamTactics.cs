@@ -272,10 +272,8 @@ public class TeamTactics
 
         DataFootballer newF = null;
         DataFootballer oldF = null;
-        int k = 0;
         foreach (var footballer in DataFootballer.All)
         {
-            k++;
             if (footballer.Value.Id == NewFId)
             {
                 newF = footballer.Value;
