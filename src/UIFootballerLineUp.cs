@@ -16,7 +16,7 @@ public class UIFootballerLineUp : MonoBehaviour
   {
     if( UIPageTeam.instance != null)
     {
-      FootballManager.selectedFootballer = this.footballer;
+      FootballManager.selectedFootballer = footballer;
       // Tells the info page it was opened from the team, not from the transfer list.
       FootballManager.uiCameFromTransfer = false;
       UIPageTeam.instance.OpenFootballerInfo();

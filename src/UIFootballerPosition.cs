@@ -12,7 +12,7 @@ public class UIFootballerPosition : MonoBehaviour
   public FootballerPositions Position;
   public int Depth;
 
-  [UnityEngine.SerializeField]
+  [SerializeField]
   private GameObject SpriteInjure;
 
   private DataFootballer _data;
@@ -33,7 +33,7 @@ public class UIFootballerPosition : MonoBehaviour
   internal void Repaint()
   {
     // Number and attention labels sit one depth above the shirt so they draw on top.
-    SpriteShirt.depth = this.Depth;
+    SpriteShirt.depth = Depth;
 
     if (Data == null)
     {
@@ -71,9 +71,9 @@ public class UIFootballerPosition : MonoBehaviour
       }
     }
 
-            if(this.SpriteInjure != null)
+            if(SpriteInjure != null)
             {
-                this.SpriteInjure.SetActive(Data.Injure != InjureTypes.None);
+                SpriteInjure.SetActive(Data.Injure != InjureTypes.None);
             }
     }
 }
