@@ -57,9 +57,9 @@ public class UIPositionsPlacerCup : MonoBehaviour
 
         if (Positions != null)
         {
-            foreach (var positions in Positions)
+            foreach (var position in Positions)
             {
-                NGUITools.Destroy(positions.gameObject);
+                NGUITools.Destroy(position.gameObject);
             }
         }
 
