@@ -52,7 +52,7 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         List<string> lstrPopupItems = new List<string>();
         // Enum values 1 through 17 are listed in order, so popup index i maps to scheme i+1;
         // OnFormationChanged relies on this.
-        for (int i = 1; i < 18; ++i)
+        for (int i = 1; i < (int)TacticScheme.Count; ++i)
             lstrPopupItems.Add(((TacticScheme)i).GetString());             
 
         PopupListFormation.Items = lstrPopupItems;
@@ -107,13 +107,11 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
 
     public void OnFormationChanged()
     {
-        // A value not found in the list gives index -1, so j is 0. That falls to the default case,
+        // A value not found in the list gives index -1, so the scheme is 0. That falls to the default case,
         // which picks one of two schemes at random.
-        int i =  PopupListFormation.Items.IndexOf(PopupListFormation.Value);
-        int j = i+1;
-        TacticScheme newScheme = ((TacticScheme) j);
+        TacticScheme newScheme = (TacticScheme)(PopupListFormation.Items.IndexOf(PopupListFormation.Value) + 1);
         
-        Debug.LogWarning("formation changed "+ (newScheme).GetString());
+        Debug.LogWarning("formation changed "+ newScheme.GetString());
 
         switch (newScheme)
         {
@@ -320,11 +318,11 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         {
             NGUITools.Destroy(child.gameObject);
         }        
-        List<DataFootballer> lstrPlayer = _footballersSubst.Select(pair => pair.Key).ToList();
-        lstrPlayer.Sort(DataFootballer.SortFootballersByLearnedPosition);
-        foreach (DataFootballer footballer in lstrPlayer)
+        List<DataFootballer> footballers = _footballersSubst.Select(pair => pair.Key).ToList();
+        footballers.Sort(DataFootballer.SortFootballersByLearnedPosition);
+        foreach (DataFootballer footballer in footballers)
         {
-            GameObject go = GameObject.Instantiate(PrefabFootballer) as GameObject;
+            GameObject go = GameObject.Instantiate(PrefabFootballer);
             Transform tr = go.transform;
             GridSubstitution.AddChild(tr);
             tr.localScale = Vector3.one;
@@ -347,23 +345,23 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
         // reports a selection, and until then the click does nothing.
         if (_fieldPositionCurrentSelected == null)
             return;
-        DataFootballer tempFootball = _fieldPositionCurrentSelected.Data;
+        DataFootballer previousFootballer = _fieldPositionCurrentSelected.Data;
         _fieldPositionCurrentSelected.Data = footballerSubstitution.Data;
         _footballersSubst.Remove(footballerSubstitution.Data);
         // Add throws if the incoming player is already on the field.
         _footballersField.Add(_fieldPositionCurrentSelected.Data, _fieldPositionCurrentSelected.Position);        
         // For an empty slot, the bench entry is removed. Otherwise the bench entry is reused for
         // the player being swapped out.
-        if (tempFootball == null)
+        if (previousFootballer == null)
         {
             NGUITools.Destroy(footballerSubstitution.gameObject);
             GridSubstitution.Reposition();
         }
         else
         {
-            _footballersField.Remove(tempFootball);
-            _footballersSubst.Add(tempFootball, FootballerPositions.Sub);            
-            footballerSubstitution.Data = tempFootball;
+            _footballersField.Remove(previousFootballer);
+            _footballersSubst.Add(previousFootballer, FootballerPositions.Sub);            
+            footballerSubstitution.Data = previousFootballer;
             footballerSubstitution.Repaint();
         }                
         DisplayCurrentFootballerData(_fieldPositionCurrentSelected.Data);
@@ -433,10 +431,10 @@ public abstract class PageTacticsTemplate : UIEventListenerForm
     {
         if (GridSubstitution.transform.childCount > 0)
         {
-            UIFootballer uif = GridSubstitution.GetComponentInChildren<UIFootballer>();
-            if (uif != null)
+            UIFootballer uiFootballer = GridSubstitution.GetComponentInChildren<UIFootballer>();
+            if (uiFootballer != null)
             {
-                return uif.Data;
+                return uiFootballer.Data;
             }            
         }
         return null;

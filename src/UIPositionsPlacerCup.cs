@@ -57,9 +57,9 @@ public class UIPositionsPlacerCup : MonoBehaviour
 
         if (Positions != null)
         {
-            foreach (var positions in Positions)
+            foreach (var position in Positions)
             {
-                NGUITools.Destroy(positions.gameObject);
+                NGUITools.Destroy(position.gameObject);
             }
         }
 
@@ -78,7 +78,7 @@ public class UIPositionsPlacerCup : MonoBehaviour
             v.x *= turnby * Size.x;
             v.y *= Size.y;
 
-            var go = Object.Instantiate(Prefab) as GameObject;
+            var go = Object.Instantiate(Prefab);
             var tr = go.transform;
             tr.parent = _t;
             tr.localScale = Vector3.one;
