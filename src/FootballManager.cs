@@ -244,10 +244,10 @@ public partial class FootballManager : MonoBehaviour
     #endregion UNITY EVENTS
 
     #region SMARTFOX CONNECTOR EVENTS
-    void SmartFoxConnectorOnConnectionEvent(bool b)
+    void SmartFoxConnectorOnConnectionEvent(bool success)
     {
         Debug.Log(string.Empty);
-        if (b)
+        if (success)
         {
             LoadStep("On connection event 1");
 

@@ -76,9 +76,9 @@ public class TestRegistrations : MonoBehaviour
     /// <summary>
     /// Reconnects straight away whenever a connection attempt reports failure.
     /// </summary>
-    private void SmartFoxConnectorOnConnectionEvent(bool b)
+    private void SmartFoxConnectorOnConnectionEvent(bool success)
     {
-        if (b)
+        if (success)
         {
         }
         else
