@@ -932,8 +932,7 @@ public partial class FootballManager : MonoBehaviour
     public static void RequestInitialData()
     {
         Debug.LogWarning("game.init");
-        var msg = new SFSObject();
-        SmartFoxConnector.Send("game.init", msg);
+        SmartFoxConnector.Send("game.init", new SFSObject());
     }
 
     //show pending mails
@@ -971,8 +970,7 @@ public partial class FootballManager : MonoBehaviour
     public static UIAlert ShowAlert()
     {
         Instance.WndAlert.SetActive(true);
-        UIAlert alert = Instance.WndAlert.GetComponent<UIAlert>();
-        return alert;
+        return Instance.WndAlert.GetComponent<UIAlert>();
     }
 
     public void ShowMatch()
