@@ -706,17 +706,17 @@ public partial class FootballManager : MonoBehaviour
             ISFSArray objLeaderboard = leagueObj.GetSFSArray("leaderboard");
             for (int i = 0; i < objLeaderboard.Count; i++)
             {
-                ISFSObject obj = objLeaderboard.GetSFSObject(i);
+                ISFSObject row = objLeaderboard.GetSFSObject(i);
                 LeaderboardClub lClub = new LeaderboardClub();
-                lClub.clubId = obj.GetInt("club_id");
-                lClub.position = obj.GetInt("position");
-                lClub.mp = obj.GetInt("played");
-                lClub.w = obj.GetInt("wins");
-                lClub.d = obj.GetInt("draws");
-                lClub.l = obj.GetInt("looses");
-                lClub.gf = obj.GetInt("goalsfor");
-                lClub.ga = obj.GetInt("goalsagainst");
-                lClub.pt = obj.GetInt("points");
+                lClub.clubId = row.GetInt("club_id");
+                lClub.position = row.GetInt("position");
+                lClub.mp = row.GetInt("played");
+                lClub.w = row.GetInt("wins");
+                lClub.d = row.GetInt("draws");
+                lClub.l = row.GetInt("looses");
+                lClub.gf = row.GetInt("goalsfor");
+                lClub.ga = row.GetInt("goalsagainst");
+                lClub.pt = row.GetInt("points");
                 DataClub dataClub;
                 if (DataClub.All.TryGetValue(lClub.clubId, out dataClub))
                 {
