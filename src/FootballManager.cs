@@ -561,20 +561,20 @@ public partial class FootballManager : MonoBehaviour
         // now, because the same shirt window is reused for both.
         Shirt home = ClubCurrent.shirtHome;
         Shirt away = ClubCurrent.shirtAway = Instance.WndConstructor.shirt.Data;
-        var msg = new SFSObject();
-        msg.PutByte("pattern", home.pattern);
-        msg.PutUtfString("color1", ColorToHexConverter.ColorToHex(home.color1));
-        msg.PutUtfString("color2", ColorToHexConverter.ColorToHex(home.color2));
-        msg.PutBool("isPremium", false);
-        var msg1 = new SFSObject();
-        msg1.PutByte("pattern", away.pattern);
-        msg1.PutUtfString("color1", ColorToHexConverter.ColorToHex(away.color1));
-        msg1.PutUtfString("color2", ColorToHexConverter.ColorToHex(away.color2));
-        msg1.PutBool("isPremium", false);
+        var homeMsg = new SFSObject();
+        homeMsg.PutByte("pattern", home.pattern);
+        homeMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(home.color1));
+        homeMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(home.color2));
+        homeMsg.PutBool("isPremium", false);
+        var awayMsg = new SFSObject();
+        awayMsg.PutByte("pattern", away.pattern);
+        awayMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(away.color1));
+        awayMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(away.color2));
+        awayMsg.PutBool("isPremium", false);
         var msgobj = new SFSObject();
 
-        msgobj.PutSFSObject("home", msg);
-        msgobj.PutSFSObject("away", msg1);
+        msgobj.PutSFSObject("home", homeMsg);
+        msgobj.PutSFSObject("away", awayMsg);
 
         Debug.Log("SFS Message dump: SEND shirts.update: " + msgobj.GetDump());
         SmartFoxConnector.Send("shirts.update", msgobj);
@@ -656,23 +656,23 @@ public partial class FootballManager : MonoBehaviour
         newShirtA.color1 = DataShopItem.Colors[UnityEngine.Random.Range(0, DataShopItem.Colors.Length)];
         newShirtA.color2 = DataShopItem.Colors[UnityEngine.Random.Range(0, DataShopItem.Colors.Length)];
 
-        var msg = new SFSObject();
+        var homeMsg = new SFSObject();
         // The club's existing shirt ids are sent so the server updates those kits rather than
         // adding new ones.
-        msg.PutInt("id", ClubCurrent.ShirtHomeId);
-        msg.PutByte("pattern", newShirtH.pattern);
-        msg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtH.color1));
-        msg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtH.color2));
-        msg.PutBool("isPremium", false);
-        var msg1 = new SFSObject();
-        msg1.PutInt("id", ClubCurrent.ShirtAwayId);
-        msg1.PutByte("pattern", newShirtA.pattern);
-        msg1.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtA.color1));
-        msg1.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtA.color2));
-        msg1.PutBool("isPremium", false);
+        homeMsg.PutInt("id", ClubCurrent.ShirtHomeId);
+        homeMsg.PutByte("pattern", newShirtH.pattern);
+        homeMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtH.color1));
+        homeMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtH.color2));
+        homeMsg.PutBool("isPremium", false);
+        var awayMsg = new SFSObject();
+        awayMsg.PutInt("id", ClubCurrent.ShirtAwayId);
+        awayMsg.PutByte("pattern", newShirtA.pattern);
+        awayMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtA.color1));
+        awayMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtA.color2));
+        awayMsg.PutBool("isPremium", false);
         var msgobj = new SFSObject();
-        msgobj.PutSFSObject("home", msg);
-        msgobj.PutSFSObject("away", msg1);
+        msgobj.PutSFSObject("home", homeMsg);
+        msgobj.PutSFSObject("away", awayMsg);
         SmartFoxConnector.Send("shirts.update", msgobj);
         // The kits are kept as the constructor path keeps them; their ids come with the reply.
         ClubCurrent.shirtHome = newShirtH;
