@@ -50,14 +50,14 @@ public class Login : MonoBehaviour
 		if ((bool)e.Params["success"])
 		{
 			Debug.Log("Successfully Connected!");
-			SFSObject p = new SFSObject ();
+			SFSObject loginParams = new SFSObject ();
 
 			// Fresh random data before each of the ten requests, so every login uses a new user
 			// name and password; the same empty SFSObject goes with each.
 			for (int i=0;i<10;i++){
 				GenerateRandomClub();
 				// Send login request
-				sfs.Send(new LoginRequest(UserName, Password, ZoneName, p));
+				sfs.Send(new LoginRequest(UserName, Password, ZoneName, loginParams));
 			}
 
 		}
