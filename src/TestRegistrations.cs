@@ -176,10 +176,10 @@ public class TestRegistrations : MonoBehaviour
 	}
 
 
-	private void GenerateRandomClub(ISFSObject dt)
+	private void GenerateRandomClub(ISFSObject reply)
 	{
 		ISFSObject data = new SFSObject();
-        data.PutInt("clubid", dt.GetInt("clubid"));
+        data.PutInt("clubid", reply.GetInt("clubid"));
         data.PutUtfString("name", Utils.GenerateRandomString(10));
         data.PutUtfString("city", Utils.GenerateRandomString(10));
         data.PutUtfString("managernamefirst", Utils.GenerateRandomString(10));
