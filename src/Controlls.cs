@@ -50,10 +50,10 @@ public class Controlls : MonoBehaviour {
 		GUI.Window (1, new Rect (0,Screen.height-50,550,30),WindowFunction,string.Empty);
 		// With -1 nothing stays selected, so a trick triggers only on the click itself.
 		int index = -1;
-		int newState = GUI.SelectionGrid (new Rect(0,0,600,100),index, trickNames,5);
+		int trick = GUI.SelectionGrid (new Rect(0,0,600,100),index, trickNames,5);
 
-		if (newState >= 0) {
-			anim.SetTrigger(trickTriggers[newState]);
+		if (trick >= 0) {
+			anim.SetTrigger(trickTriggers[trick]);
 		}
 
 
