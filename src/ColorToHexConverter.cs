@@ -18,8 +18,7 @@ public class ColorToHexConverter : MonoBehaviour {
 	/// </summary>
 	public static string ColorToHex (Color32 color)
 	{
-		string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 	
 	/// <summary>
