@@ -244,10 +244,10 @@ public partial class FootballManager : MonoBehaviour
     #endregion UNITY EVENTS
 
     #region SMARTFOX CONNECTOR EVENTS
-    void SmartFoxConnectorOnConnectionEvent(bool b)
+    void SmartFoxConnectorOnConnectionEvent(bool success)
     {
         Debug.Log(string.Empty);
-        if (b)
+        if (success)
         {
             LoadStep("On connection event 1");
 
@@ -561,20 +561,20 @@ public partial class FootballManager : MonoBehaviour
         // now, because the same shirt window is reused for both.
         Shirt home = ClubCurrent.shirtHome;
         Shirt away = ClubCurrent.shirtAway = Instance.WndConstructor.shirt.Data;
-        var msg = new SFSObject();
-        msg.PutByte("pattern", home.pattern);
-        msg.PutUtfString("color1", ColorToHexConverter.ColorToHex(home.color1));
-        msg.PutUtfString("color2", ColorToHexConverter.ColorToHex(home.color2));
-        msg.PutBool("isPremium", false);
-        var msg1 = new SFSObject();
-        msg1.PutByte("pattern", away.pattern);
-        msg1.PutUtfString("color1", ColorToHexConverter.ColorToHex(away.color1));
-        msg1.PutUtfString("color2", ColorToHexConverter.ColorToHex(away.color2));
-        msg1.PutBool("isPremium", false);
+        var homeMsg = new SFSObject();
+        homeMsg.PutByte("pattern", home.pattern);
+        homeMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(home.color1));
+        homeMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(home.color2));
+        homeMsg.PutBool("isPremium", false);
+        var awayMsg = new SFSObject();
+        awayMsg.PutByte("pattern", away.pattern);
+        awayMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(away.color1));
+        awayMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(away.color2));
+        awayMsg.PutBool("isPremium", false);
         var msgobj = new SFSObject();
 
-        msgobj.PutSFSObject("home", msg);
-        msgobj.PutSFSObject("away", msg1);
+        msgobj.PutSFSObject("home", homeMsg);
+        msgobj.PutSFSObject("away", awayMsg);
 
         Debug.Log("SFS Message dump: SEND shirts.update: " + msgobj.GetDump());
         SmartFoxConnector.Send("shirts.update", msgobj);
@@ -656,23 +656,23 @@ public partial class FootballManager : MonoBehaviour
         newShirtA.color1 = DataShopItem.Colors[UnityEngine.Random.Range(0, DataShopItem.Colors.Length)];
         newShirtA.color2 = DataShopItem.Colors[UnityEngine.Random.Range(0, DataShopItem.Colors.Length)];
 
-        var msg = new SFSObject();
+        var homeMsg = new SFSObject();
         // The club's existing shirt ids are sent so the server updates those kits rather than
         // adding new ones.
-        msg.PutInt("id", ClubCurrent.ShirtHomeId);
-        msg.PutByte("pattern", newShirtH.pattern);
-        msg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtH.color1));
-        msg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtH.color2));
-        msg.PutBool("isPremium", false);
-        var msg1 = new SFSObject();
-        msg1.PutInt("id", ClubCurrent.ShirtAwayId);
-        msg1.PutByte("pattern", newShirtA.pattern);
-        msg1.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtA.color1));
-        msg1.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtA.color2));
-        msg1.PutBool("isPremium", false);
+        homeMsg.PutInt("id", ClubCurrent.ShirtHomeId);
+        homeMsg.PutByte("pattern", newShirtH.pattern);
+        homeMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtH.color1));
+        homeMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtH.color2));
+        homeMsg.PutBool("isPremium", false);
+        var awayMsg = new SFSObject();
+        awayMsg.PutInt("id", ClubCurrent.ShirtAwayId);
+        awayMsg.PutByte("pattern", newShirtA.pattern);
+        awayMsg.PutUtfString("color1", ColorToHexConverter.ColorToHex(newShirtA.color1));
+        awayMsg.PutUtfString("color2", ColorToHexConverter.ColorToHex(newShirtA.color2));
+        awayMsg.PutBool("isPremium", false);
         var msgobj = new SFSObject();
-        msgobj.PutSFSObject("home", msg);
-        msgobj.PutSFSObject("away", msg1);
+        msgobj.PutSFSObject("home", homeMsg);
+        msgobj.PutSFSObject("away", awayMsg);
         SmartFoxConnector.Send("shirts.update", msgobj);
         // The kits are kept as the constructor path keeps them; their ids come with the reply.
         ClubCurrent.shirtHome = newShirtH;
@@ -706,17 +706,17 @@ public partial class FootballManager : MonoBehaviour
             ISFSArray objLeaderboard = leagueObj.GetSFSArray("leaderboard");
             for (int i = 0; i < objLeaderboard.Count; i++)
             {
-                ISFSObject obj = objLeaderboard.GetSFSObject(i);
+                ISFSObject row = objLeaderboard.GetSFSObject(i);
                 LeaderboardClub lClub = new LeaderboardClub();
-                lClub.clubId = obj.GetInt("club_id");
-                lClub.position = obj.GetInt("position");
-                lClub.mp = obj.GetInt("played");
-                lClub.w = obj.GetInt("wins");
-                lClub.d = obj.GetInt("draws");
-                lClub.l = obj.GetInt("looses");
-                lClub.gf = obj.GetInt("goalsfor");
-                lClub.ga = obj.GetInt("goalsagainst");
-                lClub.pt = obj.GetInt("points");
+                lClub.clubId = row.GetInt("club_id");
+                lClub.position = row.GetInt("position");
+                lClub.mp = row.GetInt("played");
+                lClub.w = row.GetInt("wins");
+                lClub.d = row.GetInt("draws");
+                lClub.l = row.GetInt("looses");
+                lClub.gf = row.GetInt("goalsfor");
+                lClub.ga = row.GetInt("goalsagainst");
+                lClub.pt = row.GetInt("points");
                 DataClub dataClub;
                 if (DataClub.All.TryGetValue(lClub.clubId, out dataClub))
                 {
@@ -932,8 +932,7 @@ public partial class FootballManager : MonoBehaviour
     public static void RequestInitialData()
     {
         Debug.LogWarning("game.init");
-        var msg = new SFSObject();
-        SmartFoxConnector.Send("game.init", msg);
+        SmartFoxConnector.Send("game.init", new SFSObject());
     }
 
     //show pending mails
@@ -971,8 +970,7 @@ public partial class FootballManager : MonoBehaviour
     public static UIAlert ShowAlert()
     {
         Instance.WndAlert.SetActive(true);
-        UIAlert alert = Instance.WndAlert.GetComponent<UIAlert>();
-        return alert;
+        return Instance.WndAlert.GetComponent<UIAlert>();
     }
 
     public void ShowMatch()

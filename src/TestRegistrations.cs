@@ -76,9 +76,9 @@ public class TestRegistrations : MonoBehaviour
     /// <summary>
     /// Reconnects straight away whenever a connection attempt reports failure.
     /// </summary>
-    private void SmartFoxConnectorOnConnectionEvent(bool b)
+    private void SmartFoxConnectorOnConnectionEvent(bool success)
     {
-        if (b)
+        if (success)
         {
         }
         else
@@ -176,10 +176,10 @@ public class TestRegistrations : MonoBehaviour
 	}
 
 
-	private void GenerateRandomClub(ISFSObject dt)
+	private void GenerateRandomClub(ISFSObject reply)
 	{
 		ISFSObject data = new SFSObject();
-        data.PutInt("clubid", dt.GetInt("clubid"));
+        data.PutInt("clubid", reply.GetInt("clubid"));
         data.PutUtfString("name", Utils.GenerateRandomString(10));
         data.PutUtfString("city", Utils.GenerateRandomString(10));
         data.PutUtfString("managernamefirst", Utils.GenerateRandomString(10));
