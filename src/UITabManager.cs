@@ -27,10 +27,10 @@ public class UITabManager : MonoBehaviour
             var page = Pages[i];
             if (page != null)
             {
-                UITweener uITweener = page.GetComponent<UITweener>();
-                if (uITweener != null)
+                UITweener tweener = page.GetComponent<UITweener>();
+                if (tweener != null)
                 {
-                    uITweener.onFinished.Add(new EventDelegate(OnFinishedTween));
+                    tweener.onFinished.Add(new EventDelegate(OnFinishedTween));
                 }
             }
             GameObject go;
