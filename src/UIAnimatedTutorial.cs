@@ -77,11 +77,11 @@ public class UIAnimatedTutorial : MonoBehaviour
         // Fires the shop item's click as if pressed; UIButton.current is set so handlers that read
         // it see this button. GetComponent is called before the check, so a missing object throws
         // there.
-        var shopItemGO = GameObject.Find("1 ItemShop").GetComponent<UIButton>();
-        if (shopItemGO)
+        var shopItemButton = GameObject.Find("1 ItemShop").GetComponent<UIButton>();
+        if (shopItemButton)
         {
-            UIButton.current = shopItemGO;
-            EventDelegate.Execute(shopItemGO.onClick);
+            UIButton.current = shopItemButton;
+            EventDelegate.Execute(shopItemButton.onClick);
             UIButton.current = null;
         }
     }
