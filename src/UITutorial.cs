@@ -33,32 +33,32 @@ public class UITutorial : MonoBehaviour
 
     public void OpenTutorial(bool force = false, UIAnimatedTutorial.TutorialType type = UIAnimatedTutorial.TutorialType.Main)
     {
-        bool checker = false;
+        bool completed = false;
         switch (type)
         {
             case UIAnimatedTutorial.TutorialType.Personal:
                 {
-                    checker = isCompletePersonal;
+                    completed = isCompletePersonal;
                     break;
                 }
             case UIAnimatedTutorial.TutorialType.Finance:
                 {
-                    checker = isCompleteFinance;
+                    completed = isCompleteFinance;
                     break;
                 }
             case UIAnimatedTutorial.TutorialType.Infrastructure:
                 {
-                    checker = isCompleteInfrastructure;
+                    completed = isCompleteInfrastructure;
                     break;
                 }
             default:
                 {
-                    checker = isComplete;
+                    completed = isComplete;
                     break;
                 }
         }
         // A finished tour opens again only when forced.
-        if (!checker || force)
+        if (!completed || force)
         {
             gameObject.SetActive(true);
             animatedTutorial.gameObject.SetActive(true);
