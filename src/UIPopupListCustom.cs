@@ -127,8 +127,8 @@ public class UIPopupListCustom : FormOnClickLockedForMatch
         tr.position = Vector3.zero;
         tr.localRotation = Quaternion.identity;
         tr.localScale = Vector3.one;
-        var widget = tr.GetComponentInChildren<UIGrid>();
-        var table = widget.transform;
+        var grid = tr.GetComponentInChildren<UIGrid>();
+        var table = grid.transform;
         // Every row is made as wide as the clip region of the scroll panel, rounded to whole
         // pixels.
         var w = Mathf.RoundToInt(table.GetComponentInParent<UIPanel>().baseClipRegion.z);
@@ -137,8 +137,8 @@ public class UIPopupListCustom : FormOnClickLockedForMatch
             var s = Items[i];
             var go = Instantiate(PopupScrollViewItemPrefab) as GameObject;
 
-            var widthOfIcon = go.GetComponent<UISprite>();
-            widthOfIcon.width = w;
+            var itemSprite = go.GetComponent<UISprite>();
+            itemSprite.width = w;
 
             var t = go.transform;
             t.parent = table;
@@ -169,7 +169,7 @@ public class UIPopupListCustom : FormOnClickLockedForMatch
             // The row text is stored as the click parameter, and Select reads it back into Value.
             listener.parameter = s;
         }
-        widget.Reposition();
+        grid.Reposition();
     }
 
     void OnItemClick(GameObject go)
