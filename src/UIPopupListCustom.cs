@@ -147,8 +147,7 @@ public class UIPopupListCustom : FormOnClickLockedForMatch
             var label = t.FindChild("Label");
             if (label != null)
             {
-                var l = label.GetComponent<UILabel>();
-                l.text = s;
+                label.GetComponent<UILabel>().text = s;
             }
 
             if (AtlasIcons != null)
