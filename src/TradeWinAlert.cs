@@ -31,7 +31,7 @@ public class TradeWinAlert : MonoBehaviour
             for (int i = 0; i < role.Length; i++)
             {
                 if (footballer.Positions.Length > i 
-                    && (int)footballer.Positions[i] != 0
+                    && footballer.Positions[i] != FootballerPositions.None
                     && footballer.Positions[i] != FootballerPositions.Sub
                     && footballer.Positions[i] != FootballerPositions.Res)
                 {
