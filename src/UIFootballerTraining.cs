@@ -126,18 +126,18 @@ public class UIFootballerTraining : MonoBehaviour {
 	{
 		// Brings the star count up or down to data.Stars, reusing existing children instead of
 		// rebuilding them all.
-		int diff = StarsGrid.transform.childCount;
+		int currentAmount = StarsGrid.transform.childCount;
 		int total = data.Stars;
-		if (diff > total)
+		if (currentAmount > total)
 		{
 			// Destroys from the last child backwards so the remaining indices stay valid; Destroy
 			// is deferred until the end of the frame.
-			for(int i = diff - 1; i >= total; i--)
+			for(int i = currentAmount - 1; i >= total; i--)
 			{
 				Destroy(StarsGrid.transform.GetChild(i).gameObject);
 			}
 		}
-		for(int i = diff; i < total; i++)
+		for(int i = currentAmount; i < total; i++)
 		{
 			Transform tr = ((GameObject)Instantiate(Star)).transform;
 			tr.parent = StarsGrid.transform;
