@@ -139,7 +139,7 @@ public class UIFootballerTraining : MonoBehaviour {
 		}
 		for(int i = currentAmount; i < total; i++)
 		{
-			Transform tr = ((GameObject)Instantiate(Star)).transform;
+			Transform tr = Instantiate(Star).transform;
 			tr.parent = StarsGrid.transform;
 			tr.localScale = Vector3.one;
 		}

@@ -178,7 +178,7 @@ public class UIPageClinic : UIClubAndFootballerEventListenerForm
 			// subscriptions to OnClickHeal single.
 			if (GridFootballers == null || !GridFootballers.Any(f => f.Data.Id == footballer.Id))
 			{
-				obj = (GameObject)Instantiate(Prefab);
+				obj = Instantiate(Prefab);
 				Grid.AddChild(obj.transform);
 
 				//To reposition grid

@@ -108,14 +108,14 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
 
             if (!footballersList.Any(f => f.data.Id == DataClub.instance.FootballersWithoutTransferOnes[i])) //если id нет  - клонируем
             {
-                UIFootballerTraining unit = Instantiate(footballerPref, footballersGrid.transform.position, footballersGrid.transform.rotation) as UIFootballerTraining; //клонируем
+                UIFootballerTraining unit = Instantiate(footballerPref, footballersGrid.transform.position, footballersGrid.transform.rotation); //клонируем
                 DataFootballer.All.TryGetValue(DataClub.instance.FootballersWithoutTransferOnes[i], out unit.data); //заносим данные
 
 
                 // The first new player always gets the starter header, whatever his position.
                 if (groupsCreated == 0)
                 {
-                    unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation) as UIFootballerTrainingGroup;
+                    unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
                     unitG.groupNameLabel.text = Localization.Get("Main cast");
 
                     unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectMainClick));
@@ -135,7 +135,7 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
                     // no reserve header.
                     if (groupsCreated == 1 && unit.data.PositionCurrent == FootballerPositions.Sub)
                     {
-                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation) as UIFootballerTrainingGroup;
+                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
                         unitG.groupNameLabel.text = Localization.Get("Substitute");
 
                         unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectSubClick));
@@ -147,7 +147,7 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
                     }
                     else if (groupsCreated == 2 && unit.data.PositionCurrent == FootballerPositions.Res)
                     {
-                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation) as UIFootballerTrainingGroup;
+                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
                         unitG.groupNameLabel.text = Localization.Get("Reserve");
 
                         unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectResClick));
