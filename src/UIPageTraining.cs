@@ -101,7 +101,7 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
         // Headers are only built when new rows are added and the list reaches that group; a
         // repaint that adds no players adds no headers.
         int groupsCreated = 0;
-        UIFootballerTrainingGroup unitG;
+        UIFootballerTrainingGroup header;
         for (int i = 0; i < DataClub.instance.FootballersWithoutTransferOnes.Count; i++) //тех.кто добавился добавляем
         {
 
@@ -115,17 +115,17 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
                 // The first new player always gets the starter header, whatever his position.
                 if (groupsCreated == 0)
                 {
-                    unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
-                    unitG.groupNameLabel.text = Localization.Get("Main cast");
+                    header = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
+                    header.groupNameLabel.text = Localization.Get("Main cast");
 
-                    unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectMainClick));
+                    header.selectAllBtn.onClick.Add(new EventDelegate(OnSelectMainClick));
                     // Names sort rows in the grid: "000a" comes before "000b", and "Na header"
                     // comes just before "Nb footballer" at the same index, e.g. "012a header"
                     // above "012b footballer".
-                    unitG.name = "000a header";
-                    unitG.transform.parent = footballersGrid.transform; //перемещаем в parent
-                    unitG.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
-                    unitG.gameObject.SetActive(true);
+                    header.name = "000a header";
+                    header.transform.parent = footballersGrid.transform; //перемещаем в parent
+                    header.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
+                    header.gameObject.SetActive(true);
                     groupsCreated++;
                 }
                 else
@@ -135,26 +135,26 @@ public class UIPageTraining : UIClubAndFootballerEventListenerForm
                     // no reserve header.
                     if (groupsCreated == 1 && unit.data.PositionCurrent == FootballerPositions.Sub)
                     {
-                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
-                        unitG.groupNameLabel.text = Localization.Get("Substitute");
+                        header = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
+                        header.groupNameLabel.text = Localization.Get("Substitute");
 
-                        unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectSubClick));
-                        unitG.name = i.ToString("D3") + "a header";
-                        unitG.transform.parent = footballersGrid.transform; //перемещаем в parent
-                        unitG.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
-                        unitG.gameObject.SetActive(true);
+                        header.selectAllBtn.onClick.Add(new EventDelegate(OnSelectSubClick));
+                        header.name = i.ToString("D3") + "a header";
+                        header.transform.parent = footballersGrid.transform; //перемещаем в parent
+                        header.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
+                        header.gameObject.SetActive(true);
                         groupsCreated++;
                     }
                     else if (groupsCreated == 2 && unit.data.PositionCurrent == FootballerPositions.Res)
                     {
-                        unitG = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
-                        unitG.groupNameLabel.text = Localization.Get("Reserve");
+                        header = Instantiate(footballerGroupPref, footballersGrid.transform.position, footballersGrid.transform.rotation);
+                        header.groupNameLabel.text = Localization.Get("Reserve");
 
-                        unitG.selectAllBtn.onClick.Add(new EventDelegate(OnSelectResClick));
-                        unitG.name = i.ToString("D3") + "a header";
-                        unitG.transform.parent = footballersGrid.transform; //перемещаем в parent
-                        unitG.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
-                        unitG.gameObject.SetActive(true);
+                        header.selectAllBtn.onClick.Add(new EventDelegate(OnSelectResClick));
+                        header.name = i.ToString("D3") + "a header";
+                        header.transform.parent = footballersGrid.transform; //перемещаем в parent
+                        header.transform.localScale = new Vector3(1f, 1f, 1f); //масштабируем до единицы
+                        header.gameObject.SetActive(true);
                         groupsCreated++;
                     }
                 }
