@@ -148,10 +148,10 @@ public class UIPageClinic : UIClubAndFootballerEventListenerForm
 
 		var myFootballers = new List<DataFootballer>();
 
-		foreach (int t in FootballManager.ClubCurrent.FootballersWithoutTransferOnes)
+		foreach (int footballerId in FootballManager.ClubCurrent.FootballersWithoutTransferOnes)
 		{
 			DataFootballer f;
-			if (DataFootballer.All.TryGetValue(t, out f))
+			if (DataFootballer.All.TryGetValue(footballerId, out f))
 			{
 				myFootballers.Add(f);
 			}
@@ -172,34 +172,34 @@ public class UIPageClinic : UIClubAndFootballerEventListenerForm
 		foreach (var footballer in myFootballers)
 		{
 
-			GameObject obj;
+			GameObject rowObject;
 
 			// Reuses an existing row for a player and only instantiates rows for new ones, keeping
 			// subscriptions to OnClickHeal single.
 			if (GridFootballers == null || !GridFootballers.Any(f => f.Data.Id == footballer.Id))
 			{
-				obj = Instantiate(Prefab);
-				Grid.AddChild(obj.transform);
+				rowObject = Instantiate(Prefab);
+				Grid.AddChild(rowObject.transform);
 
 				//To reposition grid
-				obj.transform.localScale = Vector3.one;
-				obj.SetActive(true);
+				rowObject.transform.localScale = Vector3.one;
+				rowObject.SetActive(true);
 
-				var primi = obj.GetComponent<UIFootballerClinic>();
-				primi.OnClickEvent += OnClickHeal;
+				var newRow = rowObject.GetComponent<UIFootballerClinic>();
+				newRow.OnClickEvent += OnClickHeal;
 
-				primi.enabled = true;
+				newRow.enabled = true;
 			}
 			else
 			{
-				var primi = GridFootballers.First(f => f.Data.Id == footballer.Id);
-				obj = primi.gameObject;
+				var existingRow = GridFootballers.First(f => f.Data.Id == footballer.Id);
+				rowObject = existingRow.gameObject;
 			}
 
-			var newPrimitives = obj.GetComponent<UIFootballerClinic>();
-			newPrimitives.Data = footballer;
-			newPrimitives.Repaint();
-			newPrimitives.RepaintDisease(healType);
+			var row = rowObject.GetComponent<UIFootballerClinic>();
+			row.Data = footballer;
+			row.Repaint();
+			row.RepaintDisease(healType);
 		}
 		Grid.Reposition();
 		// Includes inactive rows, and is refreshed after every repaint so ShowIll and the reuse
