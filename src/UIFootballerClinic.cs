@@ -124,9 +124,9 @@ public class UIFootballerClinic : MonoBehaviour
     {
       // Whole days left, rounded up: 1.5 days remaining counts as 2; an injury already over hides
       // the row.
-      int d = (int)Math.Ceiling((Data.InjureEnds - SmartFoxConnector.ServerTime).TotalDays);
+      int daysLeft = (int)Math.Ceiling((Data.InjureEnds - SmartFoxConnector.ServerTime).TotalDays);
 
-      if (d <= 0)
+      if (daysLeft <= 0)
       {
         this.gameObject.SetActive(false);
         return;
@@ -141,7 +141,7 @@ public class UIFootballerClinic : MonoBehaviour
         DaysLabel.gameObject.SetActive(true);
         this.gameObject.SetActive(true);
         DaysLabel.gameObject.SetActive(true);
-        DaysLabel.text = d.ToString();
+        DaysLabel.text = daysLeft.ToString();
         diseaseLabel.text = Localization.Get(type);
       }
     }
@@ -202,17 +202,17 @@ public class UIFootballerClinic : MonoBehaviour
         NGUITools.Destroy(chld.gameObject);
       }
 
-      foreach (FootballerPositions fb in Data.Positions)
+      foreach (FootballerPositions position in Data.Positions)
       {
-        GameObject obj = new GameObject("p") { layer = 8 };
-        Transform t = obj.transform;
-        UISprite sprite = obj.AddComponent<UISprite>();
+        GameObject cell = new GameObject("p") { layer = 8 };
+        Transform t = cell.transform;
+        UISprite sprite = cell.AddComponent<UISprite>();
         sprite.atlas = this.Atlas;
         sprite.spriteName = "RectWhite";
         sprite.type = UIBasicSprite.Type.Sliced;
         sprite.width = (int)this.PositionsSize.x;
         sprite.height = (int)this.PositionsSize.y;
-        sprite.color = fb.GetColor();
+        sprite.color = position.GetColor();
         sprite.depth = 10;
 
         GameObject lobj = new GameObject("l") { layer = 8 };
@@ -220,7 +220,7 @@ public class UIFootballerClinic : MonoBehaviour
 
         UILabel lbl = lobj.AddComponent<UILabel>();
         lbl.depth = 3;
-        lbl.text = fb.GetString();
+        lbl.text = position.GetString();
         lbl.color = Color.black;
         lbl.width = sprite.width;
         lbl.height = sprite.height;
