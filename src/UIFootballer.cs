@@ -132,18 +132,18 @@ public class UIFootballer : MonoBehaviour
   public GameObject CreateSpriteForGrid(UIGrid root, string spriteName)
   {
     // Layer 8 and depth 2 place the icon where the status grid renders; each icon is 44 by 44.
-    GameObject obj = new GameObject("i") { layer = 8 };
-    Transform t = obj.transform;
+    GameObject icon = new GameObject("i") { layer = 8 };
+    Transform t = icon.transform;
     root.AddChild(t);
     t.localScale = Vector3.one;
 
-    UISprite sprite = obj.AddComponent<UISprite>();
+    UISprite sprite = icon.AddComponent<UISprite>();
 
     sprite.atlas = this.Atlas;
     sprite.width = sprite.height = 44;
     sprite.depth = 2;
     sprite.spriteName = spriteName;
-    return obj;
+    return icon;
   }
 
   void Update()
@@ -292,9 +292,9 @@ public class UIFootballer : MonoBehaviour
       // sprite with a label as its first child, which the loop below relies on.
       if (this.GridPositions.transform.childCount == 0)
       {
-        GameObject obj = new GameObject("p") { layer = 8 };
-        Transform t = obj.transform;
-        UISprite sprite = obj.AddComponent<UISprite>();
+        GameObject cell = new GameObject("p") { layer = 8 };
+        Transform t = cell.transform;
+        UISprite sprite = cell.AddComponent<UISprite>();
         sprite.atlas = this.Atlas;
         sprite.spriteName = "RectWhite";
         sprite.type = UIBasicSprite.Type.Sliced;
