@@ -20,14 +20,14 @@ public class UIFootballerTransfer : MonoBehaviour
 	public UISprite buttonBackground;
 
 	TimeSpan timer;
-	DateTime buildingStarted;
-	DateTime buildingEnd;
+	DateTime roundStarted;
+	DateTime roundEnd;
     void Start ()
 	{
 		if(lot != null)
 		{
-			buildingEnd = Utils.UnixTimeStampToDateTime (lot.roundEnds, true);		
-			timer = buildingEnd - SmartFoxConnector.ServerTime;
+			roundEnd = Utils.UnixTimeStampToDateTime (lot.roundEnds, true);		
+			timer = roundEnd - SmartFoxConnector.ServerTime;
 		}
 	}
 
@@ -35,12 +35,12 @@ public class UIFootballerTransfer : MonoBehaviour
     {
         if (lot != null && !lot.isLotEnds)
         {
-            timer = buildingEnd - SmartFoxConnector.ServerTime;
+            timer = roundEnd - SmartFoxConnector.ServerTime;
             if (timer.Ticks > 0)
             {
                 // Fraction of the round elapsed, from 0 at roundStarts to 1 at roundEnds; if start
                 // equals end this divides by zero.
-                float prc = 1 - (timer.Ticks * 1f / (buildingEnd.Ticks - buildingStarted.Ticks));
+                float prc = 1 - (timer.Ticks * 1f / (roundEnd.Ticks - roundStarted.Ticks));
                 if (deadline != null)
                 {
                     deadline.text = Utils.ToStringWithSpaces(timer, 4);
@@ -109,9 +109,9 @@ public class UIFootballerTransfer : MonoBehaviour
 
 	public void Repaint()
 	{
-        buildingStarted = Utils.UnixTimeStampToDateTime(lot.roundStarts, true);
-		buildingEnd = Utils.UnixTimeStampToDateTime (lot.roundEnds, true);		
-		timer = buildingEnd - SmartFoxConnector.ServerTime;
+        roundStarted = Utils.UnixTimeStampToDateTime(lot.roundStarts, true);
+		roundEnd = Utils.UnixTimeStampToDateTime (lot.roundEnds, true);		
+		timer = roundEnd - SmartFoxConnector.ServerTime;
 		if (deadline != null)
 		{
 			deadline.text = Utils.ToReadableString(timer, 4);
