@@ -335,14 +335,14 @@ public class UIPageTeamPageFootballer : UIEventListenerForm
         // checks membership, so the duplicate does no harm.
         foreach (var pos in data.Positions)
         {
-            foreach (var delrole in DataFootballer.AvailableRolesForRole[pos])
+            foreach (var reachableRole in DataFootballer.AvailableRolesForRole[pos])
             {
-                if (!data.Positions.Contains(delrole))
+                if (!data.Positions.Contains(reachableRole))
                 {
-                    var g = GetGameObjectOfPosition(delrole);
-                    if (g != null)
+                    var field = GetGameObjectOfPosition(reachableRole);
+                    if (field != null)
                     {
-                        freeFields.Add(g);
+                        freeFields.Add(field);
                     }
                 }
 
@@ -865,11 +865,11 @@ public class UIPageTeamPageFootballer : UIEventListenerForm
         List<FootballerPositions> freeRolesPositions = new List<FootballerPositions>();
         foreach (var pos in data.Positions)
         {
-            foreach (var delrole in DataFootballer.AvailableRolesForRole[pos])
+            foreach (var reachableRole in DataFootballer.AvailableRolesForRole[pos])
             {
-                if (!data.Positions.Contains(delrole))
+                if (!data.Positions.Contains(reachableRole))
                 {
-                    freeRolesPositions.Add(delrole);
+                    freeRolesPositions.Add(reachableRole);
                 }
             }
         }
