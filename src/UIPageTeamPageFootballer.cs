@@ -1107,7 +1107,7 @@ void OnEnableMock()
                 ContractAuction();
                 break;
             case FootballerTransactionType.SellInstantly:
-                ContractSell(); ;
+                ContractSell();
                 break;
         }
         // Unsubscribes after the action runs, so every open starts with one handler of each.
