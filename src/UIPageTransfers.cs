@@ -152,7 +152,7 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private bool allChecked()
 	{
-		return !this.isAm && !this.isSt && !this.isRW && !this.isLW && !this.isLM && !this.isCM && !this.isRM && !this.isRWB && !this.isDM && !this.isLWB && !this.isLB && !this.isCD && !this.isRB && !this.isGK;
+		return !isAm && !isSt && !isRW && !isLW && !isLM && !isCM && !isRM && !isRWB && !isDM && !isLWB && !isLB && !isCD && !isRB && !isGK;
 	}
 
 	/// <summary>
@@ -201,7 +201,7 @@ public class UIPageTransfers : MonoBehaviour
 			FootballManager.transfer.sortAsc = true;
 			FootballManager.transfer.sortList();
 		}
-		this.RepaintTransfers();
+		RepaintTransfers();
 	}
 
 	/// <summary>
@@ -211,196 +211,196 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void amClick(UIButton clickedButton)
 	{
-		this.filterButton = clickedButton;
+		filterButton = clickedButton;
 		string name = clickedButton.name;
 		switch (name)
 		{
 		case "AM":
-			if (this.isAm)
+			if (isAm)
 			{
-				this.isAm = false;
+				isAm = false;
 			}
 			else
 			{
-				this.isAm = true;
+				isAm = true;
 			}
 			// The three-way swap overwrites disabledColor with the old default colour on every
 			// click.
-			this.AM.disabledColor = this.AM.defaultColor;
-			this.AM.defaultColor = this.AM.pressed;
-			this.AM.pressed = this.AM.disabledColor;
+			AM.disabledColor = AM.defaultColor;
+			AM.defaultColor = AM.pressed;
+			AM.pressed = AM.disabledColor;
 			break;
 		case "ST":
-			if (this.isSt)
+			if (isSt)
 			{
-				this.isSt = false;
+				isSt = false;
 			}
 			else
 			{
-				this.isSt = true;
+				isSt = true;
 			}
-			this.ST.disabledColor = this.ST.defaultColor;
-			this.ST.defaultColor = this.ST.pressed;
-			this.ST.pressed = this.ST.disabledColor;
+			ST.disabledColor = ST.defaultColor;
+			ST.defaultColor = ST.pressed;
+			ST.pressed = ST.disabledColor;
 			break;
 		case "RW":
-			if (this.isRW)
+			if (isRW)
 			{
-				this.isRW = false;
+				isRW = false;
 			}
 			else
 			{
-				this.isRW = true;
+				isRW = true;
 			}
-			this.RW.disabledColor = this.RW.defaultColor;
-			this.RW.defaultColor = this.RW.pressed;
-			this.RW.pressed = this.RW.disabledColor;
+			RW.disabledColor = RW.defaultColor;
+			RW.defaultColor = RW.pressed;
+			RW.pressed = RW.disabledColor;
 			break;
 		case "LW":
-			if (this.isLW)
+			if (isLW)
 			{
-				this.isLW = false;
+				isLW = false;
 			}
 			else
 			{
-				this.isLW = true;
+				isLW = true;
 			}
-			this.LW.disabledColor = this.LW.defaultColor;
-			this.LW.defaultColor = this.LW.pressed;
-			this.LW.pressed = this.LW.disabledColor;
+			LW.disabledColor = LW.defaultColor;
+			LW.defaultColor = LW.pressed;
+			LW.pressed = LW.disabledColor;
 			break;
 		case "LM":
-			if (this.isLM)
+			if (isLM)
 			{
-				this.isLM = false;
+				isLM = false;
 			}
 			else
 			{
-				this.isLM = true;
+				isLM = true;
 			}
-			this.LM.disabledColor = this.LM.defaultColor;
-			this.LM.defaultColor = this.LM.pressed;
-			this.LM.pressed = this.LM.disabledColor;
+			LM.disabledColor = LM.defaultColor;
+			LM.defaultColor = LM.pressed;
+			LM.pressed = LM.disabledColor;
 			break;
 		case "CM":
-			if (this.isCM)
+			if (isCM)
 			{
-				this.isCM = false;
+				isCM = false;
 			}
 			else
 			{
-				this.isCM = true;
+				isCM = true;
 			}
-			this.CM.disabledColor = this.CM.defaultColor;
-			this.CM.defaultColor = this.CM.pressed;
-			this.CM.pressed = this.CM.disabledColor;
+			CM.disabledColor = CM.defaultColor;
+			CM.defaultColor = CM.pressed;
+			CM.pressed = CM.disabledColor;
 			break;
 		case "RM":
-			if (this.isRM)
+			if (isRM)
 			{
-				this.isRM = false;
+				isRM = false;
 			}
 			else
 			{
-				this.isRM = true;
+				isRM = true;
 			}
-			this.RM.disabledColor = this.RM.defaultColor;
-			this.RM.defaultColor = this.RM.pressed;
-			this.RM.pressed = this.RM.disabledColor;
+			RM.disabledColor = RM.defaultColor;
+			RM.defaultColor = RM.pressed;
+			RM.pressed = RM.disabledColor;
 			break;
 		case "RWB":
-			if (this.isRWB)
+			if (isRWB)
 			{
-				this.isRWB = false;
+				isRWB = false;
 			}
 			else
 			{
-				this.isRWB = true;
+				isRWB = true;
 			}
-			this.RWB.disabledColor = this.RWB.defaultColor;
-			this.RWB.defaultColor = this.RWB.pressed;
-			this.RWB.pressed = this.RWB.disabledColor;
+			RWB.disabledColor = RWB.defaultColor;
+			RWB.defaultColor = RWB.pressed;
+			RWB.pressed = RWB.disabledColor;
 			break;
 		case "DM":
-			if (this.isDM)
+			if (isDM)
 			{
-				this.isDM = false;
+				isDM = false;
 			}
 			else
 			{
-				this.isDM = true;
+				isDM = true;
 			}
-			this.DM.disabledColor = this.DM.defaultColor;
-			this.DM.defaultColor = this.DM.pressed;
-			this.DM.pressed = this.DM.disabledColor;
+			DM.disabledColor = DM.defaultColor;
+			DM.defaultColor = DM.pressed;
+			DM.pressed = DM.disabledColor;
 			break;
 		case "LWB":
-			if (this.isLWB)
+			if (isLWB)
 			{
-				this.isLWB = false;
+				isLWB = false;
 			}
 			else
 			{
-				this.isLWB = true;
+				isLWB = true;
 			}
-			this.LWB.disabledColor = this.LWB.defaultColor;
-			this.LWB.defaultColor = this.LWB.pressed;
-			this.LWB.pressed = this.LWB.disabledColor;
+			LWB.disabledColor = LWB.defaultColor;
+			LWB.defaultColor = LWB.pressed;
+			LWB.pressed = LWB.disabledColor;
 			break;
 		case "LB":
-			if (this.isLB)
+			if (isLB)
 			{
-				this.isLB = false;
+				isLB = false;
 			}
 			else
 			{
-				this.isLB = true;
+				isLB = true;
 			}
-			this.LB.disabledColor = this.LB.defaultColor;
-			this.LB.defaultColor = this.LB.pressed;
-			this.LB.pressed = this.LB.disabledColor;
+			LB.disabledColor = LB.defaultColor;
+			LB.defaultColor = LB.pressed;
+			LB.pressed = LB.disabledColor;
 			break;
 		case "CD":
-			if (this.isCD)
+			if (isCD)
 			{
-				this.isCD = false;
+				isCD = false;
 			}
 			else
 			{
-				this.isCD = true;
+				isCD = true;
 			}
-			this.CD.disabledColor = this.CD.defaultColor;
-			this.CD.defaultColor = this.CD.pressed;
-			this.CD.pressed = this.CD.disabledColor;
+			CD.disabledColor = CD.defaultColor;
+			CD.defaultColor = CD.pressed;
+			CD.pressed = CD.disabledColor;
 			break;
 		case "RB":
-			if (this.isRB)
+			if (isRB)
 			{
-				this.isRB = false;
+				isRB = false;
 			}
 			else
 			{
-				this.isRB = true;
+				isRB = true;
 			}
-			this.RB.disabledColor = this.RB.defaultColor;
-			this.RB.defaultColor = this.RB.pressed;
-			this.RB.pressed = this.RB.disabledColor;
+			RB.disabledColor = RB.defaultColor;
+			RB.defaultColor = RB.pressed;
+			RB.pressed = RB.disabledColor;
 			break;
 		case "GK":
-			if (this.isGK)
+			if (isGK)
 			{
-				this.isGK = false;
+				isGK = false;
 			}
 			else
 			{
-				this.isGK = true;
+				isGK = true;
 			}
-			this.GK.disabledColor = this.GK.defaultColor;
-			this.GK.defaultColor = this.GK.pressed;
-			this.GK.pressed = this.GK.disabledColor;
+			GK.disabledColor = GK.defaultColor;
+			GK.defaultColor = GK.pressed;
+			GK.pressed = GK.disabledColor;
 			break;
 		}
-		this.RepaintTransfers();
+		RepaintTransfers();
 	}
 
 	/// <summary>
@@ -408,20 +408,20 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void changeFilter(UIButton clicked)
 	{
-		if (this.isAm)
+		if (isAm)
 		{
-			this.isAm = false;
+			isAm = false;
 		}
 		else
 		{
-			this.isAm = true;
+			isAm = true;
 		}
-		this.RepaintTransfers();
+		RepaintTransfers();
 	}
 
 	private void Awake()
 	{
-		UIPageTransfers.instance = this;
+		instance = this;
 	}
 
 	/// <summary>
@@ -430,12 +430,12 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (this.forceRepaint)
+		if (forceRepaint)
 		{
-			this.forceRepaint = false;
-			this.RepaintTransfers();
+			forceRepaint = false;
+			RepaintTransfers();
 		}
-		this.CheckNewBidder();
+		CheckNewBidder();
 	}
 
 	/// <summary>
@@ -444,24 +444,24 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void RepaintFavourites()
 	{
-		UIFootballerTransfer[] componentsInChildren = this.favouriteGrid.transform.GetComponentsInChildren<UIFootballerTransfer>(true);
+		UIFootballerTransfer[] componentsInChildren = favouriteGrid.transform.GetComponentsInChildren<UIFootballerTransfer>(true);
 		for (int j = 0; j < componentsInChildren.Length; j++)
 		{
-			UnityEngine.Object.Destroy(componentsInChildren[j].gameObject);
+			Destroy(componentsInChildren[j].gameObject);
 		}
 		for (int i = 0; i < FootballManager.transfer.lFavourites.Count; i++)
 		{
 			TransferLot lot = FootballManager.transfer.lFavourites[i];
-			UIFootballerTransfer uifootballerTransfer = UnityEngine.Object.Instantiate(this.footballerPrefFavourite, this.favouriteGrid.transform.position, this.favouriteGrid.transform.rotation) as UIFootballerTransfer;
+			UIFootballerTransfer uifootballerTransfer = Instantiate(footballerPrefFavourite, favouriteGrid.transform.position, favouriteGrid.transform.rotation) as UIFootballerTransfer;
 			uifootballerTransfer.lot = lot;
 			uifootballerTransfer.footballer.Data = lot.footballer;
-			uifootballerTransfer.transform.parent = this.favouriteGrid.transform;
+			uifootballerTransfer.transform.parent = favouriteGrid.transform;
 			uifootballerTransfer.transform.localScale = new Vector3(1f, 1f, 1f);
-			uifootballerTransfer.buttonBackground.color = this.BidBackgroundColor(this.BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId));
+			uifootballerTransfer.buttonBackground.color = BidBackgroundColor(BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId));
 			uifootballerTransfer.Repaint();
 			uifootballerTransfer.footballer.Repaint();
 		}
-		this.favouriteGrid.repositionNow = true;
+		favouriteGrid.repositionNow = true;
 	}
 
 	/// <summary>
@@ -471,16 +471,16 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void RepaintTransfers()
 	{
-		UIFootballerTransfer[] componentsInChildren = this.transferGrid.transform.GetComponentsInChildren<UIFootballerTransfer>(true);
-		bool flag = this.allChecked();
+		UIFootballerTransfer[] componentsInChildren = transferGrid.transform.GetComponentsInChildren<UIFootballerTransfer>(true);
+		bool flag = allChecked();
 		for (int i = 0; i < FootballManager.transfer.lTransferLots.Count; i++)
 		{
-			int num = i + this.lotPtr;
+			int num = i + lotPtr;
 			if (num >= FootballManager.transfer.lTransferLots.Count)
 			{
 				if (componentsInChildren.Length > i)
 				{
-					UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+					Destroy(componentsInChildren[i].gameObject);
 				}
 			}
 			else
@@ -489,7 +489,7 @@ public class UIPageTransfers : MonoBehaviour
 				FootballerPositions positionCurrent = transferLot.footballer.PositionCurrent;
 				// A lot is shown when no filter is on, or when its current position matches any
 				// filter that is on; filters combine with OR.
-				if (flag || (this.isAm && positionCurrent.IsAm()) || (this.isSt && positionCurrent.IsSt()) || (this.isRW && positionCurrent.IsRw()) || (this.isLW && positionCurrent.IsLw()) || (this.isLM && positionCurrent.IsLm()) || (this.isCM && positionCurrent.IsCm()) || (this.isRM && positionCurrent.IsRm()) || (this.isRWB && positionCurrent.IsRwb()) || (this.isDM && positionCurrent.IsDm()) || (this.isLWB && positionCurrent.IsLwb()) || (this.isLB && positionCurrent.IsLb()) || (this.isCD && positionCurrent.IsCb()) || (this.isRB && positionCurrent.IsRb()) || (this.isGK && positionCurrent.IsGk()))
+				if (flag || (isAm && positionCurrent.IsAm()) || (isSt && positionCurrent.IsSt()) || (isRW && positionCurrent.IsRw()) || (isLW && positionCurrent.IsLw()) || (isLM && positionCurrent.IsLm()) || (isCM && positionCurrent.IsCm()) || (isRM && positionCurrent.IsRm()) || (isRWB && positionCurrent.IsRwb()) || (isDM && positionCurrent.IsDm()) || (isLWB && positionCurrent.IsLwb()) || (isLB && positionCurrent.IsLb()) || (isCD && positionCurrent.IsCb()) || (isRB && positionCurrent.IsRb()) || (isGK && positionCurrent.IsGk()))
 				{
 					UIFootballerTransfer uifootballerTransfer;
 					if (componentsInChildren.Length > i)
@@ -498,7 +498,7 @@ public class UIPageTransfers : MonoBehaviour
 					}
 					else
 					{
-						uifootballerTransfer = (UnityEngine.Object.Instantiate(this.footballerPref, this.transferGrid.transform.position, this.transferGrid.transform.rotation) as UIFootballerTransfer);
+						uifootballerTransfer = (Instantiate(footballerPref, transferGrid.transform.position, transferGrid.transform.rotation) as UIFootballerTransfer);
 					}
 					uifootballerTransfer.type = FootballerTransferType.Common;
 					if (transferLot != null)
@@ -511,17 +511,17 @@ public class UIPageTransfers : MonoBehaviour
 					{
 						uifootballerTransfer.footballer.Data = transferLot.footballer;
 					}
-					uifootballerTransfer.transform.parent = this.transferGrid.transform;
+					uifootballerTransfer.transform.parent = transferGrid.transform;
 					uifootballerTransfer.transform.localScale = new Vector3(1f, 1f, 1f);
-					BidResult res = this.BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId);
-					uifootballerTransfer.buttonBackground.color = this.BidBackgroundColor(res);
-					uifootballerTransfer.SetTimerColor(this.BidTextColor(res));
+					BidResult res = BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId);
+					uifootballerTransfer.buttonBackground.color = BidBackgroundColor(res);
+					uifootballerTransfer.SetTimerColor(BidTextColor(res));
 					uifootballerTransfer.Repaint();
 					uifootballerTransfer.footballer.Repaint();
 				}
 				else if (componentsInChildren.Length > i)
 				{
-					UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+					Destroy(componentsInChildren[i].gameObject);
 				}
 			}
 		}
@@ -529,11 +529,11 @@ public class UIPageTransfers : MonoBehaviour
 		// example after paging to a shorter list.
 		for (int j = FootballManager.transfer.lTransferLots.Count; j < componentsInChildren.Length; j++)
 		{
-			UnityEngine.Object.Destroy(componentsInChildren[j].gameObject);
+			Destroy(componentsInChildren[j].gameObject);
 		}
 		// Destroy takes effect at the end of the frame, so the grid is asked to reposition once
 		// the children have actually changed.
-		this.transferGrid.repositionNow = true;
+		transferGrid.repositionNow = true;
 	}
 
 	private Color BidBackgroundColor(BidResult res)
@@ -609,54 +609,54 @@ public class UIPageTransfers : MonoBehaviour
 	public void RepaintNegotiations()
 	{
 		// Rows whose lot has left TransferLotsBid (won, lost or over) are destroyed and dropped.
-		for (int j = this.negotiations.Count - 1; j > -1; j--)
+		for (int j = negotiations.Count - 1; j > -1; j--)
 		{
-			if (!FootballManager.transfer.TransferLotsBid.Any((KeyValuePair<long, TransferLot> l) => l.Value.lotId == this.negotiations[j].lot.lotId))
+			if (!FootballManager.transfer.TransferLotsBid.Any((KeyValuePair<long, TransferLot> l) => l.Value.lotId == negotiations[j].lot.lotId))
 			{
-				UnityEngine.Object.Destroy(this.negotiations[j].gameObject);
-				this.negotiations.RemoveAt(j);
+				Destroy(negotiations[j].gameObject);
+				negotiations.RemoveAt(j);
 			}
 		}
 		for (int i = 0; i < FootballManager.transfer.TransferLotsBid.Count; i++)
 		{
 			// ElementAt walks the dictionary on each call, so this loop costs roughly quadratic
 			// time in the number of active bids.
-			if (this.negotiations.Any((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt<KeyValuePair<long, TransferLot>>(i).Value.lotId))
+			if (negotiations.Any((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt<KeyValuePair<long, TransferLot>>(i).Value.lotId))
 			{
-				UIFootballerTransfer uifootballerTransfer = this.negotiations.First((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.lotId);
+				UIFootballerTransfer uifootballerTransfer = negotiations.First((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.lotId);
 				uifootballerTransfer.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
 				uifootballerTransfer.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
 				uifootballerTransfer.Repaint();
-				BidResult res = this.BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId);
-				uifootballerTransfer.buttonBackground.color = this.BidBackgroundColor(res);
-				uifootballerTransfer.SetTimerColor(this.BidTextColor(res));
+				BidResult res = BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId);
+				uifootballerTransfer.buttonBackground.color = BidBackgroundColor(res);
+				uifootballerTransfer.SetTimerColor(BidTextColor(res));
 			}
 			else
 			{
-				UIFootballerTransfer uifootballerTransfer2 = UnityEngine.Object.Instantiate(this.footballerPref, this.negotiationGrid.transform.position, this.negotiationGrid.transform.rotation) as UIFootballerTransfer;
+				UIFootballerTransfer uifootballerTransfer2 = Instantiate(footballerPref, negotiationGrid.transform.position, negotiationGrid.transform.rotation) as UIFootballerTransfer;
 				uifootballerTransfer2.type = FootballerTransferType.Bid;
 				uifootballerTransfer2.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
 				uifootballerTransfer2.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
-				uifootballerTransfer2.transform.parent = this.negotiationGrid.transform;
+				uifootballerTransfer2.transform.parent = negotiationGrid.transform;
 				uifootballerTransfer2.transform.localScale = new Vector3(1f, 1f, 1f);
 				uifootballerTransfer2.Repaint();
-				BidResult res2 = this.BidNegotiationResult(uifootballerTransfer2.lot.bids, (int)uifootballerTransfer2.lot.lotId);
-				uifootballerTransfer2.buttonBackground.color = this.BidBackgroundColor(res2);
-				uifootballerTransfer2.SetTimerColor(this.BidTextColor(res2));
-				this.negotiations.Add(uifootballerTransfer2);
+				BidResult res2 = BidNegotiationResult(uifootballerTransfer2.lot.bids, (int)uifootballerTransfer2.lot.lotId);
+				uifootballerTransfer2.buttonBackground.color = BidBackgroundColor(res2);
+				uifootballerTransfer2.SetTimerColor(BidTextColor(res2));
+				negotiations.Add(uifootballerTransfer2);
 			}
 		}
 		// The negotiations panel grows 80 units per active bid, up to -1144 (about 14 rows). For
 		// example, 3 bids gives -240 and 20 bids is clamped to -1144. The caption and the full
 		// list are re-anchored afterwards so they sit below the panel.
 		float num = Mathf.Clamp(FootballManager.transfer.TransferLotsBid.Count * -80, -1144, 0);
-		UIPanel component = this.negotiationGrid.transform.parent.GetComponent<UIPanel>();
+		UIPanel component = negotiationGrid.transform.parent.GetComponent<UIPanel>();
 		component.bottomAnchor.absolute = (int)num;
 		component.UpdateAnchors();
-		this.AllListCaption.UpdateAnchors();
-		UIPanel component2 = this.transferGrid.transform.parent.GetComponent<UIPanel>();
+		AllListCaption.UpdateAnchors();
+		UIPanel component2 = transferGrid.transform.parent.GetComponent<UIPanel>();
 		component2.UpdateAnchors();
-		this.negotiationGrid.repositionNow = true;
+		negotiationGrid.repositionNow = true;
 	}
 
 	/// <summary>
@@ -665,14 +665,14 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void OnEnable()
 	{
-		this.tabManager.GoToPage(0);
-		this.updateTimeCur = this.updateTimeMax;
-		if (this.TradeWinAlertWindow.gameObject.activeSelf)
+		tabManager.GoToPage(0);
+		updateTimeCur = updateTimeMax;
+		if (TradeWinAlertWindow.gameObject.activeSelf)
 		{
-			this.TradeWinAlertWindow.gameObject.SetActive(false);
+			TradeWinAlertWindow.gameObject.SetActive(false);
 		}
-		this.RepaintTransfers();
-		this.RepaintNegotiations();
+		RepaintTransfers();
+		RepaintNegotiations();
 	}
 
 	/// <summary>
@@ -696,30 +696,30 @@ public class UIPageTransfers : MonoBehaviour
 		ISFSObject isfsobject = new SFSObject();
 		isfsobject.PutInt("clubid", FootballManager.ClubCurrent.clubId);
 		SmartFoxConnector.Send("auction.login", isfsobject);
-		this.isLogined = true;
+		isLogined = true;
 	}
 
 	public void GoToTransfersZero()
 	{
-		this.tabManager.GoToPage(1);
+		tabManager.GoToPage(1);
 	}
 
 	public void GoToScouts()
 	{
-		this.tabManager.GoToPage(2);
+		tabManager.GoToPage(2);
 	}
 
 	public void GoToNegotiationsPre()
 	{
-		this.footballerProfile.Data = this.selectedFootballerLot.footballer;
-		this.tabManager.GoToPage(4);
-		this.footballerProfile.Repaint();
+		footballerProfile.Data = selectedFootballerLot.footballer;
+		tabManager.GoToPage(4);
+		footballerProfile.Repaint();
 	}
 
 	public void GoToNegotiations()
 	{
-		this.tabManager.GoToPage(3);
-		this.RefreshNegotiationsPage();
+		tabManager.GoToPage(3);
+		RefreshNegotiationsPage();
 	}
 
 	/// <summary>
@@ -746,16 +746,16 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void CheckChangePageNeed()
 	{
-		if (this.AllFootballersScrollBar.value == 1f)
+		if (AllFootballersScrollBar.value == 1f)
 		{
-			if (this.pagePtr < this.lastPagePtr)
+			if (pagePtr < lastPagePtr)
 			{
-				this.NextPage();
+				NextPage();
 			}
 		}
-		else if (this.AllFootballersScrollBar.value == 0f && this.pagePtr > 0)
+		else if (AllFootballersScrollBar.value == 0f && pagePtr > 0)
 		{
-			this.PreviousPage();
+			PreviousPage();
 		}
 	}
 
@@ -765,7 +765,7 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private float gridVal()
 	{
-		return 1f / ((float)this.pageSize * (1f - this.AllFootballersScrollBar.barSize));
+		return 1f / ((float)pageSize * (1f - AllFootballersScrollBar.barSize));
 	}
 
 	/// <summary>
@@ -794,12 +794,12 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void CheckNewBidder()
 	{
-		if (this.negotiationFootballer.lot != null && this.negotiationFootballer.lot.bids != null && this.negotiationFootballer.gameObject.activeSelf && this.negotiationFootballer.lot.bids.Length != this.LastBidsCount)
+		if (negotiationFootballer.lot != null && negotiationFootballer.lot.bids != null && negotiationFootballer.gameObject.activeSelf && negotiationFootballer.lot.bids.Length != LastBidsCount)
 		{
-			this.LastBidsCount = this.negotiationFootballer.lot.bids.Length;
-			if (this.negotiationFootballer.gameObject.activeSelf)
+			LastBidsCount = negotiationFootballer.lot.bids.Length;
+			if (negotiationFootballer.gameObject.activeSelf)
 			{
-				this.RefreshNegotiationsPage();
+				RefreshNegotiationsPage();
 			}
 		}
 	}
@@ -811,47 +811,47 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	public void RefreshNegotiationsPage()
 	{
-		if (this.selectedFootballerLot != null)
+		if (selectedFootballerLot != null)
 		{
-			this.negotiationFootballer.lot = this.selectedFootballerLot;
-			this.footballerId = this.selectedFootballerLot.footballer.Id;
-			this.negotiationFootballer.footballer.Data = this.selectedFootballerLot.footballer;
-			this.negotiationFootballer.footballer.Repaint();
-			this.negotiationFootballer.nextOffer.text = Utils.ToHumanReadableString(this.selectedFootballerLot.nextOffer, false);
-			TransferLot transferLot = this.selectedFootballerLot;
+			negotiationFootballer.lot = selectedFootballerLot;
+			footballerId = selectedFootballerLot.footballer.Id;
+			negotiationFootballer.footballer.Data = selectedFootballerLot.footballer;
+			negotiationFootballer.footballer.Repaint();
+			negotiationFootballer.nextOffer.text = Utils.ToHumanReadableString(selectedFootballerLot.nextOffer, false);
+			TransferLot transferLot = selectedFootballerLot;
 			if (transferLot.curRound == 1)
 			{
-				this.negotiationFootballer.round.text = Localization.Get("Initial round");
+				negotiationFootballer.round.text = Localization.Get("Initial round");
 			}
 			else
 			{
 				// The first round is the initial round, so round 3 is shown as knockout round 2.
-				this.negotiationFootballer.round.text = Localization.Get("Knockout Round") + (this.selectedFootballerLot.curRound - 1);
+				negotiationFootballer.round.text = Localization.Get("Knockout Round") + (selectedFootballerLot.curRound - 1);
 			}
-			this.negotiationFootballer.SetTimerColor(this.BidTextColor(this.BidNegotiationResult(this.negotiationFootballer.lot.bids, (int)this.negotiationFootballer.lot.lotId)));
-			int count = this.bidders.Count;
-			int num = (this.negotiationFootballer.lot.bids != null) ? this.negotiationFootballer.lot.bids.Length : 0;
+			negotiationFootballer.SetTimerColor(BidTextColor(BidNegotiationResult(negotiationFootballer.lot.bids, (int)negotiationFootballer.lot.lotId)));
+			int count = bidders.Count;
+			int num = (negotiationFootballer.lot.bids != null) ? negotiationFootballer.lot.bids.Length : 0;
 			if (count > num)
 			{
 				for (int i = count - 1; i >= num; i--)
 				{
-					UnityEngine.Object.Destroy(this.bidders[i].gameObject);
-					this.bidders.RemoveAt(i);
+					Destroy(bidders[i].gameObject);
+					bidders.RemoveAt(i);
 				}
 			}
 			for (int j = 0; j < num; j++)
 			{
 				if (j < count)
 				{
-					this.RefreshBidderUI(j);
+					RefreshBidderUI(j);
 				}
 				else
 				{
-					this.CreateBidderUI(j);
+					CreateBidderUI(j);
 				}
 			}
-			this.bidsGrid.repositionNow = true;
-			this.negotiationFootballer.Repaint();
+			bidsGrid.repositionNow = true;
+			negotiationFootballer.Repaint();
 		}
 	}
 
@@ -861,10 +861,10 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void CreateBidderUI(int i)
 	{
-		UIBidder uibidder = UnityEngine.Object.Instantiate(this.bidderPref, this.bidsGrid.transform.position, this.bidsGrid.transform.rotation) as UIBidder;
-		this.bidders.Add(uibidder);
-		this.RefreshBidderUI(i);
-		uibidder.transform.parent = this.bidsGrid.transform;
+		UIBidder uibidder = Instantiate(bidderPref, bidsGrid.transform.position, bidsGrid.transform.rotation) as UIBidder;
+		bidders.Add(uibidder);
+		RefreshBidderUI(i);
+		uibidder.transform.parent = bidsGrid.transform;
 		uibidder.transform.localScale = new Vector3(1f, 1f, 1f);
 	}
 
@@ -874,8 +874,8 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void RefreshBidderUI(int bidNumber)
 	{
-		Bid bid = this.negotiationFootballer.lot.bids[bidNumber];
-		UIBidder uibidder = this.bidders[bidNumber];
+		Bid bid = negotiationFootballer.lot.bids[bidNumber];
+		UIBidder uibidder = bidders[bidNumber];
 		uibidder.myName.text = bid.customer.sellerName;
 		uibidder.clubName.text = bid.customer.clubName;
 		uibidder.logo.shape = bid.customer.logo.shape;
@@ -892,31 +892,31 @@ public class UIPageTransfers : MonoBehaviour
 			uibidder.FlagSprite.spriteName = ((int)DataClub.All[clubId].Country).ToString(Utils.CultureInvariant);
 		}
 		uibidder.SetRound(bid.roundNumber);
-		int curRound = this.negotiationFootballer.lot.curRound;
+		int curRound = negotiationFootballer.lot.curRound;
 		int roundNumber = bid.roundNumber;
 		// The round marker is dimmed one step when the bid came from an earlier round than the
 		// lot's current round.
 		bool flag = curRound == roundNumber;
 		if (bidNumber == 0)
 		{
-			uibidder.RoundSprite.color = (flag ? this.FirstBidderColor : this.SecondBidderColor);
+			uibidder.RoundSprite.color = (flag ? FirstBidderColor : SecondBidderColor);
 		}
 		else
 		{
-			uibidder.RoundSprite.color = (flag ? this.SecondBidderColor : this.ThirdBidderColor);
+			uibidder.RoundSprite.color = (flag ? SecondBidderColor : ThirdBidderColor);
 		}
 		// Only the top three places get a rank colour; later rows keep whatever colour they had
 		// before.
 		switch (bidNumber)
 		{
 		case 0:
-			uibidder.NumberBG.color = this.FirstBidderColor;
+			uibidder.NumberBG.color = FirstBidderColor;
 			break;
 		case 1:
-			uibidder.NumberBG.color = this.SecondBidderColor;
+			uibidder.NumberBG.color = SecondBidderColor;
 			break;
 		case 2:
-			uibidder.NumberBG.color = this.ThirdBidderColor;
+			uibidder.NumberBG.color = ThirdBidderColor;
 			break;
 		}
 		uibidder.logo.Repaint();
@@ -925,10 +925,10 @@ public class UIPageTransfers : MonoBehaviour
 	public void AddFavorite()
 	{
 		Debug.Log("Adding Favorite club:" + FootballManager.ClubCurrent.clubId);
-		Debug.Log("LotId:" + this.selectedFootballerLot.lotId);
+		Debug.Log("LotId:" + selectedFootballerLot.lotId);
 		ISFSObject isfsobject = new SFSObject();
 		isfsobject.PutInt("clubid", FootballManager.ClubCurrent.clubId);
-		isfsobject.PutLong("lotid", this.selectedFootballerLot.lotId);
+		isfsobject.PutLong("lotid", selectedFootballerLot.lotId);
 		SmartFoxConnector.Send("auction.addFavourite", isfsobject);
 	}
 
@@ -953,9 +953,9 @@ public class UIPageTransfers : MonoBehaviour
 
 	private void RemoveFootballerFromTransfers(UIFootballerTransfer f)
 	{
-		this.negotiationGrid.repositionNow = true;
-		this.RepaintTransfers();
-		this.RepaintNegotiations();
+		negotiationGrid.repositionNow = true;
+		RepaintTransfers();
+		RepaintNegotiations();
 	}
 
 	private void ShowTradeWinAlertWindow(DataFootballer footballer)
@@ -969,14 +969,14 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void FixedUpdate()
 	{
-		this.RefreshNegotiationsPage();
+		RefreshNegotiationsPage();
 	}
 
 	public void Refresh()
 	{
-		this.RepaintNegotiations();
-		this.negotiationGrid.repositionNow = true;
-		this.RepaintTransfers();
-		this.transferGrid.repositionNow = true;
+		RepaintNegotiations();
+		negotiationGrid.repositionNow = true;
+		RepaintTransfers();
+		transferGrid.repositionNow = true;
 	}
 }
