@@ -452,7 +452,7 @@ public class UIPageTransfers : MonoBehaviour
 		for (int i = 0; i < FootballManager.transfer.lFavourites.Count; i++)
 		{
 			TransferLot lot = FootballManager.transfer.lFavourites[i];
-			UIFootballerTransfer uifootballerTransfer = Instantiate(footballerPrefFavourite, favouriteGrid.transform.position, favouriteGrid.transform.rotation) as UIFootballerTransfer;
+			UIFootballerTransfer uifootballerTransfer = Instantiate(footballerPrefFavourite, favouriteGrid.transform.position, favouriteGrid.transform.rotation);
 			uifootballerTransfer.lot = lot;
 			uifootballerTransfer.footballer.Data = lot.footballer;
 			uifootballerTransfer.transform.parent = favouriteGrid.transform;
@@ -498,7 +498,7 @@ public class UIPageTransfers : MonoBehaviour
 					}
 					else
 					{
-						uifootballerTransfer = (Instantiate(footballerPref, transferGrid.transform.position, transferGrid.transform.rotation) as UIFootballerTransfer);
+						uifootballerTransfer = Instantiate(footballerPref, transferGrid.transform.position, transferGrid.transform.rotation);
 					}
 					uifootballerTransfer.type = FootballerTransferType.Common;
 					if (transferLot != null)
@@ -611,7 +611,7 @@ public class UIPageTransfers : MonoBehaviour
 		// Rows whose lot has left TransferLotsBid (won, lost or over) are destroyed and dropped.
 		for (int j = negotiations.Count - 1; j > -1; j--)
 		{
-			if (!FootballManager.transfer.TransferLotsBid.Any((KeyValuePair<long, TransferLot> l) => l.Value.lotId == negotiations[j].lot.lotId))
+			if (!FootballManager.transfer.TransferLotsBid.Any(l => l.Value.lotId == negotiations[j].lot.lotId))
 			{
 				Destroy(negotiations[j].gameObject);
 				negotiations.RemoveAt(j);
@@ -621,9 +621,9 @@ public class UIPageTransfers : MonoBehaviour
 		{
 			// ElementAt walks the dictionary on each call, so this loop costs roughly quadratic
 			// time in the number of active bids.
-			if (negotiations.Any((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt<KeyValuePair<long, TransferLot>>(i).Value.lotId))
+			if (negotiations.Any(n => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.lotId))
 			{
-				UIFootballerTransfer uifootballerTransfer = negotiations.First((UIFootballerTransfer n) => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.lotId);
+				UIFootballerTransfer uifootballerTransfer = negotiations.First(n => n.lot.lotId == FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.lotId);
 				uifootballerTransfer.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
 				uifootballerTransfer.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
 				uifootballerTransfer.Repaint();
@@ -633,7 +633,7 @@ public class UIPageTransfers : MonoBehaviour
 			}
 			else
 			{
-				UIFootballerTransfer uifootballerTransfer2 = Instantiate(footballerPref, negotiationGrid.transform.position, negotiationGrid.transform.rotation) as UIFootballerTransfer;
+				UIFootballerTransfer uifootballerTransfer2 = Instantiate(footballerPref, negotiationGrid.transform.position, negotiationGrid.transform.rotation);
 				uifootballerTransfer2.type = FootballerTransferType.Bid;
 				uifootballerTransfer2.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
 				uifootballerTransfer2.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
@@ -765,7 +765,7 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private float gridVal()
 	{
-		return 1f / ((float)pageSize * (1f - AllFootballersScrollBar.barSize));
+		return 1f / (pageSize * (1f - AllFootballersScrollBar.barSize));
 	}
 
 	/// <summary>
@@ -861,7 +861,7 @@ public class UIPageTransfers : MonoBehaviour
 	/// </summary>
 	private void CreateBidderUI(int i)
 	{
-		UIBidder uibidder = Instantiate(bidderPref, bidsGrid.transform.position, bidsGrid.transform.rotation) as UIBidder;
+		UIBidder uibidder = Instantiate(bidderPref, bidsGrid.transform.position, bidsGrid.transform.rotation);
 		bidders.Add(uibidder);
 		RefreshBidderUI(i);
 		uibidder.transform.parent = bidsGrid.transform;
