@@ -163,8 +163,7 @@ public class UIPageTransfers : MonoBehaviour
 	public void sortClick(UIButton clickedButton)
 	{
 		transferSortColumn sortColumn = transferSortColumn.name;
-		string name = clickedButton.name;
-		switch (name)
+		switch (clickedButton.name)
 		{
 		case "Name":
 			sortColumn = transferSortColumn.name;
@@ -212,8 +211,7 @@ public class UIPageTransfers : MonoBehaviour
 	public void amClick(UIButton clickedButton)
 	{
 		filterButton = clickedButton;
-		string name = clickedButton.name;
-		switch (name)
+		switch (clickedButton.name)
 		{
 		case "AM":
 			if (isAm)
@@ -654,8 +652,7 @@ public class UIPageTransfers : MonoBehaviour
 		component.bottomAnchor.absolute = (int)num;
 		component.UpdateAnchors();
 		AllListCaption.UpdateAnchors();
-		UIPanel component2 = transferGrid.transform.parent.GetComponent<UIPanel>();
-		component2.UpdateAnchors();
+		transferGrid.transform.parent.GetComponent<UIPanel>().UpdateAnchors();
 		negotiationGrid.repositionNow = true;
 	}
 
@@ -818,8 +815,7 @@ public class UIPageTransfers : MonoBehaviour
 			negotiationFootballer.footballer.Data = selectedFootballerLot.footballer;
 			negotiationFootballer.footballer.Repaint();
 			negotiationFootballer.nextOffer.text = Utils.ToHumanReadableString(selectedFootballerLot.nextOffer, false);
-			TransferLot transferLot = selectedFootballerLot;
-			if (transferLot.curRound == 1)
+			if (selectedFootballerLot.curRound == 1)
 			{
 				negotiationFootballer.round.text = Localization.Get("Initial round");
 			}
@@ -892,11 +888,9 @@ public class UIPageTransfers : MonoBehaviour
 			uibidder.FlagSprite.spriteName = ((int)DataClub.All[clubId].Country).ToString(Utils.CultureInvariant);
 		}
 		uibidder.SetRound(bid.roundNumber);
-		int curRound = negotiationFootballer.lot.curRound;
-		int roundNumber = bid.roundNumber;
 		// The round marker is dimmed one step when the bid came from an earlier round than the
 		// lot's current round.
-		bool flag = curRound == roundNumber;
+		bool flag = negotiationFootballer.lot.curRound == bid.roundNumber;
 		if (bidNumber == 0)
 		{
 			uibidder.RoundSprite.color = (flag ? FirstBidderColor : SecondBidderColor);
