@@ -150,7 +150,7 @@ public class UIPageTransfers : MonoBehaviour
 	/// <summary>
 	/// True when no position filter is on; RepaintTransfers then shows every lot instead of none.
 	/// </summary>
-	private bool allChecked()
+	private bool noFilterOn()
 	{
 		return !isAm && !isSt && !isRW && !isLW && !isLM && !isCM && !isRM && !isRWB && !isDM && !isLWB && !isLB && !isCD && !isRB && !isGK;
 	}
@@ -470,11 +470,11 @@ public class UIPageTransfers : MonoBehaviour
 	public void RepaintTransfers()
 	{
 		UIFootballerTransfer[] componentsInChildren = transferGrid.transform.GetComponentsInChildren<UIFootballerTransfer>(true);
-		bool flag = allChecked();
+		bool showAll = noFilterOn();
 		for (int i = 0; i < FootballManager.transfer.lTransferLots.Count; i++)
 		{
-			int num = i + lotPtr;
-			if (num >= FootballManager.transfer.lTransferLots.Count)
+			int lotIndex = i + lotPtr;
+			if (lotIndex >= FootballManager.transfer.lTransferLots.Count)
 			{
 				if (componentsInChildren.Length > i)
 				{
@@ -483,11 +483,11 @@ public class UIPageTransfers : MonoBehaviour
 			}
 			else
 			{
-				TransferLot transferLot = FootballManager.transfer.lTransferLots[num];
+				TransferLot transferLot = FootballManager.transfer.lTransferLots[lotIndex];
 				FootballerPositions positionCurrent = transferLot.footballer.PositionCurrent;
 				// A lot is shown when no filter is on, or when its current position matches any
 				// filter that is on; filters combine with OR.
-				if (flag || (isAm && positionCurrent.IsAm()) || (isSt && positionCurrent.IsSt()) || (isRW && positionCurrent.IsRw()) || (isLW && positionCurrent.IsLw()) || (isLM && positionCurrent.IsLm()) || (isCM && positionCurrent.IsCm()) || (isRM && positionCurrent.IsRm()) || (isRWB && positionCurrent.IsRwb()) || (isDM && positionCurrent.IsDm()) || (isLWB && positionCurrent.IsLwb()) || (isLB && positionCurrent.IsLb()) || (isCD && positionCurrent.IsCb()) || (isRB && positionCurrent.IsRb()) || (isGK && positionCurrent.IsGk()))
+				if (showAll || (isAm && positionCurrent.IsAm()) || (isSt && positionCurrent.IsSt()) || (isRW && positionCurrent.IsRw()) || (isLW && positionCurrent.IsLw()) || (isLM && positionCurrent.IsLm()) || (isCM && positionCurrent.IsCm()) || (isRM && positionCurrent.IsRm()) || (isRWB && positionCurrent.IsRwb()) || (isDM && positionCurrent.IsDm()) || (isLWB && positionCurrent.IsLwb()) || (isLB && positionCurrent.IsLb()) || (isCD && positionCurrent.IsCb()) || (isRB && positionCurrent.IsRb()) || (isGK && positionCurrent.IsGk()))
 				{
 					UIFootballerTransfer uifootballerTransfer;
 					if (componentsInChildren.Length > i)
@@ -631,26 +631,26 @@ public class UIPageTransfers : MonoBehaviour
 			}
 			else
 			{
-				UIFootballerTransfer uifootballerTransfer2 = Instantiate(footballerPref, negotiationGrid.transform.position, negotiationGrid.transform.rotation);
-				uifootballerTransfer2.type = FootballerTransferType.Bid;
-				uifootballerTransfer2.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
-				uifootballerTransfer2.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
-				uifootballerTransfer2.transform.parent = negotiationGrid.transform;
-				uifootballerTransfer2.transform.localScale = new Vector3(1f, 1f, 1f);
-				uifootballerTransfer2.Repaint();
-				BidResult res2 = BidNegotiationResult(uifootballerTransfer2.lot.bids, (int)uifootballerTransfer2.lot.lotId);
-				uifootballerTransfer2.buttonBackground.color = BidBackgroundColor(res2);
-				uifootballerTransfer2.SetTimerColor(BidTextColor(res2));
-				negotiations.Add(uifootballerTransfer2);
+				UIFootballerTransfer uifootballerTransfer = Instantiate(footballerPref, negotiationGrid.transform.position, negotiationGrid.transform.rotation);
+				uifootballerTransfer.type = FootballerTransferType.Bid;
+				uifootballerTransfer.lot = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value;
+				uifootballerTransfer.footballer.Data = FootballManager.transfer.TransferLotsBid.ElementAt(i).Value.footballer;
+				uifootballerTransfer.transform.parent = negotiationGrid.transform;
+				uifootballerTransfer.transform.localScale = new Vector3(1f, 1f, 1f);
+				uifootballerTransfer.Repaint();
+				BidResult res = BidNegotiationResult(uifootballerTransfer.lot.bids, (int)uifootballerTransfer.lot.lotId);
+				uifootballerTransfer.buttonBackground.color = BidBackgroundColor(res);
+				uifootballerTransfer.SetTimerColor(BidTextColor(res));
+				negotiations.Add(uifootballerTransfer);
 			}
 		}
 		// The negotiations panel grows 80 units per active bid, up to -1144 (about 14 rows). For
 		// example, 3 bids gives -240 and 20 bids is clamped to -1144. The caption and the full
 		// list are re-anchored afterwards so they sit below the panel.
-		float num = Mathf.Clamp(FootballManager.transfer.TransferLotsBid.Count * -80, -1144, 0);
-		UIPanel component = negotiationGrid.transform.parent.GetComponent<UIPanel>();
-		component.bottomAnchor.absolute = (int)num;
-		component.UpdateAnchors();
+		float panelBottom = Mathf.Clamp(FootballManager.transfer.TransferLotsBid.Count * -80, -1144, 0);
+		UIPanel negotiationPanel = negotiationGrid.transform.parent.GetComponent<UIPanel>();
+		negotiationPanel.bottomAnchor.absolute = (int)panelBottom;
+		negotiationPanel.UpdateAnchors();
 		AllListCaption.UpdateAnchors();
 		transferGrid.transform.parent.GetComponent<UIPanel>().UpdateAnchors();
 		negotiationGrid.repositionNow = true;
@@ -826,16 +826,16 @@ public class UIPageTransfers : MonoBehaviour
 			}
 			negotiationFootballer.SetTimerColor(BidTextColor(BidNegotiationResult(negotiationFootballer.lot.bids, (int)negotiationFootballer.lot.lotId)));
 			int count = bidders.Count;
-			int num = (negotiationFootballer.lot.bids != null) ? negotiationFootballer.lot.bids.Length : 0;
-			if (count > num)
+			int bidCount = (negotiationFootballer.lot.bids != null) ? negotiationFootballer.lot.bids.Length : 0;
+			if (count > bidCount)
 			{
-				for (int i = count - 1; i >= num; i--)
+				for (int i = count - 1; i >= bidCount; i--)
 				{
 					Destroy(bidders[i].gameObject);
 					bidders.RemoveAt(i);
 				}
 			}
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < bidCount; j++)
 			{
 				if (j < count)
 				{
@@ -890,14 +890,14 @@ public class UIPageTransfers : MonoBehaviour
 		uibidder.SetRound(bid.roundNumber);
 		// The round marker is dimmed one step when the bid came from an earlier round than the
 		// lot's current round.
-		bool flag = negotiationFootballer.lot.curRound == bid.roundNumber;
+		bool inCurrentRound = negotiationFootballer.lot.curRound == bid.roundNumber;
 		if (bidNumber == 0)
 		{
-			uibidder.RoundSprite.color = (flag ? FirstBidderColor : SecondBidderColor);
+			uibidder.RoundSprite.color = (inCurrentRound ? FirstBidderColor : SecondBidderColor);
 		}
 		else
 		{
-			uibidder.RoundSprite.color = (flag ? SecondBidderColor : ThirdBidderColor);
+			uibidder.RoundSprite.color = (inCurrentRound ? SecondBidderColor : ThirdBidderColor);
 		}
 		// Only the top three places get a rank colour; later rows keep whatever colour they had
 		// before.
