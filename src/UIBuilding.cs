@@ -119,7 +119,7 @@ public class UIBuilding : MonoBehaviour
                     // The numbers given to BuildCheck are the server's building type codes: 1
                     // hospital, 2 parking, 3 food, 4 school, 5 stadium, 6 shop, 7 training. They
                     // must match infrastructure.buildingType.
-                    if (BuildCheck(3)) 
+                    if (BuildCheck((byte)Buildings.Food)) 
                     {
                         // While this facility is being built, the icon and level label already
                         // show the level being built.
@@ -154,7 +154,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(1))
+                    if (BuildCheck((byte)Buildings.Hospital))
                     {
                         path = "Buildings/" + Buildings.Hospital.ToString() + "/" + (DataClub.infrastructure.hospitalLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.hospitalLevel + 1));
@@ -186,7 +186,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(2))
+                    if (BuildCheck((byte)Buildings.Parking))
                     {
                         path = "Buildings/" + Buildings.Parking.ToString() + "/" + (DataClub.infrastructure.parkingLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.parkingLevel + 1));
@@ -218,7 +218,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(4))
+                    if (BuildCheck((byte)Buildings.School))
                     {
                         path = "Buildings/" + Buildings.School.ToString() + "/" + (DataClub.infrastructure.schoolLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.schoolLevel + 1));
@@ -250,7 +250,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(6))
+                    if (BuildCheck((byte)Buildings.Shop))
                     {
                         path = "Buildings/" + Buildings.Shop.ToString() + "/" + (DataClub.infrastructure.shopLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.shopLevel + 1));
@@ -286,7 +286,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(5))
+                    if (BuildCheck((byte)Buildings.Stadium))
                     {
                         path = "Buildings/" + Buildings.Stadium.ToString() + "/" + (DataClub.infrastructure.stadiumLevel + 1);
                         LabelLevel.SetValueIfNotNull(String.Format(Localization.Get("Level X"), (DataClub.infrastructure.stadiumLevel + 1)));
@@ -318,7 +318,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(7))
+                    if (BuildCheck((byte)Buildings.Training))
                     {
                         path = "Buildings/" + Buildings.Training.ToString() + "/" + (DataClub.infrastructure.trainingRoomLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.trainingRoomLevel + 1));
