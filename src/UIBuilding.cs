@@ -31,7 +31,7 @@ public class UIBuilding : MonoBehaviour
     /// True only while this panel's facility is the one being built; it gates the countdown in
     /// Update.
     /// </summary>
-    private bool cur;
+    private bool isBeingBuilt;
     private TimeSpan timer;
     private DateTime buildingStarted;
     private DateTime buildingEnd;
@@ -49,7 +49,7 @@ public class UIBuilding : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (DataClub.infrastructure.isBuildingNow && cur)
+        if (DataClub.infrastructure.isBuildingNow && isBeingBuilt)
         {
             if (timer.Ticks > 0)
             {
@@ -74,7 +74,7 @@ public class UIBuilding : MonoBehaviour
             else
             {
                 DataClub.infrastructure.isBuildingNow = false;
-                cur = false;
+                isBeingBuilt = false;
                 BlockUpgrade.SetActive(false);
                 UIPageBuild.instance.RefreshAllBuildings();
             }
@@ -395,14 +395,14 @@ public class UIBuilding : MonoBehaviour
             buildingStarted = Utils.UnixTimeStampToDateTime(DataClub.infrastructure.buildingStarted, true);
             buildingEnd = Utils.UnixTimeStampToDateTime(DataClub.infrastructure.buildingEnd, true);
             timer = buildingEnd - SmartFoxConnector.ServerTime;
-            cur = true;
+            isBeingBuilt = true;
             BlockUpgrade.SetActive(true);
             return true;
         }
         else
         {
             ButtonSpeedUp.gameObject.SetActive(false);
-            cur = false;
+            isBeingBuilt = false;
             return false;
         }
     }
