@@ -39,8 +39,8 @@ public class UIPageOffice : MonoBehaviour {
 	public static UIPageOffice instance;
 
     private TimeSpan timer;
-    private DateTime buildingStarted;
-    private DateTime buildingEnd;
+    private DateTime upgradeStarted;
+    private DateTime upgradeEnd;
 
 	void Awake()
 	{
@@ -68,9 +68,9 @@ public class UIPageOffice : MonoBehaviour {
             {
                 if (timer.Ticks > 0)
                 {
-                    timer = buildingEnd - SmartFoxConnector.ServerTime;
+                    timer = upgradeEnd - SmartFoxConnector.ServerTime;
                     // Computed but not used further here.
-                    float progress = (1f - (float)timer.Ticks / (float)(buildingEnd.Ticks - buildingStarted.Ticks));
+                    float progress = (1f - (float)timer.Ticks / (float)(upgradeEnd.Ticks - upgradeStarted.Ticks));
 					upgradingTime.text = Utils.ToReadableString(timer, 4);
                 }
             }
@@ -155,14 +155,13 @@ public class UIPageOffice : MonoBehaviour {
     }
 
     /// <summary>
-    /// id is the slot index in personals and i is the position in allPersonal; the argument names
-    /// are swapped compared with their use.
+    /// slot is the slot index in personals and index is the position in allPersonal.
     /// </summary>
-    private void InitPersonalItem(int id, int i, bool click = false)
+    private void InitPersonalItem(int slot, int index, bool click = false)
     {
-		UIPersonal item = personals[id].GetComponent<UIPersonal>();
+		UIPersonal item = personals[slot].GetComponent<UIPersonal>();
 
-        item.myself = DataClub.instance.allPersonal.ElementAt(i).Value;
+        item.myself = DataClub.instance.allPersonal.ElementAt(index).Value;
 		if(item.myButton != null)
 		{
         	item.myButton.SetState(UIButtonColor.State.Normal, false);
@@ -240,17 +239,17 @@ public class UIPageOffice : MonoBehaviour {
 			personalDescriptionPlace.gameObject.SetActive(true);
 		}
 
-		string t = selectedPersonal.myself.type.ToString();
+		string typeName = selectedPersonal.myself.type.ToString();
 		selectedPersonalInfo.portrait.spriteName = selectedPersonal.avatarSpriteName;
 		selectedPersonalInfo.countryFlag.spriteName = ((int)selectedPersonal.myself.country).ToString(Utils.CultureInvariant);
 		selectedPersonalInfo.nameLabel.text = selectedPersonal.myself.name;
 		selectedPersonalInfo.salaryLabel.text = "" + Utils.ToHumanReadableString(selectedPersonal.myself.salary,false);
 		selectedPersonalInfo.levelLabel.text = "" + selectedPersonal.myself.level;
 		selectedPersonalInfo.levelupCost.text = "" + Utils.ToHumanReadableString((long)selectedPersonal.myself.levelUpCost,false);
-		selectedPersonalInfo.typeLabel.text = Localization.Get(t);
+		selectedPersonalInfo.typeLabel.text = Localization.Get(typeName);
 		if(selectedPersonalInfo.descriptionLabel)
 		{
-			selectedPersonalInfo.descriptionLabel.text = Localization.Get("Description " + t);
+			selectedPersonalInfo.descriptionLabel.text = Localization.Get("Description " + typeName);
 		}
 		// Assumes a maximum level of 10 for a full progress bar.
 		selectedPersonalInfo.levelProgress.value = selectedPersonal.myself.level/10f;
@@ -259,9 +258,9 @@ public class UIPageOffice : MonoBehaviour {
 			selectedPersonalInfo.levelupCost.gameObject.SetActive(false);
 			selectedPersonalInfo.upgradeButton.SetActive(false);
 			selectedPersonalInfo.upgradingLabel.SetActive(true);
-			buildingStarted = Utils.UnixTimeStampToDateTime(selectedPersonal.myself.startTime, true);
-			buildingEnd = Utils.UnixTimeStampToDateTime(selectedPersonal.myself.endTime, true);
-			timer = buildingEnd - SmartFoxConnector.ServerTime;
+			upgradeStarted = Utils.UnixTimeStampToDateTime(selectedPersonal.myself.startTime, true);
+			upgradeEnd = Utils.UnixTimeStampToDateTime(selectedPersonal.myself.endTime, true);
+			timer = upgradeEnd - SmartFoxConnector.ServerTime;
 		}
 		else
 		{
