@@ -44,8 +44,7 @@ public class UIPageOfficePageClub : UIClubAndFootballerEventListenerForm
 		if(UIGame.instance.tabManager.Pages.Length <= 7 || UIGame.instance.tabManager.Pages[7] == null)
 			return;
 
-		UIShop shopStorage = UIGame.instance.tabManager.Pages[7].GetComponent<UIShop>();
-		shopStorage.openStorage = true;
+		UIGame.instance.tabManager.Pages[7].GetComponent<UIShop>().openStorage = true;
 		UIGame.instance.tabManager.GoToPage(7);
 	}
 
@@ -95,7 +94,7 @@ public class UIPageOfficePageClub : UIClubAndFootballerEventListenerForm
 		}
 
 		DataClub club = FootballManager.ClubCurrent;
-		int id = 0;
+		int finishedCount = 0;
 		var matches = new System.Collections.Generic.List<DataMatch>();
 		
 		for (int i = 0; i < club.matches.Count; i++)
@@ -109,14 +108,14 @@ public class UIPageOfficePageClub : UIClubAndFootballerEventListenerForm
 				if (match.DateTimeEnd != null)
 				{
 					matches.Add(match);
-					id++;
+					finishedCount++;
 				}
 			}
 		}
 		
 
 		// Bubble sort, newest first, so matches[0] is the most recent finished match.
-		for (int matchId = 0; matchId < matches.Count; matchId++)
+		for (int pass = 0; pass < matches.Count; pass++)
 		{
 			for (int i = 1; i < matches.Count; i++)
 			{
@@ -140,29 +139,29 @@ public class UIPageOfficePageClub : UIClubAndFootballerEventListenerForm
 		// club.
 		var last = club.form = new int[lastMatches.Length];
 		
-		for (int finish = 0; finish < lastMatches.Length; finish++) {
-			lastMatches [lastMatches.Length-1 - finish] = matches [finish];
-			Debug.Log(lastMatches [lastMatches.Length - 1 - finish].ScoreOwn + ":" + lastMatches [lastMatches.Length -1 - finish].ScoreEnemy );
-			if (lastMatches [lastMatches.Length -1 - finish].ScoreOwn > lastMatches [lastMatches.Length - 1 - finish].ScoreEnemy) {
-				last [lastMatches.Length-1 - finish] = 1; 
+		for (int i = 0; i < lastMatches.Length; i++) {
+			lastMatches [lastMatches.Length-1 - i] = matches [i];
+			Debug.Log(lastMatches [lastMatches.Length - 1 - i].ScoreOwn + ":" + lastMatches [lastMatches.Length -1 - i].ScoreEnemy );
+			if (lastMatches [lastMatches.Length -1 - i].ScoreOwn > lastMatches [lastMatches.Length - 1 - i].ScoreEnemy) {
+				last [lastMatches.Length-1 - i] = 1; 
 			} else
-			if (lastMatches [lastMatches.Length -1 - finish].ScoreOwn == lastMatches [lastMatches.Length - 1 - finish].ScoreEnemy) {
-				last [lastMatches.Length-1 - finish] = 0; 
+			if (lastMatches [lastMatches.Length -1 - i].ScoreOwn == lastMatches [lastMatches.Length - 1 - i].ScoreEnemy) {
+				last [lastMatches.Length-1 - i] = 0; 
 			} else
-			if (lastMatches [lastMatches.Length -1 - finish].ScoreOwn < lastMatches [lastMatches.Length - 1 - finish].ScoreEnemy) {
-				last [lastMatches.Length-1 - finish] = -1; 
+			if (lastMatches [lastMatches.Length -1 - i].ScoreOwn < lastMatches [lastMatches.Length - 1 - i].ScoreEnemy) {
+				last [lastMatches.Length-1 - i] = -1; 
 			}
 		}
 
 		Debug.Log ("Gets the club");
 		// form must have at least as many sprites as results, which is up to five.
-		for (int finish = 0; finish < FootballManager.ClubCurrent.form.Length; finish++) {
-			if (FootballManager.ClubCurrent.form [finish] < 0) {
-				form [finish].color = Color.red;	
-			} else if (FootballManager.ClubCurrent.form [finish] == 0) {
-				form [finish].color = Color.yellow;	
-			} else if	 (FootballManager.ClubCurrent.form [finish] > 0) {
-				form [finish].color = Color.green;	
+		for (int i = 0; i < FootballManager.ClubCurrent.form.Length; i++) {
+			if (FootballManager.ClubCurrent.form [i] < 0) {
+				form [i].color = Color.red;	
+			} else if (FootballManager.ClubCurrent.form [i] == 0) {
+				form [i].color = Color.yellow;	
+			} else if	 (FootballManager.ClubCurrent.form [i] > 0) {
+				form [i].color = Color.green;	
 			}
 		}
 	}
