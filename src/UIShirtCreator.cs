@@ -76,16 +76,16 @@ public class UIShirtCreator : MonoBehaviour
         var tr = go.transform;
         tr.parent = trRoot;
         tr.localScale = Vector3.one;
-        var sprite = go.AddComponent<UITexture>();
-        sprite.mainTexture = Resources.Load<Texture2D>(textureName);
+        var texture = go.AddComponent<UITexture>();
+        texture.mainTexture = Resources.Load<Texture2D>(textureName);
         // Tinted black.
-        sprite.color = Color.black;
-        sprite.width = sprite.height = 200;
-        sprite.depth = 3;
+        texture.color = Color.black;
+        texture.width = texture.height = 200;
+        texture.depth = 3;
         go.AddComponent<BoxCollider2D>();
         NGUITools.AddWidgetCollider(go);
 
-        return sprite;
+        return texture;
     }
 
     /// <summary>
@@ -151,10 +151,10 @@ public class UIShirtCreator : MonoBehaviour
             // Each button gets its own material copy, so recolouring one does not touch the shared
             // asset.
             texture.material = Instantiate(Resources.Load<Material>("TShirts/TShirt")) as Material;
-            var mainTex = Resources.Load<Texture2D>("TShirts/" + index.ToString(Utils.CultureInvariant));
+            var patternTex = Resources.Load<Texture2D>("TShirts/" + index.ToString(Utils.CultureInvariant));
             texture.material.SetColor("_ColorMain", _colorShape);
             texture.material.SetColor("_ColorPattern", _colorPattern);
-            texture.material.SetTexture("_TexturePattern", mainTex);
+            texture.material.SetTexture("_TexturePattern", patternTex);
             _itemsPattern.Add(go);
 
             _texturesPattern.Add(texture);
@@ -237,32 +237,30 @@ public class UIShirtCreator : MonoBehaviour
     public void OnClickBuy()
     {
         // Покупка домашней майки.
-        var shirtAway = new SFSObject();
+        var shirtHome = new SFSObject();
 
-        // The names are swapped: this object carries the home shirt and is sent under "home".
-        shirtAway.PutInt("id", FootballManager.ClubCurrent.ShirtHomeId);
-        shirtAway.PutByte("pattern", ShirtHome.Data.pattern);
-        shirtAway.PutUtfString("color1", ColorToHexConverter.ColorToHex(ShirtHome.Data.color1));
-        shirtAway.PutUtfString("color2", ColorToHexConverter.ColorToHex(ShirtHome.Data.color2));
-        shirtAway.PutBool("isPremium", false);
+        shirtHome.PutInt("id", FootballManager.ClubCurrent.ShirtHomeId);
+        shirtHome.PutByte("pattern", ShirtHome.Data.pattern);
+        shirtHome.PutUtfString("color1", ColorToHexConverter.ColorToHex(ShirtHome.Data.color1));
+        shirtHome.PutUtfString("color2", ColorToHexConverter.ColorToHex(ShirtHome.Data.color2));
+        shirtHome.PutBool("isPremium", false);
 
 
         // Покупка выездной майки.
-        var shirtHome = new SFSObject();
+        var shirtAway = new SFSObject();
 
-        shirtHome.PutInt("id", FootballManager.ClubCurrent.ShirtAwayId);
-        shirtHome.PutByte("pattern", ShirtAway.Data.pattern);
-        shirtHome.PutUtfString("color1", ColorToHexConverter.ColorToHex(ShirtAway.Data.color1));
-        shirtHome.PutUtfString("color2", ColorToHexConverter.ColorToHex(ShirtAway.Data.color2));
-        shirtHome.PutBool("isPremium", false);
+        shirtAway.PutInt("id", FootballManager.ClubCurrent.ShirtAwayId);
+        shirtAway.PutByte("pattern", ShirtAway.Data.pattern);
+        shirtAway.PutUtfString("color1", ColorToHexConverter.ColorToHex(ShirtAway.Data.color1));
+        shirtAway.PutUtfString("color2", ColorToHexConverter.ColorToHex(ShirtAway.Data.color2));
+        shirtAway.PutBool("isPremium", false);
 
 
 
         // Запаковка и отправка.
         var shirtsCreate = new SFSObject();
-        // The swapped variable names cancel out: the away key receives the away shirt.
-        shirtsCreate.PutSFSObject("away", shirtHome);
-        shirtsCreate.PutSFSObject("home", shirtAway);
+        shirtsCreate.PutSFSObject("away", shirtAway);
+        shirtsCreate.PutSFSObject("home", shirtHome);
         SmartFoxConnector.Send("shirts.update", shirtsCreate);
 
 
