@@ -22,7 +22,7 @@ public class BuildingDoneAlert : MonoBehaviour
 	void Awake()
 	{
 		// The last instance to wake replaces any earlier one; it stays null until then.
-		BuildingDoneAlert.instance = this;
+		instance = this;
 	}
 
 	/**
@@ -33,11 +33,11 @@ public class BuildingDoneAlert : MonoBehaviour
 	{
 		// Reads "name: level part", where the localized "Level X" string is the format and its {0}
 		// receives the building's level.
-		this.buildingLabel.text = string.Format("{0}: {1}", 
+		buildingLabel.text = string.Format("{0}: {1}", 
 												Utils.BuildingTypeToLocalizedString(building), 
 			                                    string.Format(Localization.Get("Level X"), 
 			              						Utils.BuildingTypeToLevel(building)));
-		this.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	/**
@@ -47,6 +47,6 @@ public class BuildingDoneAlert : MonoBehaviour
 	 */
 	public void Close(string name)
 	{
-		this.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

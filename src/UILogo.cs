@@ -214,11 +214,11 @@ public class UILogo : MonoBehaviour
 
         if (TextureLogo == null)
         {
-            TextureLogo = this.GetComponentInChildren<UITexture>();
+            TextureLogo = GetComponentInChildren<UITexture>();
         }
         if (TextureLogo == null || PremiumLogo == null)
         {
-            Debug.LogError("использован старый префаб логотипа (" + GetGameObjectPath(this.gameObject) + ")");
+            Debug.LogError("использован старый префаб логотипа (" + GetGameObjectPath(gameObject) + ")");
             return;
         }
 

@@ -34,8 +34,8 @@ public class UIPersonal : MonoBehaviour
 
 	private void Start()
 	{
-		this.myButton = base.gameObject.GetComponent<UIButton>();
-		this.bg = base.GetComponent<UISprite>();
+		myButton = gameObject.GetComponent<UIButton>();
+		bg = GetComponent<UISprite>();
 	}
 
 	/// <summary>
@@ -45,31 +45,30 @@ public class UIPersonal : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (this.myself == null)
+		if (myself == null)
 		{
-			this.myButton.SetState(UIButtonColor.State.Disabled, false);
-			this.levelLabel.gameObject.SetActive(false);
-			this.bg.spriteName = (this.selected ? this.selectedSpriteName : this.arrowSpriteName);
+			myButton.SetState(UIButtonColor.State.Disabled, false);
+			levelLabel.gameObject.SetActive(false);
+			bg.spriteName = (selected ? selectedSpriteName : arrowSpriteName);
 		}
 		else
 		{
-			if (this.myButton.state == UIButtonColor.State.Disabled)
+			if (myButton.state == UIButtonColor.State.Disabled)
 			{
-				this.myButton.SetState(UIButtonColor.State.Normal, false);
+				myButton.SetState(UIButtonColor.State.Normal, false);
 			}
-			this.levelLabel.gameObject.SetActive(true);
-			this.levelLabel.text = this.myself.level.ToString() + "/10";
-			this.bg.spriteName = (this.selected ? this.selectedSpriteName : this.deselecteSpriteName);
+			levelLabel.gameObject.SetActive(true);
+			levelLabel.text = myself.level.ToString() + "/10";
+			bg.spriteName = (selected ? selectedSpriteName : deselecteSpriteName);
 		}
-		UILabel uilabel = this.levelLabel;
-		Color color = this.selected ? this.selectedColor : this.deselectedColor;
-		this.titleLabel.color = color;
-		uilabel.color = color;
+		Color color = selected ? selectedColor : deselectedColor;
+		titleLabel.color = color;
+		levelLabel.color = color;
 	}
 
 	public void click()
 	{
-		this.OnClick();
+		OnClick();
 	}
 
 	/// <summary>
@@ -80,14 +79,13 @@ public class UIPersonal : MonoBehaviour
 	{
 		UIPageOffice.instance.selectedPersonal = this;
 		UIPageOffice.instance.SwitchCurrentSpecialist();
-		this.selected = true;
-		foreach (object obj in base.gameObject.transform.parent)
+		selected = true;
+		foreach (Transform child in transform.parent)
 		{
-			Transform transform = (Transform)obj;
-			UIPersonal componentInChildren = transform.GetComponentInChildren<UIPersonal>();
-			if (componentInChildren && componentInChildren != this)
+			UIPersonal sibling = child.GetComponentInChildren<UIPersonal>();
+			if (sibling && sibling != this)
 			{
-				componentInChildren.selected = false;
+				sibling.selected = false;
 			}
 		}
 	}

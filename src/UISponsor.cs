@@ -254,15 +254,15 @@ public class UISponsor : FormOnClickLockedForMatch
             UICurrentMatchAlert.instance.MatchNextRedraw();
             return;
         }
-		UISponsorPopup.instance.icon.atlas = this.icon.atlas;
-		UISponsorPopup.instance.icon.spriteName = this.icon.spriteName;
-		if (this.sponsor.contractType == ContractType.SHIRT) {
-			UISponsorPopup.instance.money.text = this.money.text;
+		UISponsorPopup.instance.icon.atlas = icon.atlas;
+		UISponsorPopup.instance.icon.spriteName = icon.spriteName;
+		if (sponsor.contractType == ContractType.SHIRT) {
+			UISponsorPopup.instance.money.text = money.text;
 			// Shirt contracts pay money shown in euro; others pay the in-game currency, shown with
 			// price text.
 			UISponsorPopup.instance.moneySym.spriteName = "euro";
 		} else {
-			UISponsorPopup.instance.money.text = this.price.text;
+			UISponsorPopup.instance.money.text = price.text;
 			UISponsorPopup.instance.moneySym.spriteName = "ForrentsCurrency2";
 		}
 		if (!sponsor.isSigned)

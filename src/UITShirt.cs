@@ -44,7 +44,7 @@ public class UITShirt : MonoBehaviour
 	/// </summary>
 	public void handleHSLMainColorChanged()
 	{
-		this.Data.color1 = UIHSLColorSelector.current.color;
+		Data.color1 = UIHSLColorSelector.current.color;
 		handleHSLChangedColor(ColorType._ColorMain);
 	}
 	/// <summary>
@@ -52,7 +52,7 @@ public class UITShirt : MonoBehaviour
 	/// </summary>
 	public void handleHSLPatternColorChanged()
 	{
-		this.Data.color2 = UIHSLColorSelector.current.color;
+		Data.color2 = UIHSLColorSelector.current.color;
 		handleHSLChangedColor(ColorType._ColorPattern);
 	}
 	
