@@ -55,7 +55,7 @@ public class UIBuilding : MonoBehaviour
             {
                 timer = buildingEnd - SmartFoxConnector.ServerTime;
                 // Fraction of the build done; e.g. 10 days total with 4 left gives 0.6.
-                float progress = 1 - ((float)timer.Ticks / (float)(buildingEnd.Ticks - buildingStarted.Ticks));
+                float progress = 1 - ((float)timer.Ticks / (buildingEnd.Ticks - buildingStarted.Ticks));
                 ProgressUpgrade.value = progress;
                 // Less than a day left shows hours:minutes; otherwise days are rounded to the
                 // nearest whole day, half a day rounding up.

@@ -30,7 +30,7 @@ public class UILogo : MonoBehaviour
     /// Member names are used verbatim as shader property names via ToString, so renaming one breaks
     /// the material binding.
     /// </summary>
-    public enum ColorType : int
+    public enum ColorType
     {
         _ColorMain,
         _ColorPattern,
@@ -123,7 +123,7 @@ public class UILogo : MonoBehaviour
 
         if (refresh)
         {
-            handleSetPattern((int)lastLogo.pattern, false);
+            handleSetPattern(lastLogo.pattern, false);
             if (TextureLogo.panel != null)
                 TextureLogo.panel.Refresh();
         }
@@ -158,7 +158,7 @@ public class UILogo : MonoBehaviour
 
         if (refresh)
         {
-            handleSetShape((int)lastLogo.shape, false);
+            handleSetShape(lastLogo.shape, false);
             if (TextureLogo.panel != null)
                 TextureLogo.panel.Refresh();
         }
@@ -243,9 +243,9 @@ public class UILogo : MonoBehaviour
 
             // Each setter skips its own refresh so the panel is rebuilt once after all six
             // changes.
-            handleSetShape((int)logo.shape, false);
-            handleSetPattern((int)logo.pattern, false);
-            handleSetImage((int)logo.image, false);
+            handleSetShape(logo.shape, false);
+            handleSetPattern(logo.pattern, false);
+            handleSetImage(logo.image, false);
             setColor(ColorType._ColorMain, logo.color1, false);
             setColor(ColorType._ColorPattern, logo.color2, false);
             setColor(ColorType._ColorImage, logo.color3, false);

@@ -127,7 +127,7 @@ public class UIPageOffice : MonoBehaviour {
                 }
                 i++;
             } else {
-				UIPersonalForHire forHire = GameObject.Instantiate(personalForHirePref, personalForHireGrid.transform.position, personalForHireGrid.transform.rotation) as UIPersonalForHire;
+				UIPersonalForHire forHire = GameObject.Instantiate(personalForHirePref, personalForHireGrid.transform.position, personalForHireGrid.transform.rotation);
 				forHire.myself = DataClub.instance.allPersonal.ElementAt(id).Value;
 				forHire.name.text = forHire.myself.name;
 				forHire.level.text = "" + forHire.myself.level;
@@ -144,7 +144,7 @@ public class UIPageOffice : MonoBehaviour {
 		// Pads the hire grid to at least two entries with empty placeholders.
 		for (int j = personalForHireList.Count; j < 2; j++)
 		{
-			GameObject go = GameObject.Instantiate(personalForHireEmptyPref, personalForHireGrid.transform.position, personalForHireGrid.transform.rotation) as GameObject;
+			GameObject go = GameObject.Instantiate(personalForHireEmptyPref, personalForHireGrid.transform.position, personalForHireGrid.transform.rotation);
 			go.transform.parent = personalForHireGrid.transform;
 			go.transform.localScale = new Vector3(1f,1f,1f);
 		}

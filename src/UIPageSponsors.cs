@@ -106,7 +106,7 @@ public class UIPageSponsors : MonoBehaviour {
             // Sponsors of any other contract type get no row.
             if (FootballManager.ClubCurrent.sponsors.ElementAt(i).Value.contractType == ContractType.TV)
             {
-                UISponsor unit = Instantiate(sponsorPref, sponsorsGridTV.transform.position, sponsorsGridTV.transform.rotation) as UISponsor; //клонируем
+                UISponsor unit = Instantiate(sponsorPref, sponsorsGridTV.transform.position, sponsorsGridTV.transform.rotation); //клонируем
                 unit.sponsor = FootballManager.ClubCurrent.sponsors.ElementAt(i).Value; //заносим данные
                 unit.transform.parent = sponsorsGridTV.transform; //перемещаем в parent
                 unit.transform.localScale = Vector3.one; //масштабируем до единицы
@@ -117,7 +117,7 @@ public class UIPageSponsors : MonoBehaviour {
             }
             else if (FootballManager.ClubCurrent.sponsors.ElementAt(i).Value.contractType == ContractType.SHIRT)
             {
-                UISponsor unit = Instantiate(sponsorPref, sponsorsGridShirt.transform.position, sponsorsGridShirt.transform.rotation) as UISponsor; //клонируем
+                UISponsor unit = Instantiate(sponsorPref, sponsorsGridShirt.transform.position, sponsorsGridShirt.transform.rotation); //клонируем
                 unit.sponsor = FootballManager.ClubCurrent.sponsors.ElementAt(i).Value; //заносим данные
                 unit.transform.parent = sponsorsGridShirt.transform; //перемещаем в parent
                 unit.transform.localScale = Vector3.one; //масштабируем до единицы

@@ -150,7 +150,7 @@ public class UIShirtCreator : MonoBehaviour
             listener.onClick.Add(new EventDelegate(OnClickPattern));
             // Each button gets its own material copy, so recolouring one does not touch the shared
             // asset.
-            texture.material = Instantiate(Resources.Load<Material>("TShirts/TShirt")) as Material;
+            texture.material = Instantiate(Resources.Load<Material>("TShirts/TShirt"));
             var patternTex = Resources.Load<Texture2D>("TShirts/" + index.ToString(Utils.CultureInvariant));
             texture.material.SetColor("_ColorMain", _colorShape);
             texture.material.SetColor("_ColorPattern", _colorPattern);

@@ -350,13 +350,13 @@ public class UIShop : MonoBehaviour, IStoreListener
         UIButton backBtnScript = null;
         if (items.Length > 7)
         {
-            GameObject backBtn = Instantiate(backItemPref, currentPage.transform.position, currentPage.transform.rotation) as GameObject;
+            GameObject backBtn = Instantiate(backItemPref, currentPage.transform.position, currentPage.transform.rotation);
             backBtnScript = backBtn.GetComponent<UIButton>();
             backBtn.transform.parent = currentPage.transform;
             backBtn.transform.localScale = new Vector3(1f, 1f, 1f);
             shift = 1;
             pageIndicator.gameObject.SetActive(true);
-            pageIndicator.setNumberOfPages((pages + 1));
+            pageIndicator.setNumberOfPages(pages + 1);
         }
 
         ShopItemPack extra = null;
@@ -399,7 +399,7 @@ public class UIShop : MonoBehaviour, IStoreListener
                 currentPage = newGridScript;
             }
 
-                UIShopPack newPack = Instantiate(itemPref, currentPage.transform.position, currentPage.transform.rotation) as UIShopPack;
+                UIShopPack newPack = Instantiate(itemPref, currentPage.transform.position, currentPage.transform.rotation);
                 newPack.transform.parent = currentPage.transform;
                 newPack.transform.localScale = new Vector3(1f, 1f, 1f);
                 newPack.item = items[i];
@@ -419,7 +419,7 @@ public class UIShop : MonoBehaviour, IStoreListener
             // shirt and Buy give 3 packs, 3 empty cells, Buy and back.
             for (int i = items.Length; i < 7; i++)
             {
-                GameObject emptyCell = Instantiate(bankItemEmptyPref, currentPage.transform.position, currentPage.transform.rotation) as GameObject;
+                GameObject emptyCell = Instantiate(bankItemEmptyPref, currentPage.transform.position, currentPage.transform.rotation);
                 emptyCell.transform.parent = currentPage.transform;
                 emptyCell.transform.localScale = new Vector3(1f, 1f, 1f);
             }
@@ -427,7 +427,7 @@ public class UIShop : MonoBehaviour, IStoreListener
             {
                 addExtraCell(extra, currentPage.transform);
             }
-            GameObject backBtn = Instantiate(backItemPref, currentPage.transform.position, currentPage.transform.rotation) as GameObject;
+            GameObject backBtn = Instantiate(backItemPref, currentPage.transform.position, currentPage.transform.rotation);
             backBtnScript = backBtn.GetComponent<UIButton>();
             backBtn.transform.parent = currentPage.transform;
             backBtn.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -458,7 +458,7 @@ public class UIShop : MonoBehaviour, IStoreListener
         {
             case ShopItemPack.ExtraType.Buy:
                 {
-                    GameObject buyListBtn = Instantiate(buyItemPref, currentPage.transform.position, currentPage.transform.rotation) as GameObject;
+                    GameObject buyListBtn = Instantiate(buyItemPref, currentPage.transform.position, currentPage.transform.rotation);
                     buyListBtn.transform.parent = currentPage;
                     buyListBtn.transform.localScale = new Vector3(1f, 1f, 1f);
                     UIButton buyBtnScript = buyListBtn.GetComponent<UIButton>();
@@ -473,7 +473,7 @@ public class UIShop : MonoBehaviour, IStoreListener
                 }
             case ShopItemPack.ExtraType.Free:
                 {
-                    GameObject freeListBtn = Instantiate(freeItemPref, currentPage.transform.position, currentPage.transform.rotation) as GameObject;
+                    GameObject freeListBtn = Instantiate(freeItemPref, currentPage.transform.position, currentPage.transform.rotation);
                     freeListBtn.transform.parent = currentPage;
                     freeListBtn.transform.localScale = new Vector3(1f, 1f, 1f);
                     break;

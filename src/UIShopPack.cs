@@ -326,7 +326,7 @@ public class UIShopPack : FormOnClickLockedForMatch
 
 			icon.MakePixelPerfect();
 			icon.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			getVirtual.gameObject.gameObject.SetActive(true);
+			getVirtual.gameObject.SetActive(true);
 			getVirtual.text = item.count.ToString();
 			break;
 

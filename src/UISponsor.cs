@@ -57,7 +57,7 @@ public class UISponsor : FormOnClickLockedForMatch
 				var tens = tensDigit == 0 ? string.Empty : tensDigit.ToString ();
 				var ones = days % 10;
 				var key = ones.ToString () + " " + textPart;
-				var value = Localization.Get ((key));
+				var value = Localization.Get (key);
 				return tens + value;
     }
 

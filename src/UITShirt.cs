@@ -82,7 +82,7 @@ public class UITShirt : MonoBehaviour
 		{
 			// Copies the shared material once so colour changes do not affect other shirts using
 			// it.
-			TextureShirt.material = (Material)Instantiate((Material)Resources.Load("TShirts/TShirt"));
+			TextureShirt.material = Instantiate((Material)Resources.Load("TShirts/TShirt"));
 			hasOwnTexture = true;
 		}
 	}
@@ -130,7 +130,7 @@ public class UITShirt : MonoBehaviour
         	TextureShirt.material.SetTexture("_TextureMain", t);
         	
 			// Pattern and colours are set without refresh, then the panel is refreshed once.
-			handleSetPattern((int)Data.pattern, false);
+			handleSetPattern(Data.pattern, false);
 			
 			setColor(ColorType._ColorMain, Data.color1, false);
 			setColor(ColorType._ColorPattern, Data.color2, false);

@@ -19,7 +19,7 @@ public class UITShirtShop : MonoBehaviour
 		if(!hasOwnTexture) {
 			// Gives this tile its own material copy so tiles with different colours do not
 			// overwrite each other.
-			TextureShirt.material = (Material)Instantiate(Resources.Load<Material>("TShirts/TShirt"));
+			TextureShirt.material = Instantiate(Resources.Load<Material>("TShirts/TShirt"));
 			hasOwnTexture = true;
 		}
 	}
@@ -32,7 +32,7 @@ public class UITShirtShop : MonoBehaviour
 		createOwnTextureIfNeeded();
 
 		// Pattern 0 clears the mask texture, leaving only the main colour.
-		var pattern = (this.pattern == 0) ? null : Resources.Load<Texture2D>(UITShirt.patternTexturePath((int)this.pattern));
+		var pattern = (this.pattern == 0) ? null : Resources.Load<Texture2D>(UITShirt.patternTexturePath(this.pattern));
 
 		TextureShirt.material.SetColor("_ColorMain", color1);
 		TextureShirt.material.SetColor("_ColorPattern", color2);
