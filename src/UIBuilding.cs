@@ -133,8 +133,7 @@ public class UIBuilding : MonoBehaviour
                     path = "Buildings/" + Buildings.Food.ToString() + "/" + DataClub.infrastructure.foodLevel;
                     
 
-                Texture2D texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Hospital:
                 LabelTitle.text = Localization.Get("Hospital");
@@ -165,8 +164,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Hospital.ToString() + "/" + DataClub.infrastructure.hospitalLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Parking:
                 LabelTitle.text = Localization.Get("Parking");
@@ -197,8 +195,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Parking.ToString() + "/" + DataClub.infrastructure.parkingLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.School:
                 LabelTitle.text = Localization.Get("School");
@@ -229,8 +226,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.School.ToString() + "/" + DataClub.infrastructure.schoolLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Shop:
                 LabelTitle.text = Localization.Get("Shop");
@@ -261,8 +257,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Shop.ToString() + "/" + DataClub.infrastructure.shopLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Stadium:
                 // Only the Stadium case allows labels and the upgrade button to be unassigned.
@@ -297,8 +292,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Stadium.ToString() + "/" + DataClub.infrastructure.stadiumLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Training:
                 LabelTitle.text = Localization.Get("Training");
@@ -329,8 +323,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Training.ToString() + "/" + DataClub.infrastructure.trainingRoomLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             default:
                 break;

@@ -126,8 +126,7 @@ public class UITShirt : MonoBehaviour
         else 
         {
         	createOwnTextureIfNeeded();
-        	var t = Resources.Load<Texture2D>("TShirts2/t-short_512_512/t-short");
-        	TextureShirt.material.SetTexture("_TextureMain", t);
+        	TextureShirt.material.SetTexture("_TextureMain", Resources.Load<Texture2D>("TShirts2/t-short_512_512/t-short"));
         	
 			// Pattern and colours are set without refresh, then the panel is refreshed once.
 			handleSetPattern(Data.pattern, false);
