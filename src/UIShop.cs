@@ -627,8 +627,8 @@ public class UIShop : MonoBehaviour, IStoreListener
         topMenu.SetActive(false);
         kitMenu.SetActive(false);
         itemList.SetActive(true);
-        ISFSObject forentsMenu = new SFSObject();
-        SmartFoxConnector.Send("shop."+type, forentsMenu);
+        ISFSObject requestData = new SFSObject();
+        SmartFoxConnector.Send("shop."+type, requestData);
     }
 
     public void  OpenForents()
