@@ -47,15 +47,15 @@ public class UISponsor : FormOnClickLockedForMatch
 		/// 110-119) use the "X" form; otherwise the key comes from the last digit and the leading
 		/// digits are prefixed, e.g. 23 becomes "2" plus the text for "3 days".
 		/// </summary>
-		public string localizedNumbers (Int64 days, string textPart)
+		public string localizedNumbers (Int64 number, string textPart)
 		{
-				var tensDigit = days / 10;
+				var tensDigit = number / 10;
 				if (tensDigit % 10 == 1) {
-						return string.Format (Localization.Get ("X " + textPart), days);
+						return string.Format (Localization.Get ("X " + textPart), number);
 				}
 
 				var tens = tensDigit == 0 ? string.Empty : tensDigit.ToString ();
-				var ones = days % 10;
+				var ones = number % 10;
 				var key = ones.ToString () + " " + textPart;
 				var value = Localization.Get (key);
 				return tens + value;
