@@ -91,44 +91,44 @@ public class UIPageOffice : MonoBehaviour {
 
         int i = 0;
         Debug.Log("COUNT OF STAFF : " + DataClub.instance.allPersonal.Count);
-        for (int id = 0; id < DataClub.instance.allPersonal.Count; id++)
+        for (int index = 0; index < DataClub.instance.allPersonal.Count; index++)
         {
-            if (DataClub.instance.allPersonal.ElementAt(id).Value.isHired)
+            if (DataClub.instance.allPersonal.ElementAt(index).Value.isHired)
             {
-                switch (DataClub.instance.allPersonal.ElementAt(id).Value.type)
+                switch (DataClub.instance.allPersonal.ElementAt(index).Value.type)
                 {
                     case PersonalPositions.AssistantManager:
 						// Slot index follows position type; personals must hold at least eight
 						// entries. Only the assistant manager slot is clicked, which makes it the
 						// preselected item.
-						InitPersonalItem(0, id, true);
+						InitPersonalItem(0, index, true);
                         break;
                     case PersonalPositions.GoalkeeperCoach:
-						InitPersonalItem(1, id);
+						InitPersonalItem(1, index);
                         break;
                     case PersonalPositions.Coach:
-						InitPersonalItem(2, id);
+						InitPersonalItem(2, index);
                         break;
                     case PersonalPositions.PhysicalTrainingCoach:
-						InitPersonalItem(3, id);
+						InitPersonalItem(3, index);
                         break;
                     case PersonalPositions.StadiumManager:
-						InitPersonalItem(4, id);
+						InitPersonalItem(4, index);
                         break;
                     case PersonalPositions.FinanceManager:
-						InitPersonalItem(5, id);
+						InitPersonalItem(5, index);
                         break;
                     case PersonalPositions.Scout:
-						InitPersonalItem(6, id);
+						InitPersonalItem(6, index);
                         break;
                     case PersonalPositions.Doctor:
-						InitPersonalItem(7, id);
+						InitPersonalItem(7, index);
                         break;
                 }
                 i++;
             } else {
 				UIPersonalForHire forHire = GameObject.Instantiate(personalForHirePref, personalForHireGrid.transform.position, personalForHireGrid.transform.rotation);
-				forHire.myself = DataClub.instance.allPersonal.ElementAt(id).Value;
+				forHire.myself = DataClub.instance.allPersonal.ElementAt(index).Value;
 				forHire.name.text = forHire.myself.name;
 				forHire.level.text = "" + forHire.myself.level;
 				forHire.countryFlag.spriteName = ((int)forHire.myself.country).ToString(Utils.CultureInvariant);
