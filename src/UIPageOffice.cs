@@ -70,7 +70,7 @@ public class UIPageOffice : MonoBehaviour {
                 {
                     timer = upgradeEnd - SmartFoxConnector.ServerTime;
                     // Computed but not used further here.
-                    float progress = (1f - (float)timer.Ticks / (float)(upgradeEnd.Ticks - upgradeStarted.Ticks));
+                    float progress = (1f - (float)timer.Ticks / (upgradeEnd.Ticks - upgradeStarted.Ticks));
 					upgradingTime.text = Utils.ToReadableString(timer, 4);
                 }
             }
