@@ -31,7 +31,7 @@ public class UIBuilding : MonoBehaviour
     /// True only while this panel's facility is the one being built; it gates the countdown in
     /// Update.
     /// </summary>
-    private bool cur;
+    private bool isBeingBuilt;
     private TimeSpan timer;
     private DateTime buildingStarted;
     private DateTime buildingEnd;
@@ -49,13 +49,13 @@ public class UIBuilding : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (DataClub.infrastructure.isBuildingNow && cur)
+        if (DataClub.infrastructure.isBuildingNow && isBeingBuilt)
         {
             if (timer.Ticks > 0)
             {
                 timer = buildingEnd - SmartFoxConnector.ServerTime;
                 // Fraction of the build done; e.g. 10 days total with 4 left gives 0.6.
-                float progress = 1 - ((float)timer.Ticks / (float)(buildingEnd.Ticks - buildingStarted.Ticks));
+                float progress = 1 - ((float)timer.Ticks / (buildingEnd.Ticks - buildingStarted.Ticks));
                 ProgressUpgrade.value = progress;
                 // Less than a day left shows hours:minutes; otherwise days are rounded to the
                 // nearest whole day, half a day rounding up.
@@ -74,7 +74,7 @@ public class UIBuilding : MonoBehaviour
             else
             {
                 DataClub.infrastructure.isBuildingNow = false;
-                cur = false;
+                isBeingBuilt = false;
                 BlockUpgrade.SetActive(false);
                 UIPageBuild.instance.RefreshAllBuildings();
             }
@@ -119,7 +119,7 @@ public class UIBuilding : MonoBehaviour
                     // The numbers given to BuildCheck are the server's building type codes: 1
                     // hospital, 2 parking, 3 food, 4 school, 5 stadium, 6 shop, 7 training. They
                     // must match infrastructure.buildingType.
-                    if (BuildCheck(3)) 
+                    if (BuildCheck((byte)Buildings.Food)) 
                     {
                         // While this facility is being built, the icon and level label already
                         // show the level being built.
@@ -133,8 +133,7 @@ public class UIBuilding : MonoBehaviour
                     path = "Buildings/" + Buildings.Food.ToString() + "/" + DataClub.infrastructure.foodLevel;
                     
 
-                Texture2D texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Hospital:
                 LabelTitle.text = Localization.Get("Hospital");
@@ -154,7 +153,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(1))
+                    if (BuildCheck((byte)Buildings.Hospital))
                     {
                         path = "Buildings/" + Buildings.Hospital.ToString() + "/" + (DataClub.infrastructure.hospitalLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.hospitalLevel + 1));
@@ -165,8 +164,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Hospital.ToString() + "/" + DataClub.infrastructure.hospitalLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Parking:
                 LabelTitle.text = Localization.Get("Parking");
@@ -186,7 +184,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(2))
+                    if (BuildCheck((byte)Buildings.Parking))
                     {
                         path = "Buildings/" + Buildings.Parking.ToString() + "/" + (DataClub.infrastructure.parkingLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.parkingLevel + 1));
@@ -197,8 +195,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Parking.ToString() + "/" + DataClub.infrastructure.parkingLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.School:
                 LabelTitle.text = Localization.Get("School");
@@ -218,7 +215,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(4))
+                    if (BuildCheck((byte)Buildings.School))
                     {
                         path = "Buildings/" + Buildings.School.ToString() + "/" + (DataClub.infrastructure.schoolLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.schoolLevel + 1));
@@ -229,8 +226,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.School.ToString() + "/" + DataClub.infrastructure.schoolLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Shop:
                 LabelTitle.text = Localization.Get("Shop");
@@ -250,7 +246,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(6))
+                    if (BuildCheck((byte)Buildings.Shop))
                     {
                         path = "Buildings/" + Buildings.Shop.ToString() + "/" + (DataClub.infrastructure.shopLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.shopLevel + 1));
@@ -261,8 +257,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Shop.ToString() + "/" + DataClub.infrastructure.shopLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Stadium:
                 // Only the Stadium case allows labels and the upgrade button to be unassigned.
@@ -286,7 +281,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(5))
+                    if (BuildCheck((byte)Buildings.Stadium))
                     {
                         path = "Buildings/" + Buildings.Stadium.ToString() + "/" + (DataClub.infrastructure.stadiumLevel + 1);
                         LabelLevel.SetValueIfNotNull(String.Format(Localization.Get("Level X"), (DataClub.infrastructure.stadiumLevel + 1)));
@@ -297,8 +292,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Stadium.ToString() + "/" + DataClub.infrastructure.stadiumLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             case Buildings.Training:
                 LabelTitle.text = Localization.Get("Training");
@@ -318,7 +312,7 @@ public class UIBuilding : MonoBehaviour
                 }
                 if (DataClub.infrastructure.isBuildingNow)
                 {
-                    if (BuildCheck(7))
+                    if (BuildCheck((byte)Buildings.Training))
                     {
                         path = "Buildings/" + Buildings.Training.ToString() + "/" + (DataClub.infrastructure.trainingRoomLevel + 1);
                         LabelLevel.text = string.Format(Localization.Get("Level X"), (DataClub.infrastructure.trainingRoomLevel + 1));
@@ -329,8 +323,7 @@ public class UIBuilding : MonoBehaviour
                 else
                     path = "Buildings/" + Buildings.Training.ToString() + "/" + DataClub.infrastructure.trainingRoomLevel;
 
-                texture = Resources.Load<Texture2D>(path);
-                TextureIcon.mainTexture = texture;
+                TextureIcon.mainTexture = Resources.Load<Texture2D>(path);
                 break;
             default:
                 break;
@@ -395,14 +388,14 @@ public class UIBuilding : MonoBehaviour
             buildingStarted = Utils.UnixTimeStampToDateTime(DataClub.infrastructure.buildingStarted, true);
             buildingEnd = Utils.UnixTimeStampToDateTime(DataClub.infrastructure.buildingEnd, true);
             timer = buildingEnd - SmartFoxConnector.ServerTime;
-            cur = true;
+            isBeingBuilt = true;
             BlockUpgrade.SetActive(true);
             return true;
         }
         else
         {
             ButtonSpeedUp.gameObject.SetActive(false);
-            cur = false;
+            isBeingBuilt = false;
             return false;
         }
     }

@@ -47,17 +47,17 @@ public class UISponsor : FormOnClickLockedForMatch
 		/// 110-119) use the "X" form; otherwise the key comes from the last digit and the leading
 		/// digits are prefixed, e.g. 23 becomes "2" plus the text for "3 days".
 		/// </summary>
-		public string localizedNumbers (Int64 days, string textPart)
+		public string localizedNumbers (Int64 number, string textPart)
 		{
-				var tensDigit = days / 10;
+				var tensDigit = number / 10;
 				if (tensDigit % 10 == 1) {
-						return string.Format (Localization.Get ("X " + textPart), days);
+						return string.Format (Localization.Get ("X " + textPart), number);
 				}
 
 				var tens = tensDigit == 0 ? string.Empty : tensDigit.ToString ();
-				var ones = days % 10;
+				var ones = number % 10;
 				var key = ones.ToString () + " " + textPart;
-				var value = Localization.Get ((key));
+				var value = Localization.Get (key);
 				return tens + value;
     }
 
@@ -254,15 +254,15 @@ public class UISponsor : FormOnClickLockedForMatch
             UICurrentMatchAlert.instance.MatchNextRedraw();
             return;
         }
-		UISponsorPopup.instance.icon.atlas = this.icon.atlas;
-		UISponsorPopup.instance.icon.spriteName = this.icon.spriteName;
-		if (this.sponsor.contractType == ContractType.SHIRT) {
-			UISponsorPopup.instance.money.text = this.money.text;
+		UISponsorPopup.instance.icon.atlas = icon.atlas;
+		UISponsorPopup.instance.icon.spriteName = icon.spriteName;
+		if (sponsor.contractType == ContractType.SHIRT) {
+			UISponsorPopup.instance.money.text = money.text;
 			// Shirt contracts pay money shown in euro; others pay the in-game currency, shown with
 			// price text.
 			UISponsorPopup.instance.moneySym.spriteName = "euro";
 		} else {
-			UISponsorPopup.instance.money.text = this.price.text;
+			UISponsorPopup.instance.money.text = price.text;
 			UISponsorPopup.instance.moneySym.spriteName = "ForrentsCurrency2";
 		}
 		if (!sponsor.isSigned)

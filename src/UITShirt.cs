@@ -44,7 +44,7 @@ public class UITShirt : MonoBehaviour
 	/// </summary>
 	public void handleHSLMainColorChanged()
 	{
-		this.Data.color1 = UIHSLColorSelector.current.color;
+		Data.color1 = UIHSLColorSelector.current.color;
 		handleHSLChangedColor(ColorType._ColorMain);
 	}
 	/// <summary>
@@ -52,7 +52,7 @@ public class UITShirt : MonoBehaviour
 	/// </summary>
 	public void handleHSLPatternColorChanged()
 	{
-		this.Data.color2 = UIHSLColorSelector.current.color;
+		Data.color2 = UIHSLColorSelector.current.color;
 		handleHSLChangedColor(ColorType._ColorPattern);
 	}
 	
@@ -82,7 +82,7 @@ public class UITShirt : MonoBehaviour
 		{
 			// Copies the shared material once so colour changes do not affect other shirts using
 			// it.
-			TextureShirt.material = (Material)Instantiate((Material)Resources.Load("TShirts/TShirt"));
+			TextureShirt.material = Instantiate((Material)Resources.Load("TShirts/TShirt"));
 			hasOwnTexture = true;
 		}
 	}
@@ -126,11 +126,10 @@ public class UITShirt : MonoBehaviour
         else 
         {
         	createOwnTextureIfNeeded();
-        	var t = Resources.Load<Texture2D>("TShirts2/t-short_512_512/t-short");
-        	TextureShirt.material.SetTexture("_TextureMain", t);
+        	TextureShirt.material.SetTexture("_TextureMain", Resources.Load<Texture2D>("TShirts2/t-short_512_512/t-short"));
         	
 			// Pattern and colours are set without refresh, then the panel is refreshed once.
-			handleSetPattern((int)Data.pattern, false);
+			handleSetPattern(Data.pattern, false);
 			
 			setColor(ColorType._ColorMain, Data.color1, false);
 			setColor(ColorType._ColorPattern, Data.color2, false);
