@@ -303,7 +303,7 @@ public class UICalendar : MonoBehaviour
 
 	private UICalendarDay CreateDay(DateTime date, bool marked = false)
 	{
-		var go = Instantiate(dayPrefab) as GameObject;
+		var go = Instantiate(dayPrefab);
 		GridDays.AddChild(go.transform);
 		go.transform.localScale = Vector3.one;
 		var day = go.GetComponent<UICalendarDay>();

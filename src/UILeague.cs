@@ -38,7 +38,7 @@ public class UILeague : MonoBehaviour
 
 		for(int i=0;i<FootballManager.leaderboard.Count;i++)
 		{
-            var club = (Instantiate(clubPref, clubsGrid.transform.position, clubsGrid.transform.rotation) as UIClubLeague);
+            var club = Instantiate(clubPref, clubsGrid.transform.position, clubsGrid.transform.rotation);
 			club.myself=FootballManager.leaderboard.ElementAt(i).Value;
 			club.mp.text=""+club.myself.mp;
 			club.w.text=""+club.myself.w;

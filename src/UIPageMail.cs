@@ -241,7 +241,7 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 
 			foreach (DataMail data in _itemsMail)
 			{
-				var obj = (GameObject)Instantiate(PrefabMailItem);
+				var obj = Instantiate(PrefabMailItem);
 				obj.name = "item" + data.Id;
 				var transf = obj.transform;
 				transf.parent = t;
