@@ -9,7 +9,7 @@ public class UIMailItem : MonoBehaviour
     public UILabel LabelDate;
 
     private DataMail _data;
-    private UIButton _sprite;
+    private UIButton _button;
 
     [SerializeField] private Color ColorRead;
     [SerializeField] private Color colorNew;
@@ -29,7 +29,7 @@ public class UIMailItem : MonoBehaviour
 
 	void Awake ()
 	{
-        _sprite = GetComponent<UIButton>();
+        _button = GetComponent<UIButton>();
 	}
 
     /// <summary>
@@ -50,15 +50,15 @@ public class UIMailItem : MonoBehaviour
         if (Data == null) return;
 	    if (Data.IsSelected)
 	    {
-            _sprite.SetState(UIButtonColor.State.Hover, false);
+            _button.SetState(UIButtonColor.State.Hover, false);
 	    }
         else if (!Data.IsRead)
 	    {
-            _sprite.SetState(UIButtonColor.State.Disabled, false);
+            _button.SetState(UIButtonColor.State.Disabled, false);
 	    }
         else
         {
-            _sprite.SetState(UIButtonColor.State.Normal, false);
+            _button.SetState(UIButtonColor.State.Normal, false);
         }
     }
 
