@@ -37,12 +37,12 @@ public class AlertWindowMatch : MonoBehaviour
     /// Redraws the result for a given match and, when an award object is passed, shows one bonus
     /// cell per non-zero reward; a key that is absent or zero hides its cell.
     /// </summary>
-    public void MatchRedraw(DataMatch _matchNext, ISFSObject award = null)
+    public void MatchRedraw(DataMatch match, ISFSObject award = null)
     {
-        MatchId = _matchNext.Id;
+        MatchId = match.Id;
 
         DataClub klubEnemy;
-        DataClub.All.TryGetValue(_matchNext.ClubEnemy, out klubEnemy);
+        DataClub.All.TryGetValue(match.ClubEnemy, out klubEnemy);
         ClubRight.Data = klubEnemy;
         ClubLeft.Data = FootballManager.ClubCurrent;
         // The score is written own-first: "{1} : {0}" puts ScoreOwn before ScoreEnemy, matching
