@@ -375,15 +375,15 @@ public class UIPageTournamentPageCup : UIEventListenerForm
 		}
 
 		int counter = 0;
-	    foreach (KeyValuePair<FootballerHistorical, FootballerPositions> historicalBda in positions)
+	    foreach (KeyValuePair<FootballerHistorical, FootballerPositions> historicalPosition in positions)
 	    {
 			// если состав футболиста в рейтинг составе не определен
-			if (!footballersNamesAdded.Contains(historicalBda.Key.Name))
+			if (!footballersNamesAdded.Contains(historicalPosition.Key.Name))
 			{
                 // Assumes there are at least as many unmatched rating rows as unlisted
                 // footballers; the grid was resized to positions.Count above, so each unlisted
                 // footballer takes the next free row in order.
-                footballersRatingsWithNoInfoAboutIt[counter].Data = historicalBda.Key; // записать футболиста в рейтинг
+                footballersRatingsWithNoInfoAboutIt[counter].Data = historicalPosition.Key; // записать футболиста в рейтинг
                 footballersRatingsWithNoInfoAboutIt[counter].Repaint(); // обновить строку
                 counter++; // шагнуть дальше по списку рейтингов
             }
@@ -434,10 +434,10 @@ public class UIPageTournamentPageCup : UIEventListenerForm
 		{
 		    foreach (Transform child in CommentsRoot)
 		    {
-		        var match = child.GetComponent<UIMatchComment>();
-                if (match)
+		        var uiMatchComment = child.GetComponent<UIMatchComment>();
+                if (uiMatchComment)
                 {
-                    if (_match.Comments.Contains(match.Data) == false)
+                    if (_match.Comments.Contains(uiMatchComment.Data) == false)
                     {
                         Destroy(child.gameObject);
                     }
@@ -446,7 +446,7 @@ public class UIPageTournamentPageCup : UIEventListenerForm
                     {
                         // Rows are keyed by the comment's hash code, so two comments with equal
                         // hashes would make Hashtable.Add throw.
-                        existingCommentTransforms.Add(match.Data.GetHashCode(), child);
+                        existingCommentTransforms.Add(uiMatchComment.Data.GetHashCode(), child);
                     }
                 }
 		    }
@@ -530,17 +530,17 @@ public class UIPageTournamentPageCup : UIEventListenerForm
 		{
 		    foreach (Transform child in HighlightsRoot)
 		    {
-		        var match = child.GetComponent<UIMatchEvent>();
-                if (match)
+		        var uiMatchEvent = child.GetComponent<UIMatchEvent>();
+                if (uiMatchEvent)
                 {
-                    if (_match.Events.Contains(match.Data) == false)
+                    if (_match.Events.Contains(uiMatchEvent.Data) == false)
                     {
                         Destroy(child.gameObject);
                     }
 
                     else
                     {
-                        existingEventTransforms.Add(match.Data.GetHashCode(), child);
+                        existingEventTransforms.Add(uiMatchEvent.Data.GetHashCode(), child);
                     }
                 }
 		    }
@@ -632,11 +632,11 @@ public class UIPageTournamentPageCup : UIEventListenerForm
     private void CheckSubsButtonVisibility(int matchMinute)
     {
         // Substitutions are allowed only from minute 0 up to, but not including, 90.
-        var flag = matchMinute >= 0 && matchMinute < 90;
+        var subsAllowed = matchMinute >= 0 && matchMinute < 90;
 
-        if (GoToMatchSubsBtn.activeSelf != flag)
+        if (GoToMatchSubsBtn.activeSelf != subsAllowed)
         {
-            GoToMatchSubsBtn.SetActive(flag);
+            GoToMatchSubsBtn.SetActive(subsAllowed);
         }
     }
 	#endregion
