@@ -72,9 +72,9 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 		SetCurrentByNum(_itemsMail.IndexOf(data));
 	}
 
-	private void SetCurrentByNum(int id)
+	private void SetCurrentByNum(int num)
 	{
-		_mailLastNum = id;
+		_mailLastNum = num;
 
 		//half-clamp counter
 		if (_mailLastNum < 0) _mailLastNum = 0;
@@ -241,28 +241,28 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 
 			foreach (DataMail data in _itemsMail)
 			{
-				var obj = Instantiate(PrefabMailItem);
-				obj.name = "item" + data.Id;
-				var transf = obj.transform;
+				var row = Instantiate(PrefabMailItem);
+				row.name = "item" + data.Id;
+				var transf = row.transform;
 				transf.parent = t;
 				transf.SetSiblingIndex(0);
 				transf.localPosition = Vector3.zero;
 				transf.localScale = Vector3.one;
 
-				var sc = obj.GetComponent<UIMailItem>();
-				sc.Data = data;
-				obj.GetComponent<UIEventListener>().onClick += OnMessageClick;
+				var mailItem = row.GetComponent<UIMailItem>();
+				mailItem.Data = data;
+				row.GetComponent<UIEventListener>().onClick += OnMessageClick;
 
 				// Keeps only one row per letter if the club's list holds the same id twice.
 				if (_itemsObj.ContainsKey(data))
 				{
 					Debug.LogError("Two same letters!!!");
 					NGUITools.Destroy(_itemsObj[data].gameObject);
-					_itemsObj[data] = sc;
+					_itemsObj[data] = mailItem;
 				}
 				else
 				{
-					_itemsObj.Add(data, sc);
+					_itemsObj.Add(data, mailItem);
 				}
 			}
 
