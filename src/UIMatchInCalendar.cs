@@ -120,16 +120,16 @@ public class UIMatchInCalendar : MonoBehaviour
                 {
                     // XOR keeps prefab sides matching the swapped columns: an own event in an away
                     // match uses the enemy prefab, and an enemy event uses the own one.
-                    GameObject obj = Instantiate(item.ClubId == FootballManager.ClubCurrent.Id ^ _data.isGuestArena ? PrefabEventOwn : PrefabEventEnemy);
-                    Transform tr = obj.transform;
+                    GameObject row = Instantiate(item.ClubId == FootballManager.ClubCurrent.Id ^ _data.isGuestArena ? PrefabEventOwn : PrefabEventEnemy);
+                    Transform tr = row.transform;
                     GridEvents.AddChild(tr);
                     tr.localScale = Vector3.one;
-                    UIMatchEvent script = obj.GetComponent<UIMatchEvent>();
-                    script.first = i == 0;
+                    UIMatchEvent matchEvent = row.GetComponent<UIMatchEvent>();
+                    matchEvent.first = i == 0;
                     // first and last must be set before the row's Start reads them to hide
                     // connector lines.
-                    script.last = i == _data.Events.Count - 1;
-                    script.Data = item;
+                    matchEvent.last = i == _data.Events.Count - 1;
+                    matchEvent.Data = item;
 
                     i++;
                 }
