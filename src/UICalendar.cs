@@ -160,13 +160,13 @@ public class UICalendar : MonoBehaviour
 		LabelDaysTitle.text = beginOfMonth.ToString("yyyy MMMM", russianCulture).ToUpper(russianCulture);
 		// Week-day headers start at the culture's first day of week and wrap past Saturday, e.g.
 		// Monday (1) gives labels 1..6 then 0 for Sunday.
-		var j = (int)firstDayOfWeek;
+		var dayOfWeek = (int)firstDayOfWeek;
 		foreach (var label in LabelsWeekDays)
 		{
-			if (j > 6) j -= 7;
+			if (dayOfWeek > 6) dayOfWeek -= 7;
 
-			label.text = russianCulture.DateTimeFormat.GetAbbreviatedDayName((DayOfWeek)j);
-			j++;
+			label.text = russianCulture.DateTimeFormat.GetAbbreviatedDayName((DayOfWeek)dayOfWeek);
+			dayOfWeek++;
 		}
 
 		var firstFullDay = beginOfMonth;

@@ -21,17 +21,17 @@ public class UICurrentMatchAlert : MonoBehaviour
         // GetComponentsInChildren returns an empty array, not null, so the else branch below is
         // effectively never reached.
         UITweener[] tweeners = GetComponentsInChildren<UITweener>();
-        UIWidget ww = GetComponent<UIWidget>();
+        UIWidget widget = GetComponent<UIWidget>();
         if (tweeners != null)
         {
             // When opening, snap to one widget width to the right so the slide-in starts
             // offscreen.
-            if (show) transform.localPosition = new Vector3(ww.width, transform.localPosition.y, transform.localPosition.z);
+            if (show) transform.localPosition = new Vector3(widget.width, transform.localPosition.y, transform.localPosition.z);
             foreach (UITweener tw in tweeners)
             {
                 if (tw.GetType() == typeof(TweenPosition))
                 {
-                    ((TweenPosition)tw).from = new Vector3(ww.width, transform.localPosition.y, transform.localPosition.z);
+                    ((TweenPosition)tw).from = new Vector3(widget.width, transform.localPosition.y, transform.localPosition.z);
                     ((TweenPosition)tw).to = new Vector3(0, transform.localPosition.y, transform.localPosition.z);
                 }
                 if (show)
@@ -53,7 +53,7 @@ public class UICurrentMatchAlert : MonoBehaviour
         }
         else
         {
-            transform.localPosition = new Vector3(show ? 0 : ww.width, transform.localPosition.y, transform.localPosition.z);
+            transform.localPosition = new Vector3(show ? 0 : widget.width, transform.localPosition.y, transform.localPosition.z);
             if (!show) this.gameObject.SetActive(false);
         }
     }

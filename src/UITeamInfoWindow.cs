@@ -27,14 +27,14 @@ public class UITeamInfoWindow : MonoBehaviour
     /// <summary>
     /// ButtonClose is set in Start, so this must not be called before this object has started.
     /// </summary>
-    public void SetPreviousWindow(GameObject pw, bool HidePreviousWindow = false)
+    public void SetPreviousWindow(GameObject previousWindow, bool HidePreviousWindow = false)
     {
         // устанавливаем предидущее окно для закрытия
-        ButtonClose.SetPreviousWindow(pw);
+        ButtonClose.SetPreviousWindow(previousWindow);
         // скрываем предидущее окно
-        if (HidePreviousWindow && pw.activeSelf)
+        if (HidePreviousWindow && previousWindow.activeSelf)
        {
-            pw.SetActive(false);
+            previousWindow.SetActive(false);
     }
     }
 
