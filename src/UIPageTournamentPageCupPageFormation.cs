@@ -12,13 +12,13 @@ public class UIPageTournamentPageCupPageFormation : MonoBehaviour
     private DataMatch _match;
     private TacticScheme schemeOwn = TacticScheme.Scheme343;
     private TacticScheme schemeEnemy = TacticScheme.Scheme343;
-    private System.Collections.Generic.Dictionary<DataFootballer, FootballerPositions> _footballersFieldOwn;
-    private System.Collections.Generic.Dictionary<DataFootballer, FootballerPositions> _footballersFieldEnemy;
+    private Dictionary<DataFootballer, FootballerPositions> _footballersFieldOwn;
+    private Dictionary<DataFootballer, FootballerPositions> _footballersFieldEnemy;
 
     public UIPageTournamentPageCupPageFormation()
     {
-        _footballersFieldOwn = new System.Collections.Generic.Dictionary<DataFootballer, FootballerPositions>();
-        _footballersFieldEnemy = new System.Collections.Generic.Dictionary<DataFootballer, FootballerPositions>();
+        _footballersFieldOwn = new Dictionary<DataFootballer, FootballerPositions>();
+        _footballersFieldEnemy = new Dictionary<DataFootballer, FootballerPositions>();
     }
 
     /// <summary>
