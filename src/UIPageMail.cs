@@ -354,8 +354,7 @@ public class UIPageMail : UIClubAndFootballerEventListenerForm
 		{
 			var uiTabManager = FootballManager.Instance.WndIngame.GetComponent<UITabManager>();
 			uiTabManager = uiTabManager.Pages[2].GetComponent<UITabManager>();
-			var footballerManagerTab = uiTabManager.Pages[5].GetComponent<UIFootballer>();
-			FootballManager.selectedFootballer = footballerManagerTab;
+			FootballManager.selectedFootballer = uiTabManager.Pages[5].GetComponent<UIFootballer>();
 		}
 		if (DataFootballer.All.ContainsKey(Data.SubjectId))
 		{
