@@ -38,9 +38,9 @@ public class UILogoEnemy : MonoBehaviour
 
         // Uses the older flat Logo/Shape, Logo/Pattern and Logo/Image paths, not the Logo2 paths
         // of UILogo.
-        Texture2D textureShape = Resources.Load<Texture2D>("Logo/Shape/" + string.Empty + Data.logo.shape);
-        Texture2D texturePattern = Resources.Load<Texture2D>("Logo/Pattern/" + string.Empty + Data.logo.pattern);
-        Texture2D textureImage = Resources.Load<Texture2D>("Logo/Image/" + string.Empty + Data.logo.image);
+        Texture2D textureShape = Resources.Load<Texture2D>("Logo/Shape/" + Data.logo.shape);
+        Texture2D texturePattern = Resources.Load<Texture2D>("Logo/Pattern/" + Data.logo.pattern);
+        Texture2D textureImage = Resources.Load<Texture2D>("Logo/Image/" + Data.logo.image);
 
         TextureLogo.material.SetTexture("_TextureMain", textureShape);
         TextureLogo.material.SetTexture("_TexturePattern", texturePattern);
