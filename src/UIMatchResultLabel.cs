@@ -26,9 +26,9 @@ public class UIMatchResultLabel : MonoBehaviour
     /// <summary>
     /// 1 is a win, 0 a draw and -1 a loss; any other value leaves the label unchanged.
     /// </summary>
-    public void SetValue(int i)
+    public void SetValue(int result)
     {
-        switch (i)
+        switch (result)
         {
             case 0:
                 Label.text = Localization.Get("D");
